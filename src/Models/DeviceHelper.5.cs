@@ -1,0 +1,240 @@
+using DraraDor.Utils.Helpers;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace DraraDor.Models
+{
+    public static partial class DeviceHelper
+    {
+        /// <summary>
+        /// Writes gain, exposure and brightness in that order, each as its own frame; the gain and
+        /// exposure fields are chosen by model ("SX10", "SD13V", otherwise the default). Returns
+        /// true once all three frames are sent, since the CommRecvData results are not checked
+        /// here.
+        /// </summary>
+        public static bool SetSensor(this Device device, bool isTempWrite, int cmdTimeOut = 200)
+        {
+            bool result = false;
+            try
+            {
+                List<byte> recBuff = new List<byte>();
+                if (device.Version.Contains("SX10"))
+                {
+                    // OldValue is set before sending, so it records the value being written, not a
+                    // value confirmed by the device.
+                    device.DeviceSetting.Gain.OldValue = device.DeviceSetting.Gain.Value;
+                    // Frame layout: 0x02 start, header bytes, a parameter selector (0x04 gain,
+                    // 0x03 exposure, 0x05 brightness), a two-byte value, the XOR checksum, then
+                    // 0x03 end.
+                    List<byte> sendList = new List<byte> { 0x02, 0x00, 0x01, 0x06, 0x00, 0x00, 0x94, 0x00, 0x04 };
+                    // The cast to UInt16 keeps only the low 16 bits, so 65536 is sent as 0 and -1
+                    // as 0xFFFF.
+                    byte[] sendDatas_gain = BitConverter.GetBytes((UInt16)device.DeviceSetting.Gain.Value);
+                    // Value bytes must go out low byte first; reversing on big-endian hosts keeps
+                    // that order on any platform.
+                    if (!BitConverter.IsLittleEndian)
+                        Array.Reverse(sendDatas_gain);
+                    sendList.AddRange(sendDatas_gain);
+                    // The checksum is the XOR of every byte from index 1 through the last value
+                    // byte, leaving out the 0x02 start byte. For example, bytes 00 01 06 00 00 94
+                    // 00 04 followed by the value 10 00 give 0x87.
+                    byte temp1 = sendList[1];
+                    for (int i = 2; i < sendList.ToArray().Length; i++)
+                        temp1 ^= sendList.ToArray()[i];
+                    // The checksum has to be added before the 0x03 end byte, because the end byte
+                    // is not part of it.
+                    sendList.Add(temp1);
+                    sendList.Add(0x03);
+                    Console.WriteLine(BitConverter.ToString(sendList.ToArray()));
+                    CommRecvData(sendList.ToArray(), out string strData, ref device);
+                }
+                else if (device.Version.Contains("SD13V"))
+                {
+                    device.DeviceSetting.Gain2.OldValue = device.DeviceSetting.Gain2.Value;
+                    List<byte> sendList = new List<byte> { 0x02, 0x00, 0x01, 0x06, 0x00, 0x00, 0x94, 0x00, 0x04 };
+                    byte[] sendDatas_gain2 = BitConverter.GetBytes((UInt16)device.DeviceSetting.Gain2.Value);
+                    if (!BitConverter.IsLittleEndian)
+                        Array.Reverse(sendDatas_gain2);
+                    sendList.AddRange(sendDatas_gain2);
+                    byte temp1 = sendList[1];
+                    for (int i = 2; i < sendList.ToArray().Length; i++)
+                        temp1 ^= sendList.ToArray()[i];
+                    sendList.Add(temp1);
+                    sendList.Add(0x03);
+                    Console.WriteLine(BitConverter.ToString(sendList.ToArray()));
+                    CommRecvData(sendList.ToArray(), out string strData, ref device);
+                }
+                else
+                {
+                    device.DeviceSetting.Gain1.OldValue = device.DeviceSetting.Gain1.Value;
+                    List<byte> sendList = new List<byte> { 0x02, 0x00, 0x01, 0x06, 0x00, 0x00, 0x94, 0x00, 0x04 };
+                    byte[] sendDatas_gain1 = new byte[2];
+                    // On this default model, gain is not sent as a raw number; MathHelper turns it
+                    // into two data bytes, which go into the frame in the order they come back.
+                    var gainValue = MathHelper.CalculateDataFromGain(device.DeviceSetting.Gain1.Value);
+                    sendDatas_gain1[0] = gainValue.Item1;
+                    sendDatas_gain1[1] = gainValue.Item2;
+                    if (!BitConverter.IsLittleEndian)
+                        Array.Reverse(sendDatas_gain1);
+                    sendList.AddRange(sendDatas_gain1);
+                    byte temp1 = sendList[1];
+                    for (int i = 2; i < sendList.ToArray().Length; i++)
+                        temp1 ^= sendList.ToArray()[i];
+                    sendList.Add(temp1);
+                    sendList.Add(0x03);
+                    Console.WriteLine(BitConverter.ToString(sendList.ToArray()));
+                    CommRecvData(sendList.ToArray(), out string strData, ref device);
+                }
+
+                if (device.Version.Contains("SX10"))
+                {
+                    device.DeviceSetting.Expo.OldValue = device.DeviceSetting.Expo.Value;
+                    List<byte> sendList = new List<byte> { 0x02, 0x00, 0x01, 0x06, 0x00, 0x00, 0x94, 0x00, 0x03 };
+
+                    byte[] sendDatas_expo = BitConverter.GetBytes((UInt16)device.DeviceSetting.Expo.Value);
+                    if (!BitConverter.IsLittleEndian)
+                        Array.Reverse(sendDatas_expo);
+                    sendList.AddRange(sendDatas_expo);
+                    byte temp2 = sendList[1];
+                    for (int i = 2; i < sendList.ToArray().Length; i++)
+                        temp2 ^= sendList.ToArray()[i];
+                    sendList.Add(temp2);
+                    sendList.Add(0x03);
+                    CommRecvData(sendList.ToArray(), out string strData, ref device);
+                }
+                else if (device.Version.Contains("SD13V"))
+                {
+                    device.DeviceSetting.Expo2.OldValue = device.DeviceSetting.Expo2.Value;
+                    List<byte> sendList = new List<byte> { 0x02, 0x00, 0x01, 0x06, 0x00, 0x00, 0x94, 0x00, 0x03 };
+
+                    byte[] sendDatas_expo2 = BitConverter.GetBytes((UInt16)device.DeviceSetting.Expo2.Value);
+                    if (!BitConverter.IsLittleEndian)
+                        Array.Reverse(sendDatas_expo2);
+                    sendList.AddRange(sendDatas_expo2);
+                    byte temp2 = sendList[1];
+                    for (int i = 2; i < sendList.ToArray().Length; i++)
+                        temp2 ^= sendList.ToArray()[i];
+                    sendList.Add(temp2);
+                    sendList.Add(0x03);
+                    CommRecvData(sendList.ToArray(), out string strData, ref device);
+                }
+                else
+                {
+                    device.DeviceSetting.Expo1.OldValue = device.DeviceSetting.Expo1.Value;
+                    List<byte> sendList = new List<byte> { 0x02, 0x00, 0x01, 0x06, 0x00, 0x00, 0x94, 0x00, 0x03 };
+
+                    byte[] sendDatas_expo1 = BitConverter.GetBytes((UInt16)device.DeviceSetting.Expo1.Value);
+                    if (!BitConverter.IsLittleEndian)
+                        Array.Reverse(sendDatas_expo1);
+                    sendList.AddRange(sendDatas_expo1);
+                    byte temp2 = sendList[1];
+                    for (int i = 2; i < sendList.ToArray().Length; i++)
+                        temp2 ^= sendList.ToArray()[i];
+                    sendList.Add(temp2);
+                    sendList.Add(0x03);
+                    CommRecvData(sendList.ToArray(), out string strData, ref device);
+                }
+                // Brightness uses the same frame on every model, so it is sent after the
+                // model-specific gain and exposure frames.
+                device.DeviceSetting.Lum.OldValue = device.DeviceSetting.Lum.Value;
+                List<byte> sendList1 = new List<byte> { 0x02, 0x00, 0x01, 0x06, 0x00, 0x00, 0x94, 0x00, 0x05 };
+
+                byte[] sendDatas_lum = BitConverter.GetBytes((UInt16)device.DeviceSetting.Lum.Value);
+                if (!BitConverter.IsLittleEndian)
+                    Array.Reverse(sendDatas_lum);
+                sendList1.AddRange(sendDatas_lum);
+                byte temp4 = sendList1[1];
+                for (int i = 2; i < sendList1.ToArray().Length; i++)
+                    temp4 ^= sendList1.ToArray()[i];
+                sendList1.Add(temp4);
+                sendList1.Add(0x03);
+                CommRecvData(sendList1.ToArray(), out string strData1, ref device);
+
+                // Unsubscribing here does no harm even though this method never subscribed,
+                // because removing a handler that is not attached does nothing.
+                device.Comm.ReceivedData -= CommBase_ReceivedData;
+                result = true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Exception:" + ex.StackTrace);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Reads exposure, gain and brightness back and stores each one as both Value and OldValue,
+        /// so the settings show as unchanged afterward. Returns true even when the reply is missing
+        /// or not accepted, and false only if something throws.
+        /// </summary>
+        public static bool GetSensor(this Device device, bool isTempWrite, int cmdTimeOut = 200)
+        {
+            bool result = false;
+            try
+            {
+                List<byte> recBuff = new List<byte>();
+                device.Comm.ReceivedData += CommBase_ReceivedData;
+                var data = CommRecvData(ConstInfo.GetSensorSetting, out byte[] datas, ref device);
+                Console.WriteLine(BitConverter.ToString(datas)+ "==========================================");
+                if (data && datas!=null)
+                {
+                    Console.WriteLine(BitConverter.ToString(datas));
+                    // Byte 8 of the reply is checked for 0x00 before anything is read. The Length
+                    // > 13 check is evaluated after datas[8] has already been read, so a reply of
+                    // nine bytes or fewer throws and the method returns false.
+                    if (datas[8] == 0x00 && datas.Length > 13)
+                    {
+                        // The reply values are little-endian Int16 at offsets 9, 11 and 13.
+                        // Reading the brightness at 13 needs at least 15 bytes, so a 14-byte reply
+                        // passes the length check but then throws.
+                        int expoValue = BitConverter.ToInt16(datas, 9);
+                        // Values are read into the base Expo, Gain and Lum fields whatever the
+                        // model, while SetSensor writes the model-specific fields.
+                        device.DeviceSetting.Expo.OldValue = device.DeviceSetting.Expo.Value = expoValue;
+                        int gainValue = BitConverter.ToInt16(datas, 11);
+                        device.DeviceSetting.Gain.OldValue = device.DeviceSetting.Gain.Value = gainValue;
+                        int lumValue = BitConverter.ToInt16(datas, 13);
+                        device.DeviceSetting.Lum.OldValue = device.DeviceSetting.Lum.Value= lumValue;
+                        Console.WriteLine(string.Format("Expo:{0},Gain:{1},Lum:{2}", expoValue, gainValue,lumValue));
+                    }
+                }
+                // The handler is removed on the success path only; if anything throws before this
+                // line, it stays attached.
+                device.Comm.ReceivedData -= CommBase_ReceivedData;
+                result = true;
+            }
+            catch { }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Sends raw bytes as they are, with no framing or checksum added. Returns the CommRecvData
+        /// result, and false if anything throws.
+        /// </summary>
+        public static bool SetCmd(this Device device, byte[] bytes, int cmdTimeOut = 200)
+        {
+            bool result = false;
+            try
+            {
+                List<byte> recBuff = new List<byte>();
+                device.Comm.ReceivedData += CommBase_ReceivedData;
+
+                if (!CommRecvData(bytes, out string strData, ref device))
+                {
+                    result = false;
+                }
+                else
+                {
+                    result = true;
+                }
+                device.Comm.ReceivedData -= CommBase_ReceivedData;
+            }
+            catch { }
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using DraraDor.Models.Setting;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DraraDor.Views.DeviceTest.ParaContents
+{
+    /// <summary>
+    /// UKPostalSettingView.xaml 的交互逻辑
+    /// </summary>
+    public partial class UKPostalSettingView : UserControl
+    {
+        /// <summary>
+        /// Only builds the content declared in the matching XAML; no other setup.
+        /// </summary>
+        public UKPostalSettingView()
+        {
+            InitializeComponent();
+        }
+    }
+}
