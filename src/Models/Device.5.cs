@@ -1,4 +1,3 @@
-using HidLibrary;
 using System;
 using System.Buffers;
 using System.Buffers.Binary;
@@ -19,15 +18,11 @@ using DraraDor.Models.Setting;
 using System.Windows.Media;
 using DraraDor.Utils.Helpers;
 using System.Windows.Threading;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Windows.Controls;
 using DraraDor.ViewModels;
 using DraraDor.Views;
 using DraraDor.Views.Dialogs;
 using DraraDor.Models.Comm;
-using DraraDor.Utils.ViewHelpers;
-using DraraDor.Extensions;
-using DraraDor.Models.Setting.V2Settings;
 using MaterialDesignThemes.Wpf;
 
 namespace DraraDor.Models

@@ -1,5 +1,4 @@
 using AForge.Video.DirectShow;
-using DraraDor.Helpers;
 using DraraDor.Models.Comm;
 using DraraDor.Utils;
 using DraraDor.Utils.Helpers;
@@ -8,7 +7,6 @@ using DraraDor.ViewModels;
 using DraraDor.Views;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
-using NCalc;
 using Newtonsoft.Json;
 using System;
 using System.IO;
@@ -357,19 +355,6 @@ namespace DraraDor.Models
             {
                 get; set;
             }
-        }
-
-        /// <summary>
-        /// Selects which frames are saved: only failed reads, only successful reads, or all of
-        /// them.
-        /// </summary>
-        public enum SaveImageType
-        {
-            NGOnly,
-
-            SuccessOnly,
-
-            All,
         }
     }
 }

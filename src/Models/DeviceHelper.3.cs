@@ -10,17 +10,10 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using DraraDor.Models.Comm;
-using DraraDor.Models.Dialog;
-using DraraDor.Models.Dialog.Enum;
-using DraraDor.Models.Dialog.Message;
-using DraraDor.Models.Entity;
 using DraraDor.Models.Setting;
-using DraraDor.Properties;
 using DraraDor.Utils;
 using DraraDor.Utils.Builder;
 using DraraDor.Utils.Helpers;
-using HidLibrary;
-using RJCP.IO.Ports;
 
 namespace DraraDor.Models
 {

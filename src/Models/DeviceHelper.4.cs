@@ -1,17 +1,15 @@
 using DraraDor.Models.Setting;
-using NCalc;
 using QRCoder;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows;
-using System.Windows.Forms;
 
 
 namespace DraraDor.Models
 {
-    public static class DeviceHelper
+    public static partial class DeviceHelper
     {
         /// <summary>
         /// This list is shared static state. generateQR refills it with the long-form symbology

@@ -1,7 +1,4 @@
 using DraraDor.Models;
-using DraraDor.Properties;
-using DraraDor.ViewModels.Helpers;
-using DraraDor.ViewModels.Models;
 using RJCP.IO.Ports;
 using System;
 using System.Buffers.Binary;

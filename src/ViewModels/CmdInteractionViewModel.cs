@@ -1,6 +1,5 @@
 using DraraDor.Models;
 using DraraDor.Models.Comm;
-using DraraDor.Resources;
 using DraraDor.Utils.Helpers;
 using DraraDor.Utils.Mvvm;
 using MaterialDesignThemes.Wpf;

@@ -14,7 +14,6 @@ using System.Threading;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Controls;
-using DraraDor.Utils.Services;
 using Button = System.Windows.Controls.Button;
 using MessageBox = System.Windows.MessageBox;
 using DraraDor.Utils.Helpers;

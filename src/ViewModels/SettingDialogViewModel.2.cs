@@ -1,10 +1,6 @@
 using DraraDor.Models;
 using DraraDor.Models.Setting;
-using DraraDor.Services;
 using DraraDor.Utils.Mvvm;
-using HidLibrary;
-using LiveCharts;
-using RJCP.IO.Ports;
 using System;
 using System.IO.Ports;
 using System.Windows;

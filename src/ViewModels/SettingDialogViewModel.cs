@@ -13,7 +13,6 @@ using System.Windows.Media.Imaging;
 using DraraDor.Utils.Helpers;
 using DraraDor.Utils.Mvvm;
 using Bitmap = System.Drawing.Bitmap;
-using LiveCharts.Defaults;
 
 namespace DraraDor.ViewModels
 {

@@ -1,5 +1,3 @@
-using DraraDor.Models.Device;
-using DraraDor.Protocols;
 using DraraDor.Utils.Helpers;
 using System;
 

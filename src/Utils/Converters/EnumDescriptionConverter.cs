@@ -1,4 +1,4 @@
-using DraraDor.Models.Device;
+using static DraraDor.Models.Device;
 using DraraDor.Utils.Helpers;
 using System;
 using System.Globalization;
