@@ -637,44 +637,13 @@ namespace DraraDor.Models
             }));
 
         }
-        private void SaveAsJpg(BitmapSource bitmap, string filePath)
-        {
-            // 转换为兼容格式
-            var convertedBitmap = bitmap;
-            if (bitmap.Format == PixelFormats.Gray8)
-            {
-                // The JPEG encoder is given Bgr24 instead of Gray8 input.
-                convertedBitmap = new FormatConvertedBitmap(bitmap, PixelFormats.Bgr24, null, 0);
-            }
-            var encoder = new JpegBitmapEncoder
-            {
-                QualityLevel = 85 // 设置合理质量值
-            };
-            SaveWithEncoder(convertedBitmap, filePath, encoder);
-        }
-
-        private void SaveWithEncoder(BitmapSource bitmap, string filePath, BitmapEncoder encoder)
-        {
-            using (var stream = new FileStream(filePath, FileMode.Create))
-            {
-                encoder.Frames.Add(BitmapFrame.Create(bitmap));
-                encoder.Save(stream);
-            }
-        }
         private void SaveBitmapToFile(BitmapSource bitmap, string filePath)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(filePath));
             ImageFormat.ToLower();
             // The comparison ignores case, so "jpg" also matches; any other format value is saved
             // as BMP.
-            if (ImageFormat.Equals("JPG", StringComparison.OrdinalIgnoreCase))
-            {
-                SaveAsJpg(bitmap, filePath);
-            }
-            else
-            {
-                SaveAsBmp(bitmap, filePath);
-            }
+            ImageHelper.SaveBitmapSourceToFile(bitmap, filePath, ImageFormat);
         }
 
         private void UpdateMainImage(BitmapSource bitmap, List<Point> points, string data, bool IsFrameNG)
@@ -703,8 +672,7 @@ namespace DraraDor.Models
 
 
         /// <summary>
-        /// Each result bumps exactly one of the success or fail counters, plus the total. Decode
-        /// time adds to TotalTime.
+        /// Hands each result to the statistics, which count it while they are started.
         /// </summary>
         private void Update(BarcodeInfo bitmap)
         {
@@ -721,19 +689,7 @@ namespace DraraDor.Models
 
 
             // 6. 状态更新
-            if (bitmap.IsSuccess)
-                CountModel.SucCount = ++CountModel.SuccessedCount;
-            else
-                CountModel.ErrCount = ++CountModel.FailedCount;
-            CountModel.TotalCount = ++CountModel.WorkPieceInfo.TotalCount;
-
-            CountModel.TotalTime += bitmap.DecodeTime;
-
-            var durationSeconds = (DateTime.Now - CountModel.BeginTime).TotalSeconds;
-            // PreTime changes only once at least one whole second has passed. At 0.7 s the cast
-            // gives 0 and the previous value stays.
-            if ((int)durationSeconds != 0)
-                CountModel.PreTime = (int)durationSeconds;
+            CountModel.AddDecodeData(bitmap);
 
 
         }
@@ -1092,16 +1048,6 @@ namespace DraraDor.Models
 
 
 
-        public static void SaveAsBmp(BitmapSource bitmapSource, string filePath)
-        {
-            var bmpEncoder = new BmpBitmapEncoder();
-            bmpEncoder.Frames.Add(BitmapFrame.Create(bitmapSource));
-
-            using (var stream = new FileStream(filePath, FileMode.Create))
-            {
-                bmpEncoder.Save(stream);
-            }
-        }
         #endregion
 
     }

@@ -1,21 +1,335 @@
+using AForge.Video.DirectShow;
 using DraraDor.Models.Comm;
+using DraraDor.Models.Configuration;
 using DraraDor.Models.Setting;
 using DraraDor.Utils.Helpers;
+using DraraDor.Utils.Interfaces;
 using DraraDor.Utils.Mvvm;
 using DraraDor.ViewModels;
 using DraraDor.Views;
 using DraraDor.Views.Dialogs;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media.Imaging;
 
 namespace DraraDor.Models
 {
-    public partial class Device : ObservableObject
+    public partial class Device : ObservableObject, IIndex
     {
+        #region 构造
+        public Device()
+        {
+            // 设备参数在设备的整个生命周期内只有这一个实例，读写都复制到其中
+            DeviceSetting = new DeviceSetting().InitSettingItems();
+            DeviceSetting.Device = this;
+
+            OpenDeviceCmd = new RelayCommand(OpenDevice, CanOpenDevice);
+            CloseDeviceCmd = new RelayCommand(CloseDevice, CanCloseDevice);
+            SettingItemBtnExcuteCmd = new RelayCommand(SettingItemBtnExcute, CanSettingItemBtnExcute);
+            SaveSensorFlash = new RelayCommand(async obj => await SaveSensorFlashCmdAsync(obj), CanSendStrategy);
+            SaveSensor = new RelayCommand(SaveSensorCmd, CanSendStrategy);
+            ReadFactoryDefaultSettingCmd = new RelayCommand(ReadFactoryDefaultSetting, CanReadFactoryDefaultSetting);
+            ReadUserDefaultSettingCmd = new RelayCommand(ReadUserDefaultSetting, CanReadUserDefaultSetting);
+            SaveSettingFileCmd = new RelayCommand(SaveSettingFile, CanSaveSettingFile);
+            LoadSettingFileCmd = new RelayCommand(LoadSettingFile, CanLoadSettingFile);
+            WriteSettingFileCmd = new RelayCommand(WriteSettingFile, CanWriteSettingFile);
+            WriteSettingCmd = new RelayCommand(obj => WriteSetting(false), CanWriteSetting);
+            WriteSettingCmdSout = new RelayCommand(obj => WriteSetting(true), CanWriteSetting);
+            RefreshSettingCmd = new RelayCommand(RefreshSetting, CanRefreshSetting);
+            PlayImageCmd = new RelayCommand(PlayImage, CanPlayImage);
+            GenerateQRCodeCmd = new RelayCommand(GenerateQRCode);
+            GrabImageCmd = new RelayCommand(GrabImage, CanGrabImage);
+            OpenSensorCmd = new RelayCommand(OpenSensor, CanSendStrategy);
+            PauseGrabImgCmd = new RelayCommand(PauseGrabImg, CanPauseGrabImage);
+            IncreaseFrameCommand = new RelayCommand(obj => FrameCount++);
+            DecreaseFrameCommand = new RelayCommand(obj => FrameCount--);
+            SelectDirectoryCommand = new RelayCommand(SelectDirectory);
+            EnterManualModeCommand = new RelayCommand(EnterManualMode, CanEnterManualMode);
+            ExitManualModeCommand = new RelayCommand(ExitManualMode, CanExitManualMode);
+            PausePlayCmd = new RelayCommand(PausePlay, CanPausePlay);
+            SaveImageCmd = new RelayCommand(SaveImage, CanSaveImage);
+            CopyTestMessageCmd = new RelayCommand(CopyTestMessage, CanCopyTestMessage);
+            ClearTestMessageCmd = new RelayCommand(ClearTestMessage, CanClearTestMessage);
+            CopyDecodeInfoCmd = new RelayCommand(CopyDecodeInfo, CanCopyDecodeInfo);
+            ClearDecodeInfoCmd = new RelayCommand(ClearDecodeInfo, CanClearDecodeInfo);
+            WriteBarCodeSettingCmd = new RelayCommand(WriteBarCodeSetting, CanWriteBarCodeSetting);
+            PageDialogCmd = new RelayCommand(PageDialog);
+        }
+        #endregion
+
+        #region 连接与设备信息
+        public CommBase Comm { get; set; }
+
+        private CommType _commType;
+        /// <summary>
+        /// 设备的输出通道
+        /// </summary>
+        public CommType CommType
+        {
+            get => _commType;
+            set => SetProperty(ref _commType, value);
+        }
+
+        private string _communicateType;
+        /// <summary>
+        /// 连接方式或模式: "RS232串口", "网络连接-TCP服务端", "UVC", "BOOT", "APP" ...
+        /// </summary>
+        public string CommunicateType
+        {
+            get => _communicateType;
+            set => SetProperty(ref _communicateType, value);
+        }
+
+        public string CommunicationType { get; set; }
+
+        private string _commName;
+        /// <summary>
+        /// 连接名称和开关状态, "COM3-关闭"; a link found without a port name shows its link type.
+        /// </summary>
+        public string CommName
+        {
+            get => _commName ?? CommunicateType + (ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? "-关闭" : "-Closed");
+            set => SetProperty(ref _commName, value);
+        }
+
+        public string Firmware { get; set; } = "";
+        public string Version { get; set; } = "";
+        public string Arg { get; set; } = "";
+        public string FullVersion { get; set; }
+        public string SerialNumber { get; set; }
+        public string CompiledTime { get; set; }
+        public string DecryptedTime { get; set; }
+        public string DeviceType { get; set; }
+        public int Index { get; set; }
+
+        public event CommTypeChangedDelegate CommTypeChanged;
+        #endregion
+
+        #region 状态
+        private bool _isOpened;
+        public bool IsOpened
+        {
+            get => _isOpened;
+            set => SetProperty(ref _isOpened, value);
+        }
+
+        private bool _isTestBusy;
+        public bool IsTestBusy
+        {
+            get => _isTestBusy;
+            set => SetProperty(ref _isTestBusy, value);
+        }
+
+        private bool _isPlayingImage;
+        public bool IsPlayingImage
+        {
+            get => _isPlayingImage;
+            set => SetProperty(ref _isPlayingImage, value);
+        }
+
+        private bool _isDecoding;
+        public bool IsDecoding
+        {
+            get => _isDecoding;
+            set => SetProperty(ref _isDecoding, value);
+        }
+
+        private int _decodeProgress;
+        public int DecodeProgress
+        {
+            get => _decodeProgress;
+            set => SetProperty(ref _decodeProgress, value);
+        }
+
+        private string _decodeStatus;
+        public string DecodeStatus
+        {
+            get => _decodeStatus;
+            set => SetProperty(ref _decodeStatus, value);
+        }
+
+        // 抓图时待发送的传感器参数
+        public bool IsGainChanged { get; set; }
+        public bool IsExpoChanged { get; set; }
+        public bool IsLumChanged { get; set; }
+
+        /// <summary>
+        /// 读写设备命令的超时, ms
+        /// </summary>
+        public int TestCmdTimeOut { get; set; } = 2000;
+        public string EncodeSetting { get; set; }
+        public string SettingFilePath { get; set; }
+
+        private CancellationTokenSource _testCancleTokenSource;
+        private CancellationTokenSource _decodeCts;
+        private readonly object serialPortLock = new object();
+        private bool? _isLoading;
+        private OemInfo _currentOemInfo;
+        #endregion
+
+        #region 参数
+        public DeviceSetting DeviceSetting { get; }
+        public DeviceConfiguration DeviceConfiguration { get; } = new DeviceConfiguration();
+        public List<byte> CodePsSettings { get; } = new List<byte>();
+        /// <summary>
+        /// 读出的传感器参数
+        /// </summary>
+        public List<SettingItemBase> Settings { get; } = new List<SettingItemBase>();
+        public bool DataMaskingEnabled { get; set; }
+        public bool DataMaskingChanged { get; set; }
+        public ObservableCollection<DataMaskingMessage> DataMaskingAbleMessages { get; } = new ObservableCollection<DataMaskingMessage>();
+        public byte[] SensorBytes = new byte[11];
+        #endregion
+
+        #region 日志与统计
+        public DecodeInfo DecodeInfo { get; } = new DecodeInfo();
+
+        private CountModel _countModel;
+        // Created on first use: its chart brushes are WPF objects.
+        public CountModel CountModel => _countModel ??= new CountModel();
+
+        private string _testMessage = "";
+        public string TestMessage
+        {
+            get => _testMessage;
+            set => SetProperty(ref _testMessage, value);
+        }
+
+        private readonly object _msgLock = new object();
+        /// <summary>
+        /// 添加一行设备日志, from any thread
+        /// </summary>
+        public void AddNewMsgLine(string msg)
+        {
+            lock (_msgLock)
+            {
+                TestMessage += DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss] ") + msg + Environment.NewLine;
+            }
+        }
+        #endregion
+
+        #region 图像
+        private BitmapSource _bitmapSource;
+        public BitmapSource BitmapSource
+        {
+            get => _bitmapSource;
+            set => SetProperty(ref _bitmapSource, value);
+        }
+
+        public BitmapSource SaveBitmapSource { get; set; }
+        /// <summary>
+        /// 未显示图像时的 BitmapSource
+        /// </summary>
+        public BitmapSource EmptyImage { get; }
+        /// <summary>
+        /// "JPG" or "BMP"
+        /// </summary>
+        public string ImageFormat { get; set; } = "BMP";
+        public int ExpectedFrameSize { get; set; }
+        public ObservableCollection<FrameHistoryItem> ImageHistory { get; } = new ObservableCollection<FrameHistoryItem>();
+
+        private double _rotationAngle;
+        private int _frameCount = 1;
+        private int _frameInvt = 1;
+        private bool _enableRealTimeSave;
+        private string _saveDirectory;
+        private string _saveDirectorySuccess;
+        private string _saveDirectoryNG;
+        private int _isMun;
+        private SaveImageType _selectedSaveType;
+        private bool _isAutoLighting;
+        private bool _isManualMode;
+        private FrameHistoryItem _selectedHistoryItem;
+        private FilterInfoCollection _videoDevices;
+        private FilterInfo _selectedVideoDevice;
+        private VideoCaptureDevice videoSource;
+        #endregion
+
+        #region 命令
+        public RelayCommand OpenDeviceCmd { get; set; }
+        public RelayCommand PageDialogCmd { get; set; }
+
+        /// <summary>
+        /// 执行按钮项: the decode item sends a file by XMODEM, every other one is sent as it is.
+        /// </summary>
+        private async void SettingItemBtnExcute(object obj)
+        {
+            if (obj == DeviceSetting.Decode)
+            {
+                await RunDecodeAsync(DeviceSetting.Decode);
+            }
+            else
+            {
+                EnterManualMode(obj);
+            }
+        }
+
+        /// <summary>
+        /// 保存曝光、增益和亮度
+        /// </summary>
+        private async Task SaveSensorFlashCmdAsync(object obj)
+        {
+            Comm.ReceivedData -= Comm_ReceivedData;
+            await Task.Run(() => DeviceHelper.SetSensor(this, false));
+            Comm.ReceivedData += Comm_ReceivedData;
+        }
+
+        private async void SaveSensorCmd(object obj)
+        {
+            Comm.ReceivedData -= Comm_ReceivedData;
+            await Task.Run(() => DeviceHelper.SetSensor(this, true));
+            Comm.ReceivedData += Comm_ReceivedData;
+        }
+
+        private void OpenSensor(object obj)
+        {
+            var window = new SensorManualSet
+            {
+                Owner = Application.Current.MainWindow,
+                DataContext = new SettingSensorModel { DeviceAllSettingItems = DeviceSetting, Settings = Settings },
+            };
+            window.ShowDialog();
+        }
+
+        /// <summary>
+        /// 选择图片保存目录, with its success and NG folders inside
+        /// </summary>
+        private void SelectDirectory(object obj)
+        {
+            var dialog = new Microsoft.Win32.OpenFolderDialog();
+            if (dialog.ShowDialog() == true)
+            {
+                SaveDirectory = dialog.FolderName;
+                SaveDirectorySuccess = System.IO.Path.Combine(SaveDirectory, "Success");
+                SaveDirectoryNG = System.IO.Path.Combine(SaveDirectory, "NG");
+            }
+        }
+        #endregion
+
+        #region Win32
+        [DllImport("user32.dll")]
+        private static extern bool OpenClipboard(IntPtr hWndNewOwner);
+
+        [DllImport("user32.dll")]
+        private static extern bool EmptyClipboard();
+
+        [DllImport("user32.dll")]
+        private static extern IntPtr SetClipboardData(uint uFormat, IntPtr hMem);
+
+        [DllImport("user32.dll")]
+        private static extern bool CloseClipboard();
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+        #endregion
+
         #region SendStrategy
         private async Task SendStrategyAsync(Object obj)
         {
@@ -213,5 +527,18 @@ namespace DraraDor.Models
         #endregion 
 
 
+    }
+
+    /// <summary>
+    /// 可脱敏的条码内容
+    /// </summary>
+    public class DataMaskingMessage
+    {
+        public DataMaskingMessage(string message)
+        {
+            Message = message;
+        }
+
+        public string Message { get; }
     }
 }

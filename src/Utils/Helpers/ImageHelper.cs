@@ -97,5 +97,57 @@ namespace DraraDor.Utils.Helpers
             Stream stream = new MemoryStream(bytes);
             return stream;
         }
+
+        /// <summary>
+        /// Writes the image as "JPG" (any case) or, for any other type, as BMP.
+        /// </summary>
+        public static void SaveBitmapSourceToFile(BitmapSource bitmap, string filePath, string type)
+        {
+            // The comparison ignores case, so "jpg" also matches; any other format value is saved
+            // as BMP.
+            if (type.Equals("JPG", System.StringComparison.OrdinalIgnoreCase))
+            {
+                SaveAsJpg(bitmap, filePath);
+            }
+            else
+            {
+                SaveAsBmp(bitmap, filePath);
+            }
+        }
+
+        private static void SaveAsJpg(BitmapSource bitmap, string filePath)
+        {
+            // 转换为兼容格式
+            var convertedBitmap = bitmap;
+            if (bitmap.Format == PixelFormats.Gray8)
+            {
+                // The JPEG encoder is given Bgr24 instead of Gray8 input.
+                convertedBitmap = new FormatConvertedBitmap(bitmap, PixelFormats.Bgr24, null, 0);
+            }
+            var encoder = new JpegBitmapEncoder
+            {
+                QualityLevel = 85 // 设置合理质量值
+            };
+            SaveWithEncoder(convertedBitmap, filePath, encoder);
+        }
+
+        private static void SaveWithEncoder(BitmapSource bitmap, string filePath, BitmapEncoder encoder)
+        {
+            using (var stream = new FileStream(filePath, FileMode.Create))
+            {
+                encoder.Frames.Add(BitmapFrame.Create(bitmap));
+                encoder.Save(stream);
+            }
+        }
+        public static void SaveAsBmp(BitmapSource bitmapSource, string filePath)
+        {
+            var bmpEncoder = new BmpBitmapEncoder();
+            bmpEncoder.Frames.Add(BitmapFrame.Create(bitmapSource));
+
+            using (var stream = new FileStream(filePath, FileMode.Create))
+            {
+                bmpEncoder.Save(stream);
+            }
+        }
     }
 }
