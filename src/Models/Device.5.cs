@@ -1,5 +1,6 @@
 using System;
 using System.Buffers;
+using System.Collections.Concurrent;
 using System.Buffers.Binary;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -663,6 +664,7 @@ namespace DraraDor.Models
 
 
             BitmapSource = bitmap; // 直接显示
+            AddFrameToHistory(bitmap, SaveBitmapSource, IsFrameNG);
 
 
         }
@@ -893,6 +895,34 @@ namespace DraraDor.Models
 
         }
 
+
+        private readonly BlockingCollection<FrameSaveData> _saveQueue = new BlockingCollection<FrameSaveData>();
+        private Task _saveTask;
+
+        /// <summary>
+        /// 实时保存: frames are written one by one on a background task, named by time and
+        /// decode result.
+        /// </summary>
+        private void AddFrameToSaveQueue(BitmapSource bitmap, string directory, string decodeResult)
+        {
+            _saveQueue.Add(new FrameSaveData { Bitmap = bitmap, SaveDirectory = directory, Timestamp = DateTime.Now, DecodeResult = decodeResult });
+            _saveTask ??= Task.Run(() =>
+            {
+                foreach (var data in _saveQueue.GetConsumingEnumerable())
+                {
+                    try
+                    {
+                        string result = string.Concat((data.DecodeResult ?? "").Split(Path.GetInvalidFileNameChars()));
+                        string name = data.Timestamp.ToString("yyyyMMdd_HHmmss_fff") + (result == "" ? "" : "_" + result);
+                        SaveBitmapToFile(data.Bitmap, Path.Combine(data.SaveDirectory, name + (ImageFormat == "JPG" ? ".jpg" : ".bmp")));
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine("保存图像失败: " + ex.Message);
+                    }
+                }
+            });
+        }
 
         public bool IsAutoLighting
         {

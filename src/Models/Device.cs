@@ -61,6 +61,11 @@ namespace DraraDor.Models
             ClearDecodeInfoCmd = new RelayCommand(ClearDecodeInfo, CanClearDecodeInfo);
             WriteBarCodeSettingCmd = new RelayCommand(WriteBarCodeSetting, CanWriteBarCodeSetting);
             PageDialogCmd = new RelayCommand(PageDialog);
+            OpenCounDialogCmd = new RelayCommand(OpenCounDialog);
+
+            // UVC 摄像头
+            VideoDevices = new FilterInfoCollection(FilterCategory.VideoInputDevice);
+            SelectedVideoDevice = VideoDevices.Count > 0 ? VideoDevices[0] : null;
         }
         #endregion
 
@@ -296,6 +301,11 @@ namespace DraraDor.Models
                 DataContext = new SettingSensorModel { DeviceAllSettingItems = DeviceSetting, Settings = Settings },
             };
             window.ShowDialog();
+        }
+
+        private async void OpenCounDialog(object obj)
+        {
+            await MaterialDesignThemes.Wpf.DialogHost.Show(new CountDialog { DataContext = CountModel }, "MainDialogHost");
         }
 
         /// <summary>

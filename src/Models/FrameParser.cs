@@ -251,8 +251,6 @@ namespace DraraDor.Models
                             else
                             {
                                 CreateBitmap(imageBytes);
-                                System.IO.File.WriteAllText(@"E:\DeskFile\saveimg\output_hex.txt", hexBuilder.ToString());
-                                System.IO.File.WriteAllBytes(@"E:\DeskFile\saveimg\2.jpg", imageBytes);
                                 _currentState = ParseState.WaitingForDecodeInfo;
                                 _bytesRequired = 5;
                                 canContinue = true;
