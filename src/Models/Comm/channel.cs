@@ -13,7 +13,8 @@ namespace DraraDor.Models.Comm
     {
         TimeOut,
         Success,
-        Failure
+        Failure,
+        Empty//无应答
     }
 
     //通讯类型
@@ -43,6 +44,20 @@ namespace DraraDor.Models.Comm
         USB_Keyboard_UNICODE,
         USB_Keyboard_CJK,
         USB_Keyboard_And_UART,
-        USB_Keyboard_UNICODE_And_UART
+        USB_Keyboard_UNICODE_And_UART,
+
+        //扫描串口设备时按输出通道区分, 中文名和英文名随界面语言选用
+        串口,
+        SERIALPORT,
+        Camera,
+        USBKEYBOARD,
+        HID,
+        USBHID,
+        USB虚拟Com,
+        USBVIRTUALSERIALPORT,
+        HUB透传,
+        HUBTRANSMISSION,
+        UARTHID透传,
+        UARTHIDTRANSMISSION
     }
 }
