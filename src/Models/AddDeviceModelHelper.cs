@@ -216,7 +216,7 @@ namespace DraraDor.Models
                 }
                 else if (model.NetworkType == "TCP服务端")
                 {
-                    TcpClient tcpClient = new TcpClient();
+                    TcpClient tcpClient = new TcpClient(AddressFamily.InterNetwork);//IPv4, 远端地址按 "ip:port" 拆分
                     try
                     {
                         // ConnectAsync takes no token, so cancellation cannot interrupt a slow

@@ -143,7 +143,7 @@ namespace DraraDor.Models.ScanDevice
                             Console.WriteLine($"正在扫描(设备通讯类型: TcpServer, 远端Ip: {remoteIp}, 端口: {port})......");
                             try
                             {
-                                var tcpClient = new TcpClient();
+                                var tcpClient = new TcpClient(AddressFamily.InterNetwork);//IPv4, 远端地址按 "ip:port" 拆分
                                 // The connect is synchronous. A refused or unreachable port
                                 // throws, and the catch moves on to the next port.
                                 tcpClient.Connect(remoteIp, port);
