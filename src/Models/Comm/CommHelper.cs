@@ -284,5 +284,69 @@ namespace DraraDor.Models.Comm
             return reply.ToArray();
         }
         #endregion
+
+        #region 抓图
+        /// <summary>
+        /// 抓图: streams the device's images over its serial port (the link is stopped first, since
+        /// only one handle may hold the port) and hands each frame to device.ProcessFrame once the
+        /// previous one is shown, until the token is cancelled. A pending lighting mode (IsMun) or
+        /// changed sensor values stop the stream, are sent over the link, and the stream starts
+        /// again. The port is left closed.
+        /// </summary>
+        public static void GetDebugImage(CommBase comm, CancellationToken token, Device device)
+        {
+            string portName = comm.GetPortName();
+            while (!token.IsCancellationRequested)
+            {
+                comm.Stop();
+                var stream = new ImageStreamParse();
+                // 串口板 (UART) 为 115200 波特率, USB 虚拟串口为高速带流控
+                if (device.CommunicationType == "UART")
+                    stream.TTLStart(portName);
+                else
+                    stream.Start(portName);
+                try
+                {
+                    while (!token.IsCancellationRequested && !device.NeedParameterUpdate())
+                    {
+                        if (device.ExpectedFrameSize == 0)
+                        {
+                            foreach (var frame in stream.GetFrames(1))
+                                device.ProcessFrame(frame);
+                        }
+                        Thread.Sleep(5);
+                    }
+                }
+                finally
+                {
+                    stream.Stop();
+                    stream._serialPort.Write(ConstInfo.StopGrabImage, 0, ConstInfo.StopGrabImage.Length);
+                    stream._serialPort.Close();
+                }
+                if (!token.IsCancellationRequested)
+                    SendImageParameters(comm, device);
+            }
+        }
+
+        private static void SendImageParameters(CommBase comm, Device device)
+        {
+            comm.Start(out _);
+            if (device.IsMun != 0)
+            {
+                // 1 进入手动模式, 2 自动模式
+                byte[] frame = device.IsMun == 1 ? ConstInfo.InSensorSetting : ConstInfo.OutSensorSetting;
+                DeviceHelper.WriteSingleSettingValue1(device, BitConverter.ToString(frame), out _, 2000);
+                device.IsManualMode = device.IsMun == 1;
+                device.IsAutoLighting = device.IsMun == 2;
+                device.IsMun = 0;
+            }
+            if (device.IsGainChanged || device.IsExpoChanged || device.IsLumChanged)
+            {
+                DeviceHelper.SetSensor(device, true);
+                device.IsGainChanged = device.IsExpoChanged = device.IsLumChanged = false;
+            }
+            comm.Stop();
+        }
+        #endregion
     }
 }
