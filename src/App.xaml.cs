@@ -1,4 +1,5 @@
 using DraraDor.Utils.Helpers;
+using DraraDor.ViewModels;
 using DraraDor.Views;
 using System.Windows;
 
@@ -11,7 +12,7 @@ namespace DraraDor
             base.OnStartup(e);
             // 加载语言字典，再显示主窗口
             ResourceHelper.Initialize();
-            MainWindow = new MainWindow();
+            MainWindow = new MainWindow { DataContext = new MainViewModel() };
             MainWindow.Show();
         }
     }
