@@ -408,9 +408,9 @@ namespace DraraDor.ViewModels
                 }
                 else
                 {
-                    // Hex input must have an even length. Other characters are left to
-                    // HexStringToBytes.
-                    if (SendDataText.Length % 2 != 0)
+                    // Hex input must have an even length once its spaces are removed. Other
+                    // characters are left to HexStringToBytes.
+                    if (SendDataText.Replace(" ", "").Length % 2 != 0)
                     {
                         throw new Exception("非法16进制字符串");
                     }

@@ -341,7 +341,7 @@ namespace DraraDor.ViewModels
         public RelayCommand OpenScanDeviceDlgCmd { get; set; }
         /// <summary>
         /// The scan dialog stays available while a device is open only when its firmware equals
-        /// this exact string. The add dialog has no such exception.
+        /// this exact string, as does the add dialog.
         /// </summary>
         private bool CanOpenScanDeviceDlg(object obj)
         {
@@ -369,7 +369,7 @@ namespace DraraDor.ViewModels
         public RelayCommand OpenAddDeviceDlgCmd { get; set; }
         private bool CanOpenAddDeviceDlg(object obj)
         {
-            return SelectedDevice == null || !SelectedDevice.IsOpened ;
+            return SelectedDevice == null || !SelectedDevice.IsOpened || SelectedDevice.Firmware == "S系列";
         }
 
         /// <summary>
@@ -433,11 +433,13 @@ namespace DraraDor.ViewModels
         }
         /// <summary>
         /// Toggles scanning. When idle it clears the device list and starts every selected model;
-        /// when already scanning it stops all models instead. A new cancellation source is created
-        /// on each call, so the token used by the delay below belongs to this call only.
+        /// when already scanning it stops all models instead. The previous call's cancellation
+        /// source is cancelled and a new one created on each call, so a stop also ends a start
+        /// that is still waiting below.
         /// </summary>
         private async void StartStopScan(object obj)
         {
+            cancellationTokenSource?.Cancel();
             cancellationTokenSource = new CancellationTokenSource();
             CancellationToken cancellationToken = cancellationTokenSource.Token;
             if (!IsScanning)

@@ -267,20 +267,18 @@ namespace DraraDor.ViewModels
 
                 UpdateInfo += msg;
                 // Receiving is turned back on and the link closed in this order, before the busy
-                // flag is cleared.
+                // flag is cleared. The device restarts after the update, so it is left closed, as
+                // CloseDevice leaves it.
                 comm.StartRecData();
                 comm.Stop();
+                device.IsOpened = false;
+                device.CommName = device.CommName.Replace("开启", "关闭").Replace("Opened", "Closed");
 
                 MessageBox.Show(Application.Current.MainWindow, msg, ResourceHelper.FirmwareUpdateResult, MessageBoxButton.OK, MessageBoxImage.Information);
                 device.IsTestBusy = false;
                 // RelayCommand relies on CommandManager, so requery is forced here to re-enable
                 // the buttons at once.
                 CommandManager.InvalidateRequerySuggested();
-                // Restarts the port monitoring that was paused before the transfer.
-                if (comm is SerialPortComm newSer)
-                {
-                    newSer.MonitorSerialPorts();
-                }
             }
 
 

@@ -65,6 +65,7 @@ namespace DraraDor.Models.Comm
                     // prints.
                     if (anyIpe.ToString() == $"{RemoteIp}:{RemotePort}")
                     {
+                        _deviceRecBuf = buf;
                         OnReceivedData(this, buf);
                     }
                 }
@@ -94,8 +95,8 @@ namespace DraraDor.Models.Comm
         }
 
         /// <summary>
-        /// Data is taken only from _deviceRecBuf, which this class never sets, and the buffer is
-        /// cleared after each copy. Timing works as in TcpServerComm: timeout/5 polls of 5 ms each.
+        /// Data is taken only from _deviceRecBuf, which the receive loop sets to the last datagram,
+        /// and the buffer is cleared after each copy. Timing works as in TcpServerComm: timeout/5 polls of 5 ms each.
         /// </summary>
         public override int ReadBytes(ref byte[] buf, int cnt, int timeout, out string msg)
         {

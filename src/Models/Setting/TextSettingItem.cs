@@ -77,12 +77,6 @@ namespace DraraDor.Models.Setting
             return result.ToArray();
         }
 
-        public string Value
-        {
-            get => _value;
-            set => SetProperty(ref _value, value);
-        }
-
         /// <summary>
         /// Switching between hex and text rewrites the stored value in place so the field shows the
         /// same data in the other form. Null or empty values only flip the flag.
@@ -128,6 +122,16 @@ namespace DraraDor.Models.Setting
         }
 
         /// <summary>
+        /// Declared after IsHexFormat, so a settings file holds the flag before the value and
+        /// loading does not convert a hex value a second time.
+        /// </summary>
+        public string Value
+        {
+            get => _value;
+            set => SetProperty(ref _value, value);
+        }
+
+        /// <summary>
         /// Hex to display text: printable ASCII stays as is, control bytes become /NAME, and any
         /// other byte becomes /XX. For example "41 0D 0A" gives "A/CR/LF", and 0xED gives "/ED".
         /// </summary>
@@ -159,8 +163,8 @@ namespace DraraDor.Models.Setting
                     case 0x06: result.Append("/ACK"); break;
                     case 0x07: result.Append("/BEL"); break;
                     case 0x08: result.Append("/BS"); break;
-                    // 0x09 is written as /TAB; ConvertTextToHex reads /TAB back.
-                    case 0x09: result.Append("/TAB"); break;
+                    // 0x09 is written as /HT, as BarcodeSettingsParser writes it.
+                    case 0x09: result.Append("/HT"); break;
                     case 0x0A: result.Append("/LF"); break;
                     case 0x0B: result.Append("/VT"); break;
                     case 0x0C: result.Append("/FF"); break;
@@ -223,16 +227,18 @@ namespace DraraDor.Models.Setting
                         continue;
                     }
 
-                    // 提取转义序列名
-                    int end = i + 1;
-                    // The escape name only takes letters, so digit-only /XX codes give an empty
-                    // name and are rejected. Letter-only codes such as /ED still parse as hex.
-                    while (end < text.Length && char.IsLetter(text[end]))
-                        end++;
-
-                    // Letters running straight on after a code are taken as part of it, so "/CRA"
-                    // fails as an unknown code rather than meaning /CR followed by A.
-                    string escape = text.Substring(i + 1, end - i - 1);
+                    // 提取转义序列名: the names BarcodeSettingsParser writes, the longest first
+                    // (/DC1, /DEL, then /CR), else two characters read as /XX hex, so "/CRA" is
+                    // /CR followed by A and "/9B" is 0x9B.
+                    string escape = null;
+                    for (int n = Math.Min(3, text.Length - i - 1); n >= 2 && escape == null; n--)
+                    {
+                        string name = text.Substring(i + 1, n).ToUpper();
+                        if (controlChars.ContainsKey("/" + name) || name == "DEL" || n == 2)
+                            escape = name;
+                    }
+                    escape ??= text.Substring(i + 1);
+                    int end = i + 1 + escape.Length;
                     byte value;
                     switch (escape.ToUpper())
                     {
@@ -245,7 +251,7 @@ namespace DraraDor.Models.Setting
                         case "ACK": value = 0x06; break;
                         case "BEL": value = 0x07; break;
                         case "BS": value = 0x08; break;
-                        case "TAB": value = 0x09; break;
+                        case "HT": value = 0x09; break;
                         case "LF": value = 0x0A; break;
                         case "VT": value = 0x0B; break;
                         case "FF": value = 0x0C; break;
