@@ -67,10 +67,10 @@ namespace DraraDor.Views.DeviceTest
             AddUniversalView("GS1 DataBar Expanded", new GS1DataBarExpandedSettingView());
             AddUniversalView("GS1 DataBar Limited", new GS1DataBarLimitedSettingView());
             AddUniversalView("GS1 DataBar Omnidirectional", new GS1DataBarOmnidirectionalSettingView());
-            AddUniversalView("Matrix 2 of 5", new Matrix2Of5SettingView());
+            AddUniversalView("Matrix 2 of 5", new M25SettingView());
             AddUniversalView("MSI", new MSISettingView());
             AddUniversalView("Telepen", new TelepenSettingView());
-            AddUniversalView("Trioptic", new TriopticCodeSettingView());
+            AddUniversalView("Trioptic", new Code39TriopticSettingView());
             AddUniversalView("Pharmacode", new PharmacodeSettingView());
             AddUniversalView("UK Plessey", new UKPlesseySettingView());
             AddUniversalView("Composite", new CompositeSettingView());
