@@ -26,6 +26,8 @@ namespace DraraDor.Views.Dialogs
         public GenerateQRCodeDialog()
         {
             InitializeComponent();
+            // 树节点取自对话框显示的 DeviceSetting
+            DataContextChanged += (s, e) => treeView.ItemsSource = e.NewValue is DeviceSetting ds ? TreeMode.FromSettingItems(ds.AllSettingItems) : null;
         }
 
         /// <summary>

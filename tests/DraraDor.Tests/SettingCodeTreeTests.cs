@@ -1,0 +1,34 @@
+using DraraDor.Models.Setting;
+using System.Linq;
+using Xunit;
+
+namespace DraraDor.Tests
+{
+    public class SettingCodeTreeTests
+    {
+        [Fact]
+        public void FromSettingItems_ListsCodeItemsOnceAndTheNamesGenerateQrKnows()
+        {
+            var baud = new ComboBoxSettingItem { Name = "波特率", Command = "0x10" };
+            var items = new SettingItemBase[]
+            {
+                baud,
+                new NumberSettingItem { Name = "一维码全局最大长度", Command = "1A2B" },
+                new NumberSettingItem { Name = "一维码全局最大长度", Command = "1A2B" },
+                new TextSettingItem { Name = "DFM0" },
+                new ButtonSettingItem { Name = "复位" },
+                null,
+            };
+
+            var tree = TreeMode.FromSettingItems(items);
+
+            Assert.Equal(3, tree.Count);
+            Assert.Equal(new[] { ("波特率", "0x10"), ("一维码全局最大长度", "1A2B") },
+                tree[0].SettingItems.Select(s => (s.Name, s.Command)));
+            Assert.Equal(new[] { "串口设置", "条码长度输出", "蜂鸣器控制", "超时时间", "前后缀设置", "降功耗模式", "HID键盘配置" },
+                tree[1].SettingItems.Select(s => s.Name));
+            Assert.Equal(new[] { "恢复出厂设置", "复位", "保存为用户默认配置", "恢复为用户默认配置", "UVC模式", "BOOT模式" },
+                tree[2].SettingItems.Select(s => s.Name));
+        }
+    }
+}
