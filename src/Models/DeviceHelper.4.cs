@@ -1317,12 +1317,12 @@ cmdGroup.Add(0x00);
             else
             if (name == "保存为用户默认配置")
             {
-                return GetQrCode(device.ReSet.Command.Replace("-", " "));
+                return GetQrCode(device.SaveUserSetting.Command.Replace("-", " "));
             }
             else
             if (name == "恢复为用户默认配置")
             {
-                return GetQrCode(device.ReSet.Command.Replace("-", " "));
+                return GetQrCode(device.RestoreUserSetting.Command.Replace("-", " "));
             }
             else
             if (name == "UVC模式")
