@@ -1,6 +1,7 @@
 using DraraDor.Models.Setting;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace DraraDor.Models
@@ -504,6 +505,26 @@ namespace DraraDor.Models
             }
 
             return tlv;
+        }
+
+        /// <summary>
+        /// 配置块的 TLV 记录: 标签 1 字节, 长度 1 字节 (标签 0x0E 的值为 903 或 924 字节, 长度 2 字节, 低位在前), 值.
+        /// settingName 为两位大写十六进制的标签, 如 "0B"; 记录不完整时就此结束
+        /// </summary>
+        private static List<(string settingName, int setingLengh, byte[] settingValue)> ParseTlvDatas(byte[] tlvData)
+        {
+            var records = new List<(string settingName, int setingLengh, byte[] settingValue)>();
+            int i = 0;
+            while (i + 2 <= tlvData.Length)
+            {
+                byte tag = tlvData[i++];
+                int length = tlvData[i++];
+                if (tag == 0x0E && i < tlvData.Length) length |= tlvData[i++] << 8;
+                if (i + length > tlvData.Length) break;
+                records.Add((tag.ToString("X2"), length, tlvData.Skip(i).Take(length).ToArray()));
+                i += length;
+            }
+            return records;
         }
 
         private static string ByteArrayToString(byte[] arr)

@@ -53,10 +53,16 @@ namespace DraraDor.Models
                 // of the reply.
                 device.Comm.ClearBuffer();
                 //从设备成功后读取内容流程
-                int receivedDataHandleDelegate(int receivedLen, byte[] receivedBytes)
+                void receivedDataHandleDelegate(object sender, byte[] receivedBytes)
                 {
-                    recBuff.AddRange(receivedBytes);
-                    return 0;
+                    lock (recBuff) recBuff.AddRange(receivedBytes);
+                    autoResetWait.Set();
+                }
+                // 清空 recBuff 后发送, 在 cmdTimeOut 内等待一帧完整应答; 超时返回 false, reply 为 null
+                bool ProcessMessage(byte[] cmd, out byte[] reply)
+                {
+                    reply = SendWait(device.Comm, cmd, recBuff, autoResetWait, cmdTimeOut, CompleteFrame);
+                    return reply != null;
                 }
                 
                 recBuff = new List<byte>();
@@ -160,11 +166,11 @@ namespace DraraDor.Models
 
                 device.Version = versionString;
                 //读取设备配置
-                ProcessMessage(ConstInfo.GetAllSetting);
+                ProcessMessage(ConstInfo.GetAllSetting, out _);
                 var rebetCount = 5;
                 do
                 {
-                    ProcessMessage(ConstInfo.GetAllSetting);
+                    ProcessMessage(ConstInfo.GetAllSetting, out _);
                     rebetCount--;
                 }
                 while (rebetCount > 0 && recBuff.Count == 0);

@@ -1,8 +1,13 @@
+using DraraDor.Models.Comm;
+using DraraDor.Models.Setting;
+using DraraDor.Utils.Builder;
 using DraraDor.Utils.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Text;
+using System.Threading;
 
 namespace DraraDor.Models
 {
@@ -20,6 +25,7 @@ namespace DraraDor.Models
             try
             {
                 List<byte> recBuff = new List<byte>();
+                device.Comm.ReceivedData += CommBase_ReceivedData;
                 if (device.Version.Contains("SX10"))
                 {
                     // OldValue is set before sending, so it records the value being written, not a
@@ -152,8 +158,6 @@ namespace DraraDor.Models
                 sendList1.Add(0x03);
                 CommRecvData(sendList1.ToArray(), out string strData1, ref device);
 
-                // Unsubscribing here does no harm even though this method never subscribed,
-                // because removing a handler that is not attached does nothing.
                 device.Comm.ReceivedData -= CommBase_ReceivedData;
                 result = true;
             }
@@ -235,6 +239,74 @@ namespace DraraDor.Models
             catch { }
 
             return result;
+        }
+
+        /// <summary>
+        /// CommRecvData 等待的接收缓冲, 由 CommBase_ReceivedData 填入
+        /// </summary>
+        static readonly List<byte> commRecvBuff = new List<byte>();
+        static readonly AutoResetEvent commRecvEvent = new AutoResetEvent(false);
+
+        /// <summary>
+        /// GetSensor、SetCmd 等订阅的接收处理: 收到的数据放入 CommRecvData 等待的缓冲
+        /// </summary>
+        static void CommBase_ReceivedData(object sender, byte[] bytes)
+        {
+            lock (commRecvBuff) commRecvBuff.AddRange(bytes);
+            commRecvEvent.Set();
+        }
+
+        /// <summary>
+        /// 发送一帧并在 timeOut 毫秒内等待一帧完整应答; 超时返回 false, datas 为 null
+        /// </summary>
+        static bool CommRecvData(byte[] cmd, out byte[] datas, ref Device device, int timeOut = 2000)
+        {
+            datas = SendWait(device.Comm, cmd, commRecvBuff, commRecvEvent, timeOut, CompleteFrame);
+            return datas != null;
+        }
+
+        /// <summary>
+        /// 同上, 应答为 "02-01-01-..." 十六进制文本
+        /// </summary>
+        static bool CommRecvData(byte[] cmd, out string strData, ref Device device, int timeOut = 2000)
+        {
+            var received = CommRecvData(cmd, out byte[] datas, ref device, timeOut);
+            strData = received ? BitConverter.ToString(datas) : null;
+            return received;
+        }
+
+        /// <summary>
+        /// 清空接收缓冲后发送 cmd, 在 timeOut 毫秒内等待 complete 从缓冲中取出一条完整应答; 超时或发送失败返回 null.
+        /// 缓冲由接收线程填入, 每次填入后 received 置位
+        /// </summary>
+        static byte[] SendWait(CommBase comm, byte[] cmd, List<byte> buff, AutoResetEvent received, int timeOut, Func<List<byte>, byte[]> complete)
+        {
+            lock (buff) buff.Clear();
+            received.Reset();
+            if (comm.WriteBytes(cmd, cmd.Length, out _) != 0) return null;
+            var watch = Stopwatch.StartNew();
+            while (true)
+            {
+                lock (buff)
+                {
+                    var reply = complete(buff);
+                    if (reply != null) return reply;
+                }
+                var left = timeOut - watch.ElapsedMilliseconds;
+                if (left <= 0) return null;
+                received.WaitOne((int)left);
+            }
+        }
+
+        /// <summary>
+        /// 缓冲中的第一帧: 自第一个 STX 起, LEN (第 3、4 字节, 低位在前) 给出总长 LEN+7; 未收全时返回 null
+        /// </summary>
+        static byte[] CompleteFrame(List<byte> buff)
+        {
+            int start = buff.IndexOf(0x02);
+            if (start < 0 || buff.Count < start + 5) return null;
+            int total = (buff[start + 3] | buff[start + 4] << 8) + 7;
+            return buff.Count >= start + total ? buff.GetRange(start, total).ToArray() : null;
         }
     }
 }
