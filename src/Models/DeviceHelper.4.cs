@@ -178,23 +178,9 @@ namespace DraraDor.Models
 
 
         /// <summary>
-        /// 生成二维码
+        /// 前后缀文本转字节: "/CR" 等记号转为控制字符, 其余字符各取一个字节
         /// </summary>
-        public static Bitmap generateQR(this DeviceSetting device, string name)
-        {
-            // Same parsing rule as in PageGenerateQr: "0x"-prefixed hex gives one byte, and
-            // anything else gives 0.
-            byte CommandHandle(string command)
-            {
-                if (command.StartsWith("0x"))
-                {
-                    return Convert.ToByte(command, 16);
-                }
-
-                return 0;
-            }
-
-            byte[] StringToByteArray(string str)
+        static byte[] StringToByteArray(string str)
             {
                 // Token lookup ignores case, so "/cr" and "/CR" both map to the same byte.
                 var dict = new Dictionary<string, byte>(StringComparer.OrdinalIgnoreCase)
@@ -261,6 +247,32 @@ namespace DraraDor.Models
                 }
 
                 return result.ToArray();
+            }
+
+        /// <summary>
+        /// 生成二维码
+        /// </summary>
+        public static Bitmap generateQR(this DeviceSetting device, string name)
+        {
+            var code = GetSettingCode(device, name);
+            return code == null ? null : GetQrCode(code);
+        }
+
+        /// <summary>
+        /// 一项或一组设置的设置码: 以空格分隔的十六进制帧, 生成二维码和写入设备共用
+        /// </summary>
+        public static string GetSettingCode(this DeviceSetting device, string name)
+        {
+            // Same parsing rule as in PageGenerateQr: "0x"-prefixed hex gives one byte, and
+            // anything else gives 0.
+            byte CommandHandle(string command)
+            {
+                if (command.StartsWith("0x"))
+                {
+                    return Convert.ToByte(command, 16);
+                }
+
+                return 0;
             }
 
 
@@ -418,7 +430,7 @@ namespace DraraDor.Models
                             AllCode.Clear();
                             cmdGroup.Clear();
 
-                            return GetQrCode(bezeichner);
+                            return bezeichner;
 
 
 
@@ -456,7 +468,7 @@ namespace DraraDor.Models
                             AllCode.Clear();
                             cmdGroup.Clear();
 
-                            return GetQrCode(bezeichner);
+                            return bezeichner;
 
 
                         }
@@ -490,7 +502,7 @@ namespace DraraDor.Models
                             AllCode.Clear();
                             cmdGroup.Clear();
 
-                            return GetQrCode(bezeichner);
+                            return bezeichner;
 
 
                         }
@@ -522,7 +534,7 @@ namespace DraraDor.Models
                             AllCode.Clear();
                             cmdGroup.Clear();
 
-                            return GetQrCode(bezeichner);
+                            return bezeichner;
                            
 
 
@@ -563,7 +575,7 @@ cmdGroup.Add(ConstInfo.ETX);
                         AllCode.Clear();
                         cmdGroup.Clear();
 
-                        return GetQrCode(bezeichner);
+                        return bezeichner;
 
                     }
                 else
@@ -624,7 +636,7 @@ cmdGroup.Add(ConstInfo.ETX);
                     AllCode.Clear();
                     cmdGroup.Clear();
 
-                    return GetQrCode(bezeichner);
+                    return bezeichner;
 
                 }
                 else
@@ -691,7 +703,7 @@ cmdGroup.Add(ConstInfo.ETX);
                     AllCode.Clear();
                     cmdGroup.Clear();
 
-                    return GetQrCode(bezeichner);
+                    return bezeichner;
 
                 }
                 else
@@ -727,7 +739,7 @@ cmdGroup.Add(ConstInfo.ETX);
                     AllCode.Clear();
                     cmdGroup.Clear();
 
-                    return GetQrCode(bezeichner);
+                    return bezeichner;
 
                 }
                 else
@@ -854,7 +866,7 @@ cmdGroup.Add(0x00);
                     AllCode.Clear();
                     cmdGroup.Clear();
 
-                    return GetQrCode(bezeichner);
+                    return bezeichner;
                 }
                 else
                    if (name == "降功耗模式")
@@ -890,7 +902,7 @@ cmdGroup.Add(0x00);
                     AllCode.Clear();
                     tempCmd.Clear();
 
-                    return GetQrCode(bezeichner);
+                    return bezeichner;
 
 
                 }
@@ -1294,7 +1306,7 @@ cmdGroup.Add(0x00);
                     AllCode.Clear();
                     tempCommand.Clear();
 
-                    return GetQrCode(bezeichner);
+                    return bezeichner;
 
                 }
 
@@ -1307,32 +1319,32 @@ cmdGroup.Add(0x00);
             // be a complete hex frame.
             if (name == "恢复出厂设置")
             {
-                return GetQrCode(device.RestoreFactoryDefault.Command.Replace("-", " "));
+                return device.RestoreFactoryDefault.Command.Replace("-", " ");
             }
             else
             if (name == "复位")
             {
-                return GetQrCode(device.ReSet.Command.Replace("-", " "));
+                return device.ReSet.Command.Replace("-", " ");
             }
             else
             if (name == "保存为用户默认配置")
             {
-                return GetQrCode(device.SaveUserSetting.Command.Replace("-", " "));
+                return device.SaveUserSetting.Command.Replace("-", " ");
             }
             else
             if (name == "恢复为用户默认配置")
             {
-                return GetQrCode(device.RestoreUserSetting.Command.Replace("-", " "));
+                return device.RestoreUserSetting.Command.Replace("-", " ");
             }
             else
             if (name == "UVC模式")
             {
-                return GetQrCode(device.ToUVC.Command.Replace("-", " "));
+                return device.ToUVC.Command.Replace("-", " ");
             }
             else
             if (name == "BOOT模式")
             {
-                return GetQrCode(device.ToBoot.Command.Replace("-", " "));
+                return device.ToBoot.Command.Replace("-", " ");
             }
 
 
@@ -1343,7 +1355,7 @@ cmdGroup.Add(0x00);
 
 
             // An unknown name, or one whose branches did not match, yields null. Callers must
-            // handle a missing image.
+            // handle a missing code.
             return null;
 
         }
