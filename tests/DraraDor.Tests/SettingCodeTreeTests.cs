@@ -1,3 +1,4 @@
+using DraraDor.Models;
 using DraraDor.Models.Setting;
 using System.Linq;
 using Xunit;
@@ -29,6 +30,17 @@ namespace DraraDor.Tests
                 tree[1].SettingItems.Select(s => s.Name));
             Assert.Equal(new[] { "恢复出厂设置", "复位", "保存为用户默认配置", "恢复为用户默认配置", "UVC模式", "BOOT模式" },
                 tree[2].SettingItems.Select(s => s.Name));
+        }
+
+        [Fact]
+        public void GetSettingCode_GivesTheUserDefaultActionsTheirOwnFrames()
+        {
+            var setting = new DeviceSetting().InitSettingItems();
+
+            // Saving or restoring the user default must not send the reset frame.
+            Assert.Equal(setting.SaveUserSetting.Command.Replace("-", " "), setting.GetSettingCode("保存为用户默认配置"));
+            Assert.Equal(setting.RestoreUserSetting.Command.Replace("-", " "), setting.GetSettingCode("恢复为用户默认配置"));
+            Assert.NotEqual(setting.GetSettingCode("复位"), setting.GetSettingCode("恢复为用户默认配置"));
         }
     }
 }

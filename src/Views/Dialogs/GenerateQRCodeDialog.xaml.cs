@@ -155,6 +155,7 @@ namespace DraraDor.Views.Dialogs
 
         private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
+            Close();
         }
     }
 }
