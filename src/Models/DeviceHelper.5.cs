@@ -496,8 +496,7 @@ namespace DraraDor.Models
                     if (isTemp)
                     {
                         // 旧协议指令 STX 文本 ETX, 应答 STX 回显 ACK ETX; 不在配置模式时应答 NAK, 则进入配置模式 (P999999) 再发, 之后退出
-                        byte[] Legacy(string cmd) => SendWait(device.Comm,
-                            new[] { ConstInfo.STX }.Concat(Encoding.ASCII.GetBytes(cmd)).Append(ConstInfo.ETX).ToArray(), commRecvBuff, commRecvEvent,
+                        byte[] Legacy(string cmd) => SendWait(device.Comm, CommHelper.GetCmdBytes(cmd), commRecvBuff, commRecvEvent,
                             device.TestCmdTimeOut, b => b.Contains(ConstInfo.NAK) || b.Count > 0 && b[b.Count - 1] == ConstInfo.ETX ? b.ToArray() : null);
                         var ack = Legacy(ConstInfo.TempSaveSettingCmd);
                         if (ack != null && ack.Contains(ConstInfo.NAK))
