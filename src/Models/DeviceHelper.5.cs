@@ -310,7 +310,7 @@ namespace DraraDor.Models
         }
 
         /// <summary>
-        /// 发送一条以 "-" 分隔的十六进制帧 (如 ConstInfo.InSensorSetting 的文本, 按钮项的 Command), output 为应答文本.
+        /// 发送一条以 "-" 分隔的十六进制帧 (如 "02-01-01-04-00-00-94-00-01-91-03", 按钮项的 Command), output 为应答文本.
         /// 收到应答且状态字节为 0 时返回 true
         /// </summary>
         public static bool WriteSingleSettingValue1(this Device device, string command, out string output, int timeOut = 200)

@@ -335,7 +335,7 @@ namespace DraraDor.Models.Comm
             {
                 // 1 进入手动模式, 2 自动模式
                 byte[] frame = device.IsMun == 1 ? ConstInfo.InSensorSetting : ConstInfo.OutSensorSetting;
-                DeviceHelper.WriteSingleSettingValue1(device, BitConverter.ToString(frame), out _, 2000);
+                DeviceHelper.WriteSingleByteCommandNoStartByte(device, frame, out _, 2000);
                 device.IsManualMode = device.IsMun == 1;
                 device.IsAutoLighting = device.IsMun == 2;
                 device.IsMun = 0;
