@@ -257,12 +257,12 @@ namespace DraraDor.Models
         }
 
         /// <summary>
-        /// 发送一帧并在 timeOut 毫秒内等待一帧完整应答; 超时返回 false, datas 为 null
+        /// 发送一帧并在 timeOut 毫秒内等待一帧完整应答; 超时返回 false, datas 为空
         /// </summary>
         static bool CommRecvData(byte[] cmd, out byte[] datas, ref Device device, int timeOut = 2000)
         {
-            datas = SendWait(device.Comm, cmd, commRecvBuff, commRecvEvent, timeOut, CompleteFrame);
-            return datas != null;
+            datas = SendWait(device.Comm, cmd, commRecvBuff, commRecvEvent, timeOut, CompleteFrame) ?? new byte[0];
+            return datas.Length > 0;
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace DraraDor.Models
         static bool CommRecvData(byte[] cmd, out string strData, ref Device device, int timeOut = 2000)
         {
             var received = CommRecvData(cmd, out byte[] datas, ref device, timeOut);
-            strData = received ? BitConverter.ToString(datas) : null;
+            strData = BitConverter.ToString(datas);
             return received;
         }
 

@@ -90,6 +90,16 @@ namespace DraraDor.Tests
         }
 
         [Fact]
+        public void GetSensor_WithoutAReplyKeepsTheValuesAndReturnsTrue()
+        {
+            _scanner.Stop();
+            _device.DeviceSetting.Expo.Value = 77;
+
+            Assert.True(DeviceHelper.GetSensor(_device, false, 2000));
+            Assert.Equal(77, _device.DeviceSetting.Expo.Value);
+        }
+
+        [Fact]
         public void WriteSingleSettingValue1_ReturnsTheReplyAndFailsOnABadStatus()
         {
             Assert.True(DeviceHelper.WriteSingleSettingValue1(_device, "02-01-01-04-00-00-94-00-00-90-03", out string reply, 2000));
