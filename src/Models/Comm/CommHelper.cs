@@ -300,13 +300,13 @@ namespace DraraDor.Models.Comm
             {
                 comm.Stop();
                 var stream = new ImageStreamParse();
-                // 串口板 (UART) 为 115200 波特率, USB 虚拟串口为高速带流控
-                if (device.CommunicationType == "UART")
-                    stream.TTLStart(portName);
-                else
-                    stream.Start(portName);
                 try
                 {
+                    // 串口板 (UART) 为 115200 波特率, USB 虚拟串口为高速带流控
+                    if (device.CommunicationType == "UART")
+                        stream.TTLStart(portName);
+                    else
+                        stream.Start(portName);
                     while (!token.IsCancellationRequested && !device.NeedParameterUpdate())
                     {
                         if (device.ExpectedFrameSize == 0)
@@ -319,9 +319,13 @@ namespace DraraDor.Models.Comm
                 }
                 finally
                 {
-                    stream.Stop();
-                    stream._serialPort.Write(ConstInfo.StopGrabImage, 0, ConstInfo.StopGrabImage.Length);
-                    stream._serialPort.Close();
+                    // 串口已打开 (CanWrite) 时, 启动失败也停止抓图并关闭串口
+                    if (stream._serialPort?.CanWrite == true)
+                    {
+                        stream.Stop();
+                        stream._serialPort.Write(ConstInfo.StopGrabImage, 0, ConstInfo.StopGrabImage.Length);
+                        stream._serialPort.Close();
+                    }
                 }
                 if (!token.IsCancellationRequested)
                     SendImageParameters(comm, device);
