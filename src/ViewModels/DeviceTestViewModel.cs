@@ -501,6 +501,8 @@ namespace DraraDor.ViewModels
                         // Name, so two models with the same name would both count as handled.
                         foreach (var scanModel in selectedModels.Where(model => !modelName.Contains(model.Name)))
                         {
+                            // 停止扫描后不再开始余下的模型
+                            if (cancellationToken.IsCancellationRequested) break;
                             Console.WriteLine("执行其他");
                             Console.WriteLine("scanModel.Name:" + scanModel.Name);
                             scanModel.Start();
@@ -510,9 +512,9 @@ namespace DraraDor.ViewModels
                     // InitScanModels uses them to preselect the same ports and addresses.
                     ScanSerialPortSetting.SelectedNames = ScanSerialPortModels.Where(model => model.IsSelected).Select(model => model.Name).ToList();
                     ScanNetWorkSetting.SelectedNames = ScanNetWorkModels.Where(model => model.IsSelected).Select(model => model.Name).ToList();
-                    // This is set here as well as by ScanModel_PropertyChanged. If nothing is
-                    // selected, the branch is skipped and IsScanning stays false.
-                    IsScanning = true;
+                    // Start returns when its scan ends, so by now the models tell whether any still
+                    // scans, as ScanModel_PropertyChanged does.
+                    IsScanning = AllScanModels.Exists(x => x.IsScanning);
                 }
 
             }
