@@ -7,26 +7,18 @@ namespace RJCP.IO.Ports
 {
     public enum Parity
     {
-        None,
-        Odd,
-        Even,
-        Mark,
-        Space
+        None
     }
 
     public enum StopBits
     {
-        One,
-        One5,
-        Two
+        One
     }
 
     public enum Handshake
     {
         None,
-        XOn,
-        Rts,
-        RtsXOn
+        Rts
     }
 
     public class SerialDataReceivedEventArgs : EventArgs
@@ -43,7 +35,7 @@ namespace RJCP.IO.Ports
 
         public SerialPortStream(string port, int baud, int data, Parity parity, StopBits stopbits)
         {
-            _port = new System.IO.Ports.SerialPort(port, baud, ToSystem(parity), data, ToSystem(stopbits));
+            _port = new System.IO.Ports.SerialPort(port, baud, System.IO.Ports.Parity.None, data, System.IO.Ports.StopBits.One);
             _port.DataReceived += (sender, e) => DataReceived?.Invoke(this, new SerialDataReceivedEventArgs());
         }
 
@@ -69,20 +61,17 @@ namespace RJCP.IO.Ports
         /// </summary>
         public int ReadBufferSize
         {
-            get { return _port.ReadBufferSize; }
             set { _port.ReadBufferSize = value; }
         }
 
         public int WriteBufferSize
         {
-            get { return _port.WriteBufferSize; }
             set { _port.WriteBufferSize = value; }
         }
 
         public Handshake Handshake
         {
-            get { return FromSystem(_port.Handshake); }
-            set { _port.Handshake = ToSystem(value); }
+            set { _port.Handshake = value == Handshake.Rts ? System.IO.Ports.Handshake.RequestToSend : System.IO.Ports.Handshake.None; }
         }
 
         public int BytesToRead
@@ -103,11 +92,6 @@ namespace RJCP.IO.Ports
         public override bool CanSeek
         {
             get { return false; }
-        }
-
-        public override bool CanTimeout
-        {
-            get { return true; }
         }
 
         public override long Length
@@ -183,50 +167,6 @@ namespace RJCP.IO.Ports
                 _port.Dispose();
             }
             base.Dispose(disposing);
-        }
-
-        private static System.IO.Ports.Parity ToSystem(Parity parity)
-        {
-            switch (parity)
-            {
-                case Parity.Odd: return System.IO.Ports.Parity.Odd;
-                case Parity.Even: return System.IO.Ports.Parity.Even;
-                case Parity.Mark: return System.IO.Ports.Parity.Mark;
-                case Parity.Space: return System.IO.Ports.Parity.Space;
-                default: return System.IO.Ports.Parity.None;
-            }
-        }
-
-        private static System.IO.Ports.StopBits ToSystem(StopBits stopBits)
-        {
-            switch (stopBits)
-            {
-                case StopBits.One5: return System.IO.Ports.StopBits.OnePointFive;
-                case StopBits.Two: return System.IO.Ports.StopBits.Two;
-                default: return System.IO.Ports.StopBits.One;
-            }
-        }
-
-        private static System.IO.Ports.Handshake ToSystem(Handshake handshake)
-        {
-            switch (handshake)
-            {
-                case Handshake.XOn: return System.IO.Ports.Handshake.XOnXOff;
-                case Handshake.Rts: return System.IO.Ports.Handshake.RequestToSend;
-                case Handshake.RtsXOn: return System.IO.Ports.Handshake.RequestToSendXOnXOff;
-                default: return System.IO.Ports.Handshake.None;
-            }
-        }
-
-        private static Handshake FromSystem(System.IO.Ports.Handshake handshake)
-        {
-            switch (handshake)
-            {
-                case System.IO.Ports.Handshake.XOnXOff: return Handshake.XOn;
-                case System.IO.Ports.Handshake.RequestToSend: return Handshake.Rts;
-                case System.IO.Ports.Handshake.RequestToSendXOnXOff: return Handshake.RtsXOn;
-                default: return Handshake.None;
-            }
         }
     }
 }
