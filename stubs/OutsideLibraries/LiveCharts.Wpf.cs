@@ -342,7 +342,7 @@ namespace LiveCharts.Wpf
                 {
                     if (Charting.TryMap(values[i], i, out double x, out double y))
                     {
-                        points.Add(new KeyValuePair<ColumnSeries, ChartPoint>(series, new ChartPoint(values[i], i, x, y)));
+                        points.Add(new KeyValuePair<ColumnSeries, ChartPoint>(series, new ChartPoint(values[i], x, y)));
                     }
                 }
             }

@@ -15,8 +15,6 @@ namespace LiveCharts
     /// </summary>
     public interface ISeriesView
     {
-        string Title { get; }
-
         IChartValues Values { get; }
     }
 
@@ -40,10 +38,9 @@ namespace LiveCharts
     /// </summary>
     public class ChartPoint
     {
-        internal ChartPoint(object instance, int key, double x, double y)
+        internal ChartPoint(object instance, double x, double y)
         {
             Instance = instance;
-            Key = key;
             X = x;
             Y = y;
         }
@@ -53,11 +50,6 @@ namespace LiveCharts
         /// </summary>
         public object Instance { get; }
 
-        /// <summary>
-        /// Its index in Values.
-        /// </summary>
-        public int Key { get; }
-
         public double X { get; }
 
         public double Y { get; }
@@ -65,8 +57,7 @@ namespace LiveCharts
 
     /// <summary>
     /// The mappers by value type: Charting.For&lt;ChartData&gt;(Mappers.Xy&lt;ChartData&gt;().X(...).Y(...)).
-    /// A value with no mapper for its type (or a base type) is plotted at X = its index and
-    /// Y = the value itself when it is a number; any other value is left out.
+    /// A value with no mapper for its type is left out.
     /// </summary>
     public static class Charting
     {
@@ -84,26 +75,15 @@ namespace LiveCharts
         {
             x = index;
             y = 0;
-            if (value == null)
-            {
-                return false;
-            }
+            IPointMapper mapper = null;
             lock (MappersByType)
             {
-                for (Type type = value.GetType(); type != null; type = type.BaseType)
+                if (value == null || !MappersByType.TryGetValue(value.GetType(), out mapper))
                 {
-                    if (MappersByType.TryGetValue(type, out IPointMapper mapper))
-                    {
-                        return mapper.Map(value, index, out x, out y);
-                    }
+                    return false;
                 }
             }
-            if (value is IConvertible && !(value is string) && !(value is bool))
-            {
-                y = Convert.ToDouble(value);
-                return true;
-            }
-            return false;
+            return mapper.Map(value, index, out x, out y);
         }
     }
 }
