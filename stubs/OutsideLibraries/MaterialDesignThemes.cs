@@ -34,16 +34,13 @@ namespace MaterialDesignThemes.Wpf
             nameof(Identifier), typeof(string), typeof(DialogHost), new PropertyMetadata(null, OnIdentifierChanged));
 
         public static readonly DependencyProperty IsOpenProperty = DependencyProperty.Register(
-            nameof(IsOpen), typeof(bool), typeof(DialogHost),
-            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnIsOpenChanged));
+            nameof(IsOpen), typeof(bool), typeof(DialogHost), new PropertyMetadata(false));
 
         public static readonly DependencyProperty DialogContentProperty = DependencyProperty.Register(
             nameof(DialogContent), typeof(object), typeof(DialogHost), new PropertyMetadata(null));
 
         // A copy of Identifier that the static methods can read from any thread.
         private volatile string _identifier;
-        private bool _restoreDialogContent;
-        private object _dialogContentBeforeShow;
 
         static DialogHost()
         {
@@ -82,13 +79,11 @@ namespace MaterialDesignThemes.Wpf
         public bool IsOpen
         {
             get { return (bool)GetValue(IsOpenProperty); }
-            set { SetValue(IsOpenProperty, value); }
         }
 
         public object DialogContent
         {
             get { return GetValue(DialogContentProperty); }
-            set { SetValue(DialogContentProperty, value); }
         }
 
         /// <summary>
@@ -133,10 +128,10 @@ namespace MaterialDesignThemes.Wpf
             {
                 throw new InvalidOperationException("The DialogHost is already open.");
             }
-            _dialogContentBeforeShow = DialogContent;
-            _restoreDialogContent = true;
+            CurrentSession = new DialogSession(this);
             SetCurrentValue(DialogContentProperty, content);
             SetCurrentValue(IsOpenProperty, true);
+            Dispatcher.BeginInvoke(DispatcherPriority.Input, new Action(FocusDialog));
             return CurrentSession.Task;
         }
 
@@ -148,12 +143,7 @@ namespace MaterialDesignThemes.Wpf
             }
             CurrentSession = null;
             SetCurrentValue(IsOpenProperty, false);
-            if (_restoreDialogContent)
-            {
-                SetCurrentValue(DialogContentProperty, _dialogContentBeforeShow);
-                _dialogContentBeforeShow = null;
-                _restoreDialogContent = false;
-            }
+            SetCurrentValue(DialogContentProperty, null);
         }
 
         private static DialogHost FindHost(object dialogIdentifier)
@@ -177,25 +167,6 @@ namespace MaterialDesignThemes.Wpf
         private static void OnIdentifierChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ((DialogHost)d)._identifier = (string)e.NewValue;
-        }
-
-        // IsOpen set to true from outside (a binding, say) opens a session on DialogContent;
-        // set to false, it closes the open session with a null parameter.
-        private static void OnIsOpenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            var host = (DialogHost)d;
-            if ((bool)e.NewValue)
-            {
-                if (host.CurrentSession == null)
-                {
-                    host.CurrentSession = new DialogSession(host);
-                }
-                host.Dispatcher.BeginInvoke(DispatcherPriority.Input, new Action(host.FocusDialog));
-            }
-            else
-            {
-                host.CurrentSession?.Close(null);
-            }
         }
 
         private void FocusDialog()
