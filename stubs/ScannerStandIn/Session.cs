@@ -137,8 +137,9 @@ namespace ScannerStandIn
             Consume(len + 7);
             var request = Frame.Parse(bytes);
             var reply = _scanner.Frames.Handle(request, this);
-            Send(reply.Bytes);
+            // Logged before it is sent, so a caller that has the reply finds the line in the log.
             _scanner.Write($"{Name}: {request} -> {reply.Summary}, {reply.Bytes.Length} bytes");
+            Send(reply.Bytes);
             switch (reply.Effect)
             {
                 case FrameEffect.StartImageStream: StartImageStream(); break;
@@ -205,8 +206,8 @@ namespace ScannerStandIn
         {
             if (text.Trim().Length == 0) return;
             byte[] reply = _scanner.Legacy.Handle(text, this, out string summary);
-            Send(reply);
             _scanner.Write($"{Name}: \"{text.Trim()}\" -> {summary}");
+            Send(reply);
         }
 
         private void Consume(int n) => _buf.RemoveRange(0, n);
