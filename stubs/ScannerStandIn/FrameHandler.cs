@@ -18,7 +18,7 @@ namespace ScannerStandIn
     public sealed class Frame
     {
         public const byte STX = 0x02, ETX = 0x03, VER = 0x01;
-        public byte Seq, Ver, Cla, Ins, Pid, P0;
+        public byte Seq, Cla, Ins, Pid, P0;
         public byte[] Data = Array.Empty<byte>();
         public bool BccOk;
 
@@ -48,7 +48,7 @@ namespace ScannerStandIn
         {
             return new Frame
             {
-                Seq = f[1], Ver = f[2], Cla = f[5], Ins = f[6], Pid = f[7], P0 = f[8],
+                Seq = f[1], Cla = f[5], Ins = f[6], Pid = f[7], P0 = f[8],
                 Data = f.Skip(9).Take(f.Length - 11).ToArray(),
                 BccOk = Bcc(f, 1, f.Length - 2) == f[f.Length - 2],
             };
@@ -292,7 +292,7 @@ namespace ScannerStandIn
         {
             var tags = _s.ConfigTags.Where(kv => kv.Key != 0x00 && kv.Key != 0x0E && kv.Value.Length <= 255)
                                     .Select(kv => kv.Key).ToList();
-            if (_s.IncludeAffixesInAllSettings) tags.Add(0x0E);
+            tags.Add(0x0E);
             var body = new List<byte>();
             foreach (byte tag in tags.OrderBy(t => t))
             {

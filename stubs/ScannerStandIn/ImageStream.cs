@@ -22,14 +22,13 @@ namespace ScannerStandIn
             public int FrameNumber, Width, Height, DecodeTimeMs;
             public string DecodeResult;   // null for an NG frame
             public short[] Corners;        // LT.x LT.y RT.x RT.y RB.x RB.y LB.x LB.y, or null
-            public bool IsEndFrame;
         }
 
         /// <summary>Builds frame <paramref name="frameNumber"/> (from 1) from the state; the state's decode counter advances on a good frame.</summary>
         public static byte[] BuildFrame(ScannerState state, int frameNumber, bool isEndFrame, out FrameInfo info)
         {
             int w = Math.Clamp(state.ImageWidth, 1, 4096), h = Math.Clamp(state.ImageHeight, 1, 4096);
-            info = new FrameInfo { FrameNumber = frameNumber, Width = w, Height = h, IsEndFrame = isEndFrame };
+            info = new FrameInfo { FrameNumber = frameNumber, Width = w, Height = h };
             var pixels = new byte[w * h];
             for (int y = 0; y < h; y++)
                 for (int x = 0; x < w; x++)

@@ -4,7 +4,6 @@
 // (replies go back from the bound socket to the sender). Tests can use it in-process:
 //     var scanner = new Scanner(new ScannerState());
 //     int port = scanner.StartTcpListener(IPAddress.Loopback, 0).Port;
-//     byte[] reply = scanner.HandleRequest(frameBytes);   // without a socket
 //     scanner.Stop();
 using System;
 using System.Collections.Concurrent;
@@ -23,9 +22,7 @@ namespace ScannerStandIn
     /// <summary>A file that arrived over XMODEM.</summary>
     public sealed class ReceivedFile
     {
-        public string Session;
         public byte[] Data;
-        public int Blocks;
         public string Sha256;
         /// <summary>Where it was written, or null when kept in memory only.</summary>
         public string Path;
@@ -44,9 +41,6 @@ namespace ScannerStandIn
         private readonly List<TcpListener> _listeners = new List<TcpListener>();
         private readonly List<UdpClient> _udpClients = new List<UdpClient>();
         private readonly List<ReceivedFile> _files = new List<ReceivedFile>();
-        private readonly object _directLock = new object();
-        private readonly List<byte> _directOutput = new List<byte>();
-        private readonly Session _direct;
         private Task _decodeTimer;
 
         public ScannerState State { get; }
@@ -57,14 +51,12 @@ namespace ScannerStandIn
         public string ReceivedFilesFolder { get; set; }
         /// <summary>One line per request, connection and transfer.</summary>
         public event Action<string> Log;
-        public event Action<ReceivedFile> FileReceived;
 
         public Scanner(ScannerState state = null)
         {
             State = state ?? new ScannerState();
             Frames = new FrameHandler(State);
             Legacy = new LegacyHandler(State);
-            _direct = new Session(this, "direct", b => _directOutput.AddRange(b), 0, direct: true);
         }
 
         public IReadOnlyList<ReceivedFile> ReceivedFiles
@@ -74,21 +66,6 @@ namespace ScannerStandIn
 
         /// <summary>Links now open (TCP connections and UDP peers that have sent something).</summary>
         public IReadOnlyList<Session> Sessions => _tcpSessions.Keys.Concat(_udpSessions.Values).ToArray();
-
-        /// <summary>
-        /// Handles one request (a binary frame, a legacy command, 0x10, ...) as a link would and
-        /// returns the bytes sent back at once. Config mode is kept between calls. Nothing is sent
-        /// later on this path: no image stream, no decode line after a trigger.
-        /// </summary>
-        public byte[] HandleRequest(byte[] request)
-        {
-            lock (_directLock)
-            {
-                _directOutput.Clear();
-                _direct.Feed(request, 0, request.Length);
-                return _directOutput.ToArray();
-            }
-        }
 
         /// <summary>Listens for the program (TcpClientComm: the scanner is the TCP server). Port 0 picks a free port.</summary>
         public IPEndPoint StartTcpListener(IPAddress address, int port)
@@ -223,9 +200,7 @@ namespace ScannerStandIn
         {
             var file = new ReceivedFile
             {
-                Session = session.Name,
                 Data = data,
-                Blocks = blocks,
                 Sha256 = Convert.ToHexString(SHA256.HashData(data)).ToLowerInvariant(),
             };
             lock (State.Sync) file.AsFirmware = State.Mode == 1;
@@ -241,15 +216,13 @@ namespace ScannerStandIn
             }
             Write($"{session.Name}: XMODEM file received: {data.Length} bytes in {blocks} blocks, sha256 {file.Sha256}" +
                   (file.Path != null ? ", written to " + file.Path : "") + (file.AsFirmware ? " (firmware, BOOT mode)" : ""));
-            FileReceived?.Invoke(file);
             if (!file.AsFirmware)
             {
                 // Guess: in APP mode a received file is a "decode test" whose result is a text line.
                 byte[] line = Encoding.ASCII.GetBytes($"RECEIVED {data.Length} {file.Sha256.Substring(0, 16)}\r\n");
                 int delay;
                 lock (State.Sync) delay = State.DecodeDelayMs;
-                if (session.IsDirect) session.Send(line);
-                else Task.Delay(delay).ContinueWith(_ => session.Send(line));
+                Task.Delay(delay).ContinueWith(_ => session.Send(line));
             }
         }
 
@@ -264,7 +237,6 @@ namespace ScannerStandIn
             lock (_udpClients) foreach (var u in _udpClients) u.Dispose();
             foreach (var kv in _tcpSessions) { kv.Key.Close(); kv.Value.Dispose(); }
             foreach (var s in _udpSessions.Values) s.Close();
-            _direct.Close();
             Write("stopped");
         }
 

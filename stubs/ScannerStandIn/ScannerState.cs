@@ -58,8 +58,6 @@ namespace ScannerStandIn
         public SortedDictionary<byte, byte[]> Items = new SortedDictionary<byte, byte[]>();
         /// <summary>21 prefix/suffix records in the order of BarcodeSettingsParser (Code39 ... PDF417).</summary>
         public AffixRecord[] Affixes = new AffixRecord[21];
-        /// <summary>When true the all-settings block carries tag 0x0E (and so a 2-byte length for it).</summary>
-        public bool IncludeAffixesInAllSettings = true;
         /// <summary>Barcode parameters by id 0xGGII (INS 0x20, P0 04/05). Unknown ids read as 0.</summary>
         public SortedDictionary<ushort, byte> CodeParams = new SortedDictionary<ushort, byte>();
         /// <summary>Barcode parameters by six-letter name (INS 0x20, P0 06/07). Unknown names read as 0.</summary>

@@ -1,6 +1,5 @@
 // Part of a stand-in for the barcode scanner hardware (no device can be attached here).
-// A Session is one link to the stand-in scanner (a TCP connection, a UDP peer, or the in-process
-// HandleRequest caller). It splits the incoming bytes into what the program sends:
+// A Session is one link to the stand-in scanner (a TCP connection or a UDP peer). It splits the incoming bytes into what the program sends:
 //   0x10 (wake byte, answered with ACK 0x06; 0x10 0xAA "start update" gets one ACK too),
 //   binary frames (STX SEQ VER=01 LEN ...), legacy ASCII commands (STX text ETX, or bare text),
 //   XMODEM-1K packets (a transfer starts at block 1: STX/SOH 01 FE) and EOT/CAN.
@@ -24,7 +23,6 @@ namespace ScannerStandIn
         private readonly Scanner _scanner;
         private readonly Action<byte[]> _send;
         private readonly int _maxChunk;
-        private readonly bool _direct;
         private readonly object _sendLock = new object();
         private readonly List<byte> _buf = new List<byte>();
         private readonly XmodemReceiver _xmodem = new XmodemReceiver();
@@ -39,19 +37,15 @@ namespace ScannerStandIn
         public byte LastError { get; set; }
         public bool IsStreaming => _stream != null;
         public bool IsReceivingFile => _xmodem.Active;
-        /// <summary>The in-process HandleRequest link.</summary>
-        public bool IsDirect => _direct;
 
         /// <param name="send">Writes bytes to the link.</param>
         /// <param name="maxChunk">Largest single write (UDP datagrams); 0 = no limit.</param>
-        /// <param name="direct">In-process caller: nothing is sent later (no stream, no delayed decode line).</param>
-        internal Session(Scanner scanner, string name, Action<byte[]> send, int maxChunk = 0, bool direct = false)
+        internal Session(Scanner scanner, string name, Action<byte[]> send, int maxChunk = 0)
         {
             _scanner = scanner;
             Name = name;
             _send = send;
             _maxChunk = maxChunk;
-            _direct = direct;
         }
 
         public void Feed(byte[] data, int offset, int count)
@@ -245,7 +239,6 @@ namespace ScannerStandIn
 
         private void SendDecodeLineLater()
         {
-            if (_direct) return;
             int delay;
             lock (_scanner.State.Sync) delay = _scanner.State.DecodeDelayMs;
             Task.Delay(delay).ContinueWith(_ => SendDecodeLine());
@@ -253,7 +246,6 @@ namespace ScannerStandIn
 
         private void StartImageStream()
         {
-            if (_direct) return;
             StopImageStream();
             var cts = new CancellationTokenSource();
             _stream = cts;
