@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 
@@ -85,8 +84,8 @@ namespace ScannerStandIn
             _s = state;
         }
 
-        /// <summary>Computes the reply to one request frame. The session gives status bits and keeps the last error.</summary>
-        public FrameReply Handle(Frame f, Session session = null)
+        /// <summary>Computes the reply to one request frame.</summary>
+        public FrameReply Handle(Frame f)
         {
             FrameReply r;
             lock (_s.Sync)
@@ -100,7 +99,6 @@ namespace ScannerStandIn
                         {
                             0x00 => HandleSystem(f),
                             0x04 => HandleConfig(f),
-                            0x0E => HandleStatus(f, session),
                             _ => Reply(f, StatusUnsupported, null, "unknown CLA"),
                         };
                     }
@@ -110,7 +108,6 @@ namespace ScannerStandIn
                     }
                 }
             }
-            if (session != null && r.Bytes[8] != StatusOk) session.LastError = r.Bytes[8];
             return r;
         }
 
@@ -144,16 +141,8 @@ namespace ScannerStandIn
                     if (f.P0 == 0x00) _s.ApplyFactoryDefaults();
                     return Ack(f, f.P0 == 0x00 ? "reboot with factory defaults" : "reboot", FrameEffect.Reboot);
                 case 0xB8:
-                    if (f.P0 == 0x01 && f.Data.Length == 0) return Reply(f, StatusOk, _s.UartParams, "get UART parameters");
                     if (f.Data.Length == 0) return Reply(f, StatusBadParameter, null, "set UART parameters");
-                    _s.UartParams = f.Data;
                     return Ack(f, "set UART parameters " + Hex(f.Data));
-                case 0x4A:
-                    return Reply(f, StatusOk, SHA256.HashData(Encoding.ASCII.GetBytes(_s.SerialNumber)).Take(8).ToArray(), "UID");
-                case 0x4B:
-                    return Reply(f, StatusOk, Encoding.ASCII.GetBytes(_s.Manufacturer), "manufacturer");
-                case 0x91:
-                    return Ack(f, "beep/LED " + Hex(f.Data));
                 default:
                     return Reply(f, StatusUnsupported, null, "unknown system INS");
             }
@@ -243,8 +232,6 @@ namespace ScannerStandIn
                     break;
                 case 0x15:
                     if (f.P0 == 0x01) return Reply(f, StatusOk, OemJson(), "get OEM information");
-                    if (f.P0 == 0x02) { _s.DeviceType = _s.HardwareText = _s.FactoryDesc = ""; return Ack(f, "clear OEM information"); }
-                    if (f.P0 == 0x00) { WriteOem(f.Data); return Ack(f, "set OEM information"); }
                     break;
                 case 0x43:
                     if (f.Data.Length >= 1 && f.Data[0] >= '0' && f.Data[0] <= '3')
@@ -538,36 +525,6 @@ namespace ScannerStandIn
                 w.WriteEndObject();
             }
             return ms.ToArray();
-        }
-
-        private void WriteOem(byte[] d)
-        {
-            using var doc = JsonDocument.Parse(d);
-            string Get(string name, string old) =>
-                doc.RootElement.TryGetProperty(name, out var p) ? p.ToString() : old;
-            _s.DeviceType = Get("DevType", _s.DeviceType);
-            _s.HardwareText = Get("HWVer", _s.HardwareText);
-            _s.FactoryDesc = Get("FactoryDesc", _s.FactoryDesc);
-            _s.SerialNumber = Get("SerialNo", _s.SerialNumber);
-        }
-
-        // ---------------- CLA 0x0E: status ----------------
-        private FrameReply HandleStatus(Frame f, Session session)
-        {
-            if (f.Ins == 0x00)
-            {
-                // Bit 0 streaming, bit 1 manual lighting, bit 2 BOOT mode, bit 3 legacy config mode.
-                int flags = (session?.IsStreaming == true ? 1 : 0) | (_s.LightMode != 0 ? 2 : 0) |
-                            (_s.Mode == 1 ? 4 : 0) | (session?.ConfigMode == true ? 8 : 0);
-                return Reply(f, StatusOk, new[] { (byte)flags }, "status flags " + flags);
-            }
-            if (f.Ins == 0x02)
-            {
-                byte err = session?.LastError ?? 0;
-                if (session != null) session.LastError = 0;
-                return Reply(f, StatusOk, new[] { err }, "last error " + err);
-            }
-            return Reply(f, StatusUnsupported, null, "unknown status INS");
         }
 
         // ---------------- helpers ----------------

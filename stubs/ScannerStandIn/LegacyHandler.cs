@@ -1,11 +1,10 @@
 // Part of a stand-in for the barcode scanner hardware (no device can be attached here).
 // LegacyHandler answers the older ASCII commands of device discovery (UdpManager,
-// AddDeviceModelHelper, ScanNetWorkModel). CommHelper, which frames them, is missing from src, so
-// the framing is inferred from the replies the callers parse:
-//   request  STX <ASCII> ETX (bare text ended by ETX, CR or LF is accepted too)
+// AddDeviceModelHelper, ScanNetWorkModel) and the temporary save of DeviceHelper, framed as
+// CommHelper.GetCmdBytes frames them:
+//   request  STX <ASCII> ETX
 //   "P999999"  toggles config mode            -> STX "P999999" ACK ETX
-//   "16403?"   link type (also ^ and &)       -> STX "16403" <0|2> ACK ETX
-//   "16403<v>" sets the link type             -> STX "16403<v>" ACK ETX
+//   "16403?"   link type                      -> STX "16403" <0|2> ACK ETX
 //   "P998999"  temporary save                 -> STX "P998999" ACK ETX
 //   "P999904"  version block, unframed        -> "Firmware:..\r\nCompiled time:..\r\nDecrypted time:..\r\n"
 //   "P999027"  serial number, unframed        -> "<serial>"
@@ -19,7 +18,7 @@ namespace ScannerStandIn
     {
         public const byte STX = 0x02, ETX = 0x03, ACK = 0x06, NAK = 0x15;
         public const string ConfigModeCmd = "P999999", VersionCmd = "P999904", SerialCmd = "P999027",
-                            TempSaveCmd = "P998999", CommTypeCode = "16403";
+                            TempSaveCmd = "P998999", CommTypeCode = "16403", CommTypeCmd = "16403?";
 
         private readonly ScannerState _s;
 
@@ -27,11 +26,6 @@ namespace ScannerStandIn
         {
             _s = state;
         }
-
-        /// <summary>True for a text that is a whole command even without a terminator.</summary>
-        public static bool IsCompleteCommand(string text) =>
-            text == ConfigModeCmd || text == VersionCmd || text == SerialCmd || text == TempSaveCmd ||
-            (text.Length == 6 && text.StartsWith(CommTypeCode, StringComparison.Ordinal) && "?^&".IndexOf(text[5]) >= 0);
 
         /// <summary>Reply bytes for one command; the session holds the config mode.</summary>
         public byte[] Handle(string cmd, Session session, out string summary)
@@ -66,21 +60,10 @@ namespace ScannerStandIn
                     summary = "temporary save";
                     return Ack(cmd);
                 }
-                if (cmd.Length == 6 && cmd.StartsWith(CommTypeCode, StringComparison.Ordinal))
+                if (cmd == CommTypeCmd)
                 {
-                    char v = cmd[5];
-                    if ("?^&".IndexOf(v) >= 0)
-                    {
-                        // Current, factory default (^) and user default (&) read the same value here.
-                        summary = "link type " + _s.LegacyCommType;
-                        return Ack(CommTypeCode + _s.LegacyCommType);
-                    }
-                    if (v == '0' || v == '2')
-                    {
-                        _s.OutputChannel = v == '2' ? (byte)0x12 : (byte)0x01;
-                        summary = "set link type " + v;
-                        return Ack(cmd);
-                    }
+                    summary = "link type " + _s.LegacyCommType;
+                    return Ack(CommTypeCode + _s.LegacyCommType);
                 }
             }
             summary = $"unknown command \"{cmd}\": NAK";

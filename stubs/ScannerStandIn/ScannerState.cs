@@ -46,7 +46,6 @@ namespace ScannerStandIn
         public string SerialNumber = "SI2024000001";
         public string CompiledTime = "2024-06-01";
         public string DecryptedTime = "2025-06-01";
-        public string Manufacturer = "ScannerStandIn";
         public string DeviceType = "SX10";
         public string HardwareText = "HW1.10";
         public string FactoryDesc = "stand-in scanner, no hardware attached";
@@ -74,8 +73,6 @@ namespace ScannerStandIn
         public CodeFormat[] CodeFormats = new CodeFormat[21];
         /// <summary>QR data masks (INS 0x0D).</summary>
         public List<string> Masks = new List<string>();
-        /// <summary>Last UART parameter frame (CLA 0 INS 0xB8) data.</summary>
-        public byte[] UartParams = { 6, 0, 0 };
 
         // ---- Image stream and decoding ----
         /// <summary>Grab mode set by INS 0x14 P0 00: 0 stop, 1/2 raw, 3/4 JPG (only raw is produced).</summary>
@@ -165,7 +162,6 @@ namespace ScannerStandIn
             GainRaw = 0x0110;   // bytes 10 01: gain 1.0 for MathHelper, 272 read as Int16 (SX10)
             Brightness = 50;
             LightMode = 0;
-            UartParams = new byte[] { 6, 0, 0 };
             GrabMode = 1;
             GrabCount = 0;
         }

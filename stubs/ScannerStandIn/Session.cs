@@ -1,7 +1,7 @@
 // Part of a stand-in for the barcode scanner hardware (no device can be attached here).
 // A Session is one link to the stand-in scanner (a TCP connection or a UDP peer). It splits the incoming bytes into what the program sends:
 //   0x10 (wake byte, answered with ACK 0x06; 0x10 0xAA "start update" gets one ACK too),
-//   binary frames (STX SEQ VER=01 LEN ...), legacy ASCII commands (STX text ETX, or bare text),
+//   binary frames (STX SEQ VER=01 LEN ...), legacy ASCII commands (STX text ETX),
 //   XMODEM-1K packets (a transfer starts at block 1: STX/SOH 01 FE) and EOT/CAN.
 // It sends the replies, and runs the image stream and the decode line that follows a trigger.
 // Writes are serialized, so a reply never lands inside an image frame.
@@ -33,8 +33,6 @@ namespace ScannerStandIn
         public string Name { get; }
         /// <summary>Legacy config mode (P999999 toggles it). Kept per link.</summary>
         public bool ConfigMode { get; set; }
-        /// <summary>Last non-zero reply status, read by CLA 0E INS 02.</summary>
-        public byte LastError { get; set; }
         public bool IsStreaming => _stream != null;
         public bool IsReceivingFile => _xmodem.Active;
 
@@ -97,20 +95,6 @@ namespace ScannerStandIn
                 HandleLegacy(text);
                 return true;
             }
-            if (b0 >= 0x20 && b0 < 0x7F)
-            {
-                int end = _buf.FindIndex(b => b == Frame.ETX || b == '\r' || b == '\n');
-                if (end < 0)
-                {
-                    string all = Encoding.ASCII.GetString(_buf.ToArray());
-                    if (!LegacyHandler.IsCompleteCommand(all)) return DropIfTooLong();
-                    end = _buf.Count;
-                }
-                string text = Encoding.ASCII.GetString(_buf.Take(end).ToArray());
-                Consume(Math.Min(end + 1, _buf.Count));
-                HandleLegacy(text);
-                return true;
-            }
             Consume(1);   // a stray byte (CR, LF, 0xAA, ...)
             return true;
         }
@@ -130,7 +114,7 @@ namespace ScannerStandIn
             byte[] bytes = _buf.Take(len + 7).ToArray();
             Consume(len + 7);
             var request = Frame.Parse(bytes);
-            var reply = _scanner.Frames.Handle(request, this);
+            var reply = _scanner.Frames.Handle(request);
             // Logged before it is sent, so a caller that has the reply finds the line in the log.
             _scanner.Write($"{Name}: {request} -> {reply.Summary}, {reply.Bytes.Length} bytes");
             Send(reply.Bytes);
