@@ -1,6 +1,7 @@
 using DraraDor.Models;
 using DraraDor.Models.Comm;
 using ScannerStandIn;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Xunit;
@@ -13,6 +14,7 @@ namespace DraraDor.Tests
         public void ReadBytes_ReturnsTheReplyOverUdp()
         {
             using var scanner = new Scanner();
+            scanner.State.OutputChannel = 0x22;
             var scannerEndPoint = scanner.StartUdp(IPAddress.Loopback, 0);
             int localPort;
             using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
@@ -27,9 +29,9 @@ namespace DraraDor.Tests
 
                 int count = comm.ReadBytes(ref reply, reply.Length, 1000);
 
-                Assert.True(count > 9);
-                Assert.Equal(ConstInfo.STX, reply[0]);
-                Assert.Equal(0x84, reply[5]);
+                // The whole reply frame in one datagram: CLA 84, INS 02, status 00, the output channel.
+                Assert.Equal(12, count);
+                Assert.Equal(new byte[] { ConstInfo.STX, 0x00, 0x01, 0x05, 0x00, 0x84, 0x02, 0x00, 0x00, 0x22 }, reply.Take(10));
             }
             finally
             {
