@@ -325,8 +325,7 @@ namespace ScannerStandIn
                 if (i + len > d.Length) throw new ArgumentException($"tag {tag:X2} runs past the data");
                 byte[] v = d.Skip(i).Take(len).ToArray();
                 i += len;
-                if (tag == 0x0E) WriteAffixes(v);
-                else _s.ConfigTags[tag] = v;
+                _s.ConfigTags[tag] = v;
                 count++;
             }
             return count;
@@ -353,24 +352,13 @@ namespace ScannerStandIn
         }
 
         /// <summary>
-        /// Parses prefix/suffix blocks as SettingDialogViewModel.3 GenerateBarcodePrefixSuffixBlock
-        /// builds them: [type][flag][lenP P][lenS S]; also the 924/903-byte record form of a read.
+        /// Parses prefix/suffix blocks as DeviceHelper.5 SetDeviceAllSettingValue1 (and
+        /// SettingDialogViewModel.4 GenerateBarcodePrefixSuffixBlock) build them:
+        /// [type][flag][lenP P][lenS S].
         /// </summary>
         private int WriteAffixes(byte[] d)
         {
-            int recordSize = d.Length == 21 * 44 ? 44 : d.Length == 21 * 43 ? 43 : 0;
             int count = 0;
-            if (recordSize > 0)
-            {
-                for (int r = 0; r < 21; r++)
-                {
-                    int o = r * recordSize;
-                    int type = recordSize == 44 ? d[o++] : r;
-                    ParseAffix(d, ref o, type);
-                    count++;
-                }
-                return count;
-            }
             int i = 0;
             while (i + 2 <= d.Length && d[i] < 21 && ParseAffix(d, ref i, d[i++])) count++;
             return count;
