@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 
@@ -18,7 +17,7 @@ namespace ScannerStandIn
     public sealed class Frame
     {
         public const byte STX = 0x02, ETX = 0x03, VER = 0x01;
-        public byte Seq, Ver, Cla, Ins, Pid, P0;
+        public byte Seq, Cla, Ins, Pid, P0;
         public byte[] Data = Array.Empty<byte>();
         public bool BccOk;
 
@@ -48,7 +47,7 @@ namespace ScannerStandIn
         {
             return new Frame
             {
-                Seq = f[1], Ver = f[2], Cla = f[5], Ins = f[6], Pid = f[7], P0 = f[8],
+                Seq = f[1], Cla = f[5], Ins = f[6], Pid = f[7], P0 = f[8],
                 Data = f.Skip(9).Take(f.Length - 11).ToArray(),
                 BccOk = Bcc(f, 1, f.Length - 2) == f[f.Length - 2],
             };
@@ -85,8 +84,8 @@ namespace ScannerStandIn
             _s = state;
         }
 
-        /// <summary>Computes the reply to one request frame. The session gives status bits and keeps the last error.</summary>
-        public FrameReply Handle(Frame f, Session session = null)
+        /// <summary>Computes the reply to one request frame.</summary>
+        public FrameReply Handle(Frame f)
         {
             FrameReply r;
             lock (_s.Sync)
@@ -100,7 +99,6 @@ namespace ScannerStandIn
                         {
                             0x00 => HandleSystem(f),
                             0x04 => HandleConfig(f),
-                            0x0E => HandleStatus(f, session),
                             _ => Reply(f, StatusUnsupported, null, "unknown CLA"),
                         };
                     }
@@ -110,7 +108,6 @@ namespace ScannerStandIn
                     }
                 }
             }
-            if (session != null && r.Bytes[8] != StatusOk) session.LastError = r.Bytes[8];
             return r;
         }
 
@@ -144,16 +141,8 @@ namespace ScannerStandIn
                     if (f.P0 == 0x00) _s.ApplyFactoryDefaults();
                     return Ack(f, f.P0 == 0x00 ? "reboot with factory defaults" : "reboot", FrameEffect.Reboot);
                 case 0xB8:
-                    if (f.P0 == 0x01 && f.Data.Length == 0) return Reply(f, StatusOk, _s.UartParams, "get UART parameters");
                     if (f.Data.Length == 0) return Reply(f, StatusBadParameter, null, "set UART parameters");
-                    _s.UartParams = f.Data;
                     return Ack(f, "set UART parameters " + Hex(f.Data));
-                case 0x4A:
-                    return Reply(f, StatusOk, SHA256.HashData(Encoding.ASCII.GetBytes(_s.SerialNumber)).Take(8).ToArray(), "UID");
-                case 0x4B:
-                    return Reply(f, StatusOk, Encoding.ASCII.GetBytes(_s.Manufacturer), "manufacturer");
-                case 0x91:
-                    return Ack(f, "beep/LED " + Hex(f.Data));
                 default:
                     return Reply(f, StatusUnsupported, null, "unknown system INS");
             }
@@ -243,8 +232,6 @@ namespace ScannerStandIn
                     break;
                 case 0x15:
                     if (f.P0 == 0x01) return Reply(f, StatusOk, OemJson(), "get OEM information");
-                    if (f.P0 == 0x02) { _s.DeviceType = _s.HardwareText = _s.FactoryDesc = ""; return Ack(f, "clear OEM information"); }
-                    if (f.P0 == 0x00) { WriteOem(f.Data); return Ack(f, "set OEM information"); }
                     break;
                 case 0x43:
                     if (f.Data.Length >= 1 && f.Data[0] >= '0' && f.Data[0] <= '3')
@@ -292,7 +279,7 @@ namespace ScannerStandIn
         {
             var tags = _s.ConfigTags.Where(kv => kv.Key != 0x00 && kv.Key != 0x0E && kv.Value.Length <= 255)
                                     .Select(kv => kv.Key).ToList();
-            if (_s.IncludeAffixesInAllSettings) tags.Add(0x0E);
+            tags.Add(0x0E);
             var body = new List<byte>();
             foreach (byte tag in tags.OrderBy(t => t))
             {
@@ -338,8 +325,7 @@ namespace ScannerStandIn
                 if (i + len > d.Length) throw new ArgumentException($"tag {tag:X2} runs past the data");
                 byte[] v = d.Skip(i).Take(len).ToArray();
                 i += len;
-                if (tag == 0x0E) WriteAffixes(v);
-                else _s.ConfigTags[tag] = v;
+                _s.ConfigTags[tag] = v;
                 count++;
             }
             return count;
@@ -366,24 +352,13 @@ namespace ScannerStandIn
         }
 
         /// <summary>
-        /// Parses prefix/suffix blocks as SettingDialogViewModel.3 GenerateBarcodePrefixSuffixBlock
-        /// builds them: [type][flag][lenP P][lenS S]; also the 924/903-byte record form of a read.
+        /// Parses prefix/suffix blocks as DeviceHelper.5 SetDeviceAllSettingValue1 (and
+        /// SettingDialogViewModel.4 GenerateBarcodePrefixSuffixBlock) build them:
+        /// [type][flag][lenP P][lenS S].
         /// </summary>
         private int WriteAffixes(byte[] d)
         {
-            int recordSize = d.Length == 21 * 44 ? 44 : d.Length == 21 * 43 ? 43 : 0;
             int count = 0;
-            if (recordSize > 0)
-            {
-                for (int r = 0; r < 21; r++)
-                {
-                    int o = r * recordSize;
-                    int type = recordSize == 44 ? d[o++] : r;
-                    ParseAffix(d, ref o, type);
-                    count++;
-                }
-                return count;
-            }
             int i = 0;
             while (i + 2 <= d.Length && d[i] < 21 && ParseAffix(d, ref i, d[i++])) count++;
             return count;
@@ -538,36 +513,6 @@ namespace ScannerStandIn
                 w.WriteEndObject();
             }
             return ms.ToArray();
-        }
-
-        private void WriteOem(byte[] d)
-        {
-            using var doc = JsonDocument.Parse(d);
-            string Get(string name, string old) =>
-                doc.RootElement.TryGetProperty(name, out var p) ? p.ToString() : old;
-            _s.DeviceType = Get("DevType", _s.DeviceType);
-            _s.HardwareText = Get("HWVer", _s.HardwareText);
-            _s.FactoryDesc = Get("FactoryDesc", _s.FactoryDesc);
-            _s.SerialNumber = Get("SerialNo", _s.SerialNumber);
-        }
-
-        // ---------------- CLA 0x0E: status ----------------
-        private FrameReply HandleStatus(Frame f, Session session)
-        {
-            if (f.Ins == 0x00)
-            {
-                // Bit 0 streaming, bit 1 manual lighting, bit 2 BOOT mode, bit 3 legacy config mode.
-                int flags = (session?.IsStreaming == true ? 1 : 0) | (_s.LightMode != 0 ? 2 : 0) |
-                            (_s.Mode == 1 ? 4 : 0) | (session?.ConfigMode == true ? 8 : 0);
-                return Reply(f, StatusOk, new[] { (byte)flags }, "status flags " + flags);
-            }
-            if (f.Ins == 0x02)
-            {
-                byte err = session?.LastError ?? 0;
-                if (session != null) session.LastError = 0;
-                return Reply(f, StatusOk, new[] { err }, "last error " + err);
-            }
-            return Reply(f, StatusUnsupported, null, "unknown status INS");
         }
 
         // ---------------- helpers ----------------

@@ -46,7 +46,6 @@ namespace ScannerStandIn
         public string SerialNumber = "SI2024000001";
         public string CompiledTime = "2024-06-01";
         public string DecryptedTime = "2025-06-01";
-        public string Manufacturer = "ScannerStandIn";
         public string DeviceType = "SX10";
         public string HardwareText = "HW1.10";
         public string FactoryDesc = "stand-in scanner, no hardware attached";
@@ -58,8 +57,6 @@ namespace ScannerStandIn
         public SortedDictionary<byte, byte[]> Items = new SortedDictionary<byte, byte[]>();
         /// <summary>21 prefix/suffix records in the order of BarcodeSettingsParser (Code39 ... PDF417).</summary>
         public AffixRecord[] Affixes = new AffixRecord[21];
-        /// <summary>When true the all-settings block carries tag 0x0E (and so a 2-byte length for it).</summary>
-        public bool IncludeAffixesInAllSettings = true;
         /// <summary>Barcode parameters by id 0xGGII (INS 0x20, P0 04/05). Unknown ids read as 0.</summary>
         public SortedDictionary<ushort, byte> CodeParams = new SortedDictionary<ushort, byte>();
         /// <summary>Barcode parameters by six-letter name (INS 0x20, P0 06/07). Unknown names read as 0.</summary>
@@ -76,8 +73,6 @@ namespace ScannerStandIn
         public CodeFormat[] CodeFormats = new CodeFormat[21];
         /// <summary>QR data masks (INS 0x0D).</summary>
         public List<string> Masks = new List<string>();
-        /// <summary>Last UART parameter frame (CLA 0 INS 0xB8) data.</summary>
-        public byte[] UartParams = { 6, 0, 0 };
 
         // ---- Image stream and decoding ----
         /// <summary>Grab mode set by INS 0x14 P0 00: 0 stop, 1/2 raw, 3/4 JPG (only raw is produced).</summary>
@@ -167,7 +162,6 @@ namespace ScannerStandIn
             GainRaw = 0x0110;   // bytes 10 01: gain 1.0 for MathHelper, 272 read as Int16 (SX10)
             Brightness = 50;
             LightMode = 0;
-            UartParams = new byte[] { 6, 0, 0 };
             GrabMode = 1;
             GrabCount = 0;
         }

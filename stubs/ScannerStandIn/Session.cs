@@ -1,8 +1,7 @@
 // Part of a stand-in for the barcode scanner hardware (no device can be attached here).
-// A Session is one link to the stand-in scanner (a TCP connection, a UDP peer, or the in-process
-// HandleRequest caller). It splits the incoming bytes into what the program sends:
+// A Session is one link to the stand-in scanner (a TCP connection or a UDP peer). It splits the incoming bytes into what the program sends:
 //   0x10 (wake byte, answered with ACK 0x06; 0x10 0xAA "start update" gets one ACK too),
-//   binary frames (STX SEQ VER=01 LEN ...), legacy ASCII commands (STX text ETX, or bare text),
+//   binary frames (STX SEQ VER=01 LEN ...), legacy ASCII commands (STX text ETX),
 //   XMODEM-1K packets (a transfer starts at block 1: STX/SOH 01 FE) and EOT/CAN.
 // It sends the replies, and runs the image stream and the decode line that follows a trigger.
 // Writes are serialized, so a reply never lands inside an image frame.
@@ -24,7 +23,6 @@ namespace ScannerStandIn
         private readonly Scanner _scanner;
         private readonly Action<byte[]> _send;
         private readonly int _maxChunk;
-        private readonly bool _direct;
         private readonly object _sendLock = new object();
         private readonly List<byte> _buf = new List<byte>();
         private readonly XmodemReceiver _xmodem = new XmodemReceiver();
@@ -35,23 +33,17 @@ namespace ScannerStandIn
         public string Name { get; }
         /// <summary>Legacy config mode (P999999 toggles it). Kept per link.</summary>
         public bool ConfigMode { get; set; }
-        /// <summary>Last non-zero reply status, read by CLA 0E INS 02.</summary>
-        public byte LastError { get; set; }
         public bool IsStreaming => _stream != null;
         public bool IsReceivingFile => _xmodem.Active;
-        /// <summary>The in-process HandleRequest link.</summary>
-        public bool IsDirect => _direct;
 
         /// <param name="send">Writes bytes to the link.</param>
         /// <param name="maxChunk">Largest single write (UDP datagrams); 0 = no limit.</param>
-        /// <param name="direct">In-process caller: nothing is sent later (no stream, no delayed decode line).</param>
-        internal Session(Scanner scanner, string name, Action<byte[]> send, int maxChunk = 0, bool direct = false)
+        internal Session(Scanner scanner, string name, Action<byte[]> send, int maxChunk = 0)
         {
             _scanner = scanner;
             Name = name;
             _send = send;
             _maxChunk = maxChunk;
-            _direct = direct;
         }
 
         public void Feed(byte[] data, int offset, int count)
@@ -103,20 +95,6 @@ namespace ScannerStandIn
                 HandleLegacy(text);
                 return true;
             }
-            if (b0 >= 0x20 && b0 < 0x7F)
-            {
-                int end = _buf.FindIndex(b => b == Frame.ETX || b == '\r' || b == '\n');
-                if (end < 0)
-                {
-                    string all = Encoding.ASCII.GetString(_buf.ToArray());
-                    if (!LegacyHandler.IsCompleteCommand(all)) return DropIfTooLong();
-                    end = _buf.Count;
-                }
-                string text = Encoding.ASCII.GetString(_buf.Take(end).ToArray());
-                Consume(Math.Min(end + 1, _buf.Count));
-                HandleLegacy(text);
-                return true;
-            }
             Consume(1);   // a stray byte (CR, LF, 0xAA, ...)
             return true;
         }
@@ -136,9 +114,10 @@ namespace ScannerStandIn
             byte[] bytes = _buf.Take(len + 7).ToArray();
             Consume(len + 7);
             var request = Frame.Parse(bytes);
-            var reply = _scanner.Frames.Handle(request, this);
-            Send(reply.Bytes);
+            var reply = _scanner.Frames.Handle(request);
+            // Logged before it is sent, so a caller that has the reply finds the line in the log.
             _scanner.Write($"{Name}: {request} -> {reply.Summary}, {reply.Bytes.Length} bytes");
+            Send(reply.Bytes);
             switch (reply.Effect)
             {
                 case FrameEffect.StartImageStream: StartImageStream(); break;
@@ -205,8 +184,8 @@ namespace ScannerStandIn
         {
             if (text.Trim().Length == 0) return;
             byte[] reply = _scanner.Legacy.Handle(text, this, out string summary);
-            Send(reply);
             _scanner.Write($"{Name}: \"{text.Trim()}\" -> {summary}");
+            Send(reply);
         }
 
         private void Consume(int n) => _buf.RemoveRange(0, n);
@@ -244,7 +223,6 @@ namespace ScannerStandIn
 
         private void SendDecodeLineLater()
         {
-            if (_direct) return;
             int delay;
             lock (_scanner.State.Sync) delay = _scanner.State.DecodeDelayMs;
             Task.Delay(delay).ContinueWith(_ => SendDecodeLine());
@@ -252,7 +230,6 @@ namespace ScannerStandIn
 
         private void StartImageStream()
         {
-            if (_direct) return;
             StopImageStream();
             var cts = new CancellationTokenSource();
             _stream = cts;
