@@ -191,11 +191,11 @@ namespace DraraDor.Models
                     // IsMun (1 enter, 2 exit), which NeedParameterUpdate then reports as pending.
                     if (IsTestBusy)
                     {
-                        if (btnItem.Name == "进入手动模式")
+                        if (btnItem.ChineseText == "进入手动模式")
                         {
                             IsMun = 1;
                         }
-                        else if (btnItem.Name == "退出手动模式")
+                        else if (btnItem.ChineseText == "退出手动模式")
                         {
                             IsMun = 2;
                         }
@@ -211,7 +211,7 @@ namespace DraraDor.Models
                         // directly here. It is hooked back up after the command finishes.
                         Comm.ReceivedData -= Comm_ReceivedData;
                         string ouput = null;
-                        if (btnItem.Name == "触发" || btnItem.Name == "取消")
+                        if (btnItem.ChineseText == "触发" || btnItem.ChineseText == "取消")
                         {
                             // Sends the start bytes up to six times (i runs from 5 down to 0).
                             // Each time it waits up to 500 ms for a single reply byte, and it
@@ -274,9 +274,9 @@ namespace DraraDor.Models
                             }
                             else
                             {
-                                if (btnItem.Name == "恢复出厂设置" || btnItem.Name == "恢复为用户默认配置" || btnItem.Name == "所有一维码关闭"
-                                    || btnItem.Name == "所有一维码开启" || btnItem.Name == "所有二维码关闭" || btnItem.Name == "所有二维码开启" || btnItem.Name == "所有条码关闭"
-                                    || btnItem.Name == "所有条码开启")
+                                if (btnItem.ChineseText == "恢复出厂设置" || btnItem.ChineseText == "恢复为用户默认配置" || btnItem.ChineseText == "所有一维码关闭"
+                                    || btnItem.ChineseText == "所有一维码开启" || btnItem.ChineseText == "所有二维码关闭" || btnItem.ChineseText == "所有二维码开启" || btnItem.ChineseText == "所有条码关闭"
+                                    || btnItem.ChineseText == "所有条码开启")
                                 {
                                     // These commands change many settings at once, so the device
                                     // gets 1500 ms before all current values are read back.
@@ -301,7 +301,7 @@ namespace DraraDor.Models
                                 }
                                 // Mode switches re-enumerate the device, so the connection is
                                 // closed and listeners are told to reconnect.
-                                if (btnItem.Name == "Boot切换至APP模式" || btnItem.Name == "UVC切换至APP模式" || btnItem.Name == "切换至Boot模式" || btnItem.Name == "切换至UVC模式")
+                                if (btnItem.ChineseText == "Boot切换至APP模式" || btnItem.ChineseText == "UVC切换至APP模式" || btnItem.ChineseText == "切换至Boot模式" || btnItem.ChineseText == "切换至UVC模式")
                                 {
                                     MessageBox.Show(window, ResourceHelper.DeviceTypeChange, ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Information);
                                     CloseDevice(null);
