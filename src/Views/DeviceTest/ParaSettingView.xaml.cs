@@ -22,7 +22,7 @@ namespace DraraDor.Views.DeviceTest
         private readonly Dictionary<string, string> _viewKeyMap;
 
         /// <summary>
-        /// Wires resizing, language changes, unloading and device changes, and fills the panel
+        /// Wires resizing, language changes and device changes, and fills the panel
         /// table once for the view's lifetime.
         /// </summary>
         public ParaSettingView()
@@ -32,10 +32,10 @@ namespace DraraDor.Views.DeviceTest
             _paraContentDic = new Dictionary<string, UserControl>();
             _viewKeyMap = new Dictionary<string, string>();
             InitializeContentDictionary();
-            // ResourceHelper raises this as a static event, which keeps this view reachable until
-            // OnUnloaded removes the handler.
+            // ResourceHelper raises this as a static event, which keeps this view (one per main
+            // window) reachable. The handler stays while another tab is shown: the language can be
+            // switched from any tab, and TabControl unloads this view meanwhile.
             ResourceHelper.LanguageChanged += OnLanguageChanged;
-            this.Unloaded += OnUnloaded;
             this.DataContextChanged += ParaSettingView_DataContextChanged;
         }
 
@@ -196,13 +196,6 @@ namespace DraraDor.Views.DeviceTest
                 VisualStateManager.GoToState(this, "CompactMode", true);
             else
                 VisualStateManager.GoToState(this, "NormalMode", true);
-        }
-
-        private void OnUnloaded(object sender, RoutedEventArgs e)
-        {
-            // Removing the handler drops the static event's reference to this view.
-            ResourceHelper.LanguageChanged -= OnLanguageChanged;
-            this.Unloaded -= OnUnloaded;
         }
 
         private void ParaSettingView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
