@@ -189,7 +189,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.EAN82DigitsSuffix.OldValue = DeviceAllSettingItems.EAN82DigitsSuffix.Value;
 			bool is_prefix_EAN82Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN82DigitsPrefix.Value);
 			bool is_suffix_EAN82Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN82DigitsSuffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.EAN82DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN82DigitsPrefixSuffix.Value = is_prefix_EAN82Digits ? (is_suffix_EAN82Digits ? (byte)131 : (byte)2) : (is_suffix_EAN82Digits ? (byte)1 : (byte)3);
 			var setting82Digits = GenerateBarcodePrefixSuffixBlock(10,
 				DeviceAllSettingItems.EAN82DigitsPrefixSuffix.Value,
@@ -204,7 +204,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.EAN85DigitsSuffix.OldValue = DeviceAllSettingItems.EAN85DigitsSuffix.Value;
 			bool is_prefix_EAN85Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN85DigitsPrefix.Value);
 			bool is_suffix_EAN85Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN85DigitsSuffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.EAN85DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN85DigitsPrefixSuffix.Value = is_prefix_EAN85Digits ? (is_suffix_EAN85Digits ? (byte)131 : (byte)2) : (is_suffix_EAN85Digits ? (byte)1 : (byte)3);
 			var setting85Digits = GenerateBarcodePrefixSuffixBlock(11,
 				DeviceAllSettingItems.EAN85DigitsPrefixSuffix.Value,
@@ -219,7 +219,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.Upca2DigitsSuffix.OldValue = DeviceAllSettingItems.Upca2DigitsSuffix.Value;
 			bool is_prefix_Upca2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca2DigitsPrefix.Value);
 			bool is_suffix_Upca2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca2DigitsSuffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.Upca2DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upca2DigitsPrefixSuffix.Value = is_prefix_Upca2Digits ? (is_suffix_Upca2Digits ? (byte)131 : (byte)2) : (is_suffix_Upca2Digits ? (byte)1 : (byte)3);
 			var settingUpca2Digits = GenerateBarcodePrefixSuffixBlock(12,
 				DeviceAllSettingItems.Upca2DigitsPrefixSuffix.Value,
@@ -234,7 +234,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.Upca5DigitsSuffix.OldValue = DeviceAllSettingItems.Upca5DigitsSuffix.Value;
 			bool is_prefix_Upca5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca5DigitsPrefix.Value);
 			bool is_suffix_Upca5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca5DigitsSuffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.Upca5DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upca5DigitsPrefixSuffix.Value = is_prefix_Upca5Digits ? (is_suffix_Upca5Digits ? (byte)131 : (byte)2) : (is_suffix_Upca5Digits ? (byte)1 : (byte)3);
 			var settingUpca5Digits = GenerateBarcodePrefixSuffixBlock(13,
 				DeviceAllSettingItems.Upca5DigitsPrefixSuffix.Value,
@@ -249,7 +249,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.Upce2DigitsSuffix.OldValue = DeviceAllSettingItems.Upce2DigitsSuffix.Value;
 			bool is_prefix_Upce2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce2DigitsPrefix.Value);
 			bool is_suffix_Upce2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce2DigitsSuffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.Upce2DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upce2DigitsPrefixSuffix.Value = is_prefix_Upce2Digits ? (is_suffix_Upce2Digits ? (byte)131 : (byte)2) : (is_suffix_Upce2Digits ? (byte)1 : (byte)3);
 			var settingUpce2Digits = GenerateBarcodePrefixSuffixBlock(14,
 				DeviceAllSettingItems.Upce2DigitsPrefixSuffix.Value,
@@ -264,7 +264,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.Upce5DigitsSuffix.OldValue = DeviceAllSettingItems.Upce5DigitsSuffix.Value;
 			bool is_prefix_Upce5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce5DigitsPrefix.Value);
 			bool is_suffix_Upce5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce5DigitsSuffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.Upce5DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upce5DigitsPrefixSuffix.Value = is_prefix_Upce5Digits ? (is_suffix_Upce5Digits ? (byte)131 : (byte)2) : (is_suffix_Upce5Digits ? (byte)1 : (byte)3);
 			var settingUpce5Digits = GenerateBarcodePrefixSuffixBlock(15,
 				DeviceAllSettingItems.Upce5DigitsPrefixSuffix.Value,
@@ -279,7 +279,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.Code93Suffix.OldValue = DeviceAllSettingItems.Code93Suffix.Value;
 			bool is_prefix_Code93 = string.IsNullOrEmpty(DeviceAllSettingItems.Code93Prefix.Value);
 			bool is_suffix_Code93 = string.IsNullOrEmpty(DeviceAllSettingItems.Code93Suffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.Code93PrefixSuffix.OldValue = DeviceAllSettingItems.Code93PrefixSuffix.Value = is_prefix_Code93 ? (is_suffix_Code93 ? (byte)131 : (byte)2) : (is_suffix_Code93 ? (byte)1 : (byte)3);
 			var settingCode93 = GenerateBarcodePrefixSuffixBlock(16,
 				DeviceAllSettingItems.Code93PrefixSuffix.Value,
@@ -294,7 +294,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.I25Suffix.OldValue = DeviceAllSettingItems.I25Suffix.Value;
 			bool is_prefix_I25 = string.IsNullOrEmpty(DeviceAllSettingItems.I25Prefix.Value);
 			bool is_suffix_I25 = string.IsNullOrEmpty(DeviceAllSettingItems.I25Suffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.I25PrefixSuffix.OldValue = DeviceAllSettingItems.I25PrefixSuffix.Value = is_prefix_I25 ? (is_suffix_I25 ? (byte)131 : (byte)2) : (is_suffix_I25 ? (byte)1 : (byte)3);
 			// The I2 of 5 block is passed as index 17, between Code93 at 16 and QR at 18.
 			var settingI15 = GenerateBarcodePrefixSuffixBlock(17,
@@ -310,7 +310,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.QRSuffix.OldValue = DeviceAllSettingItems.QRSuffix.Value;
 			bool is_prefix_Qr = string.IsNullOrEmpty(DeviceAllSettingItems.QRPrefix.Value);
 			bool is_suffix_Qr = string.IsNullOrEmpty(DeviceAllSettingItems.QRSuffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.QRPrefixSuffix.OldValue = DeviceAllSettingItems.QRPrefixSuffix.Value = is_prefix_Qr ? (is_suffix_Qr ? (byte)131 : (byte)2) : (is_suffix_Qr ? (byte)1 : (byte)3);
 			var settingQR = GenerateBarcodePrefixSuffixBlock(18,
 				DeviceAllSettingItems.QRPrefixSuffix.Value,
@@ -325,7 +325,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.DMSuffix.OldValue = DeviceAllSettingItems.DMSuffix.Value;
 			bool is_prefix_Dm = string.IsNullOrEmpty(DeviceAllSettingItems.DMPrefix.Value);
 			bool is_suffix_Dm = string.IsNullOrEmpty(DeviceAllSettingItems.DMSuffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.DMPrefixSuffix.OldValue = DeviceAllSettingItems.DMPrefixSuffix.Value = is_prefix_Dm ? (is_suffix_Dm ? (byte)131 : (byte)2) : (is_suffix_Dm ? (byte)1 : (byte)3);
 			var settingDM = GenerateBarcodePrefixSuffixBlock(19,
 				DeviceAllSettingItems.DMPrefixSuffix.Value,
@@ -340,7 +340,7 @@ namespace DraraDor.ViewModels
 			DeviceAllSettingItems.PDF417Suffix.OldValue = DeviceAllSettingItems.PDF417Suffix.Value;
 			bool is_prefix_Pdf417 = string.IsNullOrEmpty(DeviceAllSettingItems.PDF417Prefix.Value);
 			bool is_suffix_Pdf417 = string.IsNullOrEmpty(DeviceAllSettingItems.PDF417Suffix.Value);
-			// Suffix only yields 5; otherwise 131 for none, 1 for prefix only, 3 for both.
+			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.PDF417PrefixSuffix.OldValue = DeviceAllSettingItems.PDF417PrefixSuffix.Value = is_prefix_Pdf417 ? (is_suffix_Pdf417 ? (byte)131 : (byte)2) : (is_suffix_Pdf417 ? (byte)1 : (byte)3);
 			var settingPDF417 = GenerateBarcodePrefixSuffixBlock(20,
 				DeviceAllSettingItems.PDF417PrefixSuffix.Value,
