@@ -682,6 +682,8 @@ namespace DraraDor.Models
                 }
 
                 #endregion
+                // 上面读出的值不是改动, 不需再发送
+                IsExpoChanged = IsGainChanged = IsLumChanged = false;
 
                 // The debug image grab runs off the UI thread and stops when PauseGrabImg cancels
                 // the token. Exceptions inside the grab are only written to the console, so the

@@ -976,6 +976,7 @@ namespace DraraDor.Models
                 {
                     // 显示选中的大图
                     BitmapSource = value.FullImage.Clone();
+                    SaveBitmapSource = value.SourceImage;
                 }
             }
         }
@@ -1050,6 +1051,7 @@ namespace DraraDor.Models
                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 {
                     this.BitmapSource = bitmapSource;
+                    this.SaveBitmapSource = bitmapSource;
                 });
         }
 

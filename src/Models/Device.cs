@@ -62,6 +62,12 @@ namespace DraraDor.Models
             WriteBarCodeSettingCmd = new RelayCommand(WriteBarCodeSetting, CanWriteBarCodeSetting);
             PageDialogCmd = new RelayCommand(PageDialog);
             OpenCounDialogCmd = new RelayCommand(OpenCounDialog);
+            SendStrategyCmd = new RelayCommand(SendStrategy, CanSendStrategy);
+
+            // 抓图时改动的曝光、增益和亮度由 GetDebugImage 在两帧之间发送
+            DeviceSetting.Expo.PropertyChanged += (s, e) => IsExpoChanged |= IsPlayingImage && e.PropertyName == nameof(NumberSettingItem.Value);
+            DeviceSetting.Gain.PropertyChanged += (s, e) => IsGainChanged |= IsPlayingImage && e.PropertyName == nameof(NumberSettingItem.Value);
+            DeviceSetting.Lum.PropertyChanged += (s, e) => IsLumChanged |= IsPlayingImage && e.PropertyName == nameof(NumberSettingItem.Value);
 
             // UVC 摄像头
             VideoDevices = new FilterInfoCollection(FilterCategory.VideoInputDevice);
@@ -260,6 +266,10 @@ namespace DraraDor.Models
         #region 命令
         public RelayCommand OpenDeviceCmd { get; set; }
         public RelayCommand PageDialogCmd { get; set; }
+        /// <summary>
+        /// 曝光策略: "Manual" 或 "Auto"
+        /// </summary>
+        public RelayCommand SendStrategyCmd { get; set; }
 
         /// <summary>
         /// 执行按钮项: the decode item sends a file by XMODEM, every other one is sent as it is.

@@ -1,10 +1,14 @@
 using DraraDor.Models;
+using DraraDor.Models.Comm;
 using ScannerStandIn;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Ports;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
@@ -63,6 +67,42 @@ namespace DraraDor.Tests
             }
         }
 
+        [Fact]
+        public async Task GetDebugImage_SetsTheFrameCountBeforeTheStreamAndSendsSensorChangesBetweenStreams()
+        {
+            // The stream never starts sending, as frames would go to ProcessFrame, which makes WPF bitmaps.
+            using var scanner = new Scanner(new ScannerState { StreamStartDelayMs = 60000 });
+            var log = new List<string>();
+            scanner.Log += line => { lock (log) log.Add(line); };
+            using var pty = new PtyBridge(scanner.StartTcpListener(IPAddress.Loopback, 0).Port);
+            // The constructor lists the ports through WMI (Windows only).
+            var comm = (SerialPortComm)RuntimeHelpers.GetUninitializedObject(typeof(SerialPortComm));
+            comm.SerialPort = new SerialPort(pty.SlaveName);
+            comm.Start(out _);
+            var device = new Device { Comm = comm, FrameCount = 7, Version = "SX10", IsPlayingImage = true };
+            using var cts = new CancellationTokenSource();
+            var grab = Task.Run(() => CommHelper.GetDebugImage(comm, cts.Token, device));
+            string[] Lines() { lock (log) return log.ToArray(); }
+            async Task StreamStarts(int n)
+            {
+                for (var deadline = DateTime.Now.AddSeconds(5); Lines().Count(l => l.Contains("start stream")) < n && DateTime.Now < deadline;)
+                    await Task.Delay(20);
+            }
+
+            await StreamStarts(1);
+            device.DeviceSetting.Expo.Value = 123;   // edited in CameraSettingView during the grab
+            await StreamStarts(2);
+            cts.Cancel();
+            await grab.WaitAsync(TimeSpan.FromSeconds(5));
+
+            var lines = Lines();
+            int At(string text) => Array.FindIndex(lines, l => l.Contains(text));
+            int second = Array.FindLastIndex(lines, l => l.Contains("start stream"));
+            Assert.InRange(At("set grab mode 2 count 7"), 0, At("start stream") - 1);
+            Assert.InRange(At("set exposure 123"), At("start stream") + 1, second - 1);
+            Assert.False(device.IsExpoChanged);
+        }
+
         /// <summary>
         /// A pseudo-terminal (Linux libc) whose master side is copied to and from a TCP connection.
         /// </summary>
@@ -111,7 +151,8 @@ namespace DraraDor.Tests
                         continue;
                     int n = (int)read(_master, buf, buf.Length);
                     if (n > 0)
-                        net.Write(buf, 0, n);
+                        try { net.Write(buf, 0, n); }
+                        catch (ObjectDisposedException) { return; }   // bytes still coming in when Dispose closes the link
                     else
                         Thread.Sleep(10);
                 }

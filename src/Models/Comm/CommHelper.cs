@@ -291,11 +291,17 @@ namespace DraraDor.Models.Comm
         /// only one handle may hold the port) and hands each frame to device.ProcessFrame once the
         /// previous one is shown, until the token is cancelled. A pending lighting mode (IsMun) or
         /// changed sensor values stop the stream, are sent over the link, and the stream starts
-        /// again. The port is left closed.
+        /// again. Before the first stream the frame count (device.FrameCount) is set over the open
+        /// link. The port is left closed.
         /// </summary>
         public static void GetDebugImage(CommBase comm, CancellationToken token, Device device)
         {
             string portName = comm.GetPortName();
+            // 截图帧数: WriteComplexGrabImg2 (模式 2) 加张数, BCC 与 ETX, 同 WriteComplexGrabImgrun
+            var grab = ConstInfo.WriteComplexGrabImg2.Append((byte)device.FrameCount).ToList();
+            grab.Add(grab.Skip(1).Aggregate((byte)0, (bcc, b) => (byte)(bcc ^ b)));
+            grab.Add(ConstInfo.ETX);
+            DeviceHelper.WriteSingleByteCommandNoStartByte(device, grab.ToArray(), out _, 2000);
             while (!token.IsCancellationRequested)
             {
                 comm.Stop();

@@ -12,8 +12,8 @@ namespace DraraDor.Views.Dialogs
     {
         static CountDialog()
         {
-            // 图表中每列的位置为序号，高度为解码时间
-            Charting.For(Mappers.Xy<ChartData>().X((data, index) => index).Y(data => data.DecodeTime));
+            // 图表中每列的位置为帧号 (坐标轴自 1 起)，高度为解码时间
+            Charting.For(Mappers.Xy<ChartData>().X((data, index) => data.FrameCount).Y(data => data.DecodeTime));
         }
 
         public CountDialog()
