@@ -1,9 +1,13 @@
+using DraraDor.Models.Configuration;
 using DraraDor.Models.Setting;
+using DraraDor.Utils.Builder;
+using DraraDor.Utils.Helpers;
 using QRCoder;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Text;
 using System.Windows;
 
 
@@ -11,13 +15,6 @@ namespace DraraDor.Models
 {
     public static partial class DeviceHelper
     {
-        /// <summary>
-        /// This list is shared static state. generateQR refills it with the long-form symbology
-        /// commands on each call and clears it before each frame it returns. A setting whose
-        /// Command is in this list is encoded with the long frame.
-        /// </summary>
-        static List<string> AllCode = new List<string>();
-
         /// <summary>
         /// 提取帧中间部分的数据。
         /// </summary>
@@ -115,9 +112,6 @@ namespace DraraDor.Models
                 // through GetQrCode, which turns it back into raw bytes.
                 string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
-                // The shared list is cleared before returning so that a later generateQR call
-                // starts from an empty list.
-                AllCode.Clear();
                 cmdGroup.Clear();
 
                 return GetQrCode(bezeichner);
@@ -153,7 +147,6 @@ namespace DraraDor.Models
 
                 Console.WriteLine(bezeichner);
 
-                AllCode.Clear();
                 cmdGroup.Clear();
 
                 return GetQrCode(bezeichner);
@@ -176,6 +169,137 @@ namespace DraraDor.Models
 
         }
 
+
+        /// <summary>
+        /// 码制的前后缀模式、前缀、后缀 (type: 条码类型标识 Specialdata, 0..20, 255 为通用前后缀)
+        /// </summary>
+        public static (ComboBoxSettingItem, TextSettingItem, TextSettingItem) GetPreAfter(this DeviceSetting device, byte type)
+        {
+            // Codes 0 to 20 select one symbology each, and 255 selects the global prefix and
+            // suffix. Adding a symbology means adding the same code to both this switch and the
+            // one in GetDataformatParis.
+            switch (type)
+            {
+                case 0:
+                    return (device.Code39PrefixSuffix, device.Code39Prefix, device.Code39Suffix);
+                case 1:
+                    return (device.Code32PrefixSuffix, device.Code32Prefix, device.Code32Suffix);
+                case 2:
+                    return (device.Code128PrefixSuffix, device.Code128Prefix, device.Code128Suffix);
+                case 3:
+                    return (device.GS1128PrefixSuffix, device.GS1128Prefix, device.GS1128Suffix);
+                case 4:
+                    return (device.UpcaPrefixSuffix, device.UpcaPrefix, device.UpcaSuffix);
+                case 5:
+                    return (device.UpcePrefixSuffix, device.UpcePrefix, device.UpceSuffix);
+                case 6:
+                    return (device.EAN13PrefixSuffix, device.EAN13Prefix, device.EAN13Suffix);
+                case 7:
+                    return (device.EAN8PrefixSuffix, device.EAN8Prefix, device.EAN8Suffix);
+                case 8:
+                    // The "2Digits"/"5Digits" entries are separate symbology codes with their own
+                    // prefix and suffix. They do not share settings with plain EAN13, EAN8, UPC-A
+                    // or UPC-E.
+                    return (device.EAN132DigitsPrefixSuffix, device.EAN132DigitsPrefix, device.EAN132DigitsSuffix);
+                case 9:
+                    return (device.EAN135DigitsPrefixSuffix, device.EAN135DigitsPrefix, device.EAN135DigitsSuffix);
+                case 10:
+                    return (device.EAN82DigitsPrefixSuffix, device.EAN82DigitsPrefix, device.EAN82DigitsSuffix);
+                case 11:
+                    return (device.EAN85DigitsPrefixSuffix, device.EAN85DigitsPrefix, device.EAN85DigitsSuffix);
+                case 12:
+                    return (device.Upca2DigitsPrefixSuffix, device.Upca2DigitsPrefix, device.Upca2DigitsSuffix);
+                case 13:
+                    return (device.Upca5DigitsPrefixSuffix, device.Upca5DigitsPrefix, device.Upca5DigitsSuffix);
+                case 14:
+                    return (device.Upce2DigitsPrefixSuffix, device.Upce2DigitsPrefix, device.Upce2DigitsSuffix);
+                case 15:
+                    return (device.Upce5DigitsPrefixSuffix, device.Upce5DigitsPrefix, device.Upce5DigitsSuffix);
+                case 16:
+                    return (device.Code93PrefixSuffix, device.Code93Prefix, device.Code93Suffix);
+                case 17:
+                    return (device.I25PrefixSuffix, device.I25Prefix, device.I25Suffix);
+                case 18:
+                    return (device.QRPrefixSuffix, device.QRPrefix, device.QRSuffix);
+                case 19:
+                    return (device.DMPrefixSuffix, device.DMPrefix, device.DMSuffix);
+                case 20:
+                    return (device.PDF417PrefixSuffix, device.PDF417Prefix, device.PDF417Suffix);
+                // 255 is the largest byte value. It is kept apart from the symbology range so that
+                // it cannot clash with a new symbology code.
+                case 255:
+                    return (device.PrefixSuffix, device.Prefix, device.Suffix);
+                default:
+                    break;
+            }
+            // Any code outside 0 to 20 and 255 reaches this line. Callers get (null, null, null) and
+            // must check both elements before using them.
+            return (null, null, null);
+        }
+
+        /// <summary>
+        /// 码制的输出格式、切除左侧码字数、切除右侧码字数 (type 同 GetPreAfter)
+        /// </summary>
+        public static (ComboBoxSettingItem, NumberSettingItem, NumberSettingItem) GetDataformatParis(this DeviceSetting device, byte type)
+        {
+            // The codes here must match the codes in GetPreAfter. For example, 18 selects QR in
+            // both, so a prefix and a data format for the same item refer to one symbology.
+            switch (type)
+            {
+                case 0:
+                    return (device.Code39DataFormat, device.Code39DataFormatHeadRemoveCharsSetting, device.Code39DataFormatTailRemoveCharsSetting);
+                case 1:
+                    return (device.Code32DataFormat, device.Code32DataFormatHeadRemoveCharsSetting, device.Code32DataFormatTailRemoveCharsSetting);
+                case 2:
+                    return (device.Code128DataFormat, device.Code128DataFormatHeadRemoveCharsSetting, device.Code128DataFormatTailRemoveCharsSetting);
+                case 3:
+                    return (device.GS1128DataFormat, device.GS1128DataFormatHeadRemoveCharsSetting, device.GS1128DataFormatTailRemoveCharsSetting);
+                case 4:
+                    return (device.UpcaDataFormat, device.UpcaDataFormatHeadRemoveCharsSetting, device.UpcaDataFormatTailRemoveCharsSetting);
+                case 5:
+                    return (device.UpceDataFormat, device.UpceDataFormatHeadRemoveCharsSetting, device.UpceDataFormatTailRemoveCharsSetting);
+                case 6:
+                    return (device.EAN13DataFormat, device.EAN13DataFormatHeadRemoveCharsSetting, device.EAN13DataFormatTailRemoveCharsSetting);
+                case 7:
+                    return (device.EAN8DataFormat, device.EAN8DataFormatHeadRemoveCharsSetting, device.EAN8DataFormatTailRemoveCharsSetting);
+                case 8:
+                    return (device.EAN132DigitsDataFormat, device.EAN132DigitsDataFormatHeadRemoveCharsSetting, device.EAN132DigitsDataFormatTailRemoveCharsSetting);
+                case 9:
+                    return (device.EAN135DigitsDataFormat, device.EAN135DigitsDataFormatHeadRemoveCharsSetting, device.EAN135DigitsDataFormatTailRemoveCharsSetting);
+                case 10:
+                    return (device.EAN82DigitsDataFormat, device.EAN82DigitsDataFormatHeadRemoveCharsSetting, device.EAN82DigitsDataFormatTailRemoveCharsSetting);
+                case 11:
+                    return (device.EAN85DigitsDataFormat, device.EAN85DigitsDataFormatHeadRemoveCharsSetting, device.EAN85DigitsDataFormatTailRemoveCharsSetting);
+                case 12:
+                    return (device.Upca2DigitsDataFormat, device.Upca2DigitsDataFormatHeadRemoveCharsSetting, device.Upca2DigitsDataFormatTailRemoveCharsSetting);
+                case 13:
+                    return (device.Upca5DigitsDataFormat, device.Upca5DigitsDataFormatHeadRemoveCharsSetting, device.Upca5DigitsDataFormatTailRemoveCharsSetting);
+                case 14:
+                    return (device.Upce2DigitsDataFormat, device.Upce2DigitsDataFormatHeadRemoveCharsSetting, device.Upce2DigitsDataFormatTailRemoveCharsSetting);
+                case 15:
+                    return (device.Upce5DigitsDataFormat, device.Upce5DigitsDataFormatHeadRemoveCharsSetting, device.Upce5DigitsDataFormatTailRemoveCharsSetting);
+                case 16:
+                    return (device.Code93DataFormat, device.Code93DataFormatHeadRemoveCharsSetting, device.Code93DataFormatTailRemoveCharsSetting);
+                case 17:
+                    return (device.I25DataFormat, device.I25DataFormatHeadRemoveCharsSetting, device.I25DataFormatTailRemoveCharsSetting);
+                case 18:
+                    return (device.QRDataFormat, device.QRDataFormatHeadRemoveCharsSetting, device.QRDataFormatTailRemoveCharsSetting);
+                case 19:
+                    return (device.DMDataFormat, device.DMDataFormatHeadRemoveCharsSetting, device.DMDataFormatTailRemoveCharsSetting);
+                case 20:
+                    return (device.PDF417DataFormat, device.PDF417DataFormatHeadRemoveCharsSetting, device.PDF417DataFormatTailRemoveCharsSetting);
+                case 255:
+                    // Element 2 of the tuple is the count of characters removed from the head, and
+                    // element 3 is the count removed from the tail. For example, with head 2 and
+                    // tail 1, "AB1234C" would become "1234".
+                    return (device.DataFormat, device.DataFormatHeadRemoveCharsSetting, device.DataFormatTailRemoveCharsSetting);
+                default:
+                    break;
+            }
+            // Codes 21 to 254 reach this line. Callers get three nulls and must check before
+            // reading any element.
+            return (null, null, null);
+        }
 
         /// <summary>
         /// 前后缀文本转字节: "/CR" 等记号转为控制字符, 其余字符各取一个字节
@@ -263,130 +387,6 @@ namespace DraraDor.Models
         /// </summary>
         public static string GetSettingCode(this DeviceSetting device, string name)
         {
-            // Same parsing rule as in PageGenerateQr: "0x"-prefixed hex gives one byte, and
-            // anything else gives 0.
-            byte CommandHandle(string command)
-            {
-                if (command.StartsWith("0x"))
-                {
-                    return Convert.ToByte(command, 16);
-                }
-
-                return 0;
-            }
-
-
-            // The fixed header for long-form symbology commands. Byte 3 already counts the 4 bytes
-            // appended later (two command bytes, a 1, and the value).
-            byte[] codeCommand = new byte[] {
-                0x02,
-                0x00,
-                0x01,
-8,
-                0x00,
-0x04,
-0x20,
-0x00,
-(byte)0x04 };
-
-
-            // The list must be filled before the loop below, because membership in it decides
-            // between the long two-byte-command frame and the short single-byte-command frame.
-            AllCode.Add(device.UPC_A.Command);
-            AllCode.Add(device.UPC_E.Command);
-            AllCode.Add(device.UPC_E1.Command);
-            AllCode.Add(device.EAN8_JAN8.Command);
-            AllCode.Add(device.EAN13_JAN13.Command);
-            AllCode.Add(device.ISBN.Command);
-            AllCode.Add(device.UPC_A_Check.Command);
-            AllCode.Add(device.UPC_E_Check.Command);
-            AllCode.Add(device.UPC_E1_Check.Command);
-            AllCode.Add(device.UPCEANJANextend.Command);
-            AllCode.Add(device.UPCEANJANsup.Command);
-            AllCode.Add(device.CODE128.Command);
-            AllCode.Add(device.GS1_128.Command);
-            AllCode.Add(device.GS1_128output.Command);
-            AllCode.Add(device.CODE128_outout.Command);
-            AllCode.Add(device.CODE39.Command);
-            AllCode.Add(device.CODE39_Trioptic.Command);
-            AllCode.Add(device.CODE32.Command);
-            AllCode.Add(device.CODE32Prefix.Command);
-            AllCode.Add(device.CODE39_Check.Command);
-            AllCode.Add(device.CODE39_OutputCheck.Command);
-            AllCode.Add(device.CODE39_Ascii.Command);
-            AllCode.Add(device.CODE93.Command);
-            AllCode.Add(device.CODE11.Command);
-            AllCode.Add(device.CODE11_Check.Command);
-            AllCode.Add(device.CODE11_Output_Check.Command);
-            AllCode.Add(device.I25.Command);
-            AllCode.Add(device.I25Check.Command);
-            AllCode.Add(device.I25OutputCheck.Command);
-            AllCode.Add(device.D25.Command);
-            AllCode.Add(device.CODABAR.Command);
-            AllCode.Add(device.Codabar_notis.Command);
-            AllCode.Add(device.Codabar_char.Command);
-            AllCode.Add(device.MSI.Command);
-            AllCode.Add(device.MSICheck.Command);
-            AllCode.Add(device.MSIOutputCheck.Command);
-            AllCode.Add(device.MSIAlgorithm.Command);
-            AllCode.Add(device.C25.Command);
-            AllCode.Add(device.C25Length.Command);
-            AllCode.Add(device.M25.Command);
-            AllCode.Add(device.M25Check.Command);
-            AllCode.Add(device.M25OutputCheck.Command);
-            AllCode.Add(device.K35.Command);
-            AllCode.Add(device.GS1_DATABAR_OMNI.Command);
-            AllCode.Add(device.GS1_DATABAR_Limited.Command);
-            AllCode.Add(device.GS1_DATABAR_Expanded.Command);
-
-            AllCode.Add(device.OneDimensionalGlobalMaxLength.Command);
-            AllCode.Add(device.PDF417.Command);
-            AllCode.Add(device.MicroPDF417.Command);
-            AllCode.Add(device.DM.Command);
-            AllCode.Add(device.GS1_DM.Command);
-            AllCode.Add(device.Maxicode.Command);
-            AllCode.Add(device.QR.Command);
-            AllCode.Add(device.GS1_QR.Command);
-            AllCode.Add(device.MicroQR.Command);
-
-            AllCode.Add(device.Aztec.Command);
-
-            AllCode.Add(device.HanXin.Command);
-            AllCode.Add(device.GridMatrix.Command);
-
-
-            AllCode.Add(device.AztecInverse.Command);
-            AllCode.Add(device.GMInverse.Command);
-            AllCode.Add(device.HanXinInverse.Command);
-            AllCode.Add(device.DMInverse.Command);
-
-            AllCode.Add(device.GS1_QR_FNC1.Command);
-            AllCode.Add(device.GS1_DM_FNC1.Command);
-            AllCode.Add(device.GS1_AZ_FNC1.Command);
-            AllCode.Add(device.Mailmark.Command);
-            AllCode.Add(device.US_Postnet.Command);
-            AllCode.Add(device.US_Planet.Command);
-            AllCode.Add(device.UK_Postal.Command);
-            AllCode.Add(device.USPS_4CB.Command);
-            AllCode.Add(device.Japan_Postal.Command);
-            AllCode.Add(device.Australia_Post.Command);
-            AllCode.Add(device.KIX_CODE.Command);
-            AllCode.Add(device.AIMID.Command);
-            AllCode.Add(device.OneDimensionalInverse.Command);
-            AllCode.Add(device.GS1Output.Command);
-            AllCode.Add(device.CodeID.Command);
-            AllCode.Add(device.MSICheckDegit.Command);
-            AllCode.Add(device.Codabar_check.Command);
-            AllCode.Add(device.Codabar_output_check.Command);
-            AllCode.Add(device.UPCEToUPCA.Command);
-
-
-            AllCode.Add(device.UPCE1ToUPCA.Command);
-            AllCode.Add(device.UPCAsyschar.Command);
-            AllCode.Add(device.UPCE1syschar.Command);
-            AllCode.Add(device.UPCEsyschar.Command);
-
-
             List<byte> cmdGroup = new List<byte>();
             // Every branch below returns on its first match. A name equal to an item's Name is
             // handled from that item. The fixed names "串口设置" through "HID键盘配置" are checked on the
@@ -398,150 +398,11 @@ namespace DraraDor.Models
 
                 if (name == item.Name)
                 {
-                    if (item is NumberSettingItem numberSetting)
-                    {
-                        // Long form: the fixed header from codeCommand, then two command bytes
-                        // parsed from the first four hex characters of Command, a 1, and the
-                        // value. Command must therefore hold at least four hex digits, otherwise
-                        // Substring or Convert.ToByte throws.
-                        if (AllCode.Contains(numberSetting.Command))
-                        {
-                            cmdGroup = codeCommand.ToList();
-                            // The two command bytes replace the single command byte and the two
-                            // zero bytes of the short form. That is why codeCommand declares 8
-                            // payload bytes in byte 3: 13 bytes minus 5.
-                            cmdGroup.Add(Convert.ToByte(numberSetting.Command.Substring(0, 2), 16));
-                            cmdGroup.Add(Convert.ToByte(numberSetting.Command.Substring(2, 2), 16));
-                            cmdGroup.Add(1);
-                            // Convert.ToByte throws OverflowException for values outside 0 to 255,
-                            // unlike the plain cast used in the short form.
-                            cmdGroup.Add(Convert.ToByte(numberSetting.Value));
-                            byte bcc2 = 0x00;
-                            // 校验和
-                            for (int i = 1; i < cmdGroup.Count; i++)
-                            {
-                                bcc2 ^= cmdGroup[i];
-                            }
-                            cmdGroup.Add(bcc2);
-                            cmdGroup.Add(ConstInfo.ETX);
-
-                            string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
-
-                            AllCode.Clear();
-                            cmdGroup.Clear();
-
-                            return bezeichner;
-
-
-
-
-                        }
-                        else
-                        {
-                            cmdGroup = new List<byte>();
-                            byte command = CommandHandle(numberSetting.Command);
-                            cmdGroup.Add(0x02);
-                            cmdGroup.Add(0x00);
-                            cmdGroup.Add((byte)1);
-                            cmdGroup.Add(5);
-                            cmdGroup.Add(0);
-                            cmdGroup.Add(0x04);
-                            cmdGroup.Add(command);
-                            cmdGroup.Add(0);
-                            cmdGroup.Add(0);
-                            // The cast keeps only the low 8 bits, so a value of 256 is sent as
-                            // 0x00.
-                            cmdGroup.Add((byte)numberSetting.Value);
-                            byte bcc1 = 0x00;
-                            // 校验和
-                            for (int i = 1; i < cmdGroup.Count; i++)
-                            {
-                                bcc1 ^= cmdGroup[i];
-                            }
-                            cmdGroup.Add(bcc1);
-                            cmdGroup.Add(ConstInfo.ETX);
-
-                            string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
-
-                            Console.WriteLine(bezeichner);
-
-                            AllCode.Clear();
-                            cmdGroup.Clear();
-
-                            return bezeichner;
-
-
-                        }
-
-                    }
-                    else
-                    {
-                        // Items that are neither number nor combo settings are skipped, so the
-                        // search continues with the next item of the same name.
-                        if (!(item is ComboBoxSettingItem comboBox))
-                            continue;
-
-                        if (AllCode.Contains(comboBox.Command))
-                        {
-                            cmdGroup = codeCommand.ToList();
-                            cmdGroup.Add(Convert.ToByte(comboBox.Command.Substring(0, 2), 16));
-                            cmdGroup.Add(Convert.ToByte(comboBox.Command.Substring(2, 2), 16));
-                            cmdGroup.Add(1);
-                            cmdGroup.Add(comboBox.Value);
-                            byte bcc2 = 0x00;
-                            // 校验和
-                            for (int i = 1; i < cmdGroup.Count; i++)
-                            {
-                                bcc2 ^= cmdGroup[i];
-                            }
-                            cmdGroup.Add(bcc2);
-                            cmdGroup.Add(ConstInfo.ETX);
-
-                            string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
-
-                            AllCode.Clear();
-                            cmdGroup.Clear();
-
-                            return bezeichner;
-
-
-                        }
-                        else
-                        {
-                            cmdGroup = new List<byte>();
-                            byte command = CommandHandle(comboBox.Command);
-                            cmdGroup.Add(0x02);
-                            cmdGroup.Add(0x00);
-                            cmdGroup.Add((byte)1);
-                            cmdGroup.Add(5);
-                            cmdGroup.Add(0);
-                            cmdGroup.Add(0x04);
-                            cmdGroup.Add(command);
-                            cmdGroup.Add(0);
-                            cmdGroup.Add(0);
-                            cmdGroup.Add(comboBox.Value);
-                            byte bcc1 = 0x00;
-                            // 校验和
-                            for (int i = 1; i < cmdGroup.Count; i++)
-                            {
-                                bcc1 ^= cmdGroup[i];
-                            }
-                            cmdGroup.Add(bcc1);
-                            cmdGroup.Add(ConstInfo.ETX);
-
-                            string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
-
-                            AllCode.Clear();
-                            cmdGroup.Clear();
-
-                            return bezeichner;
-                           
-
-
-                        }
-                    }
-
-
+                    // 按项出写入设备的帧 (GetSettingFrame); 没有帧的项跳过, 继续找同名的下一项
+                    byte[] frame = device.GetSettingFrame(item);
+                    if (frame == null)
+                        continue;
+                    return System.BitConverter.ToString(frame).Replace("-", " ");
                 }
                 else
                  if (name == "串口设置")
@@ -572,7 +433,6 @@ cmdGroup.Add(ConstInfo.ETX);
 
                         string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
-                        AllCode.Clear();
                         cmdGroup.Clear();
 
                         return bezeichner;
@@ -633,7 +493,6 @@ cmdGroup.Add(ConstInfo.ETX);
 
                     string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
-                    AllCode.Clear();
                     cmdGroup.Clear();
 
                     return bezeichner;
@@ -700,7 +559,6 @@ cmdGroup.Add(ConstInfo.ETX);
                     string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
                     Console.WriteLine(bezeichner);
 
-                    AllCode.Clear();
                     cmdGroup.Clear();
 
                     return bezeichner;
@@ -736,7 +594,6 @@ cmdGroup.Add(ConstInfo.ETX);
 
                     string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
-                    AllCode.Clear();
                     cmdGroup.Clear();
 
                     return bezeichner;
@@ -756,7 +613,7 @@ cmdGroup.Add(ConstInfo.ETX);
 
 
                     {
-                        byte[] bytes = StringToByteArray(device.Prefix.Value);
+                        byte[] bytes = AffixBytes(device.Prefix);
                         prefix.AddRange(bytes);
 
                     }
@@ -769,7 +626,7 @@ cmdGroup.Add(ConstInfo.ETX);
 
 
                     {
-                        byte[] bytes = StringToByteArray(device.Suffix.Value);
+                        byte[] bytes = AffixBytes(device.Suffix);
                         suffix.AddRange(bytes);
 
                     }
@@ -863,7 +720,6 @@ cmdGroup.Add(0x00);
 
                     string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
-                    AllCode.Clear();
                     cmdGroup.Clear();
 
                     return bezeichner;
@@ -899,7 +755,6 @@ cmdGroup.Add(0x00);
 
                     string bezeichner = System.BitConverter.ToString(tempCmd.ToArray()).Replace("-", " ");
 
-                    AllCode.Clear();
                     tempCmd.Clear();
 
                     return bezeichner;
@@ -1303,7 +1158,6 @@ cmdGroup.Add(0x00);
 
 
 
-                    AllCode.Clear();
                     tempCommand.Clear();
 
                     return bezeichner;
@@ -1360,6 +1214,179 @@ cmdGroup.Add(0x00);
 
         }
 
+
+        /// <summary>
+        /// 一项设置写入设备的帧, 设置码 (GetSettingCode) 与写入 (SetDeviceAllSettingValue1) 共用; 值不单独写入的项返回 null.
+        /// 成组写入的项出整组的帧 (GetSettingCode 的中文组名); 配置标签 04 TAG 00 00 值; 0x0C、0x3C、0xF0 与 0x0F 的数据同读取的应答;
+        /// 按码制的前后缀 04 0E 00 00 该码制的块 [码制][标识][前缀长度 前缀][后缀长度 后缀]; 报文识别模版 04 43 00 00 ['0'..'3'] 文本;
+        /// 条码参数 04 20 00 04 "GG II 01 值"; ASCII 项 04 20 00 06 "命令值;"
+        /// </summary>
+        public static byte[] GetSettingFrame(this DeviceSetting device, SettingItemBase item)
+        {
+            string command = item.Command;
+            int value = 0;
+            byte type = 0xFF;
+            if (item is NumberSettingItem numberSetting)
+            {
+                value = numberSetting.Value;
+                type = numberSetting.Specialdata;
+            }
+            else if (item is ComboBoxSettingItem comboBox)
+            {
+                value = comboBox.Value;
+                type = comboBox.Specialdata;
+            }
+            else if (item is TextSettingItem textSetting)
+            {
+                type = textSetting.Specialdata;
+            }
+            // 按钮的命令本身就是整帧, 传感器参数没有命令
+            if (!(item is NumberSettingItem || item is ComboBoxSettingItem || item is TextSettingItem) || command == null)
+                return null;
+
+            string group = null;
+            if (command == "0x05")
+                group = "蜂鸣器控制";
+            else if (command == "0x08" || command == "40")
+                group = "超时时间";
+            else if (command == "0x0B")
+                group = "前后缀设置";
+            else if (command == "0x11")
+                group = "串口设置";
+            else if (command == "0x21")
+                group = "条码长度输出";
+            else if (command == "0x29" || command == "2900" || command == "2901")
+                group = "降功耗模式";
+            else if (command == "0x31")
+                group = "HID键盘配置";
+            if (group != null)
+                return HexStringToByteArray(GetSettingCode(device, group));
+
+            List<byte> data = new List<byte>();
+            if (command == "0x0C")
+            {
+                data.Add(device.DataFormat.Value);
+                data.AddRange(BitConverter.GetBytes((short)device.DataFormatHeadRemoveCharsSetting.Value));
+                data.AddRange(BitConverter.GetBytes((short)device.DataFormatTailRemoveCharsSetting.Value));
+            }
+            else if (command == "0x3C")
+            {
+                data.AddRange(BitConverter.GetBytes((short)device.AreaDecAimmerOffsetX.Value));
+                data.AddRange(BitConverter.GetBytes((short)device.AreaDecAimmerOffsetY.Value));
+            }
+            else if (command == "0xF0")
+            {
+                data.Add(device.OCRTemplate.Value);
+                data.Add(device.OCRScanDirection.Value);
+            }
+            else if (command == "0x0F")
+            {
+                // 21 组 [开关][左侧 LE16][右侧 LE16], 固件高于 2.19 时每组前加码制号
+                bool withId = device.Device != null && FirmwareVersionChecker.IsFirmwareNewer(device.Device.Version, "2.19");
+                for (byte id = 0; id <= 20; id++)
+                {
+                    var (dataFormat, head, tail) = device.GetDataformatParis(id);
+                    if (withId)
+                        data.Add(id);
+                    data.Add(dataFormat.Value);
+                    data.AddRange(BitConverter.GetBytes((short)head.Value));
+                    data.AddRange(BitConverter.GetBytes((short)tail.Value));
+                }
+            }
+            else if (command == "0x0E")
+            {
+                // 标识按前后缀是否为空得出, 同 SettingDialogViewModel.4 GetCodeSettings
+                var (mode, prefix, suffix) = device.GetPreAfter(type);
+                byte[] prefixBytes = AffixBytes(prefix);
+                byte[] suffixBytes = AffixBytes(suffix);
+                data.Add(type);
+                if (prefixBytes.Length == 0 && suffixBytes.Length == 0)
+                    data.Add(0x83);
+                else if (prefixBytes.Length == 0)
+                    data.Add(0x02);
+                else if (suffixBytes.Length == 0)
+                    data.Add(0x01);
+                else
+                    data.Add(0x03);
+                if (prefixBytes.Length > 0)
+                {
+                    data.Add((byte)prefixBytes.Length);
+                    data.AddRange(prefixBytes);
+                }
+                if (suffixBytes.Length > 0)
+                {
+                    data.Add((byte)suffixBytes.Length);
+                    data.AddRange(suffixBytes);
+                }
+            }
+            else if (command == "0x43")
+            {
+                if (item == device.DFM0)
+                    data.Add((byte)'0');
+                else if (item == device.DFM1)
+                    data.Add((byte)'1');
+                else if (item == device.DFM2)
+                    data.Add((byte)'2');
+                else
+                    data.Add((byte)'3');
+                data.AddRange(Encoding.ASCII.GetBytes(((TextSettingItem)item).Value ?? ""));
+            }
+            else if (item is TextSettingItem)
+            {
+                // 其余文本项 (自定义 OEM 信息) 不写入
+                return null;
+            }
+            else if (command.StartsWith("0x"))
+            {
+                data.Add((byte)value);
+            }
+            else if (command.Length == 6)
+            {
+                return MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x06, Encoding.ASCII.GetBytes(command + value + ";"));
+            }
+            else
+            {
+                return MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x04, new byte[]
+                    { Convert.ToByte(command.Substring(0, 2), 16), Convert.ToByte(command.Substring(2, 2), 16), 0x01, Convert.ToByte(value) });
+            }
+            return MessageBuilder.BuildMessage(0x04, Convert.ToByte(command, 16), 0x00, 0x00, data.ToArray());
+        }
+
+        /// <summary>
+        /// 把配置标签项 (Command "0xNN") 的当前值放入设备配置, 值为写入帧 (GetSettingFrame) 的数据, 串口参数按读取的顺序
+        /// (波特率、停止位、校验位). 只更新读取时已有的标签; 0x0E 由全部配置另行打包
+        /// </summary>
+        public static void SetSettingValues(this DeviceConfiguration configuration, DeviceSetting device)
+        {
+            foreach (SettingItemBase item in device.AllSettingItems)
+            {
+                if (item.Command == null || !item.Command.StartsWith("0x"))
+                    continue;
+                byte tag = Convert.ToByte(item.Command, 16);
+                if (tag == 0x0E || !configuration.ContainsTag(tag))
+                    continue;
+                if (tag == 0x11)
+                {
+                    configuration.SetSettingValue(tag, new byte[] { device.SerialPortBaudRateSetting.Value, device.SerialPortStopBitsSetting.Value, device.SerialPortParitySetting.Value });
+                    continue;
+                }
+                byte[] frame = device.GetSettingFrame(item);
+                if (frame != null)
+                    configuration.SetSettingValue(tag, frame.Skip(9).Take(frame.Length - 11).ToArray());
+            }
+        }
+
+        /// <summary>
+        /// 前缀或后缀的字节: 空为无; 勾选 HEX 时按十六进制, 否则按文本 ("/CR" 等记号转为控制字符)
+        /// </summary>
+        static byte[] AffixBytes(TextSettingItem text)
+        {
+            if (string.IsNullOrEmpty(text.Value))
+                return new byte[0];
+            if (text.IsHexFormat)
+                return HexStringToByteArray(text.Value);
+            return StringToByteArray(text.Value);
+        }
 
         public static byte[] HexStringToByteArray(string hexString)
         {

@@ -359,8 +359,7 @@ namespace DraraDor.Models
 
         /// <summary>
         /// 写入改动过的设置 (Value != OldValue), 每帧等待应答 (状态字节 0), 全部成功后 OldValue = Value.
-        /// 帧与设置码相同: 配置标签 04 TAG 00 00 值 (成组的标签用 GetSettingCode 的组帧), 条码参数 04 20 00 04 的
-        /// "GG II 01 值" 记录, ASCII 项 04 20 00 06 的 "命令值;" 记录, 按码制的前后缀 04 0E 00 00 的块; 传感器参数由 SetSensor 写入.
+        /// 每项的帧与设置码相同 (GetSettingFrame); 条码参数、ASCII 项与前后缀块的记录各合为一帧; 传感器参数由 SetSensor 写入.
         /// isTemp: 之后发送旧协议的临时保存指令 ConstInfo.TempSaveSettingCmd. 应答超时 device.TestCmdTimeOut
         /// </summary>
         public static bool SetDeviceAllSettingValue1(this Device device, bool isTemp)
@@ -376,117 +375,61 @@ namespace DraraDor.Models
                     return false;
                 }
 
-                // 码制 0..20, 同 BarcodeSettingsParser 和 GetDeviceAllSettingValue1 的顺序
-                string[] codes = { "Code39", "Code32", "Code128", "GS1128", "Upca", "Upce", "EAN13", "EAN8", "EAN132Digits", "EAN135Digits", "EAN82Digits",
-                    "EAN85Digits", "Upca2Digits", "Upca5Digits", "Upce2Digits", "Upce5Digits", "Code93", "I25", "QR", "DM", "PDF417" };
-                T Item<T>(string name) => (T)typeof(DeviceSetting).GetProperty(name).GetValue(ds);
-                bool Changed(SettingItemBase item) => item is NumberSettingItem n ? n.Value != n.OldValue
-                    : item is ComboBoxSettingItem c ? c.Value != c.OldValue : item is TextSettingItem t && t.Value != t.OldValue;
-                byte[] Word(int value) => BitConverter.GetBytes((short)value);
-                byte[] Set(byte ins, IEnumerable<byte> data) => MessageBuilder.BuildMessage(0x04, ins, 0x00, 0x00, data.ToArray());
-
-                // 文本项只写前后缀和报文识别模版
-                var changed = ds.AllSettingItems.Distinct()
-                    .Where(item => Changed(item) && (!(item is TextSettingItem) || item.Command is "0x0B" or "0x0E" or "0x43")).ToList();
-                var commands = changed.Select(item => item.Command).ToList();
+                var changed = new List<SettingItemBase>();
                 var frames = new List<byte[]>();
                 // 输出通道和串口参数最后写, 写后设备可能不再从这个连接应答
                 var lastFrames = new List<byte[]>();
-                var codeRecords = new List<byte>();
-                var asciiRecords = new StringBuilder();
-                foreach (var item in changed)
+                foreach (var item in ds.AllSettingItems.Distinct())
                 {
-                    string command = item.Command;
-                    int value = item is NumberSettingItem n ? n.Value : item is ComboBoxSettingItem c ? c.Value : 0;
-                    string group = command switch
+                    bool isChanged = false;
+                    if (item is NumberSettingItem numberSetting)
                     {
-                        "0x05" => "蜂鸣器控制",
-                        "0x08" or "40" => "超时时间",
-                        "0x0B" => "前后缀设置",
-                        "0x11" => "串口设置",
-                        "0x21" => "条码长度输出",
-                        "0x29" or "2900" or "2901" => "降功耗模式",
-                        "0x31" => "HID键盘配置",
-                        _ => null
-                    };
-                    if (group != null)
-                    {
-                        var frame = HexStringToByteArray(GetSettingCode(ds, group));
-                        var list = command == "0x11" ? lastFrames : frames;
-                        if (!list.Any(f => f.SequenceEqual(frame))) list.Add(frame);
+                        isChanged = numberSetting.Value != numberSetting.OldValue;
                     }
-                    else if (command == "0x43")
+                    else if (item is ComboBoxSettingItem comboBox)
                     {
-                        // 报文识别模版: ['0'..'3'] 加文本, 同读取的应答
-                        var index = (byte)('0' + new[] { ds.DFM0, ds.DFM1, ds.DFM2, ds.DFM3 }.ToList().IndexOf((TextSettingItem)item));
-                        frames.Add(Set(0x43, new[] { index }.Concat(Encoding.ASCII.GetBytes(((TextSettingItem)item).Value ?? ""))));
+                        isChanged = comboBox.Value != comboBox.OldValue;
                     }
-                    else if (command != null && command.StartsWith("0x") && !(item is TextSettingItem)
-                        && command != "0x0C" && command != "0x0E" && command != "0x0F" && command != "0x3C" && command != "0xF0")
+                    else if (item is TextSettingItem textSetting && textSetting.Value != textSetting.OldValue)
                     {
-                        var frame = Set(Convert.ToByte(command, 16), new[] { (byte)value });
-                        (command == "0x02" ? lastFrames : frames).Add(frame);
+                        // 文本项只写前缀、后缀和报文识别模版; 追加前后缀与汇总项的值不下发
+                        var (_, prefix, suffix) = ds.GetPreAfter(textSetting.Specialdata);
+                        isChanged = item == prefix || item == suffix || item.Command == "0x43";
                     }
-                    else if (command != null && command.Length == 6)
+                    if (!isChanged)
+                        continue;
+                    var frame = GetSettingFrame(ds, item);
+                    if (frame == null)
+                        continue;
+                    changed.Add(item);
+                    if (frame[6] == 0x0B || frame[6] == 0x0E)
                     {
-                        asciiRecords.Append(command + value + ";");
+                        // 前后缀模式由前后缀是否为空得出, 记下写入的标识
+                        var (mode, _, _) = ds.GetPreAfter(frame[6] == 0x0E ? frame[9] : (byte)0xFF);
+                        mode.Value = frame[6] == 0x0E ? frame[10] : frame[9];
+                        changed.Add(mode);
                     }
-                    else if (command != null && command.Length == 4 && !command.StartsWith("0x"))
-                    {
-                        codeRecords.AddRange(new byte[]
-                            { Convert.ToByte(command.Substring(0, 2), 16), Convert.ToByte(command.Substring(2, 2), 16), 0x01, Convert.ToByte(value) });
-                    }
-                }
-                if (codeRecords.Count > 0) frames.Add(MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x04, codeRecords.ToArray()));
-                if (asciiRecords.Length > 0) frames.Add(MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x06, Encoding.ASCII.GetBytes(asciiRecords.ToString())));
-                // 以下几项的写入帧与读取的应答数据相同
-                if (commands.Contains("0x0C"))
-                    frames.Add(Set(0x0C, new[] { ds.DataFormat.Value }
-                        .Concat(Word(ds.DataFormatHeadRemoveCharsSetting.Value)).Concat(Word(ds.DataFormatTailRemoveCharsSetting.Value))));
-                if (commands.Contains("0x3C"))
-                    frames.Add(Set(0x3C, Word(ds.AreaDecAimmerOffsetX.Value).Concat(Word(ds.AreaDecAimmerOffsetY.Value))));
-                if (commands.Contains("0xF0"))
-                    frames.Add(Set(0xF0, new[] { ds.OCRTemplate.Value, ds.OCRScanDirection.Value }));
-                if (commands.Contains("0x0F"))
-                {
-                    // 21 组 [开关][左侧 LE16][右侧 LE16], 版本高于 2.19 时每组前加码制号
-                    bool withId = FirmwareVersionChecker.IsFirmwareNewer(device.Version, "2.19");
-                    frames.Add(Set(0x0F, codes.SelectMany((code, id) => (withId ? new[] { (byte)id } : new byte[0])
-                        .Append(Item<ComboBoxSettingItem>(code + "DataFormat").Value)
-                        .Concat(Word(Item<NumberSettingItem>(code + "DataFormatHeadRemoveCharsSetting").Value))
-                        .Concat(Word(Item<NumberSettingItem>(code + "DataFormatTailRemoveCharsSetting").Value)))));
-                }
-                if (commands.Contains("0x0E"))
-                {
-                    // 改动过的码制各一块 [码制][标识][前缀长度 前缀][后缀长度 后缀], 标识同 SettingDialogViewModel.4 GetCodeSettings
-                    byte[] Bytes(TextSettingItem text) => string.IsNullOrEmpty(text.Value) ? new byte[0]
-                        : text.IsHexFormat ? HexStringToByteArray(text.Value) : StringToByteArray(text.Value);
-                    var blocks = new List<byte>();
-                    for (byte id = 0; id < codes.Length; id++)
-                    {
-                        var mode = Item<ComboBoxSettingItem>(codes[id] + "PrefixSuffix");
-                        var prefix = Item<TextSettingItem>(codes[id] + "Prefix");
-                        var suffix = Item<TextSettingItem>(codes[id] + "Suffix");
-                        if (!new SettingItemBase[] { mode, prefix, suffix, Item<TextSettingItem>(codes[id] + "AddPrefix"), Item<TextSettingItem>(codes[id] + "AddSuffix") }
-                            .Any(changed.Contains))
-                            continue;
-                        var prefixBytes = Bytes(prefix);
-                        var suffixBytes = Bytes(suffix);
-                        mode.Value = prefixBytes.Length == 0 ? (suffixBytes.Length == 0 ? (byte)0x83 : (byte)0x02) : (suffixBytes.Length == 0 ? (byte)0x01 : (byte)0x03);
-                        if (!changed.Contains(mode)) changed.Add(mode);
-                        blocks.Add(id);
-                        blocks.Add(mode.Value);
-                        if (prefixBytes.Length > 0) { blocks.Add((byte)prefixBytes.Length); blocks.AddRange(prefixBytes); }
-                        if (suffixBytes.Length > 0) { blocks.Add((byte)suffixBytes.Length); blocks.AddRange(suffixBytes); }
-                    }
-                    frames.Add(Set(0x0E, blocks));
+                    var list = item.Command == "0x11" || item.Command == "0x02" ? lastFrames : frames;
+                    if (!list.Any(f => f.SequenceEqual(frame)))
+                        list.Add(frame);
                 }
                 frames.AddRange(lastFrames);
+                // 条码参数 (04 20 00 04)、ASCII 项 (04 20 00 06) 与前后缀块 (04 0E) 的记录各合为一帧, 同读取的应答
+                var sendFrames = new List<byte[]>();
+                foreach (var frame in frames)
+                {
+                    int same = sendFrames.FindIndex(f => (frame[6] == 0x20 || frame[6] == 0x0E) && f[6] == frame[6] && f[8] == frame[8]);
+                    if (same < 0)
+                        sendFrames.Add(frame);
+                    else
+                        sendFrames[same] = MessageBuilder.BuildMessage(0x04, frame[6], 0x00, frame[8],
+                            sendFrames[same].Skip(9).Take(sendFrames[same].Length - 11).Concat(frame.Skip(9).Take(frame.Length - 11)).ToArray());
+                }
 
                 device.Comm.ReceivedData += CommBase_ReceivedData;
                 try
                 {
-                    foreach (var frame in frames)
+                    foreach (var frame in sendFrames)
                     {
                         if (!CommRecvData(frame, out byte[] reply, ref device, device.TestCmdTimeOut) || reply[8] != 0x00)
                         {

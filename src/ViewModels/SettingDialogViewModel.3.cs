@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Text;
+using DraraDor.Models;
 using DraraDor.Models.Configuration;
 using DraraDor.Models.Setting;
 using DraraDor.Utils.Builder;
@@ -696,6 +697,8 @@ Convert.ToByte(cs.Value)
         /// </summary>
         private byte[] GetAllSettingCode(DeviceConfiguration device)
         {
+            // 页面上的修改: 配置标签项的当前值先放入设备配置
+            device.SetSettingValues(DeviceAllSettingItems);
             byte[] all = device.BuildDataForWriteCommand();
             List<byte> bytes = new List<byte>(MessageBuilder.BuildMessage(0x04, 0x12, 0x00, 0x00, all));
             // This runs before the count check, so whatever it puts in CodePsSetting is included

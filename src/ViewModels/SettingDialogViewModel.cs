@@ -355,8 +355,8 @@ namespace DraraDor.ViewModels
         #region 生成报文与报文描述 new
 
         /// <summary>
-        /// 单项或分组的设置码。增量配置由 GetAllQr 拼出；成组下发的项出 DeviceHelper.generateQR 中整组的帧
-        /// （按其中文组名）；动作项的命令本身就是完整的帧；其余项按名称出单项帧，找不到时用短帧。null 表示无图。
+        /// 单项的设置码。增量配置由 GetAllQr 拼出；动作项的命令本身就是完整的帧；其余项出写入设备的帧
+        /// （DeviceHelper.GetSettingFrame，成组下发的项为整组的帧）。null 表示无图。
         /// </summary>
         private Bitmap PageGenerateQr(string name, string command, DeviceSetting device, SettingItemBase selectItem, DeviceConfiguration deviceConfiguration)
         {
@@ -364,19 +364,12 @@ namespace DraraDor.ViewModels
             {
                 return GetAllQr(name, command, device, deviceConfiguration);
             }
-            string group = null;
-            if (selectItem == device.SerialPortBaudRateSetting || selectItem == device.SerialPortParitySetting || selectItem == device.SerialPortStopBitsSetting) group = "串口设置";
-            else if (selectItem == device.LengthOutputData0 || selectItem == device.LengthOutputData1 || selectItem == device.LengthOutputData2 || selectItem == device.LengthOutputData3) group = "条码长度输出";
-            else if (selectItem == device.StartVoice || selectItem == device.QrIdentifyVoice || selectItem == device.QrSettingVoice) group = "蜂鸣器控制";
-            else if (selectItem == device.TimeOutSet || selectItem == device.TimeOutSetData1) group = "超时时间";
-            else if (selectItem == device.Prefix || selectItem == device.Suffix) group = "前后缀设置";
-            else if (selectItem == device.PowMode || selectItem == device.SleepTime || selectItem == device.DecodeMode) group = "降功耗模式";
-            else if (selectItem == device.HidKeyBoard || selectItem == device.CodePage) group = "HID键盘配置";
-            else if (selectItem is ButtonSettingItem)
+            if (selectItem is ButtonSettingItem)
             {
                 return GetQrCode(command.Replace("-", " "));
             }
-            return device.generateQR(group ?? name) ?? selectItem.PageGenerateQr(name);
+            byte[] frame = device.GetSettingFrame(selectItem);
+            return frame == null ? null : DeviceHelper.GetQrCode(BitConverter.ToString(frame).Replace("-", " "));
         }
 
 
@@ -653,7 +646,7 @@ namespace DraraDor.ViewModels
                 // contains this would throw.
                 if (selectitem.ChineseText.Contains("前缀后缀"))
                 {
-                    var (PrefixSetting, AfterSetting) = GetPreAfter((TextSettingItem)selectitem, device);
+                    var (_, PrefixSetting, AfterSetting) = device.GetPreAfter(((TextSettingItem)selectitem).Specialdata);
                     var prefixHex = PrefixSetting.IsHexFormat ? "(hex)" : "";
                     var suffixHex = AfterSetting.IsHexFormat ? "(hex)" : "";
                     // The symbology label, such as "Code 128" or "Global", comes first. When
