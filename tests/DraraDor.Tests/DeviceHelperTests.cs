@@ -1,8 +1,12 @@
 using DraraDor.Models;
 using DraraDor.Models.Comm;
+using DraraDor.Models.Configuration;
+using DraraDor.Models.Setting;
 using ScannerStandIn;
 using System;
+using System.Linq;
 using System.Net;
+using System.Reflection;
 using Xunit;
 
 namespace DraraDor.Tests
@@ -52,6 +56,54 @@ namespace DraraDor.Tests
             Assert.Equal(new byte[] { (byte)'A', 0x0D }, state.Affixes[0].Prefix);
             Assert.Equal((1, 2, 0), (state.DataFormat.Enabled, state.DataFormat.Head, state.DataFormat.Tail));
             Assert.False(ds.IsDeviceSettingChanged());
+        }
+
+        [Fact]
+        public void SetDeviceAllSettingValue1_SendsPrefixesAsTheirBytesAndMarksOnlyWhatItSent()
+        {
+            var ds = _device.DeviceSetting;
+            ds.Code128Prefix.Value = "#";
+            // HEX ticked (the IsHexFormat setter shows a WPF message box on a bad value, so the flag is set directly)
+            var hex = typeof(TextSettingItem).GetField("_isHexFormat", BindingFlags.NonPublic | BindingFlags.Instance);
+            hex.SetValue(ds.Code39Prefix, true);
+            ds.Code39Prefix.Value = "0D0A";
+            hex.SetValue(ds.Prefix, true);          // general prefix, tag 0B
+            ds.Prefix.Value = "4142";
+            ds.Code93AddPrefix.Value = "X";         // its value is never sent
+
+            Assert.True(DeviceHelper.SetDeviceAllSettingValue1(_device, false));
+
+            var state = _scanner.State;
+            Assert.Equal(new byte[] { 0x0D, 0x0A }, state.Affixes[0].Prefix);
+            Assert.Equal(new byte[] { 0x01, 2, 0x41, 0x42 }, state.ConfigTags[0x0B]);
+            Assert.NotEqual(ds.Code93AddPrefix.Value, ds.Code93AddPrefix.OldValue);
+
+            // Second read: the all-settings reply as the program parses it
+            Assert.True(DeviceHelper.WriteSingleByteCommandNoStartByte(_device, ConstInfo.GetAllSetting, out string reply, 2000));
+            var configuration = new DeviceConfiguration();
+            Assert.True(configuration.LoadFromDeviceResponse(DeviceHelper.HexStringToByteArray(reply.Replace("-", ""))));
+            var affixes = new BarcodeSettingsParser().Parse220((byte[])configuration.GetAllSettings()[0x0E].Value);
+            Assert.Equal("#", affixes.Single(a => a.Type == "Code128").Prefix);
+        }
+
+        [Fact]
+        public void SettingFrames_SetTheirItemOnTheScanner()
+        {
+            var ds = _device.DeviceSetting;
+            _device.Version = _scanner.State.FirmwareText;
+            ds.CODE39MinLenSetting.Value = 6;       // ASCII name C39MIN
+            ds.Code39DataFormat.Value = 1;          // multi-byte tag 0F
+            ds.Code128Prefix.Value = "#";           // prefix block, tag 0E
+            ds.TimeOutSetData1.Value = 9;           // "40": member of the 0x08 group
+
+            foreach (var item in new SettingItemBase[] { ds.CODE39MinLenSetting, ds.Code39DataFormat, ds.Code128Prefix, ds.TimeOutSetData1 })
+                Assert.True(DeviceHelper.WriteSingleByteCommandNoStartByte(_device, ds.GetSettingFrame(item), out _, 2000));
+
+            var state = _scanner.State;
+            Assert.Equal(6, state.AsciiParams["C39MIN"]);
+            Assert.Equal(1, state.CodeFormats[0].Enabled);
+            Assert.Equal(new[] { (byte)'#' }, state.Affixes[2].Prefix);
+            Assert.Equal(new byte[] { 0, 9 }, state.ConfigTags[0x08]);
         }
 
         [Fact]

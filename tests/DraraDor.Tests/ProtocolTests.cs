@@ -1,5 +1,6 @@
 using DraraDor.Models;
 using DraraDor.Models.Configuration;
+using DraraDor.Models.Setting;
 using DraraDor.Utils.Builder;
 using System;
 using System.Linq;
@@ -79,6 +80,11 @@ namespace DraraDor.Tests
             Assert.True(configuration.ContainsTag(0x03));
 
             Assert.Equal(new byte[] { 0x00, 0x01, 0x09, 0x01, 0x01, 0x01, 0x03, 0x01, 0x05 }, configuration.BuildDataForWriteCommand());
+            // The full setting code carries the values shown: CodeSwitch (01) and the edited BackLight (03)
+            var setting = new DeviceSetting().InitSettingItems();
+            setting.BackLight.Value = 9;
+            configuration.SetSettingValues(setting);
+            Assert.Equal(new byte[] { 0x00, 0x01, 0x09, 0x01, 0x01, 0x00, 0x03, 0x01, 0x09 }, configuration.BuildDataForWriteCommand());
             Assert.False(configuration.LoadFromDeviceResponse(new byte[] { 0x02, 0x00, 0x01, 0x12, 0x00, 0x84, 0x12, 0x00, 0x01, 0x00, 0x03 }));
         }
     }

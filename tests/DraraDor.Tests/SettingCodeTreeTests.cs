@@ -33,6 +33,20 @@ namespace DraraDor.Tests
         }
 
         [Fact]
+        public void EveryTreeNodeAndWrittenItemHasAFrameWithItsCommand()
+        {
+            var setting = new DeviceSetting().InitSettingItems();
+
+            foreach (var node in TreeMode.FromSettingItems(setting.AllSettingItems).SelectMany(t => t.SettingItems))
+                Assert.NotEqual(0, DeviceHelper.HexStringToByteArray(setting.GetSettingCode(node.Name))[6]);
+            foreach (var item in setting.AllSettingItems.Where(i => !(i is ButtonSettingItem) && i != setting.OEMmes))
+                Assert.NotEqual(0, setting.GetSettingFrame(item)[6]);
+            // A group member gives its group's frame
+            Assert.Equal(setting.GetSettingCode("串口设置"), setting.GetSettingCode(setting.SerialPortBaudRateSetting.Name));
+            Assert.Contains("DraraDor.Resources.设置码开关.png", typeof(DeviceSetting).Assembly.GetManifestResourceNames());
+        }
+
+        [Fact]
         public void GetSettingCode_GivesTheUserDefaultActionsTheirOwnFrames()
         {
             var setting = new DeviceSetting().InitSettingItems();
