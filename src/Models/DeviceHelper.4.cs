@@ -233,7 +233,7 @@ namespace DraraDor.Models
                     break;
             }
             // Any code outside 0 to 20 and 255 reaches this line. Callers get (null, null, null) and
-            // must check both elements before using them.
+            // must check the elements before using them.
             return (null, null, null);
         }
 
@@ -1240,8 +1240,13 @@ cmdGroup.Add(0x00);
             {
                 type = textSetting.Specialdata;
             }
-            // 按钮的命令本身就是整帧, 传感器参数没有命令
-            if (!(item is NumberSettingItem || item is ComboBoxSettingItem || item is TextSettingItem) || command == null)
+            else
+            {
+                // 按钮的命令本身就是整帧
+                return null;
+            }
+            // 传感器参数没有命令
+            if (command == null)
                 return null;
 
             string group = null;

@@ -39,7 +39,7 @@ namespace DraraDor.Tests
 
             foreach (var node in TreeMode.FromSettingItems(setting.AllSettingItems).SelectMany(t => t.SettingItems))
                 Assert.NotEqual(0, DeviceHelper.HexStringToByteArray(setting.GetSettingCode(node.Name))[6]);
-            foreach (var item in setting.AllSettingItems.Where(i => !(i is ButtonSettingItem) && i != setting.OEMmes))
+            foreach (var item in setting.AllSettingItems.Concat(setting.exctraSettingItems).Where(i => !(i is ButtonSettingItem) && i != setting.OEMmes))
                 Assert.NotEqual(0, setting.GetSettingFrame(item)[6]);
             // A group member gives its group's frame
             Assert.Equal(setting.GetSettingCode("串口设置"), setting.GetSettingCode(setting.SerialPortBaudRateSetting.Name));
