@@ -97,12 +97,15 @@ namespace DraraDor.Tests
             Assert.Equal(_scanner.State.SerialNumber, device.SerialNumber);
         }
 
-        [Fact]
-        public void UpdateFirmware_SendsTheFileOverXmodemAndSwitchesBackToApp()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void UpdateFirmware_SendsTheFileOverXmodemAndSwitchesBackToApp(bool udp)
         {
             _scanner.State.Mode = 1;   // BOOT
-            int port = _scanner.StartTcpListener(IPAddress.Loopback, 0).Port;
-            var comm = new TcpClientComm { RemoteIp = "127.0.0.1", RemotePort = port };
+            CommBase comm = udp
+                ? new UdpComm { LocalIp = "127.0.0.1", LocalPort = 0, RemoteIp = "127.0.0.1", RemotePort = _scanner.StartUdp(IPAddress.Loopback, 0).Port }
+                : new TcpClientComm { RemoteIp = "127.0.0.1", RemotePort = _scanner.StartTcpListener(IPAddress.Loopback, 0).Port };
             byte[] firmware = Enumerable.Range(0, 2500).Select(i => (byte)(i % 251)).ToArray();
             string path = Path.GetTempFileName();
             File.WriteAllBytes(path, firmware);

@@ -238,7 +238,8 @@ namespace DraraDor.Models.Comm
         }
 
         /// <summary>
-        /// 打开链路 (TCP 服务端模式最多等 5 秒设备连入), 停止接收事件, 返回收发用的流; 链路不可用时返回 null
+        /// 打开链路 (TCP 服务端模式最多等 5 秒设备连入), 停止接收事件, 返回收发用的流; 链路不可用时返回 null.
+        /// UDP 的应答只经接收线程进入 ReadBytes, 所以 UDP 链路保持接收 (设备的接收事件已由调用方注销)
         /// </summary>
         private static Stream OpenStream(CommBase comm)
         {
@@ -248,15 +249,59 @@ namespace DraraDor.Models.Comm
                 Thread.Sleep(100);
             if (!comm.IsWorking)
                 return null;
-            comm.StopRecData();
+            if (comm is UdpComm)
+                comm.StartRecData();
+            else
+                comm.StopRecData();
             comm.ClearBuffer();
             return comm switch
             {
                 SerialPortComm serial => serial.SerialPort.BaseStream,
                 TcpClientComm tcpClient => tcpClient.TcpClient.GetStream(),
                 TcpServerComm tcpServer => tcpServer.SelectedClient.GetStream(),
-                _ => throw new NotSupportedException(comm.GetType().Name),
+                _ => new CommStream(comm),
             };
+        }
+
+        /// <summary>
+        /// 以链路的 WriteBytes/ReadBytes 收发的流 (UDP). 一次读到的数据报多于所需时, 余下的留给下次读; 超时返回 0
+        /// </summary>
+        private class CommStream : Stream
+        {
+            private readonly CommBase _comm;
+            private readonly Queue<byte> _pending = new Queue<byte>();
+
+            public CommStream(CommBase comm) => _comm = comm;
+
+            public override int ReadTimeout { get; set; }
+            public override bool CanRead => true;
+            public override bool CanWrite => true;
+            public override bool CanSeek => false;
+            public override long Length => throw new NotSupportedException();
+            public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+
+            public override int Read(byte[] buffer, int offset, int count)
+            {
+                if (_pending.Count == 0)
+                {
+                    // 每次只等 5 毫秒, 数据报一到即返回
+                    var buf = new byte[4096];
+                    int n = 0;
+                    for (int t = 0; n == 0 && t < ReadTimeout; t += 5)
+                        n = _comm.ReadBytes(ref buf, buf.Length, 5);
+                    foreach (var b in buf[..n])
+                        _pending.Enqueue(b);
+                }
+                int i = 0;
+                for (; i < count && _pending.Count > 0; i++)
+                    buffer[offset + i] = _pending.Dequeue();
+                return i;
+            }
+
+            public override void Write(byte[] buffer, int offset, int count) => _comm.WriteBytes(buffer[offset..(offset + count)], count, out _);
+            public override void Flush() { }
+            public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
+            public override void SetLength(long value) => throw new NotSupportedException();
         }
 
         /// <summary>
