@@ -14,7 +14,7 @@ using System.Text.Json;
 namespace ScannerStandIn
 {
     /// <summary>One parsed binary frame.</summary>
-    public sealed class Frame
+    internal sealed class Frame
     {
         public const byte STX = 0x02, ETX = 0x03, VER = 0x01;
         public byte Seq, Cla, Ins, Pid, P0;
@@ -58,16 +58,16 @@ namespace ScannerStandIn
     }
 
     /// <summary>What the transport must do after sending a reply.</summary>
-    public enum FrameEffect { None, StartImageStream, StopImageStream, Trigger, Reboot }
+    internal enum FrameEffect { None, StartImageStream, StopImageStream, Trigger, Reboot }
 
-    public sealed class FrameReply
+    internal sealed class FrameReply
     {
         public byte[] Bytes;
         public FrameEffect Effect;
         public string Summary;
     }
 
-    public sealed class FrameHandler
+    internal sealed class FrameHandler
     {
         public const byte StatusOk = 0x00;
         /// <summary>Guess: status for a frame whose BCC is wrong.</summary>
@@ -194,10 +194,8 @@ namespace ScannerStandIn
                     return Ack(f, "trigger off");
                 case 0x12:
                     if (f.P0 == 0x01) return Reply(f, StatusOk, AllSettingsBlock(), "get all settings");
-                    if (f.P0 == 0x00) return Ack(f, $"set all settings ({WriteAllSettings(f.Data)} tags)");
                     break;
                 case 0x0E:
-                    if (f.P0 == 0x01) return Reply(f, StatusOk, AffixRecords(), "get prefix/suffix records");
                     if (f.P0 == 0x00) return Ack(f, $"set prefix/suffix ({WriteAffixes(f.Data)} symbologies)");
                     break;
                 case 0x20:
@@ -213,7 +211,6 @@ namespace ScannerStandIn
                     break;
                 case 0x0D:
                     if (f.P0 == 0x01) return Reply(f, StatusOk, MaskBytes(), $"get masks ({_s.Masks.Count})");
-                    if (f.P0 == 0x00) { WriteMasks(f.Data); return Ack(f, $"set masks ({_s.Masks.Count})"); }
                     break;
                 case 0x0F:
                     if (f.P0 == 0x01) return Reply(f, StatusOk, CodeFormatBytes(), "get per-code data format");
@@ -255,9 +252,8 @@ namespace ScannerStandIn
         {
             bool inBlock = _s.ConfigTags.TryGetValue(f.Ins, out var value);
             if (!inBlock) _s.Items.TryGetValue(f.Ins, out value);
-            if (f.P0 == 0x01 || (f.P0 == 0x00 && f.Data.Length == 0))
+            if (f.P0 == 0x01)
             {
-                // A set without data (e.g. ConstInfo.E13) is answered like a read.
                 return value != null ? Reply(f, StatusOk, value, $"get item {f.Ins:X2} = {Hex(value)}")
                                      : Reply(f, StatusUnsupported, null, $"get unknown item {f.Ins:X2}");
             }
@@ -304,31 +300,6 @@ namespace ScannerStandIn
             else block.AddRange(new byte[] { 0x01, (byte)(body.Count + 3) });
             block.AddRange(body);
             return block.ToArray();
-        }
-
-        /// <summary>
-        /// Parses the data of INS 0x12 P0 00 (DeviceConfiguration.BuildDataForWriteCommand):
-        /// 00 [01 len | 02 lenLo lenHi], then tag, length (1 byte, or 0x80|hi, lo), value.
-        /// </summary>
-        private int WriteAllSettings(byte[] d)
-        {
-            int i;
-            if (d.Length >= 2 && d[0] == 0x00 && (d[1] == 1 || d[1] == 2)) i = 2 + d[1];
-            else if (d.Length >= 4 && d[0] == d[2] && d[1] == d[3]) i = 4;   // header without tag 00: length written twice
-            else i = 2;
-            int count = 0;
-            while (i + 2 <= d.Length)
-            {
-                byte tag = d[i++];
-                int len = d[i++];
-                if ((len & 0x80) != 0 && i < d.Length) len = ((len & 0x7F) << 8) | d[i++];
-                if (i + len > d.Length) throw new ArgumentException($"tag {tag:X2} runs past the data");
-                byte[] v = d.Skip(i).Take(len).ToArray();
-                i += len;
-                _s.ConfigTags[tag] = v;
-                count++;
-            }
-            return count;
         }
 
         /// <summary>21 records: [id][flag][42 bytes LV] (firmware > 2.19) or [flag][42 bytes LV].</summary>
@@ -478,24 +449,6 @@ namespace ScannerStandIn
             var b = new List<byte> { (byte)_s.Masks.Count };
             foreach (var m in _s.Masks) { var t = Encoding.ASCII.GetBytes(m); b.Add((byte)t.Length); b.AddRange(t); }
             return b.ToArray();
-        }
-
-        private void WriteMasks(byte[] d)
-        {
-            var masks = new List<string>();
-            int i = 1;
-            for (int k = 0; d.Length > 0 && k < d[0]; k++)
-                masks.Add(Encoding.ASCII.GetString(ReadLvAny(d, ref i)));
-            _s.Masks = masks;
-        }
-
-        private static byte[] ReadLvAny(byte[] d, ref int i)
-        {
-            int len = d[i++];
-            if (i + len > d.Length) throw new ArgumentException("mask cut short");
-            var v = d.Skip(i).Take(len).ToArray();
-            i += len;
-            return v;
         }
 
         /// <summary>UTF-8 JSON read by ScanSerialPortModel: DevType, HWVer, FWVer, FactoryDesc, SerialNo.</summary>

@@ -20,8 +20,8 @@ namespace ScannerStandIn
         public sealed class FrameInfo
         {
             public int FrameNumber, Width, Height, DecodeTimeMs;
-            public string DecodeResult;   // null for an NG frame
-            public short[] Corners;        // LT.x LT.y RT.x RT.y RB.x RB.y LB.x LB.y, or null
+            internal string DecodeResult;   // null for an NG frame
+            internal short[] Corners;        // LT.x LT.y RT.x RT.y RB.x RB.y LB.x LB.y, or null
         }
 
         /// <summary>Builds frame <paramref name="frameNumber"/> (from 1) from the state; the state's decode counter advances on a good frame.</summary>
@@ -38,7 +38,7 @@ namespace ScannerStandIn
             int side = Math.Min(w, h) / 4 / 8 * 8;
             if (!ng && side >= 16)
             {
-                string text = state.FormatDecodeOutput(state.NextDecodeText()).TrimEnd('\r', '\n');
+                string text = state.NextDecodeText();
                 int x0 = (frameNumber * 16) % Math.Max(1, w - side), y0 = (h - side) / 2;
                 DrawCode(pixels, w, x0, y0, side, Encoding.UTF8.GetBytes(text));
                 info.DecodeResult = text;

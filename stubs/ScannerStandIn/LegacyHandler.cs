@@ -14,7 +14,7 @@ using System.Text;
 
 namespace ScannerStandIn
 {
-    public sealed class LegacyHandler
+    internal sealed class LegacyHandler
     {
         public const byte STX = 0x02, ETX = 0x03, ACK = 0x06, NAK = 0x15;
         public const string ConfigModeCmd = "P999999", VersionCmd = "P999904", SerialCmd = "P999027",

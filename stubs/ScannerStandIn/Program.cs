@@ -9,7 +9,7 @@ using System.Threading;
 
 namespace ScannerStandIn
 {
-    public static class Program
+    internal static class Program
     {
         private const string Usage =
 @"ScannerStandIn: plays a barcode scanner for DraraDor (no device can be attached here).
@@ -20,10 +20,7 @@ Usage: ScannerStandIn [options]
   --bind ADDRESS           address for --tcp-listen and --udp (default 127.0.0.1)
   --xmodem-dir DIR         write files received over XMODEM to DIR (default: keep in memory, print size and SHA-256)
   --decode-every MS        send a decode line every MS ms on each idle link
-  --image WxH              size of the streamed images (default 640x480)
-  --frame-interval MS      time between image frames (default 200)
   --no-stdin               do not stop at the end of standard input
-  --quiet                  print only start-up and errors
 Standard input: 'decode' sends a decode line on every idle link, 'quit' stops.";
 
         public static int Main(string[] args)
@@ -34,7 +31,7 @@ Standard input: 'decode' sends a decode line on every idle link, 'quit' stops.";
             string connectHost = null;
             int connectPort = 0, decodeEvery = 0;
             string xmodemDir = null;
-            bool quiet = false, useStdin = true;
+            bool useStdin = true;
             try
             {
                 for (int i = 0; i < args.Length; i++)
@@ -54,20 +51,13 @@ Standard input: 'decode' sends a decode line on every idle link, 'quit' stops.";
                             break;
                         case "--xmodem-dir": xmodemDir = Next(); break;
                         case "--decode-every": decodeEvery = int.Parse(Next()); break;
-                        case "--image":
-                            var wh = Next().Split('x');
-                            state.ImageWidth = int.Parse(wh[0]);
-                            state.ImageHeight = int.Parse(wh[1]);
-                            break;
-                        case "--frame-interval": state.FrameIntervalMs = int.Parse(Next()); break;
                         case "--no-stdin": useStdin = false; break;
-                        case "--quiet": quiet = true; break;
                         case "-h": case "--help": Console.WriteLine(Usage); return 0;
                         default: throw new ArgumentException("unknown option " + args[i]);
                     }
                 }
             }
-            catch (Exception ex) when (ex is ArgumentException || ex is FormatException || ex is IndexOutOfRangeException)
+            catch (Exception ex) when (ex is ArgumentException || ex is FormatException)
             {
                 Console.Error.WriteLine(ex.Message);
                 Console.Error.WriteLine(Usage);
@@ -76,11 +66,7 @@ Standard input: 'decode' sends a decode line on every idle link, 'quit' stops.";
             if (tcpListen == null && udp == null && connectHost == null) tcpListen = 8887;
 
             var scanner = new Scanner(state) { ReceivedFilesFolder = xmodemDir };
-            scanner.Log += line =>
-            {
-                if (!quiet || line.Contains("listening") || line.Contains("bound") || line.Contains("dialling") || line.Contains("file received"))
-                    Console.WriteLine($"{DateTime.Now:HH:mm:ss.fff} {line}");
-            };
+            scanner.Log += line => Console.WriteLine($"{DateTime.Now:HH:mm:ss.fff} {line}");
             Console.WriteLine($"ScannerStandIn: a stand-in scanner ({state.ModelText}, Arg {state.Arg}, serial {state.SerialNumber}); no hardware is attached.");
             try
             {

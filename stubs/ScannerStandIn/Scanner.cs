@@ -23,18 +23,15 @@ namespace ScannerStandIn
     public sealed class ReceivedFile
     {
         public byte[] Data;
-        public string Sha256;
+        internal string Sha256;
         /// <summary>Where it was written, or null when kept in memory only.</summary>
-        public string Path;
+        internal string Path;
         /// <summary>True when the scanner was in BOOT mode (a firmware image).</summary>
         public bool AsFirmware;
     }
 
     public sealed class Scanner : IDisposable
     {
-        /// <summary>Largest UDP datagram the stand-in sends (image frames are split).</summary>
-        public const int UdpChunk = 60000;
-
         private readonly CancellationTokenSource _cts = new CancellationTokenSource();
         private readonly ConcurrentDictionary<Session, TcpClient> _tcpSessions = new ConcurrentDictionary<Session, TcpClient>();
         private readonly ConcurrentDictionary<string, Session> _udpSessions = new ConcurrentDictionary<string, Session>();
@@ -44,11 +41,11 @@ namespace ScannerStandIn
         private Task _decodeTimer;
 
         public ScannerState State { get; }
-        public FrameHandler Frames { get; }
-        public LegacyHandler Legacy { get; }
+        internal FrameHandler Frames { get; }
+        internal LegacyHandler Legacy { get; }
 
         /// <summary>Folder for files received over XMODEM; null keeps them in memory (see ReceivedFiles).</summary>
-        public string ReceivedFilesFolder { get; set; }
+        internal string ReceivedFilesFolder { get; set; }
         /// <summary>One line per request, connection and transfer.</summary>
         public event Action<string> Log;
 
@@ -65,7 +62,7 @@ namespace ScannerStandIn
         }
 
         /// <summary>Links now open (TCP connections and UDP peers that have sent something).</summary>
-        public IReadOnlyList<Session> Sessions => _tcpSessions.Keys.Concat(_udpSessions.Values).ToArray();
+        internal IReadOnlyList<Session> Sessions => _tcpSessions.Keys.Concat(_udpSessions.Values).ToArray();
 
         /// <summary>Listens for the program (TcpClientComm: the scanner is the TCP server). Port 0 picks a free port.</summary>
         public IPEndPoint StartTcpListener(IPAddress address, int port)
@@ -135,7 +132,7 @@ namespace ScannerStandIn
                     var session = _udpSessions.GetOrAdd(peer.ToString(), key =>
                     {
                         Write($"UDP: new peer {key}");
-                        return new Session(this, "UDP " + key, b => udp.Send(b, b.Length, peer), UdpChunk);
+                        return new Session(this, "UDP " + key, b => udp.Send(b, b.Length, peer));
                     });
                     session.Feed(r.Buffer, 0, r.Buffer.Length);
                 }
@@ -171,7 +168,7 @@ namespace ScannerStandIn
         }
 
         /// <summary>Every <paramref name="intervalMs"/> ms, sends a decode line on each link that is not in config mode, streaming or receiving a file (0 = off).</summary>
-        public void StartDecodeTimer(int intervalMs)
+        internal void StartDecodeTimer(int intervalMs)
         {
             if (intervalMs <= 0 || _decodeTimer != null) return;
             _decodeTimer = Task.Run(async () =>
@@ -185,7 +182,7 @@ namespace ScannerStandIn
         }
 
         /// <summary>Sends one decode line on every idle link; returns how many got it.</summary>
-        public int SendDecodeLineToAll()
+        internal int SendDecodeLineToAll()
         {
             int n = 0;
             foreach (var s in Sessions.Where(s => !s.ConfigMode && !s.IsStreaming && !s.IsReceivingFile))

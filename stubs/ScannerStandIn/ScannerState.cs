@@ -5,7 +5,6 @@
 // a set frame changes it, so a later read returns what was set.
 using System;
 using System.Collections.Generic;
-using System.Text;
 using System.Text.RegularExpressions;
 
 namespace ScannerStandIn
@@ -16,7 +15,7 @@ namespace ScannerStandIn
         /// <summary>0x01 prefix, 0x02 suffix, 0x03 both, 0x83 none.</summary>
         public byte Flag = 0x83;
         public byte[] Prefix = Array.Empty<byte>();
-        public byte[] Suffix = Array.Empty<byte>();
+        internal byte[] Suffix = Array.Empty<byte>();
     }
 
     /// <summary>Per-symbology data format (INS 0x0F): on/off, characters cut at head and tail.</summary>
@@ -30,31 +29,31 @@ namespace ScannerStandIn
     public sealed class ScannerState
     {
         /// <summary>Lock taken around every request that reads or changes the state.</summary>
-        public readonly object Sync = new object();
+        internal readonly object Sync = new object();
 
         // ---- Identity (device information reply INS 0x4F, OEM JSON, legacy P999904/P999027) ----
         /// <summary>0 APP, 1 BOOT, 2 UVC: tag 0x00 of the device information reply.</summary>
         public byte Mode;
         /// <summary>Tag 0x22. "100G" makes the program call the model SX10, the text after "APP" is its version.</summary>
-        public string ModelText = "FM8413U20-100G-APPV2.20R";
+        internal string ModelText = "FM8413U20-100G-APPV2.20R";
         /// <summary>Tag 0x23, stored by the program as Device.Arg and compared with 0.87/0.90/0.94/1.06.</summary>
-        public string Arg = "V1.10";
+        internal string Arg = "V1.10";
         /// <summary>Tag 0x21, shown as "a.b.c".</summary>
-        public byte[] HardwareVersion = { 1, 10, 0 };
+        internal byte[] HardwareVersion = { 1, 10, 0 };
         /// <summary>Tag 0x20, sent big-endian.</summary>
-        public ushort ProductCode = 0x0100;
+        internal ushort ProductCode = 0x0100;
         public string SerialNumber = "SI2024000001";
         public string CompiledTime = "2024-06-01";
         public string DecryptedTime = "2025-06-01";
-        public string DeviceType = "SX10";
-        public string HardwareText = "HW1.10";
-        public string FactoryDesc = "stand-in scanner, no hardware attached";
+        internal string DeviceType = "SX10";
+        internal string HardwareText = "HW1.10";
+        internal string FactoryDesc = "stand-in scanner, no hardware attached";
 
         // ---- Settings ----
         /// <summary>Tags of the all-settings block (INS 0x12), without the 0x00 header and 0x0E.</summary>
         public SortedDictionary<byte, byte[]> ConfigTags = new SortedDictionary<byte, byte[]>();
         /// <summary>Single-INS items that are not part of the block (HID override, DFM, OCR, aimer offset, ...).</summary>
-        public SortedDictionary<byte, byte[]> Items = new SortedDictionary<byte, byte[]>();
+        internal SortedDictionary<byte, byte[]> Items = new SortedDictionary<byte, byte[]>();
         /// <summary>21 prefix/suffix records in the order of BarcodeSettingsParser (Code39 ... PDF417).</summary>
         public AffixRecord[] Affixes = new AffixRecord[21];
         /// <summary>Barcode parameters by id 0xGGII (INS 0x20, P0 04/05). Unknown ids read as 0.</summary>
@@ -62,7 +61,7 @@ namespace ScannerStandIn
         /// <summary>Barcode parameters by six-letter name (INS 0x20, P0 06/07). Unknown names read as 0.</summary>
         public SortedDictionary<string, int> AsciiParams = new SortedDictionary<string, int>(StringComparer.Ordinal);
         /// <summary>DFM0..DFM3 texts (INS 0x43 with '0'..'3').</summary>
-        public string[] Dfm = new string[4];
+        internal string[] Dfm = new string[4];
         /// <summary>Sensor values (CLA 0 INS 0x94): raw 16-bit words as the program reads them.</summary>
         public ushort Exposure, GainRaw, Brightness;
         /// <summary>0 automatic lighting, 1 manual (INS 0x94 P0 00 = manual, P0 01 = automatic).</summary>
@@ -70,13 +69,13 @@ namespace ScannerStandIn
         /// <summary>Global data format (INS 0x0C).</summary>
         public CodeFormat DataFormat = new CodeFormat();
         /// <summary>Per-symbology data formats (INS 0x0F), same order as Affixes.</summary>
-        public CodeFormat[] CodeFormats = new CodeFormat[21];
+        internal CodeFormat[] CodeFormats = new CodeFormat[21];
         /// <summary>QR data masks (INS 0x0D).</summary>
-        public List<string> Masks = new List<string>();
+        internal List<string> Masks = new List<string>();
 
         // ---- Image stream and decoding ----
         /// <summary>Grab mode set by INS 0x14 P0 00: 0 stop, 1/2 raw, 3/4 JPG (only raw is produced).</summary>
-        public byte GrabMode = 1;
+        internal byte GrabMode = 1;
         /// <summary>Frames per grab; 0 = stream until StopGrabImage or disconnect.</summary>
         public byte GrabCount;
         public int ImageWidth = 640, ImageHeight = 480;
@@ -84,9 +83,9 @@ namespace ScannerStandIn
         /// <summary>The program reads the 13-byte reply, waits 950 ms and discards its buffers: stream after that.</summary>
         public int StreamStartDelayMs = 1200;
         /// <summary>Gap between an acknowledgement and the decode line that follows a trigger.</summary>
-        public int DecodeDelayMs = 100;
+        internal int DecodeDelayMs = 100;
         /// <summary>Counts decodes; the decoded text is computed from it.</summary>
-        public int DecodeCounter;
+        internal int DecodeCounter;
 
         public ScannerState()
         {
@@ -94,7 +93,7 @@ namespace ScannerStandIn
         }
 
         /// <summary>Settings as after "reboot with factory defaults" (CLA 0 INS 0x0C P0 00). Identity is kept.</summary>
-        public void ApplyFactoryDefaults()
+        internal void ApplyFactoryDefaults()
         {
             ConfigTags.Clear();
             void T(byte tag, params byte[] v) => ConfigTags[tag] = v;
@@ -127,9 +126,7 @@ namespace ScannerStandIn
             T(0x3B, 0);                 // UartGSOutput
 
             Items.Clear();
-            Items[0x13] = new byte[] { 0 };        // multi-trigger flag (E13)
             Items[0x2E] = new byte[] { 0 };        // HidOverride
-            Items[0x30] = new byte[] { 30 };       // "30s" setting
             Items[0x3C] = new byte[] { 0, 0, 0, 0 }; // aimer offset X, Y (int16 LE)
             Items[0x40] = new byte[] { 0 };        // DFM_EN
             Items[0x41] = new byte[] { 0 };        // DFM_Switch
@@ -175,10 +172,10 @@ namespace ScannerStandIn
         }
 
         /// <summary>Value of the legacy "16403?" query: 2 USB virtual COM, otherwise 0 RS232.</summary>
-        public int LegacyCommType => OutputChannel == 0x12 || OutputChannel == 0x22 ? 2 : 0;
+        internal int LegacyCommType => OutputChannel == 0x12 || OutputChannel == 0x22 ? 2 : 0;
 
         /// <summary>The model string as the current mode reports it: "APP" becomes "BOOT" or "UVC".</summary>
-        public string ModelTextInMode => Mode == 1 ? ModelText.Replace("APP", "BOOT") : Mode == 2 ? ModelText.Replace("APP", "UVC") : ModelText;
+        internal string ModelTextInMode => Mode == 1 ? ModelText.Replace("APP", "BOOT") : Mode == 2 ? ModelText.Replace("APP", "UVC") : ModelText;
 
         /// <summary>The firmware text after "APP" in the model string (e.g. "V2.20R"), or the whole string.</summary>
         public string FirmwareText
@@ -191,7 +188,7 @@ namespace ScannerStandIn
         }
 
         /// <summary>Firmware major.minor as FirmwareVersionChecker sees it (first "Vn.m").</summary>
-        public Version FirmwareVersion
+        internal Version FirmwareVersion
         {
             get
             {
@@ -201,42 +198,16 @@ namespace ScannerStandIn
         }
 
         /// <summary>Firmware newer than 2.19 uses 44-byte affix records and 6-byte code format groups.</summary>
-        public bool UsesLongRecords => FirmwareVersion > new Version(2, 19);
+        internal bool UsesLongRecords => FirmwareVersion > new Version(2, 19);
 
         /// <summary>The text of the next decode, computed from the counter: a valid EAN-13.</summary>
-        public string NextDecodeText()
+        internal string NextDecodeText()
         {
             DecodeCounter++;
             string body = "690123" + (DecodeCounter % 1000000).ToString("D6");
             int sum = 0;
             for (int i = 0; i < 12; i++) sum += (body[i] - '0') * (i % 2 == 0 ? 1 : 3);
             return body + ((10 - sum % 10) % 10);
-        }
-
-        /// <summary>A decoded text as the scanner would output it: data format cut, then global prefix/suffix.</summary>
-        public string FormatDecodeOutput(string text)
-        {
-            if (DataFormat.Enabled != 0)
-            {
-                int head = Math.Clamp((int)DataFormat.Head, 0, text.Length);
-                int tail = Math.Clamp((int)DataFormat.Tail, 0, text.Length - head);
-                text = text.Substring(head, text.Length - head - tail);
-            }
-            byte[] rule = ConfigTags.TryGetValue(0x0B, out var v) ? v : new byte[] { 0x83 };
-            string prefix = "", suffix = "";
-            try
-            {
-                if (rule[0] == 1) prefix = Encoding.ASCII.GetString(rule, 2, rule[1]);
-                else if (rule[0] == 2) suffix = Encoding.ASCII.GetString(rule, 2, rule[1]);
-                else if (rule[0] == 3)
-                {
-                    prefix = Encoding.ASCII.GetString(rule, 2, rule[1]);
-                    suffix = Encoding.ASCII.GetString(rule, 3 + rule[1], rule[2 + rule[1]]);
-                }
-            }
-            catch (ArgumentException) { }   // a malformed rule adds nothing
-            string line = prefix + text + suffix;
-            return line.EndsWith("\n", StringComparison.Ordinal) ? line : line + "\r\n";
         }
     }
 }

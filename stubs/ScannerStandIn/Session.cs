@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace ScannerStandIn
 {
-    public sealed class Session
+    internal sealed class Session
     {
         private const byte WAKE = 0x10, START_UPDATE = 0xAA, ACK = 0x06;
         /// <summary>Bytes of an unfinished frame older than this are dropped when new bytes come.</summary>
@@ -22,7 +22,6 @@ namespace ScannerStandIn
 
         private readonly Scanner _scanner;
         private readonly Action<byte[]> _send;
-        private readonly int _maxChunk;
         private readonly object _sendLock = new object();
         private readonly List<byte> _buf = new List<byte>();
         private readonly XmodemReceiver _xmodem = new XmodemReceiver();
@@ -37,13 +36,11 @@ namespace ScannerStandIn
         public bool IsReceivingFile => _xmodem.Active;
 
         /// <param name="send">Writes bytes to the link.</param>
-        /// <param name="maxChunk">Largest single write (UDP datagrams); 0 = no limit.</param>
-        internal Session(Scanner scanner, string name, Action<byte[]> send, int maxChunk = 0)
+        internal Session(Scanner scanner, string name, Action<byte[]> send)
         {
             _scanner = scanner;
             Name = name;
             _send = send;
-            _maxChunk = maxChunk;
         }
 
         public void Feed(byte[] data, int offset, int count)
@@ -190,7 +187,7 @@ namespace ScannerStandIn
 
         private void Consume(int n) => _buf.RemoveRange(0, n);
 
-        /// <summary>Writes bytes to the link in one piece (or in chunks for UDP), never inside another write.</summary>
+        /// <summary>Writes bytes to the link in one piece, never inside another write.</summary>
         public void Send(byte[] bytes)
         {
             if (_closed) return;
@@ -198,10 +195,7 @@ namespace ScannerStandIn
             {
                 try
                 {
-                    if (_maxChunk <= 0 || bytes.Length <= _maxChunk) _send(bytes);
-                    else
-                        for (int o = 0; o < bytes.Length; o += _maxChunk)
-                            _send(bytes.Skip(o).Take(_maxChunk).ToArray());
+                    _send(bytes);
                 }
                 catch (Exception ex) when (!(ex is OutOfMemoryException))
                 {
@@ -215,7 +209,7 @@ namespace ScannerStandIn
         public string SendDecodeLine()
         {
             string line;
-            lock (_scanner.State.Sync) line = _scanner.State.FormatDecodeOutput(_scanner.State.NextDecodeText());
+            lock (_scanner.State.Sync) line = _scanner.State.NextDecodeText() + "\r\n";
             Send(Encoding.UTF8.GetBytes(line));
             _scanner.Write($"{Name}: decode \"{line.TrimEnd()}\"");
             return line;

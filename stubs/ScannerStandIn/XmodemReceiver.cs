@@ -9,7 +9,7 @@ using System.IO;
 
 namespace ScannerStandIn
 {
-    public sealed class XmodemReceiver
+    internal sealed class XmodemReceiver
     {
         public const byte SOH = 0x01, STX = 0x02, EOT = 0x04, ACK = 0x06, NAK = 0x15, CAN = 0x18, PAD = 0x1A;
 
