@@ -69,7 +69,7 @@ namespace ScannerStandIn
         /// <summary>Global data format (INS 0x0C).</summary>
         public CodeFormat DataFormat = new CodeFormat();
         /// <summary>Per-symbology data formats (INS 0x0F), same order as Affixes.</summary>
-        internal CodeFormat[] CodeFormats = new CodeFormat[21];
+        public CodeFormat[] CodeFormats = new CodeFormat[21];
         /// <summary>QR data masks (INS 0x0D).</summary>
         internal List<string> Masks = new List<string>();
 
