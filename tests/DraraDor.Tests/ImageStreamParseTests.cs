@@ -68,7 +68,7 @@ namespace DraraDor.Tests
         }
 
         [Fact]
-        public async Task GetDebugImage_SetsTheFrameCountBeforeTheStreamAndSendsSensorChangesBetweenStreams()
+        public async Task GetDebugImage_SetsTheFrameCountBeforeEachStreamAndSendsSensorChangesBetweenStreams()
         {
             // The stream never starts sending, as frames would go to ProcessFrame, which makes WPF bitmaps.
             using var scanner = new Scanner(new ScannerState { StreamStartDelayMs = 60000 });
@@ -100,6 +100,8 @@ namespace DraraDor.Tests
             int second = Array.FindLastIndex(lines, l => l.Contains("start stream"));
             Assert.InRange(At("set grab mode 2 count 7"), 0, At("start stream") - 1);
             Assert.InRange(At("set exposure 123"), At("start stream") + 1, second - 1);
+            // the stop before the change set mode 0, so the count is set again
+            Assert.InRange(Array.FindLastIndex(lines, l => l.Contains("set grab mode 2 count 7")), At("set exposure 123") + 1, second - 1);
             Assert.False(device.IsExpoChanged);
         }
 

@@ -336,7 +336,7 @@ namespace DraraDor.Models.Comm
         /// only one handle may hold the port) and hands each frame to device.ProcessFrame once the
         /// previous one is shown, until the token is cancelled. A pending lighting mode (IsMun) or
         /// changed sensor values stop the stream, are sent over the link, and the stream starts
-        /// again. Before the first stream the frame count (device.FrameCount) is set over the open
+        /// again. Before each stream the frame count (device.FrameCount) is set over the open
         /// link. The port is left closed.
         /// </summary>
         public static void GetDebugImage(CommBase comm, CancellationToken token, Device device)
@@ -346,9 +346,10 @@ namespace DraraDor.Models.Comm
             var grab = ConstInfo.WriteComplexGrabImg2.Append((byte)device.FrameCount).ToList();
             grab.Add(grab.Skip(1).Aggregate((byte)0, (bcc, b) => (byte)(bcc ^ b)));
             grab.Add(ConstInfo.ETX);
-            DeviceHelper.WriteSingleByteCommandNoStartByte(device, grab.ToArray(), out _, 2000);
             while (!token.IsCancellationRequested)
             {
+                // 停止抓图 (StopGrabImage) 为模式 0 张数 0, 每次开始前重设
+                DeviceHelper.WriteSingleByteCommandNoStartByte(device, grab.ToArray(), out _, 2000);
                 comm.Stop();
                 var stream = new ImageStreamParse();
                 try
@@ -381,6 +382,7 @@ namespace DraraDor.Models.Comm
                 if (!token.IsCancellationRequested)
                     SendImageParameters(comm, device);
             }
+            comm.Stop();
         }
 
         private static void SendImageParameters(CommBase comm, Device device)
@@ -400,7 +402,6 @@ namespace DraraDor.Models.Comm
                 DeviceHelper.SetSensor(device, true);
                 device.IsGainChanged = device.IsExpoChanged = device.IsLumChanged = false;
             }
-            comm.Stop();
         }
         #endregion
     }
