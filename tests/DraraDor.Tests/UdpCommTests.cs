@@ -4,6 +4,7 @@ using ScannerStandIn;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Xunit;
 
 namespace DraraDor.Tests
@@ -11,7 +12,7 @@ namespace DraraDor.Tests
     public class UdpCommTests
     {
         [Fact]
-        public void ReadBytes_ReturnsTheReplyOverUdp()
+        public void ReadBytes_ReturnsTheReplyOverUdpAndNothingAfterClearBuffer()
         {
             using var scanner = new Scanner();
             scanner.State.OutputChannel = 0x22;
@@ -32,6 +33,14 @@ namespace DraraDor.Tests
                 // The whole reply frame in one datagram: CLA 84, INS 02, status 00, the output channel.
                 Assert.Equal(12, count);
                 Assert.Equal(new byte[] { ConstInfo.STX, 0x00, 0x01, 0x05, 0x00, 0x84, 0x02, 0x00, 0x00, 0x22 }, reply.Take(10));
+
+                // A reply already handled through ReceivedData is dropped before the next exchange
+                using var received = new ManualResetEventSlim();
+                comm.ReceivedData += (_, _) => received.Set();
+                comm.WriteBytes(ConstInfo.GetOutPutChannel, ConstInfo.GetOutPutChannel.Length, out _);
+                Assert.True(received.Wait(1000));
+                comm.ClearBuffer();
+                Assert.Equal(0, comm.ReadBytes(ref reply, reply.Length, 200));
             }
             finally
             {

@@ -75,7 +75,13 @@ namespace DraraDor.Models.Comm
             }
         }
 
-        public override void ClearBuffer() { }
+        /// <summary>
+        /// Drops the datagram the receive loop left for ReadBytes.
+        /// </summary>
+        public override void ClearBuffer()
+        {
+            _deviceRecBuf = null;
+        }
 
         public override int WriteBytes(byte[] buf, int cnt, out string msg)
         {
