@@ -1056,7 +1056,7 @@ cmdGroup.Add(0x00);
 
                             });
                             break;
-                        case 28:
+                        case 0:
                             tempCommand.AddRange(new byte[]
                             {
                     0x09,
@@ -1254,7 +1254,7 @@ cmdGroup.Add(0x00);
                 group = "蜂鸣器控制";
             else if (command == "0x08" || command == "40")
                 group = "超时时间";
-            else if (command == "0x0B")
+            else if (command == "0x0B" && item != device.AddPrefix && item != device.AddSuffix)
                 group = "前后缀设置";
             else if (command == "0x11")
                 group = "串口设置";
@@ -1298,13 +1298,18 @@ cmdGroup.Add(0x00);
                     data.AddRange(BitConverter.GetBytes((short)tail.Value));
                 }
             }
-            else if (command == "0x0E")
+            else if (command == "0x0E" || command == "0x0B")
             {
-                // 标识按前后缀是否为空得出, 同 SettingDialogViewModel.4 GetCodeSettings
+                // 标识按前后缀是否为空得出, 同 SettingDialogViewModel.4 GetCodeSettings; 追加前缀/后缀 (含通用的 0x0B) 以其文本代替前缀/后缀
                 var (mode, prefix, suffix) = device.GetPreAfter(type);
+                if (item.ChineseText == "追加前缀")
+                    prefix = (TextSettingItem)item;
+                else if (item.ChineseText == "追加后缀")
+                    suffix = (TextSettingItem)item;
                 byte[] prefixBytes = AffixBytes(prefix);
                 byte[] suffixBytes = AffixBytes(suffix);
-                data.Add(type);
+                if (command == "0x0E")
+                    data.Add(type);
                 if (prefixBytes.Length == 0 && suffixBytes.Length == 0)
                     data.Add(0x83);
                 else if (prefixBytes.Length == 0)
@@ -1368,7 +1373,8 @@ cmdGroup.Add(0x00);
                 if (item.Command == null || !item.Command.StartsWith("0x"))
                     continue;
                 byte tag = Convert.ToByte(item.Command, 16);
-                if (tag == 0x0E || !configuration.ContainsTag(tag))
+                // 追加前缀/后缀不是设备的值
+                if (tag == 0x0E || !configuration.ContainsTag(tag) || item == device.AddPrefix || item == device.AddSuffix)
                     continue;
                 if (tag == 0x11)
                 {

@@ -107,6 +107,18 @@ namespace DraraDor.Tests
         }
 
         [Fact]
+        public void SetDeviceAllSettingValue1_WritesEnglishUkAsTheReadGivesIt()
+        {
+            var ds = _device.DeviceSetting;
+            ds.HidKeyBoard.OldValue = 1;            // read from the scanner: English (US)
+            ds.HidKeyBoard.Value = 0;               // 英国英语
+
+            Assert.True(DeviceHelper.SetDeviceAllSettingValue1(_device, false));
+            // GetDeviceAllSettingValue1 (WPF) reads 09-08-00-00 as 0
+            Assert.Equal(new byte[] { 0x09, 0x08, 0x00, 0x00 }, _scanner.State.ConfigTags[0x31].Take(4));
+        }
+
+        [Fact]
         public void SetDeviceAllSettingValue1_FailsWithoutAReplyAndKeepsTheChanges()
         {
             _scanner.Stop();

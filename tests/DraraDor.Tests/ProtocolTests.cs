@@ -85,6 +85,11 @@ namespace DraraDor.Tests
             setting.BackLight.Value = 9;
             configuration.SetSettingValues(setting);
             Assert.Equal(new byte[] { 0x00, 0x01, 0x09, 0x01, 0x01, 0x00, 0x03, 0x01, 0x09 }, configuration.BuildDataForWriteCommand());
+            // A general prefix read as one byte (0B 01 83, none) and then typed: the whole record
+            configuration.SetSettingValue<byte[]>(0x0B, new byte[] { 0x83 });
+            setting.Prefix.Value = "AB";
+            configuration.SetSettingValues(setting);
+            Assert.Equal(new byte[] { 0x0B, 0x04, 0x01, 0x02, 0x41, 0x42 }, configuration.BuildDataForWriteCommand().Skip(9));
             Assert.False(configuration.LoadFromDeviceResponse(new byte[] { 0x02, 0x00, 0x01, 0x12, 0x00, 0x84, 0x12, 0x00, 0x01, 0x00, 0x03 }));
         }
     }

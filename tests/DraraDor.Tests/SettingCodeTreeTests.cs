@@ -1,5 +1,6 @@
 using DraraDor.Models;
 using DraraDor.Models.Setting;
+using DraraDor.Utils.Builder;
 using System.Linq;
 using Xunit;
 
@@ -44,6 +45,18 @@ namespace DraraDor.Tests
             // A group member gives its group's frame
             Assert.Equal(setting.GetSettingCode("串口设置"), setting.GetSettingCode(setting.SerialPortBaudRateSetting.Name));
             Assert.Contains("DraraDor.Resources.设置码开关.png", typeof(DeviceSetting).Assembly.GetManifestResourceNames());
+        }
+
+        [Fact]
+        public void GetSettingFrame_GivesAnAddPrefixOrSuffixItsTypedText()
+        {
+            var setting = new DeviceSetting().InitSettingItems();
+            setting.Code39AddPrefix.Value = "XY";
+            setting.AddSuffix.Value = "/CR";
+
+            // Code39's block: id 0, prefix only, "XY"; the general record: suffix only, CR
+            Assert.Equal(MessageBuilder.BuildMessage(0x04, 0x0E, 0x00, 0x00, new byte[] { 0x00, 0x01, 2, 0x58, 0x59 }), setting.GetSettingFrame(setting.Code39AddPrefix));
+            Assert.Equal(MessageBuilder.BuildMessage(0x04, 0x0B, 0x00, 0x00, new byte[] { 0x02, 1, 0x0D }), setting.GetSettingFrame(setting.AddSuffix));
         }
 
         [Fact]

@@ -131,6 +131,9 @@ namespace DraraDor.Models.Configuration
                 // 如果是字节数组类型,直接使用
                 if (value is byte[] bytes)
                 {
+                    // 长度与读取的不同时按新长度建项, 同解析 (DynamicSettingItemFactory)
+                    if (bytes.Length != item.Length)
+                        _parsedSettings[tag] = item = DynamicSettingItemFactory.CreateFromDeviceData(tag, bytes.Length, bytes);
                     Console.WriteLine("item.Value:"+BitConverter.ToString(item.EncodeValueToBytes())+ ",byteValue:"+BitConverter.ToString(bytes));
                     item.UpdateValueFromBytes(bytes);
                     Console.WriteLine("item.Value:" + BitConverter.ToString(item.EncodeValueToBytes()) + ",byteValue:" + BitConverter.ToString(bytes));
