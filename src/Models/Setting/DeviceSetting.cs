@@ -23,13 +23,13 @@ namespace DraraDor.Models.Setting
         /// Chinese and English texts, the options of a combo box (KeyValuePairs keyed by the
         /// Chinese option text, with EnglishTextMap for the English one), ranges, defaults and the
         /// symbology id in Specialdata (0-20, 0xFF for the general items; see
-        /// SettingDialogViewModel.GetPreAfter). Command forms: "0xNN" for a config tag item,
-        /// "GGII" for the barcode items listed in AllCode (DeviceHelper.4.cs), a six-letter ASCII
-        /// name for the items read by name (DeviceHelper.3.cs), and a dash-separated hex frame for
-        /// the buttons that are sent as they are. Texts the code compares with (触发, 取消,
-        /// 恢复出厂设置, 设置码开关, 追加前缀 ...) are used exactly. Name starts as the Chinese text,
-        /// because the buttons outside the two lists are dispatched by their Chinese Name
-        /// (Device.5.cs); InitSettingItems then sets the listed items to the current language.
+        /// DeviceHelper.GetPreAfter). Command forms: "0xNN" for a config tag item, "GGII" for the
+        /// barcode items (written as 04 20 00 04 "GG II 01 value", DeviceHelper.GetSettingFrame), a
+        /// six-letter ASCII name for the items read by name (DeviceHelper.3.cs), and a dash-separated
+        /// hex frame for the buttons that are sent as they are. Texts the code compares with (触发,
+        /// 取消, 恢复出厂设置, 设置码开关, 追加前缀 ...) are used exactly: the buttons are dispatched
+        /// by their ChineseText (Device.5.cs). Name starts as the Chinese text; InitSettingItems then
+        /// sets the listed items to the current language.
         /// Buttons that no code sends or reads get no Command.
         /// </summary>
         public DeviceSetting()
@@ -55,7 +55,7 @@ namespace DraraDor.Models.Setting
             ALL2DC1 = Button(AsciiFrame("ALL2DC1;"), "所有二维码开启", "Enable All 2D Barcodes");
             ALLENA0 = Button(AsciiFrame("ALLENA0;"), "所有条码关闭", "Disable All Barcodes");
             ALLENA1 = Button(AsciiFrame("ALLENA1;"), "所有条码开启", "Enable All Barcodes");
-            // 触发/取消、手动模式进出：按中文 Name 分派（Device.5.cs）
+            // 触发/取消、手动模式进出：按中文文本 ChineseText 分派（Device.5.cs）
             OtherTriggerSetting = Button(Hex(ConstInfo.trigger), "触发", "Trigger");
             OtherCancelSetting = Button(Frame(0x01, 0x04, 0x11, 0x00, 0x00), "取消", "Cancel");
             InSensorSetting = Button(Hex(ConstInfo.InSensorSetting), "进入手动模式", "Enter Manual Mode");
