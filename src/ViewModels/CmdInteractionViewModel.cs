@@ -139,6 +139,7 @@ namespace DraraDor.ViewModels
                     switch (_commType)
                     {
                         case CommType.USB虚拟串口:
+                            SelectedComm = SerialPortComm;
                             break;
                         case CommType.RS232:
                             SelectedComm = SerialPortComm;
@@ -317,8 +318,8 @@ namespace DraraDor.ViewModels
                     List<Run> newRuns = runs.Skip(pos).Take(pageSize <= totalCount - pos ? pageSize : totalCount - pos).ToList();
                     paragraph.Inlines.AddRange(newRuns);
                     // The paragraph is added to the document only once, on the first group. With
-                    // no runs the loop never runs, and the paragraph is never added but is still
-                    // written to file.
+                    // no runs the loop never runs, and the paragraph is never added and nothing
+                    // is written to file.
                     if (paragraph.Parent == null)
                     {
                         RecDataDocument.Blocks.Add(paragraph);
@@ -329,7 +330,7 @@ namespace DraraDor.ViewModels
             }
             if (RealTimeSaveRecData)
             {
-                WriteDataToRecFile(paragraph);
+                WriteDataToRecFile(runs);
             }
             // When the whole document text passes 50000 characters, everything is cleared,
             // including the data just added. Nothing is kept or trimmed partially.
@@ -557,19 +558,20 @@ namespace DraraDor.ViewModels
             }
             if (RealTimeSaveRecData)
             {
-                WriteDataToRecFile(paragraph);
+                WriteDataToRecFile(runs);
             }
         }
 
         /// <summary>
-        /// 将接收数据写入到文件
+        /// 将接收数据写入到文件: only the runs just added, since without line feeds they join the
+        /// last paragraph, whose earlier text is already in the file.
         /// </summary>
-        /// <param name="paragraph"></param>
-        private void WriteDataToRecFile(Paragraph paragraph)
+        /// <param name="runs"></param>
+        private void WriteDataToRecFile(List<Run> runs)
         {
             try
             {
-                TextRange textRange = new TextRange(paragraph.ContentStart, paragraph.ContentEnd);
+                string text = string.Concat(runs.Select(run => run.Text));
                 string recDataFilePath;
                 // Paths saved relative to the data folder are resolved against the application
                 // base directory, not the working directory.
@@ -582,11 +584,11 @@ namespace DraraDor.ViewModels
                     recDataFilePath = RecDataFilePath;
                 }
 
-                // The file is opened in append mode for each paragraph, so a log keeps growing
-                // across sessions. Any write error is silently ignored.
+                // The file is opened in append mode for each receive or send, so a log keeps
+                // growing across sessions. Any write error is silently ignored.
                 using (StreamWriter wirter = new StreamWriter(recDataFilePath, true)) //创建StreamWriter对象实例，继续写
                 {
-                    wirter.Write(textRange.Text);
+                    wirter.Write(text);
                 }
             }
             catch
