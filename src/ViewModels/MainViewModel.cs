@@ -35,15 +35,14 @@ namespace DraraDor.ViewModels
         private string _currentLanguageText;
 
         /// <summary>
-        /// Raises this class's own PropertyChanged event, which hides the one in ObservableObject,
-        /// so bindings that listen on the base event may not see this change.
+        /// Raises ObservableObject's PropertyChanged, the event bindings listen on.
         /// </summary>
         public string CurrentLanguageText
         {
             get => _currentLanguageText;
             set
             {
-                _currentLanguageText = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CurrentLanguageText)));
+                _currentLanguageText = value; OnPropertyChanged(new PropertyChangedEventArgs(nameof(CurrentLanguageText)));
             }
 
         }
@@ -316,7 +315,6 @@ namespace DraraDor.ViewModels
             }
             return false;
         }
-        public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
         /// Returning false keeps the window open. The prompt appears only for an opened, idle
         /// device with changed settings; a busy device always blocks closing.
