@@ -68,9 +68,10 @@ namespace DraraDor.ViewModels
 
 
         /// <summary>
-        /// 最后选中的自定义指令的值
+        /// 最后选中的自定义指令的值. Starts empty, as the custom frame is drawn from it as soon as
+        /// the custom item is selected, even before the constructors set it.
         /// </summary>
-        private string _customQrText;
+        private string _customQrText = "";
 
 
         /// <summary>
@@ -90,7 +91,8 @@ namespace DraraDor.ViewModels
             {
                 // Every edit of the input rebuilds the frame and the QR image. This includes
                 // setting "" in the constructors, which happens after SelectedSettingItem is
-                // assigned so that the custom check is already known.
+                // assigned so that the custom check is already known; the value is already ""
+                // then, so only the redraw runs.
                 SetProperty(ref _customQrText, value);
                 UpdateImageAndSettings();
             }
@@ -212,7 +214,8 @@ namespace DraraDor.ViewModels
         }
 
         /// <summary>
-        /// This returns null when no manifest resource has the given name.
+        /// This returns null when no manifest resource has the given name. The image is copied,
+        /// because a Bitmap read from a stream needs that stream for as long as it lives.
         /// </summary>
         private Bitmap GetEmbeddedImage(string resourceName)
         {
@@ -224,7 +227,10 @@ namespace DraraDor.ViewModels
                     // 资源不存在  
                     return null;
                 }
-                return new System.Drawing.Bitmap(stream);
+                using (var image = new System.Drawing.Bitmap(stream))
+                {
+                    return new System.Drawing.Bitmap(image);
+                }
             }
         }
 
@@ -300,10 +306,11 @@ namespace DraraDor.ViewModels
                 // length is 01 00, the frame is 02 01 01 01 00 0A, the checksum is 01^01^01^00^0A
                 // = 0B, and the QR text is "02 01 01 01 00 0A 0B 03".
                 List<byte> DataDeal = new List<byte>();
-                // Every character that is not a hex digit is dropped, so separators such as
-                // spaces, dashes or "0x" prefixes are all accepted. This reads CustomQrText, which
-                // must not be null here; the constructors set it to "" for that reason.
-                var hexString = System.Text.RegularExpressions.Regex.Replace(CustomQrText, "[^0-9A-Fa-f]", string.Empty);
+                // "0x" prefixes and every character that is not a hex digit are dropped, so
+                // separators such as spaces, dashes or "0x" prefixes are all accepted: "0x41 0x42"
+                // gives 41 42. This reads CustomQrText, which must not be null here; it starts as
+                // "" for that reason.
+                var hexString = System.Text.RegularExpressions.Regex.Replace(CustomQrText, "0[xX]|[^0-9A-Fa-f]", string.Empty);
                
                 // For an odd digit count, a zero is added at the front rather than the back. For
                 // example, "ABC" becomes 0A BC, not AB C0.
