@@ -15,8 +15,8 @@ namespace DraraDor.ViewModels
     {
         /// <summary>
         /// Rebuilds the two command lookup lists, then packs the chosen settings into hex text for
-        /// GetQrCode. Only the full and incremental configuration branches add anything to allMsg;
-        /// the other named branches leave it as it was.
+        /// GetQrCode. The full and incremental configuration branches pack the settings; each
+        /// other named branch puts the action item's own command frame into allMsg.
         /// </summary>
         private Bitmap GetAllQr(string name, string commands, DeviceSetting device, DraraDor.Models.Configuration.DeviceConfiguration deviceConfiguration)
         {
@@ -183,59 +183,59 @@ namespace DraraDor.ViewModels
             StringBuilder allMsg = new StringBuilder();
             if (name == "恢复出厂设置")
             {
-                device.RestoreFactoryDefault.Command.Replace("-", " ");
+                allMsg.Append(device.RestoreFactoryDefault.Command.Replace("-", " "));
             }
             else if (name == "复位")
             {
-                device.ReSet.Command.Replace("-", " ");
+                allMsg.Append(device.ReSet.Command.Replace("-", " "));
             }
             else if (name == "所有一维码关闭")
             {
-                device.ALL1DC0.Command.Replace("-", " ");
+                allMsg.Append(device.ALL1DC0.Command.Replace("-", " "));
             }
             else if (name == "所有一维码开启")
             {
-                device.ALL1DC1.Command.Replace("-", " ");
+                allMsg.Append(device.ALL1DC1.Command.Replace("-", " "));
             }
             else if (name == "所有二维码关闭")
             {
-                device.ALL2DC0.Command.Replace("-", " ");
+                allMsg.Append(device.ALL2DC0.Command.Replace("-", " "));
             }
             else if (name == "所有二维码开启")
             {
-                device.ALL2DC1.Command.Replace("-", " ");
+                allMsg.Append(device.ALL2DC1.Command.Replace("-", " "));
             }
             else if (name == "所有条码关闭")
             {
-                device.ALLENA0.Command.Replace("-", " ");
+                allMsg.Append(device.ALLENA0.Command.Replace("-", " "));
             }
             else if (name == "所有条码开启")
             {
-                device.ALLENA1.Command.Replace("-", " ");
+                allMsg.Append(device.ALLENA1.Command.Replace("-", " "));
             }
             else if (name == "保存用户设置")
             {
-                device.SaveUserSetting.Command.Replace("-", " ");
+                allMsg.Append(device.SaveUserSetting.Command.Replace("-", " "));
             }
             else if (name == "恢复为用户默认配置")
             {
-                device.RestoreUserSetting.Command.Replace("-", " ");
+                allMsg.Append(device.RestoreUserSetting.Command.Replace("-", " "));
             }
             else if (name == "切换至UVC模式")
             {
-                device.ToUVC.Command.Replace("-", " ");
+                allMsg.Append(device.ToUVC.Command.Replace("-", " "));
             }
             else if (name == "切换至Boot模式")
             {
-                device.ToBoot.Command.Replace("-", " ");
+                allMsg.Append(device.ToBoot.Command.Replace("-", " "));
             }
             else if (name == "触发")
             {
-                device.OtherTriggerSetting.Command.Replace("-", " ");
+                allMsg.Append(device.OtherTriggerSetting.Command.Replace("-", " "));
             }
             else if (name == "取消")
             {
-                device.OtherCancelSetting.Command.Replace("-", " ");
+                allMsg.Append(device.OtherCancelSetting.Command.Replace("-", " "));
             }
             else if (name == "全部配置" || name == "Full configuration")
             {

@@ -390,12 +390,12 @@ namespace DraraDor.ViewModels
 		{
 			byte[] byteData = HexStringToByteArray(hexString);
 			Console.WriteLine(hexString);
-			var qrGenerator = new QRCodeGenerator();
+			using var qrGenerator = new QRCodeGenerator();
 			// Error correction level L is the lowest QR level, which gives the most data capacity
 			// for a given symbol size. Passing a byte array makes QRCoder encode the bytes as they
 			// are, not as text.
-			var qrCodeData = qrGenerator.CreateQrCode(byteData, QRCodeGenerator.ECCLevel.L);
-			var qrCode = new QRCoder.QRCode(qrCodeData);
+			using var qrCodeData = qrGenerator.CreateQrCode(byteData, QRCodeGenerator.ECCLevel.L);
+			using var qrCode = new QRCoder.QRCode(qrCodeData);
 			// 20 is the pixel size of each QR module. For example, a 21x21 symbol plus QRCoder's
 			// default quiet zone becomes a bitmap several hundred pixels wide.
 			var qrCodeImage = qrCode.GetGraphic(20);
@@ -414,16 +414,19 @@ namespace DraraDor.ViewModels
             try
             {
                 // GetHbitmap creates a GDI bitmap handle from the System.Drawing image so WPF can
-                // build a BitmapSource from it.
+                // build a BitmapSource from it. The GC does not track the handle; the
+                // BitmapSource holds a copy of the pixels, so the handle is deleted right after.
                 if (bmp != null)
                 {
+                    IntPtr hBitmap = bmp.GetHbitmap();
                     // Convert Bitmap to BitmapSource
                     System.Windows.Media.Imaging.BitmapSource bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                        bmp.GetHbitmap(),
+                        hBitmap,
                         IntPtr.Zero,
                         System.Windows.Int32Rect.Empty,
                         System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()
                     );
+                    DeleteObject(hBitmap);
 
                     // Convert BitmapSource to BitmapImage
                     ImageSource = ConvertBitmapSourceToBitmapImage(bitmapSource);
@@ -439,6 +442,9 @@ namespace DraraDor.ViewModels
                 Console.WriteLine("Error updating Image control: " + ex.Message);
             }
         }
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// Standard IDisposable pattern: does the managed cleanup once, then tells the GC no
         /// finalizer run is needed.
