@@ -315,6 +315,7 @@ namespace DraraDor.ViewModels
             }
             return false;
         }
+        public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
         /// Returning false keeps the window open. The prompt appears only for an opened, idle
         /// device with changed settings; a busy device always blocks closing.
