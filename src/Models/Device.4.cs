@@ -55,9 +55,10 @@ namespace DraraDor.Models
                 // reach GetDeviceAllSettingValue1 instead of Comm_ReceivedData. It is reattached
                 // whether or not the read succeeds.
                 this.Comm.ReceivedData -= Comm_ReceivedData;
-                if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.GetDeviceAllSettingValue1(this, ConstInfo.ReadCurrent, this.TestCmdTimeOut)))
+                if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.GetDeviceAllSettingValue1(this, ConstInfo.ReadFactoryDefault, this.TestCmdTimeOut)))
                 {
                     AddNewMsgLine(ResourceHelper.GetMessage("ReadFactoryDefaultFailed"));
+
                     MessageBox.Show(window, ResourceHelper.GetMessage("ReadFactoryDefaultTimeoutOrFailed"), ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
                 else
