@@ -163,10 +163,11 @@ namespace DraraDor.Models
                 // 尝试多次获取剪贴板访问权限
                 for (int i = 0; i < 3; i++)
                 {
-                    // Each attempt opens the clipboard with no owner window. A failed open falls
-                    // through to the 100 ms sleep, so three failed attempts add about 300 ms of
-                    // waiting.
-                    if (OpenClipboard(IntPtr.Zero))
+                    // Each attempt opens the clipboard with the main window as owner: opened with
+                    // no owner, EmptyClipboard leaves it ownerless and SetClipboardData then fails.
+                    // A failed open falls through to the 100 ms sleep, so three failed attempts add
+                    // about 300 ms of waiting.
+                    if (OpenClipboard(new System.Windows.Interop.WindowInteropHelper(Application.Current.MainWindow).Handle))
                     {
                         try
                         {
@@ -206,9 +207,10 @@ namespace DraraDor.Models
         {
             var text = DecodeInfo.InfoTextBox.Text;
             bool success = ForceSetClipboardText(text);
-            // Calls ForceSetClipboardText again and again until the clipboard accepts the text.
-            // Each call itself makes up to three attempts.
-            while (!success)
+            // Calls ForceSetClipboardText again, at most three times, until the clipboard accepts
+            // the text, so a clipboard held by another process does not freeze the window. Each
+            // call itself makes up to three attempts.
+            for (int i = 0; !success && i < 3; i++)
             {
                 success = ForceSetClipboardText(text);
             }
