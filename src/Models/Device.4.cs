@@ -563,7 +563,6 @@ namespace DraraDor.Models
                     UnsubscribeFromPortChanged(sp);
                     sp.StopMonitoringSerialPorts();
                 }
-                var spComm = this.Comm as SerialPortComm;
                 this.Comm.ReceivedData -= Comm_ReceivedData;// 抓图时注销，防止此时置入配置和关闭时收数据
                 IsTestBusy = true;
                 IsPlayingImage = true;
@@ -581,19 +580,18 @@ namespace DraraDor.Models
                 CancellationToken token = _testCancleTokenSource.Token;
 
                 #region 切换到图像模式
-                // The mode and sensor-value queries go out directly over the serial port, and only
-                // when the firmware is newer than "2.17". spComm is null when Comm is not a
-                // SerialPortComm, so this block assumes a serial link.
+                // The mode and sensor-value queries go out directly over the link, and only when
+                // the firmware is newer than "2.17".
                 if (FirmwareVersionChecker.IsFirmwareNewer(Version, "2.17"))
                 {
                     //查询是否是手动模式
-                    spComm.WriteBytes(ConstInfo.SensorIsMan, ConstInfo.SensorIsMan.Length, out string errInfo);//查询光源开启状态
+                    this.Comm.WriteBytes(ConstInfo.SensorIsMan, ConstInfo.SensorIsMan.Length, out string errInfo);//查询光源开启状态
                     byte[] buffer = new byte[12];
                     // The reply to the manual-mode query is read into a fixed 12-byte buffer with
                     // a 5000 ms timeout. Byte 8 is taken as the status, where 0 means success, and
                     // byte 9 as the mode flag. The null and length checks come after buffer[8] is
                     // indexed, so they do not guard that read.
-                    spComm.ReadBytes(ref buffer, 12, 5000, out errInfo);
+                    this.Comm.ReadBytes(ref buffer, 12, 5000, out errInfo);
                     if (buffer != null && buffer[8] == 0 && buffer.Length >= 11)
                     {
                         // A mode byte of 0 means automatic lighting and any other value means
@@ -614,7 +612,7 @@ namespace DraraDor.Models
                     }
 
                     //曝光增益亮度读取
-                    spComm.WriteBytes(ConstInfo.GetSensorSetting, ConstInfo.GetSensorSetting.Length, out errInfo);
+                    this.Comm.WriteBytes(ConstInfo.GetSensorSetting, ConstInfo.GetSensorSetting.Length, out errInfo);
                     {
                         byte[] buffer1 = new byte[17];//读取曝光增益
                         // The sensor reply is read into 17 bytes. Exposure is a 16-bit value at
@@ -622,7 +620,7 @@ namespace DraraDor.Models
                         // branch), and luminance is a 16-bit value at offset 13. BitConverter
                         // reads these in machine byte order, which on x86 is little-endian: bytes
                         // 0x10 0x00 at offset 9 give an exposure of 16.
-                        spComm.ReadBytes(ref buffer1, 17, 5000, out errInfo);
+                        this.Comm.ReadBytes(ref buffer1, 17, 5000, out errInfo);
                         if (buffer1[8] == 0 && buffer1.Length > 13)
                         {
 
