@@ -211,110 +211,121 @@ namespace DraraDor.Models
                         // directly here. It is hooked back up after the command finishes.
                         Comm.ReceivedData -= Comm_ReceivedData;
                         string ouput = null;
-                        if (btnItem.ChineseText == "触发" || btnItem.ChineseText == "取消")
+                        try
                         {
-                            // Sends the start bytes up to six times (i runs from 5 down to 0).
-                            // Each time it waits up to 500 ms for a single reply byte, and it
-                            // stops on the first reply, so the worst case is about 3 s.
-                            for (int i = 5; i >= 0; i--)
+                            if (btnItem.ChineseText == "触发" || btnItem.ChineseText == "取消")
                             {
-                                Comm.WriteBytes(ConstInfo.startByte, ConstInfo.startByte.Length, out string content);
-                                if (Comm.ReadBytes(ref readBytes, readBytes.Length, 500, out _) > 0)
+                                // Sends the start bytes up to six times (i runs from 5 down to 0).
+                                // Each time it waits up to 500 ms for a single reply byte, and it
+                                // stops on the first reply, so the worst case is about 3 s.
+                                for (int i = 5; i >= 0; i--)
                                 {
-                                    break;
-                                }
-                            }
-
-                            // Command holds hex byte pairs joined by '-', e.g. "7E-01" becomes {
-                            // 0x7E, 0x01 }. A pair that is not hex makes Convert.ToByte throw.
-                            string[] bytes = btnItem.Command.Split('-');
-                            var byteValues = new byte[bytes.Length];
-                            for (int i = 0; i < bytes.Length; i++)
-                            {
-                                byteValues[i] = Convert.ToByte(bytes[i], 16);
-                            }
-                            if (DeviceSetting.PowMode.Value == DeviceSetting.PowMode.OldValue && DeviceSetting.PowMode.Value == 1) //DR232-EA添加关停电照明灯功能
-                            {     //在开启关闭命令的时候只往串口写数据但是不读数据，避免和读图像数据冲突                           
-                                Comm.WriteBytes(byteValues, byteValues.Length, out string outputInfo);
-                                if (ResourceHelper.CurrentLanguage == AppLanguage.Chinese)
-                                    AddNewMsgLine(btnItem.Name + "成功");
-                                else
-                                    AddNewMsgLine(btnItem.EnglishText + " Success");
-                            }
-                            else
-                            {
-                                System.Console.WriteLine($"btnItem.Name:{btnItem.Name}:{BitConverter.ToString(byteValues)}");
-                                Comm.WriteBytes(byteValues, byteValues.Length, out string outputInfo);
-                                if (ResourceHelper.CurrentLanguage == AppLanguage.Chinese)
-                                    AddNewMsgLine(btnItem.Name + "成功");
-                                else
-                                    AddNewMsgLine(btnItem.EnglishText + " Success");
-                            }
-                        }
-                        else
-                        {
-                            int timeOut = 2000;
-
-                            // Runs on a pool thread so the wait dialog stays responsive during the
-                            // blocking exchange of up to 2000 ms.
-                            bool isOK = await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, btnItem.Command, out ouput, timeOut));
-                            if (!isOK)
-                            {
-                                if (ResourceHelper.CurrentLanguage == AppLanguage.Chinese)
-                                {
-                                    AddNewMsgLine(btnItem.Name + "失败");
-                                    MessageBox.Show(window, btnItem.Name + "超时或失败!!!", ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Error);
-                                }
-                                else
-                                {
-                                    AddNewMsgLine(btnItem.EnglishText + " failed");
-                                    MessageBox.Show(window, btnItem.EnglishText + " " + ResourceHelper.TimeoutFailure + "!!!", ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Error);
-                                }
-
-                            }
-                            else
-                            {
-                                if (btnItem.ChineseText == "恢复出厂设置" || btnItem.ChineseText == "恢复为用户默认配置" || btnItem.ChineseText == "所有一维码关闭"
-                                    || btnItem.ChineseText == "所有一维码开启" || btnItem.ChineseText == "所有二维码关闭" || btnItem.ChineseText == "所有二维码开启" || btnItem.ChineseText == "所有条码关闭"
-                                    || btnItem.ChineseText == "所有条码开启")
-                                {
-                                    // These commands change many settings at once, so the device
-                                    // gets 1500 ms before all current values are read back.
-                                    isOK = await Task.Run(() =>
+                                    Comm.WriteBytes(ConstInfo.startByte, ConstInfo.startByte.Length, out string content);
+                                    if (Comm.ReadBytes(ref readBytes, readBytes.Length, 500, out _) > 0)
                                     {
-                                        Task.Delay(1500).Wait();
-                                        return DeviceHelper.GetDeviceAllSettingValue1(this, ConstInfo.ReadCurrent, timeOut);
-                                    });
-                                    // If the settings cannot be read back, the device is taken to
-                                    // have switched mode: it is closed and CommTypeChanged is
-                                    // raised.
-                                    if (!isOK)
+                                        break;
+                                    }
+                                }
+
+                                // Command holds hex byte pairs joined by '-', e.g. "7E-01" becomes {
+                                // 0x7E, 0x01 }. A pair that is not hex makes Convert.ToByte throw.
+                                string[] bytes = btnItem.Command.Split('-');
+                                var byteValues = new byte[bytes.Length];
+                                for (int i = 0; i < bytes.Length; i++)
+                                {
+                                    byteValues[i] = Convert.ToByte(bytes[i], 16);
+                                }
+                                if (DeviceSetting.PowMode.Value == DeviceSetting.PowMode.OldValue && DeviceSetting.PowMode.Value == 1) //DR232-EA添加关停电照明灯功能
+                                {     //在开启关闭命令的时候只往串口写数据但是不读数据，避免和读图像数据冲突                           
+                                    Comm.WriteBytes(byteValues, byteValues.Length, out string outputInfo);
+                                    if (ResourceHelper.CurrentLanguage == AppLanguage.Chinese)
+                                        AddNewMsgLine(btnItem.Name + "成功");
+                                    else
+                                        AddNewMsgLine(btnItem.EnglishText + " Success");
+                                }
+                                else
+                                {
+                                    System.Console.WriteLine($"btnItem.Name:{btnItem.Name}:{BitConverter.ToString(byteValues)}");
+                                    Comm.WriteBytes(byteValues, byteValues.Length, out string outputInfo);
+                                    if (ResourceHelper.CurrentLanguage == AppLanguage.Chinese)
+                                        AddNewMsgLine(btnItem.Name + "成功");
+                                    else
+                                        AddNewMsgLine(btnItem.EnglishText + " Success");
+                                }
+                            }
+                            else
+                            {
+                                int timeOut = 2000;
+
+                                // Runs on a pool thread so the wait dialog stays responsive during the
+                                // blocking exchange of up to 2000 ms.
+                                bool isOK = await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, btnItem.Command, out ouput, timeOut));
+                                if (!isOK)
+                                {
+                                    if (ResourceHelper.CurrentLanguage == AppLanguage.Chinese)
+                                    {
+                                        AddNewMsgLine(btnItem.Name + "失败");
+                                        MessageBox.Show(window, btnItem.Name + "超时或失败!!!", ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Error);
+                                    }
+                                    else
+                                    {
+                                        AddNewMsgLine(btnItem.EnglishText + " failed");
+                                        MessageBox.Show(window, btnItem.EnglishText + " " + ResourceHelper.TimeoutFailure + "!!!", ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Error);
+                                    }
+
+                                }
+                                else
+                                {
+                                    if (btnItem.ChineseText == "恢复出厂设置" || btnItem.ChineseText == "恢复为用户默认配置" || btnItem.ChineseText == "所有一维码关闭"
+                                        || btnItem.ChineseText == "所有一维码开启" || btnItem.ChineseText == "所有二维码关闭" || btnItem.ChineseText == "所有二维码开启" || btnItem.ChineseText == "所有条码关闭"
+                                        || btnItem.ChineseText == "所有条码开启")
+                                    {
+                                        // These commands change many settings at once, so the device
+                                        // gets 1500 ms before all current values are read back.
+                                        isOK = await Task.Run(() =>
+                                        {
+                                            Task.Delay(1500).Wait();
+                                            return DeviceHelper.GetDeviceAllSettingValue1(this, ConstInfo.ReadCurrent, timeOut);
+                                        });
+                                        // If the settings cannot be read back, the device is taken to
+                                        // have switched mode: it is closed and CommTypeChanged is
+                                        // raised.
+                                        if (!isOK)
+                                        {
+                                            MessageBox.Show(window, ResourceHelper.DeviceTypeChange, ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Information);
+                                            CloseDevice(null);
+                                            CommTypeChanged?.Invoke(this);
+                                            if (window.DialogHost.IsOpen) { window.DialogHost.CurrentSession?.Close(false); }
+
+                                            IsTestBusy = false;
+                                            return;
+                                        }
+                                    }
+                                    // Mode switches re-enumerate the device, so the connection is
+                                    // closed and listeners are told to reconnect.
+                                    if (btnItem.ChineseText == "Boot切换至APP模式" || btnItem.ChineseText == "UVC切换至APP模式" || btnItem.ChineseText == "切换至Boot模式" || btnItem.ChineseText == "切换至UVC模式")
                                     {
                                         MessageBox.Show(window, ResourceHelper.DeviceTypeChange, ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Information);
                                         CloseDevice(null);
                                         CommTypeChanged?.Invoke(this);
                                         if (window.DialogHost.IsOpen) { window.DialogHost.CurrentSession?.Close(false); }
-
                                         IsTestBusy = false;
                                         return;
                                     }
+                                    AddNewMsgLine(btnItem.Name + " Success!");
                                 }
-                                // Mode switches re-enumerate the device, so the connection is
-                                // closed and listeners are told to reconnect.
-                                if (btnItem.ChineseText == "Boot切换至APP模式" || btnItem.ChineseText == "UVC切换至APP模式" || btnItem.ChineseText == "切换至Boot模式" || btnItem.ChineseText == "切换至UVC模式")
-                                {
-                                    MessageBox.Show(window, ResourceHelper.DeviceTypeChange, ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Information);
-                                    CloseDevice(null);
-                                    CommTypeChanged?.Invoke(this);
-                                    if (window.DialogHost.IsOpen) { window.DialogHost.CurrentSession?.Close(false); }
-                                    IsTestBusy = false;
-                                    return;
-                                }
-                                AddNewMsgLine(btnItem.Name + " Success!");
+
+
+
                             }
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failed write or read, or a command that is not hex, ends up here;
+                            // the handler is then hooked back up, the wait dialog closed and
+                            // IsTestBusy cleared below.
 
-
-
+                            AddNewMsgLine((ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? btnItem.Name + "失败: " : btnItem.EnglishText + " failed: ") + ex.Message);
                         }
                         Comm.ReceivedData += Comm_ReceivedData;
 
