@@ -406,8 +406,8 @@ namespace DraraDor.Models
         {
 
             // Set on the calling thread and reset to 0 in the finally block once the UI thread has
-            // handled the frame.
-            this.ExpectedFrameSize = frame.ImageData.Length;
+            // handled the frame; a frame with no image data sets 0 and is dropped there.
+            this.ExpectedFrameSize = frame.ImageData?.Length ?? 0;
             Console.WriteLine($"ExpectedFrameSize:{ExpectedFrameSize}");
             // 在UI线程执行所有操作
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
@@ -555,7 +555,8 @@ namespace DraraDor.Models
         public void ProcessFrameDecode(FrameData frame)
         {
 
-            this.ExpectedFrameSize = frame.ImageData.Length;
+            this.ExpectedFrameSize = frame.ImageData?.Length ?? 0;
+
             Console.WriteLine($"ExpectedFrameSize:{ExpectedFrameSize}");
             // 在UI线程执行所有操作
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
