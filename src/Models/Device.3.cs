@@ -55,7 +55,6 @@ namespace DraraDor.Models
                 // A whole-word match, not equality, because the reported name may carry extra
                 // text around the port name; "COM1" does not match "COM10".
                 if (System.Text.RegularExpressions.Regex.IsMatch(portName, @"\b" + System.Text.RegularExpressions.Regex.Escape(Comm.GetPortName()) + @"\b"))
-
                 {
                     // The port event may be raised off the UI thread, so the message box is
                     // marshalled to the dispatcher.

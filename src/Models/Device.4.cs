@@ -58,7 +58,6 @@ namespace DraraDor.Models
                 if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.GetDeviceAllSettingValue1(this, ConstInfo.ReadFactoryDefault, this.TestCmdTimeOut)))
                 {
                     AddNewMsgLine(ResourceHelper.GetMessage("ReadFactoryDefaultFailed"));
-
                     MessageBox.Show(window, ResourceHelper.GetMessage("ReadFactoryDefaultTimeoutOrFailed"), ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
                 else

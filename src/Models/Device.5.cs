@@ -324,7 +324,6 @@ namespace DraraDor.Models
                             // A failed write or read, or a command that is not hex, ends up here;
                             // the handler is then hooked back up, the wait dialog closed and
                             // IsTestBusy cleared below.
-
                             AddNewMsgLine((ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? btnItem.Name + "失败: " : btnItem.EnglishText + " failed: ") + ex.Message);
                         }
                         Comm.ReceivedData += Comm_ReceivedData;
@@ -556,7 +555,6 @@ namespace DraraDor.Models
         {
 
             this.ExpectedFrameSize = frame.ImageData?.Length ?? 0;
-
             Console.WriteLine($"ExpectedFrameSize:{ExpectedFrameSize}");
             // 在UI线程执行所有操作
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
