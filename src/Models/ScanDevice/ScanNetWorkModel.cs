@@ -143,9 +143,11 @@ namespace DraraDor.Models.ScanDevice
                             Console.WriteLine($"正在扫描(设备通讯类型: TcpServer, 远端Ip: {remoteIp}, 端口: {port})......");
                             try
                             {
-                                var tcpClient = new TcpClient(AddressFamily.InterNetwork);//IPv4, 远端地址按 "ip:port" 拆分
+                                using var tcpClient = new TcpClient(AddressFamily.InterNetwork);//IPv4, 远端地址按 "ip:port" 拆分
                                 // The connect is synchronous. A refused or unreachable port
-                                // throws, and the catch moves on to the next port.
+                                // throws, and the catch moves on to the next port. The probe
+                                // connection is closed when this block is left either way; the
+                                // device's own link connects again when it is opened.
                                 tcpClient.Connect(remoteIp, port);
                                 // A null sender marks this as an outgoing connection, so the
                                 // device is recorded as a TCP server.
@@ -218,7 +220,9 @@ namespace DraraDor.Models.ScanDevice
                     commTypeAck = CommHelper.SendCmdWaitAck(client, ConstInfo.GetCommTypeCmd, false, cancellationToken, delayTime: 200).GetAwaiter().GetResult();
                     if (cancellationToken.IsCancellationRequested)
                         throw new Exception();
-
+                }
+                // A device that answered the first query goes on from here without the retry.
+                {
                     var serialNumAck = new CommAck();
                     var versionAck = new CommAck();
 
