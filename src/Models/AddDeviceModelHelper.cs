@@ -155,7 +155,7 @@ namespace DraraDor.Models
                             }
                         }
                         //退出配置模式
-                        await serialPort.SendCmdWaitAck(ConstInfo.EnterExitConfigModeCmd, true, token, 200 * (baudRate / 9600));
+                        await serialPort.SendCmdWaitAck(ConstInfo.EnterExitConfigModeCmd, true, token, delay);
                     }
                 }
                 catch
