@@ -233,11 +233,13 @@ namespace DraraDor.Models.ScanDevice
                                                     // count as a device. Anything else moves on to the
                                                     // next line setting.
                                                     if (mes.Contains("BOOT") || mes.Contains("UVC") || mes.Contains("APP"))
-                                                    { deviceFind = true;
-                                                        // The Device is built on the UI thread. A return
-                                                        // inside this lambda only leaves the lambda, so the
-                                                        // lines after Invoke still run and then leave Scan.
-                                                        App.Current.Dispatcher.Invoke(() =>
+                                                    {
+                                                        // The Device is built and queried on this scan
+                                                        // thread; only adding it to the list runs on the UI
+                                                        // thread. A return inside this lambda only leaves
+                                                        // the lambda, so the lines after it still run and
+                                                        // then leave Scan.
+                                                        new Action(() =>
                                                         {
                                                             Device device = new Device()
                                                             {
@@ -391,7 +393,8 @@ namespace DraraDor.Models.ScanDevice
                                                             {
                                                                 DeviceCnt++;
                                                                 Progress = MaxProgress;
-                                                                AddDeviceAction?.Invoke(device);
+                                                                App.Current.Dispatcher.Invoke(() => AddDeviceAction?.Invoke(device));
+                                                                deviceFind = true;
                                                                 Message = ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? $"扫描完成! 共扫描到 {DeviceCnt} 个设备." : $"Scan complete! Found {DeviceCnt} device in total.";
                                                                 IsScanning = false;
                                                                 return;
@@ -460,9 +463,10 @@ namespace DraraDor.Models.ScanDevice
 
                                                             DeviceCnt++;
                                                             Progress = MaxProgress;
-                                                            AddDeviceAction?.Invoke(device);
+                                                            App.Current.Dispatcher.Invoke(() => AddDeviceAction?.Invoke(device));
+                                                            deviceFind = true;
                                                             return;
-                                                        });
+                                                        }).Invoke();
                                                         // Scanning stops at the first device found, so
                                                         // DeviceCnt grows by at most one per call.
                                                         Message = ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? $"扫描完成! 共扫描到 {DeviceCnt} 个设备." : $"Scan complete! Found {DeviceCnt} device in total.";
@@ -486,7 +490,7 @@ namespace DraraDor.Models.ScanDevice
             }
             catch (Exception ex)
             {
-                // An error is only reported if no device was found. Once a device has been added,
+                // An error is only reported if no device was added. Once a device has been added,
                 // a later failure is silently ignored.
                 if (!deviceFind) exceptionMessage = ex.Message;
             }
