@@ -75,7 +75,9 @@ namespace DraraDor.Models.ScanDevice
             int[] baudRates = { 115200, 9600, 256000, 512000, 921600, 38400, 57600, 19200, 4800, 2400 };
             Parity[] parities = { Parity.None, Parity.Odd, Parity.Even, Parity.Mark, Parity.Space };
             int[] dataBits = { 8, 7 };
-            StopBits[] stopBits = { StopBits.One, StopBits.OnePointFive, StopBits.Two };
+            // 1.5 stop bits are left out: drivers take them only with 5 data bits, and setting them
+            // with the 7 or 8 tried here throws and ends the whole scan.
+            StopBits[] stopBits = { StopBits.One, StopBits.Two };
 
             if (settings.BaudRate != "All")
             {
@@ -114,7 +116,7 @@ namespace DraraDor.Models.ScanDevice
             }
 
             // This is one progress step per combination. With every setting on "All" it is 10 * 5
-            // * 2 * 3 = 300.
+            // * 2 * 2 = 200.
             MaxProgress = baudRates.Length * parities.Length * dataBits.Length * stopBits.Length;
 
             SerialPort port = new SerialPort();
@@ -178,9 +180,9 @@ namespace DraraDor.Models.ScanDevice
                                     // setting a final message.
                                     if (cancellationToken.IsCancellationRequested) { port.Close(); return; }
                                 } while (fangdubmb-- > 0);
-                                // The identity query runs whenever the counter is not exactly 0,
-                                // so its own reply decides what follows.
-                                if (fangdubmb != 0)
+                                // The identity query runs only when one of the attempts was
+                                // answered, which leaves the counter at 0 or more.
+                                if (fangdubmb >= 0)
                                 {
                                     {
                                         int stopcnt = 5;
@@ -276,7 +278,7 @@ namespace DraraDor.Models.ScanDevice
                                                             // body is read. Any parse failure or missing field
                                                             // leaves parsedSuccess false, and the fields keep
                                                             // whatever values were set before the failure.
-                                                            if (middleData != null && middleData[8] == 0x00)
+                                                            if (middleData != null && middleData.Length > 8 && middleData[8] == 0x00)
                                                             {
                                                                 try{
                                                                 // The JSON text lies between the 9-byte header and
@@ -425,7 +427,8 @@ namespace DraraDor.Models.ScanDevice
                                                                 // Field 9 of the dash-separated hex reply is the
                                                                 // output interface code. A code not listed here
                                                                 // keeps the CommType set above.
-                                                                switch (output.Split('-')[9])
+                                                                // A short or empty reply (timeout) gives no code.
+                                                                switch (output.Split('-').ElementAtOrDefault(9))
                                                                 {
                                                                     case "00":
                                                                         device.CommType = ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? CommType.USB键盘 : CommType.USBKEYBOARD;
