@@ -148,11 +148,13 @@ namespace DraraDor.Models
                             var headerData = _circularBuffer.Dequeue(_bytesRequired);
                             Console.WriteLine();
                             ParseHeader(headerData);
+                            // A rejected header leaves Width 0, the parser reset and the buffer
+                            // emptied: the next bytes are read as a header again.
+                            if (_currentFrame.Width == 0)
+                                break;
                             _currentState = ParseState.WaitingForImageData;
                             // Raw frames carry one byte per pixel, so a 1280x960 frame needs
-                            // 1,228,800 bytes before the state can advance. If the header was
-                            // rejected, Width and Height are still 0, this is 0, and the next
-                            // state consumes nothing.
+                            // 1,228,800 bytes before the state can advance.
                             _bytesRequired = _currentFrame.Width * _currentFrame.Height;
                             canContinue = true;
                         }

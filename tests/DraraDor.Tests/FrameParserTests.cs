@@ -30,6 +30,20 @@ namespace DraraDor.Tests
         }
 
         [Fact]
+        public void Parse_ReadsTheNextFrameAfterARejectedHeader()
+        {
+            // A header of width and height 0, then the next frame in the next read.
+            byte[] stream = ImageStream.BuildFrame(new ScannerState { ImageWidth = 48, ImageHeight = 32 }, 2, false, out _);
+            var parser = new FrameParser();
+
+            Assert.Empty(parser.Parse(new byte[8], 0, 8, out _));
+            var frame = parser.Parse(stream, 0, stream.Length, out bool done).Single();
+
+            Assert.True(done);
+            Assert.Equal((2, 48, 32), (frame.FrameNumber, frame.Width, frame.Height));
+        }
+
+        [Fact]
         public void ParseJPG_ReadsTheImageAndTheDecodeResult()
         {
             // Header (frame number, image length), a JPEG from FF D8 to FF D9, decode info
