@@ -124,7 +124,9 @@ namespace DraraDor.Models
             _serialPort.Open();
             Thread.Sleep(950);
             _serialPort.Write(ConstInfo.ReadGrabImg, 0, ConstInfo.ReadGrabImg.Length);
-            _serialPort.Read(readCmdBuf1, 0, 13);
+            // A read can return the first bytes only, and the discard below comes at once: the
+            // whole 13-byte reply is read, so none of it reaches the parser.
+            for (int got = 0; got < 13; got += _serialPort.Read(readCmdBuf1, got, 13 - got)) { }
             _serialPort.DiscardInBuffer();
             _serialPort.DiscardOutBuffer();
             _serialPort.DataReceived += SerialPortDataReceived;
@@ -158,7 +160,7 @@ namespace DraraDor.Models
             _serialPort.Open();
             Thread.Sleep(950);
             _serialPort.Write(ConstInfo.ReadGrabImg, 0, ConstInfo.ReadGrabImg.Length);
-            _serialPort.Read(readCmdBuf1, 0, 13);
+            for (int got = 0; got < 13; got += _serialPort.Read(readCmdBuf1, got, 13 - got)) { }
             _serialPort.DiscardInBuffer();
             _serialPort.DiscardOutBuffer();
             _serialPort.DataReceived += SerialPortDataReceivedJPg;
@@ -249,14 +251,18 @@ namespace DraraDor.Models
                 IsWaitingFrame = false;  // 收到数据，不再等待
                 byte[] buffer = new byte[available];
                 int bytesRead = _serialPort.Read(buffer, 0, available);
-                var frames = _frameParser.Parse(buffer, 0, bytesRead, out bool isSuccess);                
-                foreach (var frame in frames)
+                // The parser and the queue are shared with GetFrames on the caller's thread.
+                lock (_serialLock)
                 {
-                    _frameQueue.Enqueue(frame);
-                }
-                if (isSuccess)
-                {
-                    IsReceivingFrame = false;
+                    var frames = _frameParser.Parse(buffer, 0, bytesRead, out bool isSuccess);
+                    foreach (var frame in frames)
+                    {
+                        _frameQueue.Enqueue(frame);
+                    }
+                    if (isSuccess)
+                    {
+                        IsReceivingFrame = false;
+                    }
                 }
             }
             catch (Exception)
@@ -288,14 +294,17 @@ namespace DraraDor.Models
                 IsWaitingFrame = false;  // 收到数据，不再等待
                 byte[] buffer = new byte[available];
                 int bytesRead = _serialPort.Read(buffer, 0, available);
-                var frames = _frameParser.ParseJPG(buffer, 0, bytesRead, out bool isSuccess);
-                foreach (var frame in frames)
+                lock (_serialLock)
                 {
-                    _frameQueue.Enqueue(frame);
-                }
-                if (isSuccess)
-                {
-                    IsReceivingFrame = false;
+                    var frames = _frameParser.ParseJPG(buffer, 0, bytesRead, out bool isSuccess);
+                    foreach (var frame in frames)
+                    {
+                        _frameQueue.Enqueue(frame);
+                    }
+                    if (isSuccess)
+                    {
+                        IsReceivingFrame = false;
+                    }
                 }
                 
             }
@@ -314,9 +323,12 @@ namespace DraraDor.Models
         public List<FrameData> GetFrames(int maxCount = int.MaxValue)
         {
             var framesToReturn = new List<FrameData>();
-            while (framesToReturn.Count < maxCount && _frameQueue.TryDequeue(out var frame))
+            lock (_serialLock)
             {
-                framesToReturn.Add(frame);
+                while (framesToReturn.Count < maxCount && _frameQueue.TryDequeue(out var frame))
+                {
+                    framesToReturn.Add(frame);
+                }
             }
 
             // 直接检查当前缓冲区状态
@@ -345,9 +357,12 @@ namespace DraraDor.Models
         public List<FrameData> GetFramesJPG(int maxCount = int.MaxValue)
         {
             var framesToReturn = new List<FrameData>();
-            while (framesToReturn.Count < maxCount && _frameQueue.TryDequeue(out var frame))
+            lock (_serialLock)
             {
-                framesToReturn.Add(frame);
+                while (framesToReturn.Count < maxCount && _frameQueue.TryDequeue(out var frame))
+                {
+                    framesToReturn.Add(frame);
+                }
             }
 
             if (_frameParser.CircularBufferLength > 0)
