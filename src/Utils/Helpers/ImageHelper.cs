@@ -73,10 +73,11 @@ namespace DraraDor.Utils.Helpers
         //流保存成文件
         public static void Stream2file(Stream stream, string fileName)
         {
-            // Reads from the current position for stream.Length bytes. Only a stream at position 0
-            // is copied completely before the rewind.
+            // The whole stream is copied from its start, wherever its position was, and is left
+            // rewound.
             byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
+            stream.Seek(0, SeekOrigin.Begin);
+            stream.ReadExactly(bytes, 0, bytes.Length);
             stream.Seek(0, SeekOrigin.Begin);
             // FileMode.Create overwrites any existing file with the same name.
             FileStream fs = new FileStream(fileName, FileMode.Create);
