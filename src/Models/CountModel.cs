@@ -539,9 +539,9 @@ public class CountModel : ObservableObject
         int interval = 1;
         if (SelectedStatCount == 100)
             interval = 10;
-        // From 100 the wider interval wins. Window 100 gives an X range of exactly 100, so its
-        // interval is 50, not 10.
-        if (xRange >= 100)
+        // Above 100 the wider interval wins. Window 100 gives an X range of exactly 100, so it
+        // keeps 10.
+        if (xRange > 100)
             interval = 50;
 
         // Makes the 500-column window fit the plot by drawing columns 1 pixel wide with no

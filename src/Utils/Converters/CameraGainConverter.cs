@@ -26,8 +26,8 @@ namespace DraraDor.Utils.Converters
             int index = Array.BinarySearch(GainValues, gain);
             if (index < 0)
             {
-                // 如果未找到精确匹配，返回最近的索引（向上取整）
-                return ~index;
+                // 如果未找到精确匹配，返回最近的索引（向上取整），大于 7.75 时为最后一个
+                return Math.Min(~index, GainValues.Length - 1);
             }
             return index;
         }
