@@ -30,7 +30,7 @@ namespace DraraDor.Tests
             };
             try
             {
-                XmlHelper.SerializeToFile(config, path);
+                Assert.True(XmlHelper.SerializeToFile(config, path));
                 var loaded = XmlHelper.DeserializeFromFile<Config>(path);
 
                 Assert.Equal((CommType.TCP客户端, "127.0.0.1", 8887), (loaded.CommType, loaded.TcpClientRemoteIp, loaded.TcpClientRemotePort));
@@ -42,6 +42,15 @@ namespace DraraDor.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void SerializeToFile_ReportsAFileItCouldNotWrite()
+        {
+            // The folder does not exist, so nothing is saved.
+            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "config.xml");
+
+            Assert.False(XmlHelper.SerializeToFile(new Config(), path));
         }
     }
 }

@@ -32,7 +32,11 @@ namespace DraraDor.Utils.Helpers
             return desString.ToString();
         }
 
-        public static void SerializeToFile<T>(T obj, string filePath) where T : new()
+        /// <summary>
+        /// Returns false when the file could not be written or the object not serialized; the
+        /// file may then be missing or partial.
+        /// </summary>
+        public static bool SerializeToFile<T>(T obj, string filePath) where T : new()
         {
             try
             {
@@ -46,9 +50,11 @@ namespace DraraDor.Utils.Helpers
                 {
                     serializer.Serialize(xmlWriter, obj, namespaces);
                 }
+                return true;
             }
             catch
             {
+                return false;
             }
         }
 
@@ -112,7 +118,7 @@ namespace DraraDor.Utils.Helpers
             return desString.ToString();
         }
 
-        public static void SerializeToFile<T>(IList<T> objList, Type listType, Type[] objTypes, string filePath) where T : new()
+        public static bool SerializeToFile<T>(IList<T> objList, Type listType, Type[] objTypes, string filePath) where T : new()
         {
             try
             {
@@ -122,9 +128,11 @@ namespace DraraDor.Utils.Helpers
                 {
                     serializer.Serialize(xmlWriter, objList);
                 }
+                return true;
             }
             catch
             {
+                return false;
             }
         }
 
