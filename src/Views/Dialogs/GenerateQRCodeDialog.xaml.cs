@@ -23,6 +23,9 @@ namespace DraraDor.Views.Dialogs
         private System.Drawing.Bitmap imageBit;
        
         private System.Windows.Media.Imaging.BitmapSource BitmapSource;
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         public GenerateQRCodeDialog()
         {
             InitializeComponent();
@@ -43,8 +46,17 @@ namespace DraraDor.Views.Dialogs
                     if (bmp != null)
                     {
                         // The BitmapSource is built from a GDI handle rather than from bmp itself,
-                        // so the caller may dispose bmp once this returns.
-                        this.BitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                        // so the caller may dispose bmp once this returns. The handle is a GDI
+                        // object the GC does not track: it is deleted once copied.
+                        IntPtr hBitmap = bmp.GetHbitmap();
+                        try
+                        {
+                            this.BitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                        }
+                        finally
+                        {
+                            DeleteObject(hBitmap);
+                        }
                         this.Dispatcher.Invoke(new Action(() =>
                         {
                             this.settings.Text = name;
@@ -81,7 +93,13 @@ namespace DraraDor.Views.Dialogs
                 {
                     return;
                 }
-                var encoder = new PngBitmapEncoder();
+                // The encoder follows the file's extension (the chosen filter adds it).
+                BitmapEncoder encoder = System.IO.Path.GetExtension(saveFileDialog.FileName).ToLowerInvariant() switch
+                {
+                    ".jpg" => new JpegBitmapEncoder(),
+                    ".bmp" => new BmpBitmapEncoder(),
+                    _ => new PngBitmapEncoder()
+                };
                 encoder.Frames.Add(BitmapFrame.Create((BitmapSource)myImage.Source));
                
                 // FileMode.Create overwrites an existing file of the same name.

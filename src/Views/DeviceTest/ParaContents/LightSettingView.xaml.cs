@@ -54,9 +54,9 @@ namespace DraraDor.Views.DeviceTest.ParaContents
         }
 
         /// <summary>
-        /// Blocks input that is not all digits. If the text with the new input at the caret would
-        /// exceed 255, the text is set to "255". For example, typing "6" after "25" gives 256, so
-        /// the key is dropped and the box shows "255".
+        /// Blocks input that is not all digits. If the text with the new input in place of the
+        /// selection (or at the caret) would exceed 255, the text is set to "255". For example,
+        /// typing "6" after "25" gives 256, so the key is dropped and the box shows "255".
         /// </summary>
         private void NumberValidationTextBox(
             object sender,
@@ -70,7 +70,7 @@ namespace DraraDor.Views.DeviceTest.ParaContents
             if (sender is System.Windows.Controls.TextBox textBox)
             {
                 if (
-                    int.TryParse(textBox.Text.Insert(textBox.CaretIndex, e.Text), out int value)
+                    int.TryParse(textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, e.Text), out int value)
                     && value > 255
                 )
                 {

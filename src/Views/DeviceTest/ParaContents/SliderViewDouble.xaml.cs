@@ -15,12 +15,13 @@ namespace DraraDor.Views.DeviceTest.ParaContents
         }
 
         /// <summary>
-        /// Only digit keys pass here. FilterNumericInput still handles any '.' or '-' that reaches
-        /// the text.
+        /// Only digit, decimal point and minus keys pass here. FilterNumericInput keeps one '.'
+        /// and a leading '-'.
         /// </summary>
         private void TextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            if ((e.Key >= Key.D0 && e.Key <= Key.D9) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9))
+            if ((e.Key >= Key.D0 && e.Key <= Key.D9) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)
+                || e.Key == Key.OemPeriod || e.Key == Key.Decimal || e.Key == Key.OemMinus || e.Key == Key.Subtract)
             {
                 e.Handled = false;
             }
@@ -59,16 +60,17 @@ namespace DraraDor.Views.DeviceTest.ParaContents
 
             if (double.TryParse(filteredInput, out double result))
             {
-                // Clamps to Min and Max and keeps at most four decimals. For example, "3.14159"
-                // with Max 10 becomes "3.1416".
-                result = MathHelper.Clamp(result, minValue, maxValue);
-                var formattedText = result.ToString("0.####");
+                // Caps at Max and keeps at most four decimals. For example, "3.14159" with Max 10
+                // becomes "3.1416". A value below Min is left as typed, since it may be the first
+                // digits of a valid one; the range rule marks it until then.
+                var formattedText = Math.Min(result, maxValue).ToString("0.####");
 
                 Console.WriteLine($"Input: {textBox.Text} -> Filtered: {filteredInput} -> Parsed: {result} -> Formatted: {formattedText}");
 
-                // Writing only on a real change stops TextChanged from recursing. The caret
-                // position is kept but capped to the new length.
-                if (textBox.Text != formattedText)
+                // Writing only on a real change stops TextChanged from recursing. Text that reads
+                // as the same value, such as "3." or "1.0" on the way to "1.05", stays as typed.
+                // The caret position is kept but capped to the new length.
+                if (textBox.Text != formattedText && (textBox.Text != filteredInput || double.Parse(formattedText) != result))
                 {
                     int caretIndex = textBox.CaretIndex;
                     textBox.Text = formattedText;

@@ -131,10 +131,11 @@ namespace DraraDor.Views.DeviceTest.ParaContents
                     {
                         return;
                     }
-                    // 验证通过后重新赋值
+                    // 验证通过后重新赋值. The caret stays where the edit left it, so typing or
+                    // deleting inside the text goes on there.
+                    int caretIndex = TextBoxForText.CaretIndex;
                     TextBoxForText.Text = TextBoxForText.Text;
-                    // 将光标放置到最后
-                    TextBoxForText.SelectionStart = TextBoxForText.Text.Length;
+                    TextBoxForText.CaretIndex = caretIndex;
                 }
             }
             catch (Exception ex)
