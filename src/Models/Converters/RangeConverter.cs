@@ -15,9 +15,9 @@ namespace DraraDor.Models.Converters
             // Max大于150时限制为150
             if (value is double originalMax)
             {
-                // Returns an int 150 rather than a double, so the target receives a boxed int.
+                // A double 150, as the double target property takes.
                 if (originalMax > 150)
-                    return 150;
+                    return 150d;
             }
 
             return value;

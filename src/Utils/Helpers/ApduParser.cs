@@ -20,10 +20,10 @@ namespace DraraDor.Utils.Helpers
             try
             {
                 // 验证响应长度
-                if (fullResponse == null || fullResponse.Length < 8)
+                if (fullResponse == null || fullResponse.Length < 9)
                 {
-                    // Any input shorter than 8 bytes, including null, is rejected before the
-                    // header is indexed.
+                    // Any input shorter than 9 bytes, including null, is rejected before the
+                    // header is indexed up to the status byte at [8].
                     throw new ArgumentException("响应数据长度不足");
                 }
 
