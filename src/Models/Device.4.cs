@@ -132,11 +132,11 @@ namespace DraraDor.Models
             if (true == dlg.ShowDialog())
             {
                 IsTestBusy = true;
-                XmlHelper.SerializeToFile(this.DeviceSetting, dlg.FileName);
-                // Success is judged only by whether the file exists after a fixed 2-second delay.
-                // A file that already existed at that path counts as saved.
+                bool saved = XmlHelper.SerializeToFile(this.DeviceSetting, dlg.FileName);
+                // Success is judged by the write's result and whether the file exists after a
+                // fixed 2-second delay.
                 await Task.Delay(2000);
-                if (!File.Exists(dlg.FileName))
+                if (!saved || !File.Exists(dlg.FileName))
                 {
                     AddNewMsgLine(ResourceHelper.GetMessage("FailedToSave"));
                 }
