@@ -30,10 +30,11 @@ namespace DraraDor.Models.Comm
             {
 
                 // The Chinese comment says a ManagementException occurred before, so it retries.
-                // Any exception restarts the whole enumeration with no limit, so a failure that
-                // keeps recurring never returns.
+                // Any exception restarts the whole enumeration, at most 5 times, so a failure that
+                // keeps recurring returns the ports found so far.
                 var isrepet = true;// 上次会出现managementexception异常 所以循环获取
-                while (isrepet)
+                var tries = 0;
+                while (isrepet && tries++ < 5)
                 {
                     try
                     {
