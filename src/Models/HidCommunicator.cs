@@ -73,7 +73,9 @@ namespace DraraDor.Models
             }
 
             var buffer = new byte[outputLength];
-            int offset = 0;
+            // Byte 0 is always the report ID, 0 for a device without numbered reports, so the
+            // data starts after it.
+            int offset = 1;
 
             // 如果报告 ID 非0，添加到报文开头
             if (reportId != 0)
@@ -106,7 +108,7 @@ namespace DraraDor.Models
         {
             Console.WriteLine("设备已断开");
             // _device can already be null here if Disconnect ran first.
-            _device.CloseDevice();
+            _device?.CloseDevice();
         }
     }
 }
