@@ -157,25 +157,31 @@ namespace DraraDor.Models.Comm
                 // be opened by one handle at a time and SerialPortStream cannot open it otherwise.
                 SerialPort.Close();
             }
-            // Only the port name and baud rate are copied. Data bits, parity and stop bits are
-            // fixed at 8-N-1 here, whatever the user chose.
-            var convertSerialPort = new RJCP.IO.Ports.SerialPortStream(SerialPort.PortName, SerialPort.BaudRate, 8, RJCP.IO.Ports.Parity.None, RJCP.IO.Ports.StopBits.One)
+            // The port's line settings are copied by name (RJCP writes 1.5 stop bits as One5).
+            var convertSerialPort = new RJCP.IO.Ports.SerialPortStream(SerialPort.PortName, SerialPort.BaudRate, SerialPort.DataBits,
+                Enum.Parse<RJCP.IO.Ports.Parity>(SerialPort.Parity.ToString()),
+                Enum.Parse<RJCP.IO.Ports.StopBits>(SerialPort.StopBits == System.IO.Ports.StopBits.OnePointFive ? "One5" : SerialPort.StopBits.ToString()))
             {
                 ReadTimeout = 500,
                 ReadBufferSize = cnt,
                 WriteBufferSize = cnt
             };
-            convertSerialPort.Open();
+            try
+            {
+                convertSerialPort.Open();
 
-            // Reads up to buf.Length, not cnt, and waits at most 500 ms. It returns whatever
-            // arrived first, which can be fewer than cnt bytes.
-            var totalRead = convertSerialPort.Read(buf, 0, buf.Length);
-            Console.WriteLine($"Bytes read: {totalRead}");
-            convertSerialPort.Close();
-            // Reopens the original port. If any earlier step throws, this line is skipped and the
-            // port stays closed.
-            SerialPort.Open();
-            return totalRead;
+                // Reads up to buf.Length, not cnt, and waits at most 500 ms. It returns whatever
+                // arrived first, which can be fewer than cnt bytes.
+                var totalRead = convertSerialPort.Read(buf, 0, buf.Length);
+                Console.WriteLine($"Bytes read: {totalRead}");
+                return totalRead;
+            }
+            finally
+            {
+                convertSerialPort.Close();
+                // Reopens the original port, also when opening or reading the temporary one threw.
+                SerialPort.Open();
+            }
         }
         public override void StartRecData()
         {
