@@ -47,5 +47,13 @@ namespace DraraDor.Tests
                 comm.Stop();
             }
         }
+
+        [Fact]
+        public void GetPortName_GivesTheNetworkEndpointOfTheLink()
+        {
+            Assert.Equal("192.0.2.7:8887", new UdpComm { RemoteIp = "192.0.2.7", RemotePort = 8887 }.GetPortName());
+            Assert.Equal("192.0.2.8:8888", new TcpClientComm { RemoteIp = "192.0.2.8", RemotePort = 8888 }.GetPortName());
+            Assert.Equal("127.0.0.1:5001", new TcpServerComm { LocalIp = "127.0.0.1", LocalPort = 5001 }.GetPortName());
+        }
     }
 }

@@ -19,15 +19,15 @@ namespace DraraDor.Models.Comm
 
 
         /// <summary>
-        /// Polls every 5 ms until _stopRecData is set. It ends on the first socket error or when
-        /// the peer closes the connection.
+        /// Polls every 5 ms until _stopRecData is set or a newer loop started. It ends on the first
+        /// socket error or when the peer closes the connection.
         /// </summary>
         private void RecDataThread()
         {
             while (true)
             {
                 System.Threading.Thread.Sleep(5);
-                if (_stopRecData) break;
+                if (_stopRecData || Thread.CurrentThread != _recDataThread) break;
                 if (TcpClient != null)
                 {
                     if (TcpClient.Client != null)
@@ -117,10 +117,10 @@ namespace DraraDor.Models.Comm
                     System.Threading.Thread.Sleep(5);
                     if (TcpClient.Available > 0)
                     {
-                        byte[] inputData = new byte[TcpClient.Available];
+                        // Takes no more than cnt in all; the rest stays on the socket for the
+                        // next read.
+                        byte[] inputData = new byte[Math.Min(TcpClient.Available, cnt - totalRead)];
                         int rcvCnt = TcpClient.Client.Receive(inputData, SocketFlags.None);
-                        // Overruns buf and throws when more bytes arrive than the space left. The
-                        // catch then returns the count read so far.
                         Array.Copy(inputData, 0, buf, totalRead, rcvCnt);
                         totalRead += rcvCnt;
                     }
@@ -148,7 +148,7 @@ namespace DraraDor.Models.Comm
                     System.Threading.Thread.Sleep(5);
                     if (TcpClient.Available > 0)
                     {
-                        byte[] inputData = new byte[TcpClient.Available];
+                        byte[] inputData = new byte[Math.Min(TcpClient.Available, cnt - totalRead)];
                         int rcvCnt = TcpClient.Client.Receive(inputData, SocketFlags.None);
                         Array.Copy(inputData, 0, buf, totalRead, rcvCnt);
                         totalRead += rcvCnt;
@@ -167,9 +167,8 @@ namespace DraraDor.Models.Comm
         {
             _stopRecData = false;
             Console.WriteLine("StartRecData()");
-            // Each call starts a new thread. Calling this again before the previous loop has
-            // noticed _stopRecData can leave two readers competing for the same data.
-            var RecDataTask = new Thread(RecDataThread) { IsBackground = true };
+            // Each call starts a new thread; the previous loop ends when it sees it was replaced.
+            var RecDataTask = _recDataThread = new Thread(RecDataThread) { IsBackground = true };
             RecDataTask.Start();
         }
         public override void StopRecData()
@@ -209,6 +208,7 @@ namespace DraraDor.Models.Comm
 
         public TcpClient? TcpClient { get; set; }
         private bool _stopRecData = false;
+        private Thread? _recDataThread;
         #region property ---------------------------------------
 
         public string RemoteIp
@@ -251,7 +251,7 @@ namespace DraraDor.Models.Comm
                         Console.WriteLine($"==========================={RemoteIp}{RemotePort}");
                         // The receive thread is started here directly, not through StartRecData.
                         // _stopRecData was already reset above.
-                        var RecDataTask = new Thread(RecDataThread) { IsBackground = true };
+                        var RecDataTask = _recDataThread = new Thread(RecDataThread) { IsBackground = true };
                         RecDataTask.Start();
 
                     }
@@ -306,9 +306,8 @@ namespace DraraDor.Models.Comm
 
         public override string GetPortName()
         {
-            // Returns the first serial port on the machine, not anything about the TCP connection.
-            // It throws IndexOutOfRangeException when no COM port exists.
-            return System.IO.Ports.SerialPort.GetPortNames()[0];
+            // The device's endpoint, as a network link has no serial port.
+            return $"{RemoteIp}:{RemotePort}";
         }
 
         public override void DisconnectComm()

@@ -32,6 +32,9 @@ namespace DraraDor.Models.Comm
         private int _localPort = 5000;
         private string _openCloseBtnText = "打开";
         private bool _stopRecData;
+        // The loops started last; an older loop ends when it is replaced, even if the stop flag
+        // was set and cleared again before it looked.
+        private Thread _acceptThread, _recThread;
 
         public TcpServerComm()
         {
@@ -40,14 +43,14 @@ namespace DraraDor.Models.Comm
 
         /// <summary>
         /// Background loop that polls SelectedClient every 5 ms and raises OnReceivedData with
-        /// whatever bytes are waiting. It exits only when _stopRecData is set.
+        /// whatever bytes are waiting. It exits when _stopRecData is set or a newer loop started.
         /// </summary>
         private void RecDataStart(object obj)
         {
             while (true)
             {
                 Thread.Sleep(5);
-                if (_stopRecData)
+                if (_stopRecData || Thread.CurrentThread != _recThread)
                 {
                     break;
                 }
@@ -135,8 +138,7 @@ namespace DraraDor.Models.Comm
             msg = "";
 
             var timeCount = timeout / 5;
-            // The loop ends only when readLength equals cnt exactly. If one chunk pushes past cnt,
-            // it keeps waiting until the timeout runs out.
+            // The loop ends when readLength reaches cnt or the timeout runs out.
             while (readLength != cnt && timeCount > 0)
             {
                 try
@@ -145,11 +147,11 @@ namespace DraraDor.Models.Comm
                     Thread.Sleep(5);
                     if (SelectedClient.Available > 0)
                     {
-                        var buf2 = new byte[SelectedClient.Available];
+                        // Takes no more than cnt in all; the rest stays on the socket for the
+                        // next read.
+                        var buf2 = new byte[Math.Min(SelectedClient.Available, cnt - readLength)];
                         var rec = SelectedClient.Client.Receive(buf2);
 
-                        // buf must have room for readLength plus each chunk. An oversized chunk
-                        // throws, and the method returns the count read so far.
                         Array.Copy(buf2, 0, buf, readLength, rec);
                         readLength += rec;
                     }
@@ -180,7 +182,7 @@ namespace DraraDor.Models.Comm
                     Thread.Sleep(5);
                     if (SelectedClient.Available > 0)
                     {
-                        var buf2 = new byte[SelectedClient.Available];
+                        var buf2 = new byte[Math.Min(SelectedClient.Available, cnt - readLength)];
                         var rec = SelectedClient.Client.Receive(buf2);
 
                         Array.Copy(buf2, 0, buf, readLength, rec);
@@ -199,7 +201,7 @@ namespace DraraDor.Models.Comm
         public override void StartRecData()
         {
             _stopRecData = false;
-            var t = new Thread(RecDataStart)
+            var t = _recThread = new Thread(RecDataStart)
             {
                 IsBackground = true
             };
@@ -241,7 +243,7 @@ namespace DraraDor.Models.Comm
                 Listener.Server.NoDelay = true;
                 // 500 is the backlog of pending connections, not a timeout.
                 Listener.Start(500);
-                var t = new Thread(AcceptClientStart)
+                var t = _acceptThread = new Thread(AcceptClientStart)
                 {
                     IsBackground = true
                 };
@@ -328,13 +330,13 @@ namespace DraraDor.Models.Comm
                     Listener = new TcpListener(iPEndPoint);
                     Listener.Server.NoDelay = true;
                     Listener.Start(500);
-                    var t = new Thread(AcceptClientStart)
+                    var t = _acceptThread = new Thread(AcceptClientStart)
                     {
                         IsBackground = true
                     };
                     t.Start();
 
-                    var thread = new Thread(RecDataStart)
+                    var thread = _recThread = new Thread(RecDataStart)
                     {
                         IsBackground = true
                     };
@@ -374,14 +376,14 @@ namespace DraraDor.Models.Comm
 
         /// <summary>
         /// Accepts clients by polling Pending every 5 ms, so no thread blocks in AcceptTcpClient
-        /// while the listener is stopped.
+        /// while the listener is stopped. It exits when _stopRecData is set or a newer loop started.
         /// </summary>
         private void AcceptClientStart()
         {
             while (true)
             {
                 Thread.Sleep(5);
-                if (_stopRecData)
+                if (_stopRecData || Thread.CurrentThread != _acceptThread)
                 {
                     break;
                 }
@@ -480,8 +482,8 @@ namespace DraraDor.Models.Comm
         }
 
         /// <summary>
-        /// Throws when the machine has no serial ports, because the array is empty.
+        /// The listening endpoint, as a network link has no serial port.
         /// </summary>
-        public override string GetPortName() => SerialPort.GetPortNames()[0];
+        public override string GetPortName() => $"{LocalIp}:{LocalPort}";
     }
 }

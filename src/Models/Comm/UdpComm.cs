@@ -16,6 +16,8 @@ namespace DraraDor.Models.Comm
     {
         private byte[] _deviceRecBuf;
         private bool _stopRecData;
+        // The loop started last; an older loop ends when it is replaced.
+        private Thread _recThread;
         public UdpClient UdpClient { get; set; }
 
         public string RemoteIp
@@ -44,14 +46,14 @@ namespace DraraDor.Models.Comm
 
         /// <summary>
         /// Receive blocks. Setting _stopRecData alone does not end the loop until a datagram
-        /// arrives or the socket is closed.
+        /// arrives or the socket is closed. A loop that a newer one replaced ends as well.
         /// </summary>
         private void RecDataThreadStart()
         {
             while (true)
             {
                 Thread.Sleep(5);
-                if (_stopRecData)
+                if (_stopRecData || Thread.CurrentThread != _recThread)
                 {
                     break;
                 }
@@ -163,7 +165,7 @@ namespace DraraDor.Models.Comm
         public override void StartRecData()
         {
             _stopRecData = false;
-            var t = new Thread(RecDataThreadStart)
+            var t = _recThread = new Thread(RecDataThreadStart)
             {
                 IsBackground = true
             };
@@ -245,7 +247,7 @@ namespace DraraDor.Models.Comm
                     UdpClient = new UdpClient(iPEndPoint);
                     IsWorking = true;
 
-                    var thread = new Thread(RecDataThreadStart)
+                    var thread = _recThread = new Thread(RecDataThreadStart)
                     {
                         IsBackground = true
                     };
@@ -285,6 +287,7 @@ namespace DraraDor.Models.Comm
         {
         }
 
-        public override string GetPortName() => SerialPort.GetPortNames()[0];
+        // The device's endpoint, as a network link has no serial port.
+        public override string GetPortName() => $"{RemoteIp}:{RemotePort}";
     }
 }

@@ -43,7 +43,8 @@ namespace DraraDor.Models.Comm
         {
             while (true)
             {
-                if (_cancellationTokenSource.IsCancellationRequested)
+                // A thread that a later Start replaced ends too, even if it missed the cancel.
+                if (_cancellationTokenSource.IsCancellationRequested || Thread.CurrentThread != _recDataThread)
                     break;
                 Thread.Sleep(5);
 
