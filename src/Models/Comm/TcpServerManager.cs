@@ -8,7 +8,7 @@ namespace DraraDor.Models.Comm
 {
     /// <summary>
     /// Listener that raises ClientConnected for each accepted client. The accept thread starts in
-    /// the constructor and idles until Start creates a listener.
+    /// the constructor and idles until Start creates a listener; Start after Stop starts it again.
     /// </summary>
     public class TcpServerManager
     {
@@ -20,6 +20,8 @@ namespace DraraDor.Models.Comm
 
         private TcpListener _tcpListener;
 
+        private Thread _acceptThread;
+
         private readonly List<TcpClient> _tcpClients = new List<TcpClient>();
 
         public string Ip { get; set; }
@@ -28,7 +30,7 @@ namespace DraraDor.Models.Comm
 
         public TcpServerManager()
         {
-            var t = new Thread(AcceptClientStart)
+            var t = _acceptThread = new Thread(AcceptClientStart)
             {
                 IsBackground = true
             };
@@ -36,15 +38,15 @@ namespace DraraDor.Models.Comm
         }
 
         /// <summary>
-        /// Polls every 5 ms and ends for good once Stop has set _isStop. After that, a later Start
-        /// no longer accepts any clients.
+        /// Polls every 5 ms and ends once Stop has set _isStop, or when a later Start has replaced
+        /// it with a new accept thread.
         /// </summary>
         private void AcceptClientStart()
         {
             while (true)
             {
                 Thread.Sleep(5);
-                if (_isStop)
+                if (_isStop || Thread.CurrentThread != _acceptThread)
                 {
                     break;
                 }
@@ -59,9 +61,8 @@ namespace DraraDor.Models.Comm
                             if (client.Connected)
                             {
                                 client.Client.LingerState = new LingerOption(false, 1);
-                                // The list is also touched by Start and Stop on another thread,
-                                // with no lock.
-                                _tcpClients.Add(client);
+                                // The list is also touched by Start and Stop on another thread.
+                                lock (_tcpClients) _tcpClients.Add(client);
                                 ClientConnected?.Invoke(this, client);
                             }
                         }
@@ -81,18 +82,28 @@ namespace DraraDor.Models.Comm
         {
             try
             {
+                // Stop ended the accept thread, so a restart needs a new one.
+                if (_isStop)
+                {
+                    _isStop = false;
+                    (_acceptThread = new Thread(AcceptClientStart) { IsBackground = true }).Start();
+                }
+
                 if (_tcpListener != null)
                 {
                     _tcpListener.Stop();
                     _tcpListener = null;
-                    foreach (var tcpClient in _tcpClients)
+                    lock (_tcpClients)
                     {
-                        tcpClient.Client.Close();
-                        tcpClient.Close();
-                        tcpClient.Dispose();
-                    }
+                        foreach (var tcpClient in _tcpClients)
+                        {
+                            tcpClient.Client.Close();
+                            tcpClient.Close();
+                            tcpClient.Dispose();
+                        }
 
-                    _tcpClients.Clear();
+                        _tcpClients.Clear();
+                    }
                 }
 
                 var iPEndPoint = new IPEndPoint(IPAddress.Parse(Ip), Port);
@@ -115,14 +126,17 @@ namespace DraraDor.Models.Comm
                 {
                     _tcpListener.Stop();
                     _tcpListener = null;
-                    foreach (var tcpClient in _tcpClients)
+                    lock (_tcpClients)
                     {
-                        tcpClient.Client.Close();
-                        tcpClient.Close();
-                        tcpClient.Dispose();
-                    }
+                        foreach (var tcpClient in _tcpClients)
+                        {
+                            tcpClient.Client.Close();
+                            tcpClient.Close();
+                            tcpClient.Dispose();
+                        }
 
-                    _tcpClients.Clear();
+                        _tcpClients.Clear();
+                    }
                 }
             }
             catch
