@@ -5,14 +5,21 @@ using System.IO;
 
 namespace RJCP.IO.Ports
 {
+    // In the order of System.IO.Ports.Parity, so a cast hands it on.
     public enum Parity
     {
-        None
+        None,
+        Odd,
+        Even,
+        Mark,
+        Space
     }
 
     public enum StopBits
     {
-        One
+        One,
+        One5,
+        Two
     }
 
     public enum Handshake
@@ -35,7 +42,8 @@ namespace RJCP.IO.Ports
 
         public SerialPortStream(string port, int baud, int data, Parity parity, StopBits stopbits)
         {
-            _port = new System.IO.Ports.SerialPort(port, baud, System.IO.Ports.Parity.None, data, System.IO.Ports.StopBits.One);
+            _port = new System.IO.Ports.SerialPort(port, baud, (System.IO.Ports.Parity)parity, data,
+                stopbits == StopBits.Two ? System.IO.Ports.StopBits.Two : stopbits == StopBits.One5 ? System.IO.Ports.StopBits.OnePointFive : System.IO.Ports.StopBits.One);
             _port.DataReceived += (sender, e) => DataReceived?.Invoke(this, new SerialDataReceivedEventArgs());
         }
 
