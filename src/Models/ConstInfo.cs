@@ -290,7 +290,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 获得条码设置
         /// </summary>
-        public static byte[] GetAllCodeSetting = { 2, 0, 1, 4, 0, 4, 32, 0, 5, 32, 3 };
+        public static byte[] GetAllCodeSetting = { 2, 0, 1, 4, 0, 4, 32, 0, 5, 36, 3 };
 
         /// <summary>
         /// 获得单个条码的设置

@@ -19,6 +19,7 @@ namespace DraraDor.Tests
 
             MessageBuilder.ResetSequence(0x00);
             Assert.Equal(ConstInfo.GetAllSetting, MessageBuilder.BuildMessage(0x04, 0x12, 0x00, 0x01));
+            Assert.Equal(ConstInfo.GetAllCodeSetting, MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x05));
             MessageBuilder.ResetSequence();
         }
 
