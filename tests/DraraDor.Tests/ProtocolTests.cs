@@ -93,5 +93,15 @@ namespace DraraDor.Tests
             Assert.Equal(new byte[] { 0x0B, 0x04, 0x01, 0x02, 0x41, 0x42 }, configuration.BuildDataForWriteCommand().Skip(9));
             Assert.False(configuration.LoadFromDeviceResponse(new byte[] { 0x02, 0x00, 0x01, 0x12, 0x00, 0x84, 0x12, 0x00, 0x01, 0x00, 0x03 }));
         }
+
+        [Fact]
+        public void DeviceConfiguration_WritesTheHeaderWhenNoStartTagWasRead()
+        {
+            // Filled only through SetSettingValue: the header is still tag 00, width 01, total length
+            var configuration = new DeviceConfiguration();
+            configuration.SetSettingValue<byte>(0x03, 0x05);
+
+            Assert.Equal(new byte[] { 0x00, 0x01, 0x06, 0x03, 0x01, 0x05 }, configuration.BuildDataForWriteCommand());
+        }
     }
 }

@@ -250,16 +250,16 @@ namespace DraraDor.Models.Configuration
                     // 写入默认开始标签（如果未在配置块中找到）
                     if (_lengthFieldWidth == 2)
                     {
-                        // Without a stored 0x00 item, no width byte is written, and the bare data
-                        // length is written twice.
-                        var configLengthWithoutChecksum = BitConverter.GetBytes((UInt16)(configDataLength)); // 2字节长度
-                        ms.Write(configLengthWithoutChecksum, 0, 2);
-                        ms.Write(configLengthWithoutChecksum, 0, 2);
+                        // Without a stored 0x00 item the header is the same as with one: the width
+                        // byte, then the length including the header.
+                        var configLengthWithChecksum = BitConverter.GetBytes((UInt16)(configDataLength + 4)); // 2字节长度
+                        ms.WriteByte(0x02); // 2字节长度标识
+                        ms.Write(configLengthWithChecksum, 0, 2);
                     }
                     else
                     {
-                        ms.WriteByte((byte)(configDataLength)); // 1字节长度
-                        ms.WriteByte((byte)(configDataLength)); // 1字节长度
+                        ms.WriteByte(0x01); // 1字节长度标识
+                        ms.WriteByte((byte)(configDataLength + 3)); // 1字节长度
                     }
                 }
 
