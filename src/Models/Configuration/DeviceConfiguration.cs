@@ -33,12 +33,13 @@ namespace DraraDor.Models.Configuration
                     return false;
                 }
 
-                // 2. 存储原始数据块和长度字段宽度
+                // 2. 解析配置; the state changes only after the parse succeeded
+                var parsedSettings = DynamicSettingItemFactory.ParseTlvData(tlvDataBlock, lengthWidth);
+
+                // 3. 存储原始数据块和长度字段宽度
                 _rawTlvDataBlock = tlvDataBlock;
                 _lengthFieldWidth = lengthWidth;
-                
-                // 3. 解析配置
-                _parsedSettings = DynamicSettingItemFactory.ParseTlvData(tlvDataBlock, lengthWidth);
+                _parsedSettings = parsedSettings;
 
                 return true;
             }
