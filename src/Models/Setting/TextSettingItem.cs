@@ -132,8 +132,9 @@ namespace DraraDor.Models.Setting
         }
 
         /// <summary>
-        /// Hex to display text: printable ASCII stays as is, control bytes become /NAME, and any
-        /// other byte becomes /XX. For example "41 0D 0A" gives "A/CR/LF", and 0xED gives "/ED".
+        /// Hex to display text: printable ASCII stays as is except '/', which becomes "//", control
+        /// bytes become /NAME, and any other byte becomes /XX. For example "41 0D 0A" gives
+        /// "A/CR/LF", and 0xED gives "/ED".
         /// </summary>
         private string ConvertHexToText(string hex)
         {
@@ -187,6 +188,8 @@ namespace DraraDor.Models.Setting
                     case 0x1D: result.Append("/GS"); break;
                     case 0x1E: result.Append("/RS"); break;
                     case 0x1F: result.Append("/US"); break;
+                    // A slash is doubled, as ConvertTextToHex reads "//", so the text converts back.
+                    case 0x2F: result.Append("//"); break;
                     case 0x7F: result.Append("/DEL"); break;
                     default:
                         if (b >= 0x20 && b <= 0x7E)
