@@ -473,22 +473,28 @@ namespace DraraDor.Models
             {
                 deviceSetting.QYDecode.Value = otherSetting.QYDecode.Value  ;
             }
+            // As for the length limits, the copy after each guard carries a nonzero value too.
+            deviceSetting.QYDecode.Value = otherSetting.QYDecode.Value;
             if (otherSetting.MidRight.Value == 0)
             {
                 deviceSetting.MidRight.Value = otherSetting.MidRight.Value ;
             }
+            deviceSetting.MidRight.Value = otherSetting.MidRight.Value;
             if (otherSetting.MidLeft.Value == 0)
             {
                 deviceSetting.MidLeft.Value = otherSetting.MidLeft.Value ;
             }
+            deviceSetting.MidLeft.Value = otherSetting.MidLeft.Value;
             if (otherSetting.MidTop.Value == 0)
             {
                 deviceSetting.MidTop.Value = otherSetting.MidTop.Value ;
             }
+            deviceSetting.MidTop.Value = otherSetting.MidTop.Value;
             if (otherSetting.MidBot.Value == 0)
             {
                 deviceSetting.MidBot.Value = otherSetting.MidBot.Value;
             }
+            deviceSetting.MidBot.Value = otherSetting.MidBot.Value;
             // The aimer offsets are copied as signed values, without clamping.
             deviceSetting.AreaDecAimmerOffsetX.Value = otherSetting.AreaDecAimmerOffsetX.Value;
             deviceSetting.AreaDecAimmerOffsetY.Value = otherSetting.AreaDecAimmerOffsetY.Value;
