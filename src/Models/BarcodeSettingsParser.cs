@@ -181,15 +181,17 @@ namespace DraraDor.Models
         }
 
         /// <summary>
-        /// Reads one length-prefixed field. dataEndIndex is the index just past the field, or 0
-        /// when the field is empty.
+        /// Reads one length-prefixed field. dataEndIndex is the index just past the field: 1 for
+        /// a zero length byte, 0 for empty data.
         /// </summary>
         private string ParseLvData(byte[] data, out int dataEndIndex, bool isHexFormat = false)
         {
             dataEndIndex = 0;
 
-            // A zero length byte means "no value" and returns an empty string with end index 0.
-            if (data.Length == 0 || data[0] == 0) return "";
+            // A zero length byte means "no value" and returns an empty string; the next field
+            // starts after that byte.
+            if (data.Length == 0) return "";
+            if (data[0] == 0) { dataEndIndex = 1; return ""; }
 
             int length = data[0];
             // Lengths over 20 are rejected, but one byte is still consumed so that parsing can go

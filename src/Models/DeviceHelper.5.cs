@@ -185,14 +185,12 @@ namespace DraraDor.Models
                 if (data && datas!=null)
                 {
                     Console.WriteLine(BitConverter.ToString(datas));
-                    // Byte 8 of the reply is checked for 0x00 before anything is read. The Length
-                    // > 13 check is evaluated after datas[8] has already been read, so a reply of
-                    // nine bytes or fewer throws and the method returns false.
-                    if (datas[8] == 0x00 && datas.Length > 13)
+                    // The length is checked first, then byte 8 of the reply for 0x00, so a
+                    // short reply is not read.
+                    if (datas.Length > 14 && datas[8] == 0x00)
                     {
                         // The reply values are little-endian Int16 at offsets 9, 11 and 13.
-                        // Reading the brightness at 13 needs at least 15 bytes, so a 14-byte reply
-                        // passes the length check but then throws.
+                        // Reading the brightness at 13 needs at least 15 bytes.
                         int expoValue = BitConverter.ToInt16(datas, 9);
                         // Values are read into the base Expo, Gain and Lum fields whatever the
                         // model, while SetSensor writes the model-specific fields.
