@@ -30,7 +30,7 @@ namespace DraraDor.Models
         public static bool GetDeviceAllSettingValue1(this Device device, String operation, int cmdTimeOut = 200)
         {
             bool result = false;
-            List<byte> recBuff;
+            List<byte> recBuff = new List<byte>();
             //使用异或校验
             //校验位=命令头、包头（USB时忽略）、长度和数据部分的异或结果。
             var autoResetWait = new AutoResetEvent(false);
@@ -47,17 +47,17 @@ namespace DraraDor.Models
                 }
                 return -1;
             }
+            //从设备成功后读取内容流程
+            void receivedDataHandleDelegate(object sender, byte[] receivedBytes)
+            {
+                lock (recBuff) recBuff.AddRange(receivedBytes);
+                autoResetWait.Set();
+            }
             try
             {
                 // The buffer is cleared before subscribing, so stale bytes are not counted as part
                 // of the reply.
                 device.Comm.ClearBuffer();
-                //从设备成功后读取内容流程
-                void receivedDataHandleDelegate(object sender, byte[] receivedBytes)
-                {
-                    lock (recBuff) recBuff.AddRange(receivedBytes);
-                    autoResetWait.Set();
-                }
                 // 清空 recBuff 后发送, 在 cmdTimeOut 内等待一帧完整应答; 超时返回 false, reply 为 null
                 bool ProcessMessage(byte[] cmd, out byte[] reply)
                 {
@@ -65,7 +65,6 @@ namespace DraraDor.Models
                     return reply != null;
                 }
                 
-                recBuff = new List<byte>();
                 device.Comm.ReceivedData += receivedDataHandleDelegate;
 
                 // Allows up to 26 identity requests. When all of them fail, the method returns
@@ -1979,14 +1978,17 @@ namespace DraraDor.Models
                 }
 
 
-                // Unsubscribes only on this path. The one-second pause comes before reporting
-                // success.
-                device.Comm.ReceivedData -= receivedDataHandleDelegate;
+                // The one-second pause comes before reporting success.
                 Thread.Sleep(1000);
                 result = true;
             }
             catch
             {
+            }
+            finally
+            {
+                // Every return and exception unsubscribes, so no handler is left on the link.
+                if (device.Comm != null) device.Comm.ReceivedData -= receivedDataHandleDelegate;
             }
             // false unless the full read completed.
             return result;
