@@ -1257,7 +1257,9 @@ namespace DraraDor.Models
                     ProcessMessage(ConstInfo.GetSingleCodeSetting, out singCodeSettingArray);
                     // Each value sits at a fixed offset from the first 0x02. Offset 85 is skipped,
                     // and UPC_A is at +9.
-                    if (singCodeSettingArray.Length > 30)
+                    // No reply, or one too short for the last offset (+94), leaves the items as
+                    // they were.
+                    if (singCodeSettingArray != null && singCodeSettingArray.Length > 94)
                     {
                         var syncWordsLengh = FindFirstByte(singCodeSettingArray, 0x02);
                         // UPC_A.
@@ -1378,6 +1380,8 @@ namespace DraraDor.Models
                         singleCodeSettingArray.Add(0x03);
                         Console.WriteLine("output：" + BitConverter.ToString(singleCodeSettingArray.ToArray()));
                         ProcessMessage(singleCodeSettingArray.ToArray(), out byte[] singleCodeData1);
+                        // Without a reply no entry matches below, so the queued items keep their values.
+                        singleCodeData1 ??= new byte[0];
 
                         // When the reply contains this byte sequence, the values are not parsed.
                         // Every queued number and combo item is set to 0 instead.
@@ -1463,9 +1467,9 @@ namespace DraraDor.Models
                 {
                     //多条码读取设置
                     var codeReadSetCount = 3;
-                    // If all three attempts return null, this 100-byte zero buffer is still longer
-                    // than 30. Then FindFirstByte gives -1 and every field below loads as 0.
-                    var codeReadData = new byte[100];
+                    // If all three attempts return null, the empty buffer leaves every field
+                    // below as it was.
+                    var codeReadData = new byte[0];
                     while (codeReadSetCount > 0)
                     {
                         byte[] singCodeSettingArray;
@@ -1480,8 +1484,9 @@ namespace DraraDor.Models
                         codeReadSetCount--;
                     }
 
-                    // The same offsets as the first branch, ending at +84.
-                    if (codeReadData.Length > 30)
+                    // The same offsets as the first branch, ending at +84, so a shorter reply is
+                    // not read.
+                    if (codeReadData.Length > 84)
                     {
                         var syncWordsLengh = FindFirstByte(codeReadData, 0x02);
                         device.DeviceSetting.UPC_A.OldValue = device.DeviceSetting.UPC_A.Value = codeReadData[syncWordsLengh + 9];
@@ -1586,7 +1591,7 @@ namespace DraraDor.Models
                     Console.WriteLine(BitConverter.ToString(getSensorSetting));
                     // Byte 8 must be 0 before any field is read. This check is repeated for the
                     // later replies.
-                    if (getSensorSetting[8] == 0 && getSensorSetting.Length > 13)
+                    if (getSensorSetting.Length > 14 && getSensorSetting[8] == 0)
                     {
                         // The version text picks which exposure and gain items are filled and
                         // added to device.Settings. The last branch derives gain from bytes 11 and
