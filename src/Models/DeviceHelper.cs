@@ -146,9 +146,9 @@ namespace DraraDor.Models
             }
 
             // Handles the suffix. The hex flag is copied first, then the value. A hex-formatted
-            // source gives the target plain text from ConvertToAsciiString, while the target's
-            // IsHexFormat still matches the source's flag. When the source is not hex, the text is
-            // copied unchanged.
+            // source gives the target its hex text, as a ticked HEX item holds hex everywhere it is
+            // read (AffixBytes, the device read). When the source is not hex, the text is copied
+            // unchanged.
             var text = deviceSetting.Suffix;
             if (text != null)
             {
@@ -160,9 +160,8 @@ namespace DraraDor.Models
                     text.IsHexFormat = textoth.IsHexFormat;
                     if (textoth.IsHexFormat)
                     {
-                        // Only this branch changes the text on the way across. The source keeps
-                        // its hex text, and the target gets the result of the conversion.
-                        text.Value = ConvertToAsciiString(textoth.Value);
+                        // The hex text is copied as it is, so it matches the flag.
+                        text.Value = textoth.Value;
                     }
                     else
                     {
@@ -175,8 +174,7 @@ namespace DraraDor.Models
             }
 
             // The local named suffix holds the Prefix setting. The steps match the suffix block
-            // above: copy the flag, then either convert hex text with ConvertToAsciiString or copy
-            // plain text unchanged.
+            // above: copy the flag, then the hex or plain text unchanged.
             var suffix = deviceSetting.Prefix;
             if (suffix != null)
             {
@@ -187,9 +185,8 @@ namespace DraraDor.Models
                     Console.WriteLine("deviceSetting.Suffix.Value:" + deviceSetting.Suffix.Value + ",otherSetting.Suffix.Value:" + otherSetting.Suffix.Value);
                     if (suffixoth.IsHexFormat)
                     {
-                        // The source prefix keeps its hex form. Only the target receives the
-                        // converted text.
-                        suffix.Value = ConvertToAsciiString(suffixoth.Value);
+                        // The hex text is copied as it is, so it matches the flag.
+                        suffix.Value = suffixoth.Value;
                     }
                     else
                     {
