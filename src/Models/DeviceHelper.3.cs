@@ -30,7 +30,7 @@ namespace DraraDor.Models
         public static bool GetDeviceAllSettingValue1(this Device device, String operation, int cmdTimeOut = 200)
         {
             bool result = false;
-            List<byte> recBuff;
+            List<byte> recBuff = new List<byte>();
             //使用异或校验
             //校验位=命令头、包头（USB时忽略）、长度和数据部分的异或结果。
             var autoResetWait = new AutoResetEvent(false);
@@ -47,17 +47,17 @@ namespace DraraDor.Models
                 }
                 return -1;
             }
+            //从设备成功后读取内容流程
+            void receivedDataHandleDelegate(object sender, byte[] receivedBytes)
+            {
+                lock (recBuff) recBuff.AddRange(receivedBytes);
+                autoResetWait.Set();
+            }
             try
             {
                 // The buffer is cleared before subscribing, so stale bytes are not counted as part
                 // of the reply.
                 device.Comm.ClearBuffer();
-                //从设备成功后读取内容流程
-                void receivedDataHandleDelegate(object sender, byte[] receivedBytes)
-                {
-                    lock (recBuff) recBuff.AddRange(receivedBytes);
-                    autoResetWait.Set();
-                }
                 // 清空 recBuff 后发送, 在 cmdTimeOut 内等待一帧完整应答; 超时返回 false, reply 为 null
                 bool ProcessMessage(byte[] cmd, out byte[] reply)
                 {
@@ -65,7 +65,6 @@ namespace DraraDor.Models
                     return reply != null;
                 }
                 
-                recBuff = new List<byte>();
                 device.Comm.ReceivedData += receivedDataHandleDelegate;
 
                 // Allows up to 26 identity requests. When all of them fail, the method returns
@@ -1258,7 +1257,9 @@ namespace DraraDor.Models
                     ProcessMessage(ConstInfo.GetSingleCodeSetting, out singCodeSettingArray);
                     // Each value sits at a fixed offset from the first 0x02. Offset 85 is skipped,
                     // and UPC_A is at +9.
-                    if (singCodeSettingArray.Length > 30)
+                    // No reply, or one too short for the last offset (+94), leaves the items as
+                    // they were.
+                    if (singCodeSettingArray != null && singCodeSettingArray.Length > 94)
                     {
                         var syncWordsLengh = FindFirstByte(singCodeSettingArray, 0x02);
                         // UPC_A.
@@ -1379,6 +1380,8 @@ namespace DraraDor.Models
                         singleCodeSettingArray.Add(0x03);
                         Console.WriteLine("output：" + BitConverter.ToString(singleCodeSettingArray.ToArray()));
                         ProcessMessage(singleCodeSettingArray.ToArray(), out byte[] singleCodeData1);
+                        // Without a reply no entry matches below, so the queued items keep their values.
+                        singleCodeData1 ??= new byte[0];
 
                         // When the reply contains this byte sequence, the values are not parsed.
                         // Every queued number and combo item is set to 0 instead.
@@ -1464,9 +1467,9 @@ namespace DraraDor.Models
                 {
                     //多条码读取设置
                     var codeReadSetCount = 3;
-                    // If all three attempts return null, this 100-byte zero buffer is still longer
-                    // than 30. Then FindFirstByte gives -1 and every field below loads as 0.
-                    var codeReadData = new byte[100];
+                    // If all three attempts return null, the empty buffer leaves every field
+                    // below as it was.
+                    var codeReadData = new byte[0];
                     while (codeReadSetCount > 0)
                     {
                         byte[] singCodeSettingArray;
@@ -1481,8 +1484,9 @@ namespace DraraDor.Models
                         codeReadSetCount--;
                     }
 
-                    // The same offsets as the first branch, ending at +84.
-                    if (codeReadData.Length > 30)
+                    // The same offsets as the first branch, ending at +84, so a shorter reply is
+                    // not read.
+                    if (codeReadData.Length > 84)
                     {
                         var syncWordsLengh = FindFirstByte(codeReadData, 0x02);
                         device.DeviceSetting.UPC_A.OldValue = device.DeviceSetting.UPC_A.Value = codeReadData[syncWordsLengh + 9];
@@ -1587,7 +1591,7 @@ namespace DraraDor.Models
                     Console.WriteLine(BitConverter.ToString(getSensorSetting));
                     // Byte 8 must be 0 before any field is read. This check is repeated for the
                     // later replies.
-                    if (getSensorSetting[8] == 0 && getSensorSetting.Length > 13)
+                    if (getSensorSetting.Length > 14 && getSensorSetting[8] == 0)
                     {
                         // The version text picks which exposure and gain items are filled and
                         // added to device.Settings. The last branch derives gain from bytes 11 and
@@ -1979,14 +1983,17 @@ namespace DraraDor.Models
                 }
 
 
-                // Unsubscribes only on this path. The one-second pause comes before reporting
-                // success.
-                device.Comm.ReceivedData -= receivedDataHandleDelegate;
+                // The one-second pause comes before reporting success.
                 Thread.Sleep(1000);
                 result = true;
             }
             catch
             {
+            }
+            finally
+            {
+                // Every return and exception unsubscribes, so no handler is left on the link.
+                if (device.Comm != null) device.Comm.ReceivedData -= receivedDataHandleDelegate;
             }
             // false unless the full read completed.
             return result;

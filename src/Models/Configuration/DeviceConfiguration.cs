@@ -33,12 +33,13 @@ namespace DraraDor.Models.Configuration
                     return false;
                 }
 
-                // 2. 存储原始数据块和长度字段宽度
+                // 2. 解析配置; the state changes only after the parse succeeded
+                var parsedSettings = DynamicSettingItemFactory.ParseTlvData(tlvDataBlock, lengthWidth);
+
+                // 3. 存储原始数据块和长度字段宽度
                 _rawTlvDataBlock = tlvDataBlock;
                 _lengthFieldWidth = lengthWidth;
-                
-                // 3. 解析配置
-                _parsedSettings = DynamicSettingItemFactory.ParseTlvData(tlvDataBlock, lengthWidth);
+                _parsedSettings = parsedSettings;
 
                 return true;
             }
@@ -250,16 +251,16 @@ namespace DraraDor.Models.Configuration
                     // 写入默认开始标签（如果未在配置块中找到）
                     if (_lengthFieldWidth == 2)
                     {
-                        // Without a stored 0x00 item, no width byte is written, and the bare data
-                        // length is written twice.
-                        var configLengthWithoutChecksum = BitConverter.GetBytes((UInt16)(configDataLength)); // 2字节长度
-                        ms.Write(configLengthWithoutChecksum, 0, 2);
-                        ms.Write(configLengthWithoutChecksum, 0, 2);
+                        // Without a stored 0x00 item the header is the same as with one: the width
+                        // byte, then the length including the header.
+                        var configLengthWithChecksum = BitConverter.GetBytes((UInt16)(configDataLength + 4)); // 2字节长度
+                        ms.WriteByte(0x02); // 2字节长度标识
+                        ms.Write(configLengthWithChecksum, 0, 2);
                     }
                     else
                     {
-                        ms.WriteByte((byte)(configDataLength)); // 1字节长度
-                        ms.WriteByte((byte)(configDataLength)); // 1字节长度
+                        ms.WriteByte(0x01); // 1字节长度标识
+                        ms.WriteByte((byte)(configDataLength + 3)); // 1字节长度
                     }
                 }
 
