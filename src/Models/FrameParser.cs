@@ -130,7 +130,7 @@ namespace DraraDor.Models
         {
             var results = new List<FrameData>(2);
             isSuccess = false;
-            // 1. 存储新数据
+            // 存储新数据
             _circularBuffer.EnqueueRange(data, offset, count);
             CircularBufferLength = _circularBuffer.Count;
             bool canContinue;
@@ -142,7 +142,7 @@ namespace DraraDor.Models
                 switch (_currentState)
                 {
                     case ParseState.WaitingForHeader:
-                        // 3. 获取所需数据
+                        // 获取所需数据
                         if (_circularBuffer.Count >= _bytesRequired)
                         {
                             var headerData = _circularBuffer.Dequeue(_bytesRequired);
@@ -163,7 +163,7 @@ namespace DraraDor.Models
                     case ParseState.WaitingForImageData:
                         if (_circularBuffer.Count >= _bytesRequired)
                         {
-                            CreateBitmap(_circularBuffer.Dequeue(_bytesRequired));
+                            SetImageData(_circularBuffer.Dequeue(_bytesRequired));
                             _currentState = ParseState.WaitingForDecodeInfo;
                             // The decode info is 1 byte of count, 2 bytes of time and 2 bytes
                             // giving the additional data length.
@@ -212,7 +212,7 @@ namespace DraraDor.Models
         {
             var results = new List<FrameData>(2);
             isSuccess = false;
-            // 1. 存储新数据
+            // 存储新数据
             _circularBuffer.EnqueueRange(data, offset, count);
             CircularBufferLength = _circularBuffer.Count;
             bool canContinue;
@@ -222,7 +222,7 @@ namespace DraraDor.Models
                 switch (_currentState)
                 {
                     case ParseState.WaitingForHeader:
-                        // 3. 获取所需数据
+                        // 获取所需数据
                         if (_circularBuffer.Count >= _bytesRequired)
                         {
                             var headerData = _circularBuffer.Dequeue(_bytesRequired);
@@ -252,7 +252,7 @@ namespace DraraDor.Models
                             }
                             else
                             {
-                                CreateBitmap(imageBytes);
+                                SetImageData(imageBytes);
                                 _currentState = ParseState.WaitingForDecodeInfo;
                                 _bytesRequired = 5;
                                 canContinue = true;
@@ -285,7 +285,7 @@ namespace DraraDor.Models
             return results;
         }
 
-        private void CreateBitmap(byte[] imageData)
+        private void SetImageData(byte[] imageData)
         {
             _currentFrame.ImageData = imageData;
         }
@@ -298,8 +298,8 @@ namespace DraraDor.Models
         private void ParseDecodeInfo(byte[] decodeInfo)
         {
             _currentFrame.DecodeCount = decodeInfo[0];
-            _currentFrame.DecodeTimeMs = BitConverter.ToInt16([.. decodeInfo], 1);
-            _additionalDataLength = BitConverter.ToInt16([.. decodeInfo], 3);
+            _currentFrame.DecodeTimeMs = BitConverter.ToInt16(decodeInfo, 1);
+            _additionalDataLength = BitConverter.ToInt16(decodeInfo, 3);
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace DraraDor.Models
                         return;
                     }
 
-                    _tlvValueLength = BitConverter.ToInt16([.. additionalData], 0);
+                    _tlvValueLength = BitConverter.ToInt16(additionalData, 0);
                     additionalData = [.. additionalData.Skip(2).Take(additionalData.Length - 2)];
                 }
                 // 2. 值数据处理
@@ -375,14 +375,14 @@ namespace DraraDor.Models
                 }
 
                 // 解析图像尺寸
-                int width = BitConverter.ToInt16([.. headerData], 4);
-                int height = BitConverter.ToInt16([.. headerData], 6);
-                // 3. 新增尺寸校验
+                int width = BitConverter.ToInt16(headerData, 4);
+                int height = BitConverter.ToInt16(headerData, 6);
+                // 尺寸校验
                 if (width <= 0 || width > 4096 || height <= 0 || height > 4096)
                 {
                     throw new InvalidDataException($"无效的图像尺寸: {width}x{height}");
                 }
-                _currentFrame.FrameNumber = BitConverter.ToInt32([.. headerData], 0);
+                _currentFrame.FrameNumber = BitConverter.ToInt32(headerData, 0);
                 _currentFrame.Width = width;
                 _currentFrame.Height = height;
 
@@ -411,14 +411,14 @@ namespace DraraDor.Models
                 if (headerData.Length < 8)
                     return;
 
-                int imageLength = BitConverter.ToInt32([.. headerData], 4);
+                int imageLength = BitConverter.ToInt32(headerData, 4);
 
                 if (imageLength <= 0 || imageLength < 1024 || imageLength > 10 * 1024 * 1024)
                 {
                     throw new InvalidDataException($"JPG长度非法：{imageLength} 字节");
                 }
 
-                _currentFrame.FrameNumber = BitConverter.ToInt32([.. headerData], 0);
+                _currentFrame.FrameNumber = BitConverter.ToInt32(headerData, 0);
                 _currentFrame.ImageDataLength = imageLength;
                 // For example, a 50,000-byte JPEG gives 8 + 50,000 + 5 = 50,013 bytes, again
                 // without the TLV block.
