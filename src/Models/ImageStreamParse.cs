@@ -34,24 +34,24 @@ namespace DraraDor.Models
         public bool IsWaitingFrame { get; set; } = false; // 是否正在等待下一个帧
         #region 图像流解析       
         public int Type { get; set; }
-        public bool _isProcessingCommand { get; set; } = false;
+        public bool IsProcessingCommand { get; set; } = false;
         private const int BufferSize = 819200;
-        private byte[] _recvBuffer = new byte[819200];
+        private byte[] _recvBuffer = new byte[BufferSize];
         private readonly object _bufferLock = new object();
         private int _bufferOffset = 0;
         public List<byte> recBuff = new List<byte>();
         public SerialPortStream _serialPort = null!;
         public readonly object _serialLock = new object();
-        private readonly byte[] readCmdBuf1 = new byte[20];
+        private readonly byte[] _grabReplyBuffer = new byte[20];
         public FrameParser _frameParser = new();
         public int ExpectedFrameSize { get; private set; } = 0; // 当前帧预期大小
-        private readonly byte[] buffer = new byte[11];
+        private readonly byte[] _readExactBuffer = new byte[11];
         private readonly MemoryStream _jpgBuffer = new MemoryStream();
         private readonly object _jpgLock = new object();
 
         private readonly FixedSizeQueue<FrameData> _frameQueue = new FixedSizeQueue<FrameData>(30);
         private DateTime _lastDataReceived = DateTime.MinValue;
-        private readonly System.Timers.Timer _timeoutTimer = new System.Timers.Timer(200);
+        private readonly System.Timers.Timer _timeoutTimer = new System.Timers.Timer(FRAME_TIMEOUT_MS);
         /// <summary>
         /// Queue that drops the oldest items so it never holds more than _maxSize. Enqueue hides
         /// the base method with new, so a caller holding the queue as Queue&lt;T&gt; skips the cap.
@@ -104,7 +104,7 @@ namespace DraraDor.Models
             _serialPort.Write(ConstInfo.ReadGrabImg, 0, ConstInfo.ReadGrabImg.Length);
             // ReadTimeout is -1, so this blocks until the device sends at least one byte, and it
             // may return fewer than 13.
-            _serialPort.Read(readCmdBuf1, 0, 13);
+            _serialPort.Read(_grabReplyBuffer, 0, 13);
             Thread.Sleep(950);
             _serialPort.DiscardInBuffer();
             _serialPort.DiscardOutBuffer();
@@ -126,7 +126,7 @@ namespace DraraDor.Models
             _serialPort.Write(ConstInfo.ReadGrabImg, 0, ConstInfo.ReadGrabImg.Length);
             // A read can return the first bytes only, and the discard below comes at once: the
             // whole 13-byte reply is read, so none of it reaches the parser.
-            for (int got = 0; got < 13; got += _serialPort.Read(readCmdBuf1, got, 13 - got)) { }
+            for (int got = 0; got < 13; got += _serialPort.Read(_grabReplyBuffer, got, 13 - got)) { }
             _serialPort.DiscardInBuffer();
             _serialPort.DiscardOutBuffer();
             _serialPort.DataReceived += SerialPortDataReceived;
@@ -144,11 +144,11 @@ namespace DraraDor.Models
             _serialPort.Open();
             Thread.Sleep(50);
             _serialPort.Write(ConstInfo.ReadGrabImg, 0, ConstInfo.ReadGrabImg.Length);
-            _serialPort.Read(readCmdBuf1, 0, 13);
+            _serialPort.Read(_grabReplyBuffer, 0, 13);
             Thread.Sleep(950);
             _serialPort.DiscardInBuffer();
             _serialPort.DiscardOutBuffer();
-            _serialPort.DataReceived += SerialPortDataReceivedJPg;
+            _serialPort.DataReceived += SerialPortDataReceivedJpg;
         }
 
         public void TTLStartJPG(string name)
@@ -160,10 +160,10 @@ namespace DraraDor.Models
             _serialPort.Open();
             Thread.Sleep(950);
             _serialPort.Write(ConstInfo.ReadGrabImg, 0, ConstInfo.ReadGrabImg.Length);
-            for (int got = 0; got < 13; got += _serialPort.Read(readCmdBuf1, got, 13 - got)) { }
+            for (int got = 0; got < 13; got += _serialPort.Read(_grabReplyBuffer, got, 13 - got)) { }
             _serialPort.DiscardInBuffer();
             _serialPort.DiscardOutBuffer();
-            _serialPort.DataReceived += SerialPortDataReceivedJPg;
+            _serialPort.DataReceived += SerialPortDataReceivedJpg;
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace DraraDor.Models
         {
             lock (_serialLock)
             {
-                _serialPort.DataReceived -= SerialPortDataReceivedJPg;
+                _serialPort.DataReceived -= SerialPortDataReceivedJpg;
             }
         }
 
@@ -199,7 +199,7 @@ namespace DraraDor.Models
         {
             lock (_serialLock)
             {
-                _serialPort.DataReceived += SerialPortDataReceivedJPg;
+                _serialPort.DataReceived += SerialPortDataReceivedJpg;
             }
         }
 
@@ -212,7 +212,7 @@ namespace DraraDor.Models
             int offset = 0;
             while (offset < 11)
             {
-                int read = _serialPort.Read(buffer, offset, 11 - offset);
+                int read = _serialPort.Read(_readExactBuffer, offset, 11 - offset);
                 if (read == 0)
                 {
                     throw new TimeoutException("串口读取超时");
@@ -234,7 +234,7 @@ namespace DraraDor.Models
 
             // While a command is in progress and Type is not 0, incoming data is left in the port
             // buffer instead of being parsed.
-            if (_isProcessingCommand && Type != 0)
+            if (IsProcessingCommand && Type != 0)
             {
                 return;
             }
@@ -272,12 +272,12 @@ namespace DraraDor.Models
             }
         }
 
-        private void SerialPortDataReceivedJPg(object sender, SerialDataReceivedEventArgs e)
+        private void SerialPortDataReceivedJpg(object sender, SerialDataReceivedEventArgs e)
         {
             // 更新最后一次数据接收时间
             _lastDataTime = DateTime.Now;
 
-            if (_isProcessingCommand && Type != 0)
+            if (IsProcessingCommand && Type != 0)
             {
                 return;
             }
