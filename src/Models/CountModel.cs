@@ -178,13 +178,11 @@ public class CountModel : ObservableObject
 
                     if (Utils.Helpers.ResourceHelper.CurrentLanguage == Utils.Helpers.AppLanguage.Chinese)
                     {
-                        var text = $"解码时间: {data.DecodeTime}ms\n状态: {resultText}";
-                        return text;
+                        return $"解码时间: {data.DecodeTime}ms\n状态: {resultText}";
                     }
                     else
                     {
-                        var text = $"Decode Time: {data.DecodeTime}ms\nStatus: {resultText}";
-                        return text;
+                        return $"Decode Time: {data.DecodeTime}ms\nStatus: {resultText}";
                     }
                 }
                 return "";
@@ -238,13 +236,11 @@ public class CountModel : ObservableObject
 
             if (Utils.Helpers.ResourceHelper.CurrentLanguage == Utils.Helpers.AppLanguage.Chinese)
             {
-                var text = $"帧数：{data.FrameCount}\n解码时间: {data.DecodeTime}ms\n状态: {resultText}";
-                SelectedDataInfo = text;
+                SelectedDataInfo = $"帧数：{data.FrameCount}\n解码时间: {data.DecodeTime}ms\n状态: {resultText}";
             }
             else
             {
-                var text = $"FrameCount：{data.FrameCount}\nDecode Time: {data.DecodeTime}ms\nStatus: {resultText}";
-                SelectedDataInfo = text;
+                SelectedDataInfo = $"FrameCount：{data.FrameCount}\nDecode Time: {data.DecodeTime}ms\nStatus: {resultText}";
             }
         }
     }
@@ -344,19 +340,19 @@ public class CountModel : ObservableObject
     /// Ignores frames while stopped and frames slower than 1000 ms. Such frames change no counter
     /// and no list.
     /// </summary>
-    public void AddDecodeData(BarcodeInfo decodeTime)
+    public void AddDecodeData(BarcodeInfo barcodeInfo)
     {
         if (!IsStart)
         {
             return;
         }
-        if (decodeTime.DecodeTime > 1000)
+        if (barcodeInfo.DecodeTime > 1000)
         {
             return;
         }
         AllFrameCount++;
 
-        if (decodeTime.IsSuccess)
+        if (barcodeInfo.IsSuccess)
         {
             AllSuccessCount++;
         }
@@ -370,9 +366,9 @@ public class CountModel : ObservableObject
         _allData.Add(new CustomChartData()
         {
             FrameCount = AllFrameCount,
-            DecodeTime = decodeTime.DecodeTime,
-            IsSuccess = decodeTime.IsSuccess,
-            Color = decodeTime.IsSuccess ? Colors.Green : Colors.Red
+            DecodeTime = barcodeInfo.DecodeTime,
+            IsSuccess = barcodeInfo.IsSuccess,
+            Color = barcodeInfo.IsSuccess ? Colors.Green : Colors.Red
         });
 
         UpdateStats();
@@ -392,12 +388,12 @@ public class CountModel : ObservableObject
                 new CustomChartData()
                 {
                     FrameCount = FrameCount,
-                    DecodeTime = decodeTime.DecodeTime,
-                    IsSuccess = decodeTime.IsSuccess,
+                    DecodeTime = barcodeInfo.DecodeTime,
+                    IsSuccess = barcodeInfo.IsSuccess,
                 }
             );
 
-            if (decodeTime.IsSuccess)
+            if (barcodeInfo.IsSuccess)
             {
                 SuccessCount++;
             }
