@@ -16,12 +16,12 @@ namespace DraraDor.Utils.Behaviors
         {
             base.OnAttached();
 
-            AssociatedObject.MouseLeftButtonDown += AssociatedObject_MouseLeftButtonDown;
+            AssociatedObject.MouseLeftButtonDown += AssociatedObject_MouseButtonDown;
             // The right button uses the same handler, so both buttons clear the selection.
-            AssociatedObject.MouseRightButtonDown += AssociatedObject_MouseLeftButtonDown;
+            AssociatedObject.MouseRightButtonDown += AssociatedObject_MouseButtonDown;
         }
 
-        private void AssociatedObject_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void AssociatedObject_MouseButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (sender is MultiSelector multiSelector)
             {
@@ -33,9 +33,9 @@ namespace DraraDor.Utils.Behaviors
         {
             base.OnDetaching();
 
-            AssociatedObject.MouseLeftButtonDown -= AssociatedObject_MouseLeftButtonDown;
+            AssociatedObject.MouseLeftButtonDown -= AssociatedObject_MouseButtonDown;
             // Both handlers are removed so a detached behavior keeps no reference to the element.
-            AssociatedObject.MouseRightButtonDown -= AssociatedObject_MouseLeftButtonDown;
+            AssociatedObject.MouseRightButtonDown -= AssociatedObject_MouseButtonDown;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace DraraDor.Utils.Helpers
         /// </summary>
         /// <param name="fullResponse">完整的设备响应报文</param>
         /// <returns>包含TLV数据和Vlength长度字段宽度的元组</returns>
-        public static (byte[] tlvData, int tlvDataLength) ExtractPureTlvData(byte[] fullResponse)
+        public static (byte[] tlvData, int lengthFieldWidth) ExtractPureTlvData(byte[] fullResponse)
         {
             try
             {
@@ -80,9 +80,7 @@ namespace DraraDor.Utils.Helpers
                     vLengthFieldSize = 1;
                 }
 
-                // The second element of the tuple is the length-field width of 1 or 2, not the
-                // data length, despite its name. The width is 2 only when the TLV area exceeds 255
-                // bytes.
+                // The width is 2 only when the TLV area exceeds 255 bytes.
                 return (tlvData, vLengthFieldSize);
             }
             catch (Exception)
@@ -123,7 +121,7 @@ namespace DraraDor.Utils.Helpers
 
                 // 计算差值：选择最接近剩余长度的方案
                 int diff1Byte = Math.Abs(remaining1Byte - (remainingTotal - 1)); // 1字节：-1字节Tag-1字节Vlength
-                int diff2Bytes = Math.Abs((int)len2Bytes - (remainingTotal - 2)); // 2字节：-1字节Tag-2字节Vlength
+                int diff2Bytes = Math.Abs(len2Bytes - (remainingTotal - 2)); // 2字节：-1字节Tag-2字节Vlength
 
                 // Chooses the width whose declared length is closest to the bytes actually
                 // remaining after the tag and length field. A tie keeps 1 byte.

@@ -95,8 +95,7 @@ namespace DraraDor.Utils.Helpers
             fs.Read(bytes, 0, bytes.Length);
             fs.Close();
             // The whole file is loaded into memory, so the returned stream holds no file handle.
-            Stream stream = new MemoryStream(bytes);
-            return stream;
+            return new MemoryStream(bytes);
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace DraraDor.Utils.Helpers
         /// Numbers items in order, starting at the start value. The default start is 1, so three
         /// items get 1, 2 and 3.
         /// </summary>
-        public static void CreatIndex(this IEnumerable<IIndex> objs, int start = 1)
+        public static void CreateIndex(this IEnumerable<IIndex> objs, int start = 1)
         {
             foreach (var item in objs)
             {
