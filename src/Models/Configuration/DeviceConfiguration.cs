@@ -123,7 +123,7 @@ namespace DraraDor.Models.Configuration
 
         public void SetSettingValue<T>(byte tag, T value)
         {
-            if (tag == 14)
+            if (tag == (byte)eConfigItem.SpecialFunctions)
             {
                 Console.WriteLine("-");
             }
@@ -166,7 +166,7 @@ namespace DraraDor.Models.Configuration
         {
             // Tag 0x0E is removed from the stored settings, not just skipped in the output, so it
             // is also gone for later reads.
-            _parsedSettings.Remove(0x0E); // 删除0X0E这个配置项
+            _parsedSettings.Remove((byte)eConfigItem.SpecialFunctions); // 删除0X0E这个配置项
 
             // This null check runs after Remove has already been called on the dictionary.
             if (_parsedSettings == null || _parsedSettings.Count == 0)
