@@ -52,8 +52,7 @@ namespace DraraDor.Models.Configuration
                 Array.Copy(tlvData, index, valueData, 0, length);
                 index += length;
 
-                ISettingItem item = CreateFromDeviceData(tag, length, valueData);
-                result[tag] = item;
+                result[tag] = CreateFromDeviceData(tag, length, valueData);
             }
 
             return result;
