@@ -28,7 +28,7 @@ namespace DraraDor.Models
             // 验证数据长度 (21组 × 43字节 = 903字节)
             if (data.Length != 903)
                 throw new ArgumentException($"Invalid data length: {data.Length} bytes. " +
-                                          $"Expected {903} bytes (21 groups of 43 bytes).");
+                                          "Expected 903 bytes (21 groups of 43 bytes).");
 
             List<BarcodeSetting> settings = new List<BarcodeSetting>();
 
@@ -48,7 +48,7 @@ namespace DraraDor.Models
                     OpCode = opCode
                 };
 
-                int prefixEnd, suffixEnd;
+                int prefixEnd;
 
                 switch (opCode)
                 {
@@ -69,7 +69,7 @@ namespace DraraDor.Models
                         {
                             byte[] suffixData = new byte[groupData.Length - prefixEnd];
                             Array.Copy(groupData, prefixEnd, suffixData, 0, suffixData.Length);
-                            setting.Suffix = ParseLvData(suffixData, out suffixEnd, setting.IsHexFormat);
+                            setting.Suffix = ParseLvData(suffixData, out _, setting.IsHexFormat);
                         }
                         break;
                     // 0x83 leaves Prefix and Suffix empty.
@@ -123,7 +123,7 @@ namespace DraraDor.Models
 
             if (data.Length != 924)
                 throw new ArgumentException($"Invalid data length: {data.Length} bytes. " +
-                                          $"Expected {924} bytes (21 groups of 44 bytes).");
+                                          "Expected 924 bytes (21 groups of 44 bytes).");
 
             List<BarcodeSetting> settings = new List<BarcodeSetting>();
 
@@ -148,7 +148,7 @@ namespace DraraDor.Models
                     OpCode = opCode
                 };
 
-                int prefixEnd, suffixEnd;
+                int prefixEnd;
 
                 switch (opCode)
                 {
@@ -165,7 +165,7 @@ namespace DraraDor.Models
                         {
                             byte[] suffixData = new byte[groupData.Length - prefixEnd];
                             Array.Copy(groupData, prefixEnd, suffixData, 0, suffixData.Length);
-                            setting.Suffix = ParseLvData(suffixData, out suffixEnd, setting.IsHexFormat);
+                            setting.Suffix = ParseLvData(suffixData, out _, setting.IsHexFormat);
                         }
                         break;
                     case 0x83:// Default Prefix
