@@ -14,7 +14,6 @@ namespace DraraDor.Models.Setting
     [XmlInclude(typeof(TextSettingItem))]
     public abstract class SettingItemBase : ObservableObject
     {
-        private string _name;
         public string Name { get; set; }
 
         [XmlIgnore]

@@ -61,7 +61,7 @@ namespace DraraDor.Models.Setting
                         result.Add(controlChars[possibleControl3.ToUpper()]);
                         // Added to the loop's own i++, this moves past the whole three-character
                         // code.
-                        i += (2); // 跳过后面两个字符
+                        i += 2; // 跳过后面两个字符
                     }
                     else
                     {
@@ -139,7 +139,7 @@ namespace DraraDor.Models.Setting
         private string ConvertHexToText(string hex)
         {
             // 验证十六进制字符串
-            if (hex.Length % 2 != 0 || !System.Text.RegularExpressions.Regex.IsMatch(hex, "^[0-9A-Fa-f]+$"))
+            if (hex.Length % 2 != 0 || !Regex.IsMatch(hex, "^[0-9A-Fa-f]+$"))
             {
                 throw new ArgumentException("无效的十六进制格式");
             }
@@ -382,12 +382,9 @@ namespace DraraDor.Models.Setting
         {
             StringBuilder formatted = new StringBuilder();
 
-            string temp = hex;
-
-            foreach (var element in temp)
+            foreach (var element in hex)
             {
-                string hexs = element.ToString().PadLeft(2, '0');
-                formatted.Append(hexs);
+                formatted.Append(element.ToString().PadLeft(2, '0'));
             }
 
             return formatted.ToString();
