@@ -1300,7 +1300,7 @@ cmdGroup.Add(0x00);
             }
             else if (command == "0x0E" || command == "0x0B")
             {
-                // 标识按前后缀是否为空得出, 同 SettingDialogViewModel.4 GetCodeSettings; 追加前缀/后缀 (含通用的 0x0B) 以其文本代替前缀/后缀
+                // 标识按前后缀是否为空得出, 同 SettingDialogViewModel.GetCodeSettings; 追加前缀/后缀 (含通用的 0x0B) 以其文本代替前缀/后缀
                 var (mode, prefix, suffix) = device.GetPreAfter(type);
                 if (item.ChineseText == "追加前缀")
                     prefix = (TextSettingItem)item;

@@ -772,7 +772,7 @@ namespace DraraDor.Models.Setting
             return Hex(frame.ToArray());
         }
 
-        // ASCII 设置帧：与 SettingDialogViewModel.3.cs 的 BuildMessage(0x04, 0x20, 0x00, 0x06, "命令+值;") 相同
+        // ASCII 设置帧：与 SettingDialogViewModel.SettingCodes.cs 的 BuildMessage(0x04, 0x20, 0x00, 0x06, "命令+值;") 相同
         private static string AsciiFrame(string records) => Frame(0x01, 0x04, 0x20, 0x06, Encoding.ASCII.GetBytes(records));
 
         #endregion
