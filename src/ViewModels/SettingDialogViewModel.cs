@@ -183,11 +183,11 @@ namespace DraraDor.ViewModels
         /// <summary>
         /// 预览图右侧描述的绑定
         /// </summary>
-        private string _mes;
-        public string Mes
+        private string _description;
+        public string Description
         {
-            get => _mes;
-            set => SetProperty(ref _mes, value);
+            get => _description;
+            set => SetProperty(ref _description, value);
 
         }
 
@@ -271,16 +271,16 @@ namespace DraraDor.ViewModels
                 // code for its own command.
                 if (!(SelectedSettingItem.Name == "全部配置" || SelectedSettingItem.Name == "Full configuration"))
                 {
-                    bool flag = true;
+                    bool generateCode = true;
                     // When the setting-code switch has value 1, a prebuilt embedded image is shown
                     // instead of a generated code. If that resource is missing, imageBit becomes
                     // null.
                     if(SelectedSettingItem.ChineseText == "设置码开关" && ((ComboBoxSettingItem)SelectedSettingItem).Value == 1)
                     {
                         imageBit =  GetBitmapFromFile(SelectedSettingItem);
-                        flag= false;
+                        generateCode = false;
                     }
-                    if (flag)
+                    if (generateCode)
                     {
                         imageBit =
                         PageGenerateQr(SelectedSettingItem.Name, SelectedSettingItem.Command, DeviceAllSettingItems, SelectedSettingItem, DeviceConfiguration);
@@ -295,7 +295,7 @@ namespace DraraDor.ViewModels
                 }
                 // The description is produced for both the single-item and the full-configuration
                 // paths.
-                Mes = PageGetMes(SelectedSettingItem.Name, SelectedSettingItem.Command, DeviceAllSettingItems, SelectedSettingItem);
+                Description = PageGetDescription(SelectedSettingItem.Name, SelectedSettingItem.Command, DeviceAllSettingItems, SelectedSettingItem);
                 UpdateImageControl(imageBit);
             }
             // 自定义指令的时候，单纯渲染
@@ -305,7 +305,7 @@ namespace DraraDor.ViewModels
                 // payload, an XOR checksum, then 0x03. For input "A": the payload is 0A, the
                 // length is 01 00, the frame is 02 01 01 01 00 0A, the checksum is 01^01^01^00^0A
                 // = 0B, and the QR text is "02 01 01 01 00 0A 0B 03".
-                List<byte> DataDeal = new List<byte>();
+                List<byte> frame = new List<byte>();
                 // "0x" prefixes and every character that is not a hex digit are dropped, so
                 // separators such as spaces, dashes or "0x" prefixes are all accepted: "0x41 0x42"
                 // gives 41 42. This reads CustomQrText, which must not be null here; it starts as
@@ -320,15 +320,15 @@ namespace DraraDor.ViewModels
                 }
        
              
-                DataDeal.Capacity = hexString.Length / 2 + 5;
+                frame.Capacity = hexString.Length / 2 + 5;
                 for (int i = 0; i < hexString.Length; i += 2)
                 {
-                    DataDeal.Add(Convert.ToByte(hexString.Substring(i, 2), 16));
+                    frame.Add(Convert.ToByte(hexString.Substring(i, 2), 16));
                 }
         
                 // The length counts only the payload bytes, taken before the header is inserted.
                 // The cast to UInt16 means a payload of more than 65535 bytes wraps in this field.
-                byte[] length = BitConverter.GetBytes((UInt16)DataDeal.Count);
+                byte[] length = BitConverter.GetBytes((UInt16)frame.Count);
                 // The device expects the low byte first. Reversing the array on big-endian hosts
                 // keeps the byte order fixed whatever the platform.
                 if (!BitConverter.IsLittleEndian)
@@ -337,29 +337,29 @@ namespace DraraDor.ViewModels
                 }
                 // The inserts go in reverse order at index 0, so the final order is 0x02, 0x01,
                 // 0x01, length low byte, length high byte, then the payload.
-                DataDeal.InsertRange(0, length);
-                DataDeal.Insert(0, 0x01);
-                DataDeal.Insert(0, 0x01);
+                frame.InsertRange(0, length);
+                frame.Insert(0, 0x01);
+                frame.Insert(0, 0x01);
                 //开始符
-                DataDeal.Insert(0, 0x02);
+                frame.Insert(0, ConstInfo.STX);
                 //异或效验
-                byte checkSum = DataDeal[1];
-                for (int i = 2; i < DataDeal.Count; i++)
+                byte checkSum = frame[1];
+                for (int i = 2; i < frame.Count; i++)
                 {
-                    checkSum ^= DataDeal[i];
+                    checkSum ^= frame[i];
                 }
-                DataDeal.Add(checkSum);
+                frame.Add(checkSum);
                 //结束符
-                DataDeal.Add(0x03);
+                frame.Add(ConstInfo.ETX);
                 // The QR content is the frame as spaced uppercase hex text, such as "02 01 01",
                 // and not the raw bytes.
-                imageBit = GetQrCode(BitConverter.ToString(DataDeal.ToArray()).Replace("-", " "));
+                imageBit = GetQrCode(BitConverter.ToString(frame.ToArray()).Replace("-", " "));
                 // In custom mode the description is fixed and does not show the bytes.
-                Mes = ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? "自定义指令" : "Custom configuration";
+                Description = ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? "自定义指令" : "Custom configuration";
                 UpdateImageControl(imageBit);
             }
         }
-        #region 生成报文与报文描述 new
+        #region 生成报文与报文描述
 
         /// <summary>
         /// 单项的设置码。增量配置由 GetAllQr 拼出；动作项的命令本身就是完整的帧；其余项出写入设备的帧
@@ -389,7 +389,7 @@ namespace DraraDor.ViewModels
         /// members. Unmatched names fall through to the fixed actions and finally return the name
         /// itself.
         /// </summary>
-        private string PageGetMes(string name, string command, DeviceSetting device, SettingItemBase selectitem)
+        private string PageGetDescription(string name, string command, DeviceSetting device, SettingItemBase selectitem)
         {
             Console.WriteLine("name:" + name);
             // 根据name和commond来索引对应的配置项
@@ -519,15 +519,15 @@ namespace DraraDor.ViewModels
                     name == "Barcode Length Prefix" || name == "Endianess" ||
                     name == "CRC Check Suffix" || name == "CRC Checksum Format")
                 {
-                    var lengthOutputDatazVuleText = string.Empty;
-                    var lengthOutputDataoneVuleText = string.Empty;
-                    var lengthOutputDatatwoVuleText = string.Empty;
-                    var lengthOutputDatathreeVuleText = string.Empty;
+                    var lengthOutputData0Text = string.Empty;
+                    var lengthOutputData1Text = string.Empty;
+                    var lengthOutputData2Text = string.Empty;
+                    var lengthOutputData3Text = string.Empty;
                     foreach (var key in device.LengthOutputData0.DisplayKeyValuePairs.Keys)
                     {
                         if (device.LengthOutputData0.DisplayKeyValuePairs[key] == device.LengthOutputData0.Value)
                         {
-                            lengthOutputDatazVuleText = key;
+                            lengthOutputData0Text = key;
                             break;
                         }
                     }
@@ -538,7 +538,7 @@ namespace DraraDor.ViewModels
                     {
                         if (device.LengthOutputData1.DisplayKeyValuePairs[key] == device.LengthOutputData1.Value)
                         {
-                            lengthOutputDataoneVuleText = key;
+                            lengthOutputData1Text = key;
                             break;
                         }
                     }
@@ -547,7 +547,7 @@ namespace DraraDor.ViewModels
                     {
                         if (device.LengthOutputData2.DisplayKeyValuePairs[key] == device.LengthOutputData2.Value)
                         {
-                            lengthOutputDatatwoVuleText = key;
+                            lengthOutputData2Text = key;
                             break;
                         }
 
@@ -557,16 +557,16 @@ namespace DraraDor.ViewModels
                     {
                         if (device.LengthOutputData3.DisplayKeyValuePairs[key] == device.LengthOutputData3.Value)
                         {
-                            lengthOutputDatathreeVuleText = key;
+                            lengthOutputData3Text = key;
                             break;
                         }
 
                     }
                     return ResourceHelper.CurrentLanguage == AppLanguage.Chinese
-                        ?$"条码长度输出:{lengthOutputDatazVuleText},字节高低位:{lengthOutputDataoneVuleText}" +
-                          $",输出CRC校验:{lengthOutputDatatwoVuleText},CRC校验格式:{lengthOutputDatathreeVuleText}"
-                         : $"Barcode Length Prefix:{lengthOutputDatazVuleText},Endianess:{lengthOutputDataoneVuleText}" +
-                        $",CRC Check Suffix:{lengthOutputDatatwoVuleText},CRC Checksum Format:{lengthOutputDatathreeVuleText}"
+                        ?$"条码长度输出:{lengthOutputData0Text},字节高低位:{lengthOutputData1Text}" +
+                          $",输出CRC校验:{lengthOutputData2Text},CRC校验格式:{lengthOutputData3Text}"
+                         : $"Barcode Length Prefix:{lengthOutputData0Text},Endianess:{lengthOutputData1Text}" +
+                        $",CRC Check Suffix:{lengthOutputData2Text},CRC Checksum Format:{lengthOutputData3Text}"
                         ;
                 }
                 if ( name == "启动音" || name == "识别成功提示音" ||
@@ -653,45 +653,45 @@ namespace DraraDor.ViewModels
                 // contains this would throw.
                 if (selectitem.ChineseText.Contains("前缀后缀"))
                 {
-                    var (_, PrefixSetting, AfterSetting) = device.GetPreAfter(((TextSettingItem)selectitem).Specialdata);
-                    var prefixHex = PrefixSetting.IsHexFormat ? "(hex)" : "";
-                    var suffixHex = AfterSetting.IsHexFormat ? "(hex)" : "";
+                    var (_, prefixSetting, suffixSetting) = device.GetPreAfter(((TextSettingItem)selectitem).Specialdata);
+                    var prefixHex = prefixSetting.IsHexFormat ? "(hex)" : "";
+                    var suffixHex = suffixSetting.IsHexFormat ? "(hex)" : "";
                     // The symbology label, such as "Code 128" or "Global", comes first. When
-                    // GetPreAfterString returns null, it concatenates as an empty string.
-                    var pfxepn = GetPreAfterString(selectitem, device);
+                    // GetSymbologyLabel returns null, it concatenates as an empty string.
+                    var symbologyLabel = GetSymbologyLabel(selectitem, device);
                     return ResourceHelper.CurrentLanguage == AppLanguage.Chinese
-                        ? (pfxepn + "前缀" + prefixHex + ":" + PrefixSetting.Value + ",后缀" + suffixHex + ":" + AfterSetting.Value)
-                        : (pfxepn + " Prefix" + prefixHex + ":" + PrefixSetting.Value + ", Suffix" + suffixHex + ":" + AfterSetting.Value);
+                        ? (symbologyLabel + "前缀" + prefixHex + ":" + prefixSetting.Value + ",后缀" + suffixHex + ":" + suffixSetting.Value)
+                        : (symbologyLabel + " Prefix" + prefixHex + ":" + prefixSetting.Value + ", Suffix" + suffixHex + ":" + suffixSetting.Value);
 
                 }
                 if (name == device.AddPrefix.ChineseText || name == device.AddPrefix.EnglishText)
                 {
-                    TextSettingItem itemD = (TextSettingItem)selectitem;
+                    TextSettingItem textItem = (TextSettingItem)selectitem;
 
-                    var prefixHex = itemD.IsHexFormat ? "(hex)" : "";
-                    var pfxepn = GetPreAfterString(selectitem, device);
+                    var prefixHex = textItem.IsHexFormat ? "(hex)" : "";
+                    var symbologyLabel = GetSymbologyLabel(selectitem, device);
                     return ResourceHelper.CurrentLanguage == AppLanguage.Chinese
-                       ? (pfxepn + itemD.Name + prefixHex + ":" + itemD.Value)
-                       : (pfxepn + " " + itemD.Name + prefixHex + ":" + itemD.Value);
+                       ? (symbologyLabel + textItem.Name + prefixHex + ":" + textItem.Value)
+                       : (symbologyLabel + " " + textItem.Name + prefixHex + ":" + textItem.Value);
                 }
                 // Template items are recognised by ChineseText only, whatever the current
                 // language.
                 if (selectitem.ChineseText == "模版0" || selectitem.ChineseText == "模版1" 
                     || selectitem.ChineseText == "模版2" || selectitem.ChineseText == "模版3")
                 {
-                    TextSettingItem itemD = (TextSettingItem)selectitem;
+                    TextSettingItem textItem = (TextSettingItem)selectitem;
                     return ResourceHelper.CurrentLanguage == AppLanguage.Chinese
-                       ? (selectitem.ChineseText + ":" + itemD.Value):( selectitem.EnglishText + ":" + itemD.Value);
+                       ? (selectitem.ChineseText + ":" + textItem.Value):( selectitem.EnglishText + ":" + textItem.Value);
                 }
                 if (name == device.AddSuffix.ChineseText || name == device.AddSuffix.EnglishText)
                 {
-                    TextSettingItem itemD = (TextSettingItem)selectitem;
+                    TextSettingItem textItem = (TextSettingItem)selectitem;
             
-                    var prefixHex = itemD.IsHexFormat ? "(hex)" : "";
-                    var pfxepn = GetPreAfterString(selectitem, device);
+                    var prefixHex = textItem.IsHexFormat ? "(hex)" : "";
+                    var symbologyLabel = GetSymbologyLabel(selectitem, device);
                     return ResourceHelper.CurrentLanguage == AppLanguage.Chinese
-                       ? (pfxepn + itemD.Name + prefixHex + ":" + itemD.Value)
-                       : (pfxepn + " " + itemD.Name + prefixHex + ":" + itemD.Value);
+                       ? (symbologyLabel + textItem.Name + prefixHex + ":" + textItem.Value)
+                       : (symbologyLabel + " " + textItem.Name + prefixHex + ":" + textItem.Value);
                 }
                 // The data-format value is shown as its display key, while the head and tail
                 // removal counts are shown as raw values.
@@ -708,12 +708,12 @@ namespace DraraDor.ViewModels
                             break;
                         }
                     }
-                    var pfxepn = GetPreAfterString(selectitem, device);
+                    var symbologyLabel = GetSymbologyLabel(selectitem, device);
                     return ResourceHelper.CurrentLanguage == AppLanguage.Chinese
-                       ? ($"{pfxepn}{DataFormatSetting.Name}:{dataFormatValueText}," +
+                       ? ($"{symbologyLabel}{DataFormatSetting.Name}:{dataFormatValueText}," +
                        $"{DataFormatHeadCharsSetting.Name}:{DataFormatHeadCharsSetting.Value}," +
                        $"{DataFormatTailCharsSetting.Name}:{DataFormatTailCharsSetting.Value}")
-                       : ($"{pfxepn} {DataFormatSetting.Name}:{dataFormatValueText}," +
+                       : ($"{symbologyLabel} {DataFormatSetting.Name}:{dataFormatValueText}," +
                        $"{DataFormatHeadCharsSetting.Name}:{DataFormatHeadCharsSetting.Value}," +
                        $"{DataFormatTailCharsSetting.Name}:{DataFormatTailCharsSetting.Value}");
                 }
@@ -736,17 +736,16 @@ namespace DraraDor.ViewModels
                 
                     return $"{device.PowMode.Name}:{PowModeText},{device.SleepTime.Name}:{device.SleepTime.Value},{device.DecodeMode.Name}:{device.DecodeMode.Value}";
                 }
-                // The variable named PowModeText here holds the HID keyboard text.
                 if (name == device.HidKeyBoard.Name || name == device.CodePage.Name)
                 {
 
-                    var PowModeText = string.Empty;
+                    var hidKeyBoardText = string.Empty;
 
                     foreach (var key in device.HidKeyBoard.DisplayKeyValuePairs.Keys)
                     {
                         if (device.HidKeyBoard.DisplayKeyValuePairs[key] == device.HidKeyBoard.Value)
                         {
-                            PowModeText = key;
+                            hidKeyBoardText = key;
                             break;
                         }
                     }
@@ -763,7 +762,7 @@ namespace DraraDor.ViewModels
 
                     }
                    
-                    return $"{device.HidKeyBoard.Name}:{PowModeText},{device.CodePage.Name}:{CodePageText}";
+                    return $"{device.HidKeyBoard.Name}:{hidKeyBoardText},{device.CodePage.Name}:{CodePageText}";
                 }
             }
             // Action items, such as restore factory default, reset, UVC and boot, have no value,
@@ -814,7 +813,7 @@ namespace DraraDor.ViewModels
         /// suffix and format descriptions. Items of any type other than these three get 0, which
         /// reads as "Code 39". 0xFF means global. Any value without a case returns null.
         /// </summary>
-        private string GetPreAfterString(SettingItemBase item, DeviceSetting device)
+        private string GetSymbologyLabel(SettingItemBase item, DeviceSetting device)
         {
             TextSettingItem TextItem = null;
             NumberSettingItem NumberItem = null;
