@@ -25,12 +25,12 @@ namespace DraraDor.ViewModels
             // baseline.
             DeviceAllSettingItems.Code39Suffix.OldValue = DeviceAllSettingItems.Code39Suffix.Value;
             // Null and empty both count as "no prefix"; a string of spaces counts as present.
-            bool is_prefix_word39 = string.IsNullOrEmpty(DeviceAllSettingItems.Code39Prefix.Value);
-            bool is_suffix_word39 = string.IsNullOrEmpty(DeviceAllSettingItems.Code39Suffix.Value);
+            bool is_prefix_code39 = string.IsNullOrEmpty(DeviceAllSettingItems.Code39Prefix.Value);
+            bool is_suffix_code39 = string.IsNullOrEmpty(DeviceAllSettingItems.Code39Suffix.Value);
             // Both OldValue and Value get the same mode byte: 131 when neither prefix nor suffix
             // is set, 2 when only the suffix is set, 1 when only the prefix is set, and 3 when
             // both are set. For example, prefix "AB" with an empty suffix gives 1.
-            DeviceAllSettingItems.Code39PrefixSuffix.OldValue = DeviceAllSettingItems.Code39PrefixSuffix.Value = is_prefix_word39 ? (is_suffix_word39 ? (byte)131 : (byte)2) : (is_suffix_word39 ? (byte)1 : (byte)3);
+            DeviceAllSettingItems.Code39PrefixSuffix.OldValue = DeviceAllSettingItems.Code39PrefixSuffix.Value = is_prefix_code39 ? (is_suffix_code39 ? (byte)131 : (byte)2) : (is_suffix_code39 ? (byte)1 : (byte)3);
             // The first argument is the symbology index; it must stay unique and in step with this
             // order, because the blocks are appended one after another.
             var settingCode39 = GenerateBarcodePrefixSuffixBlock(0,
@@ -297,13 +297,13 @@ namespace DraraDor.ViewModels
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
 			DeviceAllSettingItems.I25PrefixSuffix.OldValue = DeviceAllSettingItems.I25PrefixSuffix.Value = is_prefix_I25 ? (is_suffix_I25 ? (byte)131 : (byte)2) : (is_suffix_I25 ? (byte)1 : (byte)3);
 			// The I2 of 5 block is passed as index 17, between Code93 at 16 and QR at 18.
-			var settingI15 = GenerateBarcodePrefixSuffixBlock(17,
+			var settingI25 = GenerateBarcodePrefixSuffixBlock(17,
 				DeviceAllSettingItems.I25PrefixSuffix.Value,
 				DeviceAllSettingItems.I25Prefix.Value,
 				DeviceAllSettingItems.I25Prefix.IsHexFormat,
 				DeviceAllSettingItems.I25Suffix.Value,
 				DeviceAllSettingItems.I25Suffix.IsHexFormat);
-			CodePsSetting.AddRange(settingI15);
+			CodePsSetting.AddRange(settingI25);
 
 			//QR
 			DeviceAllSettingItems.QRPrefix.OldValue = DeviceAllSettingItems.QRPrefix.Value;

@@ -242,9 +242,9 @@ namespace DraraDor.ViewModels
                 // The full configuration starts with the whole device configuration block and the
                 // per-barcode block from GetAllSettingCode. A space follows it so the next hex run
                 // stays separated.
-                var allmsg = BitConverter.ToString(GetAllSettingCode(deviceConfiguration)).Replace("-", " ");
-                Console.WriteLine("meg:" + allmsg);
-                allMsg.Append(allmsg + " ");
+                var configurationHex = BitConverter.ToString(GetAllSettingCode(deviceConfiguration)).Replace("-", " ");
+                Console.WriteLine("meg:" + configurationHex);
+                allMsg.Append(configurationHex + " ");
                 // These commands are already in AllCode from the top of the method. Adding them
                 // again leaves duplicates, but Contains gives the same result, so the packed
                 // output does not change.
@@ -346,22 +346,22 @@ namespace DraraDor.ViewModels
                         {
                             // Convert.ToByte(ns.Value) throws OverflowException if the value is
                             // below 0 or above 255.
-                            byte[] bas = new byte[]
+                            byte[] record = new byte[]
 {
     Convert.ToByte(ns.Command.Substring(0, 2), 16),
     Convert.ToByte(ns.Command.Substring(2, 2), 16),
     0x01,
     Convert.ToByte(ns.Value)
 };
-                            bytes.AddRange(bas);
+                            bytes.AddRange(record);
                         }
                         else if (_28Add.Contains(ns.Command))
                         {
                             // For example, command "ABC" with value 12 gives "ABC12;", which is 41
                             // 42 43 31 32 3B. The semicolon ends each record, so records can be
                             // placed back to back.
-                            string karc = ns.Command + ns.Value.ToString() + ";";
-                            byte[] msg = Encoding.ASCII.GetBytes(karc);
+                            string recordText = ns.Command + ns.Value.ToString() + ";";
+                            byte[] msg = Encoding.ASCII.GetBytes(recordText);
 
                             code28Bytes.AddRange(msg);
                         }
@@ -372,20 +372,20 @@ namespace DraraDor.ViewModels
                         // throws here as well.
                         if (AllCode.Contains(cs.Command))
                         {
-                            byte[] bar = new byte[]
+                            byte[] record = new byte[]
     {
     Convert.ToByte(cs.Command.Substring(0, 2), 16),
     Convert.ToByte(cs.Command.Substring(2, 2), 16),
     0x01,
     Convert.ToByte(cs.Value)
     };
-                            bytes.AddRange(bar);
+                            bytes.AddRange(record);
                         }
                         else if (_28Add.Contains(cs.Command))
                         {
                             // Same ASCII "command+value;" layout as the number items.
-                            string karc = cs.Command + cs.Value.ToString() + ";";
-                            byte[] msg = Encoding.ASCII.GetBytes(karc);
+                            string recordText = cs.Command + cs.Value.ToString() + ";";
+                            byte[] msg = Encoding.ASCII.GetBytes(recordText);
 
                             code28Bytes.AddRange(msg);
                         }
@@ -398,12 +398,12 @@ namespace DraraDor.ViewModels
                 byte[] code28NewByte = MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x06, code28Bytes.ToArray());
                 // BitConverter writes "1A-2B". Swapping the dashes for spaces gives the
                 // space-separated hex ("1A 2B") put into the QR text.
-                string allmsg1 = BitConverter.ToString(newBytes).Replace("-", " ");
-                string allmsg2 = BitConverter.ToString(code28NewByte).Replace("-", " ");
-                Console.WriteLine("allcode:" + allmsg1);
-                allMsg.Append(allmsg1);
-                // allmsg2 follows allmsg1 directly, with no space between them.
-                allMsg.Append(allmsg2);
+                string binaryHex = BitConverter.ToString(newBytes).Replace("-", " ");
+                string textHex = BitConverter.ToString(code28NewByte).Replace("-", " ");
+                Console.WriteLine("allcode:" + binaryHex);
+                allMsg.Append(binaryHex);
+                // textHex follows binaryHex directly, with no space between them.
+                allMsg.Append(textHex);
                 // The lists are local and are not used after this point.
                 bytes.Clear();
                 code28Bytes.Clear();
@@ -508,20 +508,20 @@ namespace DraraDor.ViewModels
                         {
                             // Two hex command bytes, 0x01, then the value. A value outside 0..255
                             // throws.
-                            byte[] karc = new byte[]
+                            byte[] record = new byte[]
     {
     Convert.ToByte(ns.Command.Substring(0, 2), 16),
     Convert.ToByte(ns.Command.Substring(2, 2), 16),
     0x01,
     Convert.ToByte(ns.Value)
     };
-                            bytes.AddRange(karc);
+                            bytes.AddRange(record);
                         }
                         else if (_28Add.Contains(ns.Command))
                         {
-                            string karc = ns.Command + ns.Value.ToString() + ";";
+                            string recordText = ns.Command + ns.Value.ToString() + ";";
 
-                            byte[] msg = Encoding.ASCII.GetBytes(karc);
+                            byte[] msg = Encoding.ASCII.GetBytes(recordText);
 
                             code28Bytes.AddRange(msg);
                         }
@@ -530,20 +530,20 @@ namespace DraraDor.ViewModels
                     {
                         if (AllCode.Contains(cs.Command))
                         {
-                            byte[] out1 = new byte[]
+                            byte[] record = new byte[]
                             {
                             Convert.ToByte(cs.Command.Substring(0, 2), 16),
 Convert.ToByte(cs.Command.Substring(2, 2), 16),
 0x01,
 Convert.ToByte(cs.Value)
                             };
-                            bytes.AddRange(out1);
+                            bytes.AddRange(record);
                         }
                         else if (_28Add.Contains(cs.Command))
                         {
-                            string karc = cs.Command + cs.Value.ToString() + ";";
+                            string recordText = cs.Command + cs.Value.ToString() + ";";
 
-                            byte[] msg = Encoding.ASCII.GetBytes(karc);
+                            byte[] msg = Encoding.ASCII.GetBytes(recordText);
 
                             code28Bytes.AddRange(msg);
                         }
@@ -553,11 +553,11 @@ Convert.ToByte(cs.Value)
                 // records and 0x06 for the text records.
                 byte[] newBytes = MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x04, bytes.ToArray());//引用构造方法
                 byte[] code28NewByte = MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x06, code28Bytes.ToArray());
-                string allmsg1 = BitConverter.ToString(newBytes).Replace("-", " ");
-                string allmsg2 = BitConverter.ToString(code28NewByte).Replace("-", " ");
-                Console.WriteLine("allcode:" + allmsg1);
-                allMsg.Append(allmsg1);
-                allMsg.Append(allmsg2);
+                string binaryHex = BitConverter.ToString(newBytes).Replace("-", " ");
+                string textHex = BitConverter.ToString(code28NewByte).Replace("-", " ");
+                Console.WriteLine("allcode:" + binaryHex);
+                allMsg.Append(binaryHex);
+                allMsg.Append(textHex);
                 bytes.Clear();
                 code28Bytes.Clear();
             }
