@@ -377,7 +377,7 @@ namespace DraraDor.ViewModels
                             }
 
                             string remainingStr = SendDataText.Substring(i);
-                            bool found = true;
+                            bool notFound = true;
                             foreach (var escape in this.EscapeCharactersArr)
                             {
                                 if (remainingStr.StartsWith(escape))
@@ -386,11 +386,11 @@ namespace DraraDor.ViewModels
                                     // gives 13.
                                     bytes.Add((byte)Array.IndexOf(this.EscapeCharactersArr, escape));
                                     i += escape.Length;
-                                    found = false;
+                                    notFound = false;
                                     break;
                                 }
                             }
-                            if (found == true)
+                            if (notFound == true)
                             {
                                 throw new Exception("含有非法ASCII字符");
                             }
@@ -457,7 +457,7 @@ namespace DraraDor.ViewModels
                 {
                     // The echoed text shows the markers by their names at index 2 (STX) and 3
                     // (ETX), to match the bytes added above.
-                    str = EscapeCharactersArr[2] + str + EscapeCharactersArr[3];
+                    str = EscapeCharactersArr[ConstInfo.STX] + str + EscapeCharactersArr[ConstInfo.ETX];
                 }
                 var tempStr = string.Empty;
                 for (int i = 0; i < str.Length;)
@@ -586,9 +586,9 @@ namespace DraraDor.ViewModels
 
                 // The file is opened in append mode for each receive or send, so a log keeps
                 // growing across sessions. Any write error is silently ignored.
-                using (StreamWriter wirter = new StreamWriter(recDataFilePath, true)) //创建StreamWriter对象实例，继续写
+                using (StreamWriter writer = new StreamWriter(recDataFilePath, true)) //创建StreamWriter对象实例，继续写
                 {
-                    wirter.Write(text);
+                    writer.Write(text);
                 }
             }
             catch
@@ -920,10 +920,10 @@ namespace DraraDor.ViewModels
         private void InitQuickMessage()
         {
             QuickMessages = new ObservableCollection<QuickMessageItem>();
-            AddQuckMessageCmd = new RelayCommand(AddQuckMessage);
-            RemoveQuckMessageCmd = new RelayCommand(RemoveQuckMessage, CanRemoveQuickMessage);
-            ClearQuckMessageCmd = new RelayCommand(ClearQuckMessage);
-            SendQuckMessageCmd = new RelayCommand(SendQuckMessage);
+            AddQuickMessageCmd = new RelayCommand(AddQuickMessage);
+            RemoveQuickMessageCmd = new RelayCommand(RemoveQuickMessage, CanRemoveQuickMessage);
+            ClearQuickMessageCmd = new RelayCommand(ClearQuickMessage);
+            SendQuickMessageCmd = new RelayCommand(SendQuickMessage);
         }
 
         /// <summary>
@@ -971,9 +971,9 @@ namespace DraraDor.ViewModels
         /// <summary>
         /// 添加快捷消息命令
         /// </summary>
-        public RelayCommand AddQuckMessageCmd { get; set; }
+        public RelayCommand AddQuickMessageCmd { get; set; }
 
-        private void AddQuckMessage(object obj)
+        private void AddQuickMessage(object obj)
         {
             // Only text that passes the send check is saved, and it is stored as typed, not as
             // bytes.
@@ -990,14 +990,14 @@ namespace DraraDor.ViewModels
         /// <summary>
         /// 移除快捷消息命令
         /// </summary>
-        public RelayCommand RemoveQuckMessageCmd { get; set; }
+        public RelayCommand RemoveQuickMessageCmd { get; set; }
 
         private bool CanRemoveQuickMessage(object obj)
         {
             return SelectedQuickMsg != null;
         }
 
-        private void RemoveQuckMessage(object obj)
+        private void RemoveQuickMessage(object obj)
         {
             // The command parameter must be the DataGrid. Selected items are copied to a list
             // first, because removing from the collection changes SelectedItems.
@@ -1021,9 +1021,9 @@ namespace DraraDor.ViewModels
         /// <summary>
         /// 清除快捷消息命令
         /// </summary>
-        public RelayCommand ClearQuckMessageCmd { get; set; }
+        public RelayCommand ClearQuickMessageCmd { get; set; }
 
-        private void ClearQuckMessage(object obj)
+        private void ClearQuickMessage(object obj)
         {
             QuickMessages.Clear();
         }
@@ -1031,9 +1031,9 @@ namespace DraraDor.ViewModels
         /// <summary>
         /// 发送快捷消息命令
         /// </summary>
-        public RelayCommand SendQuckMessageCmd { get; set; }
+        public RelayCommand SendQuickMessageCmd { get; set; }
 
-        private void SendQuckMessage(object obj)
+        private void SendQuickMessage(object obj)
         {
             if (obj is QuickMessageItem qmItem)
             {

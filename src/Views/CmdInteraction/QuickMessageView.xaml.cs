@@ -30,7 +30,7 @@ namespace DraraDor.Views.CmdInteraction
                     if (viewModel != null)
                     {
                         // 在这里处理双击事件
-                        viewModel.SendQuckMessageCmd.Execute(rowData);
+                        viewModel.SendQuickMessageCmd.Execute(rowData);
                     }
                 }
             }
