@@ -529,7 +529,7 @@ namespace DraraDor.ViewModels
             }
         }
 
-        private readonly object _addDeviceLockor = new object();
+        private readonly object _addDeviceLock = new object();
         /// <summary>
         /// AddDevice can be called from scan models on worker threads. The lock makes the Index
         /// assignment and the Add happen as one step, so indexes follow insertion order starting at
@@ -537,7 +537,7 @@ namespace DraraDor.ViewModels
         /// </summary>
         private void AddDevice(Device device)
         {
-            lock (_addDeviceLockor)
+            lock (_addDeviceLock)
             {
                 device.CommTypeChanged += Device_CommTypeChanged;
                 device.Index = Devices.Count;

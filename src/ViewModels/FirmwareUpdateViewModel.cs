@@ -199,7 +199,7 @@ namespace DraraDor.ViewModels
                 UpdateInfo = string.Empty;
 
 
-                int ret2 = 0;
+                int updateResult = 0;
                 var comm = device.Comm;
                 int tryCount = 5;
                 // Normal receiving is stopped first so it does not read the replies meant for the
@@ -211,25 +211,25 @@ namespace DraraDor.ViewModels
                 {
                     if (!comm.IsWorking)
                         comm.Start(out var err1);
-                    var Bootcmd = DeviceHelper.enter_exit_sleepcmdpack(device, true);
+                    var bootCommand = DeviceHelper.enter_exit_sleepcmdpack(device, true);
                     // tryCount-- > 0 runs the body for tryCount 5,4,3,2,1, which is five tries; a
                     // failure of all five is not checked and the update still proceeds.
                     while (tryCount-- > 0)
                     {
-                        if (DeviceHelper.WriteSingleByteCommandNoStartByte(device, Bootcmd, out var err2, 200)) break;
+                        if (DeviceHelper.WriteSingleByteCommandNoStartByte(device, bootCommand, out var err2, 200)) break;
                     }
                 }
                 comm.StopRecData();
                 // Port-change monitoring is paused so a device re-enumerating while it reboots
                 // does not disturb the open port during the transfer.
-                if (comm is SerialPortComm serialpot)
+                if (comm is SerialPortComm serialPortComm)
                 {
-                    device.UnsubscribeFromPortChanged(serialpot);
-                    serialpot.StopMonitoringSerialPorts();
+                    device.UnsubscribeFromPortChanged(serialPortComm);
+                    serialPortComm.StopMonitoringSerialPorts();
                 }
                 // The transfer runs on a worker thread; the callback is raised there, so UpdateUI
                 // marshals to the dispatcher.
-                ret2 = await Task.Run(() => CommHelper.UpdateFirmware(comm, FirmwarePath, (progress, info) =>
+                updateResult = await Task.Run(() => CommHelper.UpdateFirmware(comm, FirmwarePath, (progress, info) =>
                 {
                     UpdateUI(progress, info);
                 }, device.CommunicateType,device.CommType, SelectedDownloadSpeed.Value));
@@ -238,7 +238,7 @@ namespace DraraDor.ViewModels
 
                 // 0 means success and -1 to -6 map to a failure reason; any other code leaves msg
                 // empty and the result box blank.
-                switch (ret2)
+                switch (updateResult)
                 {
                     case 0:
                         msg = $"{ResourceHelper.FirmwareUpdateSuccess}\r\n";
