@@ -445,7 +445,7 @@ namespace DraraDor.ViewModels
             if (!IsScanning)
             {
                 Devices.Clear();
-                var modelName = new List<string>();
+                var startedModelNames = new List<string>();
                 if (AllScanModels.Any(x => x.IsSelected))
                 {
                     var selectedModels = AllScanModels.Where(x => x.IsSelected).ToList();
@@ -455,17 +455,17 @@ namespace DraraDor.ViewModels
                         // Each selected model is checked in parallel. The manufacturer lookup runs
                         // on a worker thread so the UI thread is not held while it runs. Models
                         // whose manufacturer matches one of the two strings below are started
-                        // asynchronously here and recorded in modelName so the second pass skips
+                        // asynchronously here and recorded in startedModelNames so the second pass skips
                         // them.
                         string manufacturer = await Task.Run(() => SerialPortHelper.getManufacturer(model.Name));
                         if (manufacturer == "246C" || manufacturer == "37B4")
                         {
                             await model.StartAsync();
                             // The lambdas above run concurrently and List<string> is not
-                            // thread-safe, so every add to modelName goes through this lock.
-                            lock (modelName)
+                            // thread-safe, so every add to startedModelNames goes through this lock.
+                            lock (startedModelNames)
                             {
-                                modelName.Add(model.Name);
+                                startedModelNames.Add(model.Name);
                             }
                             Console.WriteLine("执行USB");
                         }
@@ -477,7 +477,7 @@ namespace DraraDor.ViewModels
                     try
                     {
                         // 如果即选择串口又选择数据线的情况下,并且有获取到串口设备
-                        if (modelName.Count > 0 && selectedModels.Count != 1)
+                        if (startedModelNames.Count > 0 && selectedModels.Count != 1)
                         {
                             // 等待3秒<----串口不支持多线程并发
                             await Task.Delay(3000, cancellationToken);
@@ -499,7 +499,7 @@ namespace DraraDor.ViewModels
                         // Second pass: it runs the synchronous Start of every selected model not
                         // handled above, in sequence and on a worker thread. Models are matched by
                         // Name, so two models with the same name would both count as handled.
-                        foreach (var scanModel in selectedModels.Where(model => !modelName.Contains(model.Name)))
+                        foreach (var scanModel in selectedModels.Where(model => !startedModelNames.Contains(model.Name)))
                         {
                             // 停止扫描后不再开始余下的模型
                             if (cancellationToken.IsCancellationRequested) break;

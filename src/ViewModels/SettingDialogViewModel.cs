@@ -202,7 +202,7 @@ namespace DraraDor.ViewModels
         /// <summary>
         /// Only the setting-code switch has an embedded picture. Any other item returns null.
         /// </summary>
-        private Bitmap GetBitmapFromFile(SettingItemBase baseItem)
+        private Bitmap GetBitmapFromResource(SettingItemBase baseItem)
         {
             if (baseItem.ChineseText == "设置码开关")
             {
@@ -277,7 +277,7 @@ namespace DraraDor.ViewModels
                     // null.
                     if(SelectedSettingItem.ChineseText == "设置码开关" && ((ComboBoxSettingItem)SelectedSettingItem).Value == 1)
                     {
-                        imageBit =  GetBitmapFromFile(SelectedSettingItem);
+                        imageBit =  GetBitmapFromResource(SelectedSettingItem);
                         generateCode = false;
                     }
                     if (generateCode)
