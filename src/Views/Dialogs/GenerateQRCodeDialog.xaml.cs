@@ -22,7 +22,7 @@ namespace DraraDor.Views.Dialogs
         /// </summary>
         private System.Drawing.Bitmap imageBit;
        
-        private System.Windows.Media.Imaging.BitmapSource BitmapSource;
+        private System.Windows.Media.Imaging.BitmapSource bitmapSource;
 
         [System.Runtime.InteropServices.DllImport("gdi32.dll")]
         private static extern bool DeleteObject(IntPtr hObject);
@@ -51,7 +51,7 @@ namespace DraraDor.Views.Dialogs
                         IntPtr hBitmap = bmp.GetHbitmap();
                         try
                         {
-                            this.BitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                            this.bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                         }
                         finally
                         {
@@ -59,8 +59,8 @@ namespace DraraDor.Views.Dialogs
                         }
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            this.settings.Text = name;
-                            this.myImage.Source = this.BitmapSource;
+                            this.captionTextBlock.Text = name;
+                            this.myImage.Source = this.bitmapSource;
                         }));
 
                     }
@@ -68,7 +68,7 @@ namespace DraraDor.Views.Dialogs
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            this.settings.Text = null;
+                            this.captionTextBlock.Text = null;
                             this.myImage.Source = null;
                         }));
                     }

@@ -18,7 +18,7 @@ namespace DraraDor.Views.DeviceTest.ParaContents
         {
             // When the pointer leaves the grid, keyboard focus returns to the numeric input, so
             // typed keys reach it.
-            numbericUpDown.Focus();
+            numericUpDown.Focus();
         }
     }
 }
