@@ -221,7 +221,6 @@ namespace DraraDor.Views.DeviceTest
             TreeViewItem treeViewItem = e.NewValue as TreeViewItem;
             if (treeViewItem != null)
             {
-                string key = null;
                 string header = null;
                 // Plain items bind Header to a DynamicResource, so Header holds the resolved
                 // string.
@@ -238,13 +237,11 @@ namespace DraraDor.Views.DeviceTest
                     }
                 }
 
-                key = header;
-
                 // Headers with no matching panel, and items whose text cannot be read, clear the
                 // content area.
-                if (key != null && _paraContentDic.ContainsKey(key))
+                if (header != null && _paraContentDic.ContainsKey(header))
                 {
-                    ParaContentControl.Content = _paraContentDic[key];
+                    ParaContentControl.Content = _paraContentDic[header];
                 }
                 else
                 {

@@ -25,17 +25,17 @@ namespace DraraDor.Views.DeviceTest.ParaContents
             TextBox tb = sender as TextBox;
             TextSettingItem setting = tb.DataContext as TextSettingItem;
             // Each group is a contiguous Key range. Letter keys carry no case, so both cases pass.
-            if ((int)e.Key >= (int)Key.D0 && (int)e.Key <= (int)Key.D9)
+            if (e.Key >= Key.D0 && e.Key <= Key.D9)
             {
                 //0-9
                 e.Handled = false;
             } 
-            else if ((int)e.Key >= (int)Key.A && (int)e.Key <= (int)Key.Z)
+            else if (e.Key >= Key.A && e.Key <= Key.Z)
             {
                 //A_Z
                 e.Handled = false;
             } 
-            else if ((int)e.Key >= (int)Key.NumPad0 && (int)e.Key <= (int)Key.NumPad9)
+            else if (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)
             {
                 e.Handled = false;
             } 
@@ -74,8 +74,8 @@ namespace DraraDor.Views.DeviceTest.ParaContents
                     // the conversion throws, the decision above stands.
                     try
                     {
-                        string text38 = setting.ConvertTextToHex(tb.Text);
-                        if(text38.Length>39)
+                        string hexText = setting.ConvertTextToHex(tb.Text);
+                        if(hexText.Length>39)
                         {
                             e.Handled |= true;
                         }
