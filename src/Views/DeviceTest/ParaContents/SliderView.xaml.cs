@@ -5,9 +5,9 @@ using System.Windows.Input;
 
 namespace DraraDor.Views.DeviceTest.ParaContents
 {
-    public partial class SliderView1 : StackPanel
+    public partial class SliderView : StackPanel
     {
-        public SliderView1()
+        public SliderView()
         {
             InitializeComponent();
         }
