@@ -7,38 +7,38 @@ using System.Windows.Input;
 namespace DraraDor.Views.DeviceTest.ParaContents
 {
     /// <summary>
-    /// TextSettingItemWithoutCheckBox.xaml 的交互逻辑
+    /// TextSettingItemView.xaml 的交互逻辑
     /// </summary>
-    public partial class TextSettingItemWithoutCheckBox : StackPanel
+    public partial class TextSettingItemView : StackPanel
     {
-        public TextSettingItemWithoutCheckBox()
+        public TextSettingItemView()
         {
             InitializeComponent();
         }
 
         /// <summary>
-        /// Lets digits, letters, keypad digits and a few punctuation keys through; any other key is
-        /// marked handled.
+        /// Lets digits, letters, keypad digits and a few punctuation keys through; every other key
+        /// is marked handled.
         /// </summary>
         private void TextBox_KeyDown(object sender, KeyEventArgs e)
         {
             TextBox tb = sender as TextBox;
             TextSettingItem setting = tb.DataContext as TextSettingItem;
             // Each group is a contiguous Key range. Letter keys carry no case, so both cases pass.
-            if ((int)e.Key >= (int)Key.D0 && (int)e.Key <= (int)Key.D9)
+            if (e.Key >= Key.D0 && e.Key <= Key.D9)
             {
                 //0-9
                 e.Handled = false;
             } 
-            else if ((int)e.Key >= (int)Key.A && (int)e.Key <= (int)Key.Z)
+            else if (e.Key >= Key.A && e.Key <= Key.Z)
             {
                 //A_Z
                 e.Handled = false;
             } 
-            else if ((int)e.Key >= (int)Key.NumPad0 && (int)e.Key <= (int)Key.NumPad9)
-                {
-                    e.Handled = false;
-                } 
+            else if (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)
+            {
+                e.Handled = false;
+            } 
             else if(IsSpecialCharacter(e.Key))
             {
                 e.Handled = false;
@@ -57,12 +57,12 @@ namespace DraraDor.Views.DeviceTest.ParaContents
                 }
             }
 
-            // The length cap applies only to items labelled exactly by these strings. DataContext
-            // must be a TextSettingItem with non-null ChineseText.
+            // Only items labelled exactly by these strings get a length cap. DataContext must be a
+            // TextSettingItem with non-null ChineseText.
             if(setting.ChineseText.Equals("自定义前缀") || setting.ChineseText.Equals("自定义后缀"))
             {
-                // The text is checked before this key lands. At 39 characters a key passes, so hex
-                // text stops at 40.
+                // Checks the text before this key lands. At 39 characters a key still passes, so
+                // hex text stops at 40.
                 if(setting.IsHexFormat && (tb.Text.Length > 39))
                 {
                     e.Handled |= true;
@@ -74,8 +74,8 @@ namespace DraraDor.Views.DeviceTest.ParaContents
                     // the conversion throws, the decision above stands.
                     try
                     {
-                        string text38 = setting.ConvertTextToHex(tb.Text);
-                        if(text38.Length>39)
+                        string hexText = setting.ConvertTextToHex(tb.Text);
+                        if(hexText.Length>39)
                         {
                             e.Handled |= true;
                         }
@@ -140,7 +140,7 @@ namespace DraraDor.Views.DeviceTest.ParaContents
             }
             catch (Exception ex)
             {
-                // Any failure in this handler is shown to the user instead of thrown.
+                // Any failure here is shown to the user rather than thrown.
                 System.Windows.MessageBox.Show(ex.ToString());
             }
         }
