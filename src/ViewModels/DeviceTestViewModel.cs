@@ -457,7 +457,7 @@ namespace DraraDor.ViewModels
                         // whose manufacturer matches one of the two strings below are started
                         // asynchronously here and recorded in modelName so the second pass skips
                         // them.
-                        string manufacturer = await Task.Run(() => SerialPortHelper.getManufacturer(model.Name));
+                        string manufacturer = await Task.Run(() => SerialPortHelper.GetVendorId(model.Name));
                         if (manufacturer == "246C" || manufacturer == "37B4")
                         {
                             await model.StartAsync();

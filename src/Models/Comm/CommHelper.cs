@@ -51,7 +51,7 @@ namespace DraraDor.Models.Comm
         /// <summary>
         /// 获取设备信息; 另从应答的 TLV 中取 Version (0x21, "a.b.c") 和 Arg (0x23)
         /// </summary>
-        public static async Task<CommAck> SendCmdWaitAckDeviceoem(SerialPort port, List<byte> frame, CancellationToken token, int delayTime)
+        public static async Task<CommAck> SendCmdWaitAckDeviceInfo(SerialPort port, List<byte> frame, CancellationToken token, int delayTime)
         {
             var reply = await WaitReply(port, frame.ToArray(), token, delayTime).ConfigureAwait(false);
             var ack = FrameAck(reply);

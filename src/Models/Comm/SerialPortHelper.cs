@@ -23,22 +23,21 @@ namespace DraraDor.Models.Comm
         /// </summary>
         public static string[] GetPortNames()
         {
-            List<string> PortList = [];
+            List<string> portList = [];
 
             using (var searcher = new ManagementObjectSearcher("select * from Win32_PnPEntity"))
 
             {
 
-                // The Chinese comment says a ManagementException occurred before, so it retries.
                 // Any exception restarts the whole enumeration, at most 5 times, so a failure that
                 // keeps recurring returns the ports found so far.
-                var isrepet = true;// 上次会出现managementexception异常 所以循环获取
+                var repeat = true;// 上次会出现managementexception异常 所以循环获取
                 var tries = 0;
-                while (isrepet && tries++ < 5)
+                while (repeat && tries++ < 5)
                 {
                     try
                     {
-                        // PortList is not cleared when a retry starts, so ports found before the
+                        // portList is not cleared when a retry starts, so ports found before the
                         // exception are added again. The deduplication below removes those
                         // repeats.
                         foreach (var obj in searcher.Get())
@@ -55,7 +54,7 @@ namespace DraraDor.Models.Comm
                                     if (match.Success)
                                     {
                                         string comPort = match.Groups[1].Value;
-                                        PortList.Add(comPort);
+                                        portList.Add(comPort);
 
                                     }
                                 }
@@ -63,7 +62,7 @@ namespace DraraDor.Models.Comm
 
                         }
 
-                        isrepet = false;
+                        repeat = false;
 
                     }
                     catch { }
@@ -72,7 +71,7 @@ namespace DraraDor.Models.Comm
 
             // Removes duplicates while keeping the first-seen order.
             List<string> uniquePortList = [];
-            foreach (var port in PortList)
+            foreach (var port in portList)
             {
                 if (!uniquePortList.Contains(port))
                 {
@@ -81,7 +80,7 @@ namespace DraraDor.Models.Comm
             }
             return uniquePortList.ToArray();
         }
-        public static string SerialPortGet(string comPortName)
+        public static string GetPortDescription(string comPortName)
         {
             var searcher = new ManagementObjectSearcher($"SELECT * FROM Win32_SerialPort WHERE DeviceID='{EscapeWql(comPortName)}'");
 
@@ -98,9 +97,9 @@ namespace DraraDor.Models.Comm
             return friendlyName;
         }
 
-        public static string getManufacturer(string comPortName)
+        public static string GetVendorId(string comPortName)
         {
-            var manuFid = string.Empty;
+            var vendorId = string.Empty;
             var vid = string.Empty; var pid = string.Empty;
 
 
@@ -122,10 +121,10 @@ namespace DraraDor.Models.Comm
                     // Takes the 4 hex digits after "VID_". For example,
                     // "USB\VID_1A2B&PID_3C4D\..." gives "1A2B". The PID value is computed but
                     // never returned.
-                    manuFid = deviceId.Substring(vidIndex, 4);
+                    vendorId = deviceId.Substring(vidIndex, 4);
                     pid = deviceId.Substring(pidIndex, 4);
                 }
-                return manuFid;
+                return vendorId;
             }
             catch { }
             return "";
@@ -189,9 +188,9 @@ namespace DraraDor.Models.Comm
             }
             return false;
         }
-        public static string[] getCurrentlyUsedPort()
+        public static string[] GetCurrentlyUsedPorts()
         {
-            var notUsePort = new string[] { };
+            var usedPorts = new string[] { };
             var portNameList = SerialPort.GetPortNames();
 
             foreach (var portName in portNameList)
@@ -203,17 +202,16 @@ namespace DraraDor.Models.Comm
                         // The port is disposed at the end of each using block. Ports that fail to
                         // open (busy or missing) are the ones collected and returned.
                         port.Open();
-                        var isOpen = port.IsOpen;
                     }
                     catch (Exception)
                     {
-                        notUsePort = notUsePort.Append(portName).ToArray();
+                        usedPorts = usedPorts.Append(portName).ToArray();
                     }
 
                 }
 
             }
-            return notUsePort;
+            return usedPorts;
         }
     }
 }

@@ -14,9 +14,9 @@ namespace DraraDor.Models.ScanDevice
     {
         public ScanSerialPortSetting ScanSetting { get; set; }
 
-        string getManufacturer(string portName)
+        string GetVendorId(string portName)
         {
-            return SerialPortHelper.getManufacturer(portName);
+            return SerialPortHelper.GetVendorId(portName);
         }
 
         public byte[] ExtractMiddleData(byte[] data)
@@ -55,13 +55,13 @@ namespace DraraDor.Models.ScanDevice
 
             string vid = "";
             // Looking up the manufacturer can be slow, so it runs on a background thread that does
-            // not keep the process alive. Its result is only read after th.Join.
-            Thread th = new Thread(() =>
+            // not keep the process alive. Its result is only read after vidThread.Join.
+            Thread vidThread = new Thread(() =>
             {
-                vid = getManufacturer(Name);
+                vid = GetVendorId(Name);
 
             })
-            { IsBackground = true }; th.Start();
+            { IsBackground = true }; vidThread.Start();
 
 
             Progress = 0;
@@ -121,13 +121,13 @@ namespace DraraDor.Models.ScanDevice
 
             SerialPort port = new SerialPort();
             string exceptionMessage = null;
-            bool deviceFind = false;
+            bool deviceFound = false;
             try
             {
                 port.PortName = portName;
                 port.Open();
 
-                // ✅ 清空残留数据（建议加）
+                // 清空残留数据
                 try
                 {
                     // This 500 timeout stays on the port for every later read as well.
@@ -160,36 +160,36 @@ namespace DraraDor.Models.ScanDevice
                                 port.DtrEnable = true;
 
                                 Message = ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? $"正在扫描({baudRate},{parity},{dataBit},{stopBit})......" : $"Scanning({baudRate},{parity},{dataBit},{stopBit})......";
-                                int fangdubmb = 5;
+                                int pingRetry = 5;
                                 // The loop makes up to six attempts, because the counter is tested
                                 // before it is decremented. A success on attempt k (from 1 to 5)
-                                // leaves fangdubmb at 6 - k. A success on the sixth attempt leaves
+                                // leaves pingRetry at 6 - k. A success on the sixth attempt leaves
                                 // it at 0. Running out of attempts leaves it at -1.
                                 do
                                 {
                                     // The wait passed on is 1920000 / baudRate in the unit
                                     // SendCmdWaitAck takes, so slower lines wait longer: 115200
                                     // gives 16, 9600 gives 200 and 2400 gives 800.
-                                    var ack2 = CommHelper.SendCmdWaitAck(port, ConstInfo.startByte.ToList(), cancellationToken, 1920000 / baudRate).GetAwaiter().GetResult();
-                                    if (ack2.AckType == AckType.Success)
+                                    var pingAck = CommHelper.SendCmdWaitAck(port, ConstInfo.startByte.ToList(), cancellationToken, 1920000 / baudRate).GetAwaiter().GetResult();
+                                    if (pingAck.AckType == AckType.Success)
                                     {
-                                        Console.WriteLine("ack.Value:" + ack2.Value);
+                                        Console.WriteLine("ack.Value:" + pingAck.Value);
                                         break;
                                     }
                                     // On cancel the port is closed and Scan returns without
                                     // setting a final message.
                                     if (cancellationToken.IsCancellationRequested) { port.Close(); return; }
-                                } while (fangdubmb-- > 0);
+                                } while (pingRetry-- > 0);
                                 // The identity query runs only when one of the attempts was
                                 // answered, which leaves the counter at 0 or more.
-                                if (fangdubmb >= 0)
+                                if (pingRetry >= 0)
                                 {
                                     {
-                                        int stopcnt = 5;
+                                        int infoRetry = 5;
                                         CommAck deviceInfo = new CommAck();
                                         do
                                         {
-                                            deviceInfo = CommHelper.SendCmdWaitAckDeviceoem(port, ConstInfo.GetDeviceMes.ToList(), cancellationToken, 1920000 / baudRate).GetAwaiter().GetResult();
+                                            deviceInfo = CommHelper.SendCmdWaitAckDeviceInfo(port, ConstInfo.GetDeviceMes.ToList(), cancellationToken, 1920000 / baudRate).GetAwaiter().GetResult();
                                             System.Console.WriteLine("deviceInfo.value" + deviceInfo.Value);
                                             if (cancellationToken.IsCancellationRequested)
                                             {
@@ -200,7 +200,7 @@ namespace DraraDor.Models.ScanDevice
                                             {
                                                 break;
                                             }
-                                        } while (stopcnt-- > 0);
+                                        } while (infoRetry-- > 0);
                                         {
                                             string mes = "";
                                             string ackHex = deviceInfo.Value;
@@ -271,21 +271,21 @@ namespace DraraDor.Models.ScanDevice
                                                             string factoryDesc = "";
                                                             string serialNo = "";
 
-                                                            var middleData = CommHelper.SendCmdWaitAckOem(port, ConstInfo.GetOemMes.ToList(), cancellationToken, 1920000 / baudRate);
+                                                            var oemReply = CommHelper.SendCmdWaitAckOem(port, ConstInfo.GetOemMes.ToList(), cancellationToken, 1920000 / baudRate);
 
                                                             bool parsedSuccess = false;
                                                             // Byte 8 of the reply has to be 0x00 before the JSON
                                                             // body is read. Any parse failure or missing field
                                                             // leaves parsedSuccess false, and the fields keep
                                                             // whatever values were set before the failure.
-                                                            if (middleData != null && middleData.Length > 8 && middleData[8] == 0x00)
+                                                            if (oemReply != null && oemReply.Length > 8 && oemReply[8] == 0x00)
                                                             {
                                                                 try{
                                                                 // The JSON text lies between the 9-byte header and
                                                                 // the trailer that ExtractMiddleData strips.
-                                                                var middleData1 = ExtractMiddleData(middleData);
-                                                                var jsonString = Encoding.UTF8.GetString(middleData1);
-                                                                Console.WriteLine("Omes:" + BitConverter.ToString(middleData1));
+                                                                var jsonBytes = ExtractMiddleData(oemReply);
+                                                                var jsonString = Encoding.UTF8.GetString(jsonBytes);
+                                                                Console.WriteLine("Omes:" + BitConverter.ToString(jsonBytes));
                                                                 JObject jsonObject = JObject.Parse(jsonString);
 
                                                                 // 方式1：遍历所有属性
@@ -353,23 +353,23 @@ namespace DraraDor.Models.ScanDevice
                                                                 // or at the BOOT token when UVC is absent, and it
                                                                 // includes that token, e.g. "SX10-" followed by
                                                                 // "UVC...".
-                                                                int index1 = 0;
+                                                                int tokenIndex = 0;
                                                                 if (mes.Contains("UVC"))
                                                                 {
-                                                                    index1 = mes.IndexOf("UVC");
+                                                                    tokenIndex = mes.IndexOf("UVC");
                                                                 }else
                                                                 {
-                                                                    index1 = mes.IndexOf("BOOT");
+                                                                    tokenIndex = mes.IndexOf("BOOT");
                                                                 }
                                                                 if (mes.Contains("100G") || mes.Contains("-100-"))
                                                                 {
-                                                                    device.Version = "SX10-" + mes.Substring(index1);
-                                                                    device.Firmware = devType + "-" + hwVer + mes.Substring(index1);
+                                                                    device.Version = "SX10-" + mes.Substring(tokenIndex);
+                                                                    device.Firmware = devType + "-" + hwVer + mes.Substring(tokenIndex);
                                                                 }
                                                                 else if (mes.Contains("030G") || mes.Contains("-030-"))
                                                                 {
-                                                                    device.Version = "SX13-" + mes.Substring(index1);
-                                                                    device.Firmware = devType + "-" + hwVer + mes.Substring(index1);
+                                                                    device.Version = "SX13-" + mes.Substring(tokenIndex);
+                                                                    device.Firmware = devType + "-" + hwVer + mes.Substring(tokenIndex);
                                                                 }
 
                                                             }
@@ -396,7 +396,7 @@ namespace DraraDor.Models.ScanDevice
                                                                 DeviceCnt++;
                                                                 Progress = MaxProgress;
                                                                 App.Current.Dispatcher.Invoke(() => AddDeviceAction?.Invoke(device));
-                                                                deviceFind = true;
+                                                                deviceFound = true;
                                                                 Message = ResourceHelper.CurrentLanguage == AppLanguage.Chinese ? $"扫描完成! 共扫描到 {DeviceCnt} 个设备." : $"Scan complete! Found {DeviceCnt} device in total.";
                                                                 IsScanning = false;
                                                                 return;
@@ -454,7 +454,7 @@ namespace DraraDor.Models.ScanDevice
                                                             // The manufacturer lookup started at the top runs in
                                                             // parallel with probing. Join makes sure vid has
                                                             // been written before it is read here.
-                                                            th.Join();
+                                                            vidThread.Join();
                                                             // The USB vendor id picks the label. 10C4 maps to
                                                             // UART, 246C and 37B4 map to USB VCom, and any other
                                                             // id gets the generic serial label.
@@ -467,7 +467,7 @@ namespace DraraDor.Models.ScanDevice
                                                             DeviceCnt++;
                                                             Progress = MaxProgress;
                                                             App.Current.Dispatcher.Invoke(() => AddDeviceAction?.Invoke(device));
-                                                            deviceFind = true;
+                                                            deviceFound = true;
                                                             return;
                                                         }).Invoke();
                                                         // Scanning stops at the first device found, so
@@ -495,7 +495,7 @@ namespace DraraDor.Models.ScanDevice
             {
                 // An error is only reported if no device was added. Once a device has been added,
                 // a later failure is silently ignored.
-                if (!deviceFind) exceptionMessage = ex.Message;
+                if (!deviceFound) exceptionMessage = ex.Message;
             }
             finally
             {
