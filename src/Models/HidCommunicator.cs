@@ -63,8 +63,7 @@ namespace DraraDor.Models
             }
 
             // 获取输出报告长度
-            var capabilities = _device.Capabilities;
-            int outputLength = capabilities.OutputReportByteLength;
+            int outputLength = _device.Capabilities.OutputReportByteLength;
 
             if (outputLength == 0)
             {

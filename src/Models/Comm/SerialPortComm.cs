@@ -158,7 +158,7 @@ namespace DraraDor.Models.Comm
                 SerialPort.Close();
             }
             // The port's line settings are copied by name (RJCP writes 1.5 stop bits as One5).
-            var convertSerialPort = new RJCP.IO.Ports.SerialPortStream(SerialPort.PortName, SerialPort.BaudRate, SerialPort.DataBits,
+            var portStream = new RJCP.IO.Ports.SerialPortStream(SerialPort.PortName, SerialPort.BaudRate, SerialPort.DataBits,
                 Enum.Parse<RJCP.IO.Ports.Parity>(SerialPort.Parity.ToString()),
                 Enum.Parse<RJCP.IO.Ports.StopBits>(SerialPort.StopBits == System.IO.Ports.StopBits.OnePointFive ? "One5" : SerialPort.StopBits.ToString()))
             {
@@ -168,17 +168,17 @@ namespace DraraDor.Models.Comm
             };
             try
             {
-                convertSerialPort.Open();
+                portStream.Open();
 
                 // Reads up to buf.Length, not cnt, and waits at most 500 ms. It returns whatever
                 // arrived first, which can be fewer than cnt bytes.
-                var totalRead = convertSerialPort.Read(buf, 0, buf.Length);
+                var totalRead = portStream.Read(buf, 0, buf.Length);
                 Console.WriteLine($"Bytes read: {totalRead}");
                 return totalRead;
             }
             finally
             {
-                convertSerialPort.Close();
+                portStream.Close();
                 // Reopens the original port, also when opening or reading the temporary one threw.
                 SerialPort.Open();
             }
@@ -195,8 +195,8 @@ namespace DraraDor.Models.Comm
         }
         public void MonitorSerialPorts()
         {
-            // The Chinese comment says this prevents a second start. watcher is set before the
-            // thread starts, so the null check covers the moment before isMonitoring turns true.
+            // watcher is set before the thread starts, so the null check covers the moment before
+            // isMonitoring turns true.
             if (watcher != null || isMonitoring) return; // 防止重复启动
 
             watcher = new();
@@ -280,7 +280,7 @@ namespace DraraDor.Models.Comm
 
         #region property ---------------------------------------
         //自定义一个串口变化改变事件
-        public delegate void SerialPortChangeEvent(string iSerialPortChangedMode);
+        public delegate void SerialPortChangeEvent(string portName);
         public event SerialPortChangeEvent? SerialPortChanged;
 
         private bool isMonitoring = false;
@@ -411,7 +411,7 @@ namespace DraraDor.Models.Comm
         }
 
         //串口错误测试事件
-        public void DeviceChangedEvent(object? sender, System.IO.Ports.SerialErrorReceivedEventArgs e)
+        public void SerialPort_ErrorReceived(object? sender, System.IO.Ports.SerialErrorReceivedEventArgs e)
         {
             if (e.EventType == System.IO.Ports.SerialError.Frame)
             {

@@ -108,12 +108,12 @@ namespace DraraDor.Models.Comm
             msg = "";
             // The timeout becomes a count of 5 ms polls. For example, 1000 ms gives 200
             // iterations, while timeout values under 5 give 0, so nothing is read.
-            int _ms = timeout / 5;
+            int pollsLeft = timeout / 5;
             while (totalRead != cnt)
             {
                 try
                 {
-                    if (_ms-- <= 0) break;
+                    if (pollsLeft-- <= 0) break;
                     System.Threading.Thread.Sleep(5);
                     if (TcpClient.Available > 0)
                     {
@@ -139,12 +139,12 @@ namespace DraraDor.Models.Comm
         public override int ReadBytes(ref byte[] buf, int cnt, int timeout)
         {
             int totalRead = 0;
-            int _ms = timeout / 5;
+            int pollsLeft = timeout / 5;
             while (totalRead != cnt)
             {
                 try
                 {
-                    if (_ms-- <= 0) break;
+                    if (pollsLeft-- <= 0) break;
                     System.Threading.Thread.Sleep(5);
                     if (TcpClient.Available > 0)
                     {
@@ -168,8 +168,8 @@ namespace DraraDor.Models.Comm
             _stopRecData = false;
             Console.WriteLine("StartRecData()");
             // Each call starts a new thread; the previous loop ends when it sees it was replaced.
-            var RecDataTask = _recDataThread = new Thread(RecDataThread) { IsBackground = true };
-            RecDataTask.Start();
+            var recDataThread = _recDataThread = new Thread(RecDataThread) { IsBackground = true };
+            recDataThread.Start();
         }
         public override void StopRecData()
         {
@@ -251,8 +251,8 @@ namespace DraraDor.Models.Comm
                         Console.WriteLine($"==========================={RemoteIp}{RemotePort}");
                         // The receive thread is started here directly, not through StartRecData.
                         // _stopRecData was already reset above.
-                        var RecDataTask = _recDataThread = new Thread(RecDataThread) { IsBackground = true };
-                        RecDataTask.Start();
+                        var recDataThread = _recDataThread = new Thread(RecDataThread) { IsBackground = true };
+                        recDataThread.Start();
 
                     }
                     else

@@ -72,9 +72,9 @@ namespace DraraDor.Models.Comm
                             {
                                 // The buffer is sized to Available at this moment, so a single
                                 // event may carry only part of a device reply.
-                                var b = new byte[SelectedClient.Available];
-                                SelectedClient.Client.Receive(b);
-                                OnReceivedData(this, b);
+                                var recBytes = new byte[SelectedClient.Available];
+                                SelectedClient.Client.Receive(recBytes);
+                                OnReceivedData(this, recBytes);
                             }
                         }
                         catch
@@ -149,11 +149,11 @@ namespace DraraDor.Models.Comm
                     {
                         // Takes no more than cnt in all; the rest stays on the socket for the
                         // next read.
-                        var buf2 = new byte[Math.Min(SelectedClient.Available, cnt - readLength)];
-                        var rec = SelectedClient.Client.Receive(buf2);
+                        var chunk = new byte[Math.Min(SelectedClient.Available, cnt - readLength)];
+                        var received = SelectedClient.Client.Receive(chunk);
 
-                        Array.Copy(buf2, 0, buf, readLength, rec);
-                        readLength += rec;
+                        Array.Copy(chunk, 0, buf, readLength, received);
+                        readLength += received;
                     }
                 }
                 catch (Exception ex)
@@ -182,11 +182,11 @@ namespace DraraDor.Models.Comm
                     Thread.Sleep(5);
                     if (SelectedClient.Available > 0)
                     {
-                        var buf2 = new byte[Math.Min(SelectedClient.Available, cnt - readLength)];
-                        var rec = SelectedClient.Client.Receive(buf2);
+                        var chunk = new byte[Math.Min(SelectedClient.Available, cnt - readLength)];
+                        var received = SelectedClient.Client.Receive(chunk);
 
-                        Array.Copy(buf2, 0, buf, readLength, rec);
-                        readLength += rec;
+                        Array.Copy(chunk, 0, buf, readLength, received);
+                        readLength += received;
                     }
                 }
                 catch (Exception)
