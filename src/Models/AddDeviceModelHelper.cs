@@ -240,17 +240,17 @@ namespace DraraDor.Models
                                 throw new Exception();
                             }
                             //1.2.获取通讯类型
-                            CommAck serialNumAck = await tcpClient.SendCmdWaitAck(ConstInfo.GetCommTypeCmd, false, token, 200);
+                            CommAck commTypeAck = await tcpClient.SendCmdWaitAck(ConstInfo.GetCommTypeCmd, false, token, 200);
                             if (token.IsCancellationRequested)
                             {
                                 throw new Exception();
                             }
-                            CommAck commTypeAck = new CommAck();
+                            CommAck serialNumAck = new CommAck();
                             CommAck confAck = new CommAck();
-                            if (serialNumAck.Value != "4" && serialNumAck.Value != "5")
+                            if (commTypeAck.Value != "4" && commTypeAck.Value != "5")
                             {
                                 //1.3.获取设备序列号
-                                commTypeAck = await tcpClient.SendCmdWaitAck(ConstInfo.GetSerialNumberCmd, true, token, 200);
+                                serialNumAck = await tcpClient.SendCmdWaitAck(ConstInfo.GetSerialNumberCmd, true, token, 200);
                                 if (token.IsCancellationRequested)
                                 {
                                     throw new Exception();
@@ -263,13 +263,13 @@ namespace DraraDor.Models
                                 }
                             }
                             //2.创建设备
-                            if (serialNumAck.AckType == AckType.Success)
+                            if (commTypeAck.AckType == AckType.Success)
                             {
                                 // Splitting the endpoint text on ':' assumes IPv4 "ip:port"; an
                                 // IPv6 endpoint gives wrong parts.
-                                var IpPort = tcpClient.Client.RemoteEndPoint.ToString().Split(':');
+                                var ipPort = tcpClient.Client.RemoteEndPoint.ToString().Split(':');
                                 CommType commType = CommType.RS232;
-                                switch (serialNumAck.Value)
+                                switch (commTypeAck.Value)
                                 {
                                     case "0":
                                         commType = CommType.RS232;
@@ -292,15 +292,15 @@ namespace DraraDor.Models
                                     CommunicateType = "网络连接-TCP服务端",
                                     Comm = new TcpClientComm()
                                     {
-                                        RemoteIp = IpPort[0],
-                                        RemotePort = Convert.ToInt32(IpPort[1]),
+                                        RemoteIp = ipPort[0],
+                                        RemotePort = Convert.ToInt32(ipPort[1]),
                                     }
                                 };
-                                if (commTypeAck.AckType == AckType.Success && serialNumAck.Value != "4" && serialNumAck.Value != "5")
+                                if (serialNumAck.AckType == AckType.Success && commTypeAck.Value != "4" && commTypeAck.Value != "5")
                                 {
-                                    device.SerialNumber = commTypeAck.Value;
+                                    device.SerialNumber = serialNumAck.Value;
                                 }
-                                if (confAck.AckType == AckType.Success && serialNumAck.Value != "4" && serialNumAck.Value != "5")
+                                if (confAck.AckType == AckType.Success && commTypeAck.Value != "4" && commTypeAck.Value != "5")
                                 {
                                     var confs = confAck.Value.Replace("\r\n", "&").Split('&');
                                     foreach (string conf in confs)
