@@ -100,7 +100,7 @@ namespace DraraDor.Models.Comm
         public static string GetVendorId(string comPortName)
         {
             var vendorId = string.Empty;
-            var vid = string.Empty; var pid = string.Empty;
+            var pid = string.Empty;
 
 
             try
