@@ -30,7 +30,7 @@ namespace DraraDor.Models.ScanDevice
 
             int startIndex = 9;
 
-            int endIndex = Array.LastIndexOf(data, (byte)0x03);
+            int endIndex = Array.LastIndexOf(data, ConstInfo.ETX);
             if (endIndex <= startIndex)
             {
                 return new byte[0];
