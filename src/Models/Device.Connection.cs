@@ -76,7 +76,7 @@ namespace DraraDor.Models
                         }
                         // Cancels any running test before the comm is stopped so it does not keep
                         // using a closed port.
-                        _testCancleTokenSource?.Cancel();
+                        _testCancelTokenSource?.Cancel();
 
 
                         Comm.ReceivedData -= Comm_ReceivedData;
@@ -370,10 +370,10 @@ namespace DraraDor.Models
 
 
 
-        #region SettingItemBtnExcuteCmd
-        public RelayCommand SettingItemBtnExcuteCmd { get; set; } = null!;
+        #region SettingItemBtnExecuteCmd
+        public RelayCommand SettingItemBtnExecuteCmd { get; set; } = null!;
 
-        bool CanSettingItemBtnExcute(object obj)
+        bool CanSettingItemBtnExecute(object obj)
         {
             return !IsTestBusy && Firmware != "S系列" && IsOpened;
         }

@@ -88,14 +88,14 @@ namespace DraraDor.Models
                 }
             }
         }
-        public int FrameInvt
+        public int FrameInterval
         {
-            get => _frameInvt;
+            get => _frameInterval;
             set
             {
                 // The interval is kept within 1 to 500.
                 int clampedValue = MathHelper.Clamp(value, 1, 500);
-                if (SetProperty(ref _frameInvt, clampedValue))
+                if (SetProperty(ref _frameInterval, clampedValue))
                 {
                     OnPropertyChanged(nameof(Error));
                 }
@@ -173,10 +173,13 @@ namespace DraraDor.Models
         #region APP进入disNG模式
 
 
-        public int IsMun
+        /// <summary>
+        /// 0 none; 1 manual lighting (enter manual mode) or 2 automatic (exit), sent by the image grab
+        /// </summary>
+        public int PendingLightingMode
         {
-            get => _isMun;
-            set => SetProperty(ref _isMun, value);
+            get => _pendingLightingMode;
+            set => SetProperty(ref _pendingLightingMode, value);
         }
 
 
@@ -188,16 +191,16 @@ namespace DraraDor.Models
                 if (window is not null)
                 {
                     // While a test is running, no bytes are sent; the request is only recorded in
-                    // IsMun (1 enter, 2 exit), which NeedParameterUpdate then reports as pending.
+                    // PendingLightingMode (1 enter, 2 exit), which NeedParameterUpdate then reports as pending.
                     if (IsTestBusy)
                     {
                         if (btnItem.ChineseText == "进入手动模式")
                         {
-                            IsMun = 1;
+                            PendingLightingMode = 1;
                         }
                         else if (btnItem.ChineseText == "退出手动模式")
                         {
-                            IsMun = 2;
+                            PendingLightingMode = 2;
                         }
                     }
                     else
@@ -393,9 +396,9 @@ namespace DraraDor.Models
 
         public bool NeedParameterUpdate()
         {
-            // Any nonzero IsMun counts as a pending update, alongside gain, exposure and luminance
+            // Any nonzero PendingLightingMode counts as a pending update, alongside gain, exposure and luminance
             // changes.
-            return IsGainChanged || IsExpoChanged || IsLumChanged || IsMun != 0;
+            return IsGainChanged || IsExpoChanged || IsLumChanged || PendingLightingMode != 0;
         }
 
 

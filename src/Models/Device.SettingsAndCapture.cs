@@ -275,7 +275,7 @@ namespace DraraDor.Models
         }
 
         public RelayCommand WriteSettingCmd { get; set; }
-        public RelayCommand WriteSettingCmdSout { get; set; }
+        public RelayCommand WriteTempSettingCmd { get; set; }
         private bool CanWriteSetting(object obj)
         {
 
@@ -525,7 +525,7 @@ namespace DraraDor.Models
         private void PauseGrabImg(object obj)
         {
             AddNewMsgLine(ResourceHelper.PauseGrabimage);
-            _testCancleTokenSource?.Cancel();
+            _testCancelTokenSource?.Cancel();
             this.Comm.ReceivedData -= Comm_ReceivedData;
             this.Comm.Stop();
         }
@@ -575,8 +575,8 @@ namespace DraraDor.Models
                     AddNewMsgLine("Start GrabImage");
                 }
 
-                _testCancleTokenSource = new CancellationTokenSource();
-                CancellationToken token = _testCancleTokenSource.Token;
+                _testCancelTokenSource = new CancellationTokenSource();
+                CancellationToken token = _testCancelTokenSource.Token;
 
                 #region 切换到图像模式
                 // The mode and sensor-value queries go out directly over the link, and only when
@@ -740,6 +740,6 @@ namespace DraraDor.Models
             }
         }
 
-        public RelayCommand OpenCounDialogCmd { get; set; }
+        public RelayCommand OpenCountDialogCmd { get; set; }
     }
 }

@@ -32,7 +32,7 @@ namespace DraraDor.Models
 
             OpenDeviceCmd = new RelayCommand(OpenDevice, CanOpenDevice);
             CloseDeviceCmd = new RelayCommand(CloseDevice, CanCloseDevice);
-            SettingItemBtnExcuteCmd = new RelayCommand(SettingItemBtnExcute, CanSettingItemBtnExcute);
+            SettingItemBtnExecuteCmd = new RelayCommand(SettingItemBtnExecute, CanSettingItemBtnExecute);
             SaveSensorFlash = new RelayCommand(async obj => await SaveSensorFlashCmdAsync(obj), CanSendStrategy);
             SaveSensor = new RelayCommand(SaveSensorCmd, CanSendStrategy);
             ReadFactoryDefaultSettingCmd = new RelayCommand(ReadFactoryDefaultSetting, CanReadFactoryDefaultSetting);
@@ -41,7 +41,7 @@ namespace DraraDor.Models
             LoadSettingFileCmd = new RelayCommand(LoadSettingFile, CanLoadSettingFile);
             WriteSettingFileCmd = new RelayCommand(WriteSettingFile, CanWriteSettingFile);
             WriteSettingCmd = new RelayCommand(obj => WriteSetting(false), CanWriteSetting);
-            WriteSettingCmdSout = new RelayCommand(obj => WriteSetting(true), CanWriteSetting);
+            WriteTempSettingCmd = new RelayCommand(obj => WriteSetting(true), CanWriteSetting);
             RefreshSettingCmd = new RelayCommand(RefreshSetting, CanRefreshSetting);
             PlayImageCmd = new RelayCommand(PlayImage, CanPlayImage);
             GenerateQRCodeCmd = new RelayCommand(GenerateQRCode);
@@ -61,7 +61,7 @@ namespace DraraDor.Models
             ClearDecodeInfoCmd = new RelayCommand(ClearDecodeInfo, CanClearDecodeInfo);
             WriteBarCodeSettingCmd = new RelayCommand(WriteBarCodeSetting, CanWriteBarCodeSetting);
             PageDialogCmd = new RelayCommand(PageDialog);
-            OpenCounDialogCmd = new RelayCommand(OpenCounDialog);
+            OpenCountDialogCmd = new RelayCommand(OpenCountDialog);
             SendStrategyCmd = new RelayCommand(SendStrategy, CanSendStrategy);
 
             // 抓图时改动的曝光、增益和亮度由 GetDebugImage 在两帧之间发送
@@ -178,7 +178,7 @@ namespace DraraDor.Models
         public string EncodeSetting { get; set; }
         public string SettingFilePath { get; set; }
 
-        private CancellationTokenSource _testCancleTokenSource;
+        private CancellationTokenSource _testCancelTokenSource;
         private CancellationTokenSource _decodeCts;
         private readonly object serialPortLock = new object();
         private bool? _isLoading;
@@ -248,12 +248,12 @@ namespace DraraDor.Models
 
         private double _rotationAngle;
         private int _frameCount = 1;
-        private int _frameInvt = 1;
+        private int _frameInterval = 1;
         private bool _enableRealTimeSave;
         private string _saveDirectory;
         private string _saveDirectorySuccess;
         private string _saveDirectoryNG;
-        private int _isMun;
+        private int _pendingLightingMode;
         private SaveImageType _selectedSaveType;
         private bool _isAutoLighting;
         private bool _isManualMode;
@@ -274,7 +274,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 执行按钮项: the decode item sends a file by XMODEM, every other one is sent as it is.
         /// </summary>
-        private async void SettingItemBtnExcute(object obj)
+        private async void SettingItemBtnExecute(object obj)
         {
             if (obj == DeviceSetting.Decode)
             {
@@ -313,7 +313,7 @@ namespace DraraDor.Models
             window.ShowDialog();
         }
 
-        private async void OpenCounDialog(object obj)
+        private async void OpenCountDialog(object obj)
         {
             await MaterialDesignThemes.Wpf.DialogHost.Show(new CountDialog { DataContext = CountModel }, "MainDialogHost");
         }
@@ -359,17 +359,17 @@ namespace DraraDor.Models
                 return;
             }
 
-            // During a test, no command is sent; only IsMun is set to 1 for Manual or 2 for Auto,
+            // During a test, no command is sent; only PendingLightingMode is set to 1 for Manual or 2 for Auto,
             // and any other argument does nothing.
             if (IsTestBusy)
             {
                 if (btnItem == "Manual")
                 {
-                    IsMun = 1;
+                    PendingLightingMode = 1;
                 }
                 else if (btnItem == "Auto")
                 {
-                    IsMun = 2;
+                    PendingLightingMode = 2;
                 }
                 return;
             }
@@ -463,11 +463,11 @@ namespace DraraDor.Models
                 {
                     if (obj as string == "Manual")
                     {
-                        IsMun= 1;
+                        PendingLightingMode= 1;
                     }
                     else if (obj as string == "Auto")
                     {
-                        IsMun=2;
+                        PendingLightingMode=2;
                     }
                 }
                 else

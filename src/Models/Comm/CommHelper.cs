@@ -334,7 +334,7 @@ namespace DraraDor.Models.Comm
         /// <summary>
         /// 抓图: streams the device's images over its serial port (the link is stopped first, since
         /// only one handle may hold the port) and hands each frame to device.ProcessFrame once the
-        /// previous one is shown, until the token is cancelled. A pending lighting mode (IsMun) or
+        /// previous one is shown, until the token is cancelled. A PendingLightingMode or
         /// changed sensor values stop the stream, are sent over the link, and the stream starts
         /// again. Before each stream the frame count (device.FrameCount) is set over the open
         /// link. The port is left closed.
@@ -388,14 +388,14 @@ namespace DraraDor.Models.Comm
         private static void SendImageParameters(CommBase comm, Device device)
         {
             comm.Start(out _);
-            if (device.IsMun != 0)
+            if (device.PendingLightingMode != 0)
             {
                 // 1 进入手动模式, 2 自动模式
-                byte[] frame = device.IsMun == 1 ? ConstInfo.InSensorSetting : ConstInfo.OutSensorSetting;
+                byte[] frame = device.PendingLightingMode == 1 ? ConstInfo.InSensorSetting : ConstInfo.OutSensorSetting;
                 DeviceHelper.WriteSingleByteCommandNoStartByte(device, frame, out _, 2000);
-                device.IsManualMode = device.IsMun == 1;
-                device.IsAutoLighting = device.IsMun == 2;
-                device.IsMun = 0;
+                device.IsManualMode = device.PendingLightingMode == 1;
+                device.IsAutoLighting = device.PendingLightingMode == 2;
+                device.PendingLightingMode = 0;
             }
             if (device.IsGainChanged || device.IsExpoChanged || device.IsLumChanged)
             {
