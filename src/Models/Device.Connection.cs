@@ -69,10 +69,10 @@ namespace DraraDor.Models
                     // matching CloseDevice.
                     if (Firmware != "S系列")
                     {
-                        if (Comm is SerialPortComm e)
+                        if (Comm is SerialPortComm serial)
                         {
-                            UnsubscribeFromPortChanged(e);
-                            e.StopMonitoringSerialPorts();
+                            UnsubscribeFromPortChanged(serial);
+                            serial.StopMonitoringSerialPorts();
                         }
                         // Cancels any running test before the comm is stopped so it does not keep
                         // using a closed port.
@@ -245,7 +245,7 @@ namespace DraraDor.Models
 
 
         #region EncodeStr()
-        public string EncodeStr(string command, byte[] bytes)
+        public string EncodeStr(string encodeSetting, byte[] bytes)
         {
             return Encoding.UTF8.GetString(bytes);
         }
@@ -275,7 +275,7 @@ namespace DraraDor.Models
             var readStr = EncodeStr(EncodeSetting, bytes);
 
 
-            var strs = readStr.Split('\n');
+            var lines = readStr.Split('\n');
 
 
             // Runs on the UI thread because DecodeInfo counters are bound to the view; the receive
@@ -283,15 +283,15 @@ namespace DraraDor.Models
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new
                 Action(() =>
                 {
-                    foreach (var itemkey in strs)
+                    foreach (var line in lines)
                     {
                         // Splitting on '\n' leaves an empty trailing entry when the data ends with
                         // a newline; it must not count as a read.
-                        if (itemkey == string.Empty) continue;
+                        if (line == string.Empty) continue;
 
                         // Any line starting with "NG" is a failed read; every other non-empty line
                         // counts as a success.
-                        if (itemkey.StartsWith("NG"))
+                        if (line.StartsWith("NG"))
                         {
                             DecodeInfo.NgNum += 1;
                         }
@@ -350,10 +350,10 @@ namespace DraraDor.Models
 
                     Comm.Stop();
 
-                    if (Comm is SerialPortComm e)
+                    if (Comm is SerialPortComm serial)
                     {
-                        UnsubscribeFromPortChanged(e);
-                        e.StopMonitoringSerialPorts();
+                        UnsubscribeFromPortChanged(serial);
+                        serial.StopMonitoringSerialPorts();
                     }
                 }
 

@@ -213,7 +213,7 @@ namespace DraraDor.Models
                         // Unhooks Comm_ReceivedData so the handler does not take the replies read
                         // directly here. It is hooked back up after the command finishes.
                         Comm.ReceivedData -= Comm_ReceivedData;
-                        string ouput = null;
+                        string output = null;
                         try
                         {
                             if (btnItem.ChineseText == "触发" || btnItem.ChineseText == "取消")
@@ -262,7 +262,7 @@ namespace DraraDor.Models
 
                                 // Runs on a pool thread so the wait dialog stays responsive during the
                                 // blocking exchange of up to 2000 ms.
-                                bool isOK = await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, btnItem.Command, out ouput, timeOut));
+                                bool isOK = await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, btnItem.Command, out output, timeOut));
                                 if (!isOK)
                                 {
                                     if (ResourceHelper.CurrentLanguage == AppLanguage.Chinese)
@@ -331,8 +331,8 @@ namespace DraraDor.Models
                         }
                         Comm.ReceivedData += Comm_ReceivedData;
 
-                        if (ouput != null)
-                            DecodeInfo.UpdateInfoText(ouput);
+                        if (output != null)
+                            DecodeInfo.UpdateInfoText(output);
                         if (window.DialogHost.IsOpen) { window.DialogHost.CurrentSession?.Close(false); }
 
                         IsTestBusy = false;
@@ -660,7 +660,7 @@ namespace DraraDor.Models
             ImageHelper.SaveBitmapSourceToFile(bitmap, filePath, ImageFormat);
         }
 
-        private void UpdateMainImage(BitmapSource bitmap, List<Point> points, string data, bool IsFrameNG)
+        private void UpdateMainImage(BitmapSource bitmap, List<Point> points, string data, bool isFrameNG)
         {
             // 确保所有操作都在UI线程执行
             if (!Application.Current.Dispatcher.CheckAccess())
@@ -668,7 +668,7 @@ namespace DraraDor.Models
             {
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    UpdateMainImage(bitmap, points, data, IsFrameNG);
+                    UpdateMainImage(bitmap, points, data, isFrameNG);
                 }), DispatcherPriority.Render);
                 return;
             }
@@ -677,7 +677,7 @@ namespace DraraDor.Models
 
 
             BitmapSource = bitmap; // 直接显示
-            AddFrameToHistory(bitmap, SaveBitmapSource, IsFrameNG);
+            AddFrameToHistory(bitmap, SaveBitmapSource, isFrameNG);
 
 
         }
@@ -689,7 +689,7 @@ namespace DraraDor.Models
         /// <summary>
         /// Hands each result to the statistics, which count it while they are started.
         /// </summary>
-        private void Update(BarcodeInfo bitmap)
+        private void Update(BarcodeInfo barcodeInfo)
         {
             // 确保所有操作都在UI线程执行
             if (!Application.Current.Dispatcher.CheckAccess())
@@ -697,14 +697,14 @@ namespace DraraDor.Models
             {
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    Update(bitmap);
+                    Update(barcodeInfo);
                 }), DispatcherPriority.Render);
                 return;
             }
 
 
-            // 6. 状态更新
-            CountModel.AddDecodeData(bitmap);
+            // 状态更新
+            CountModel.AddDecodeData(barcodeInfo);
 
 
         }
@@ -879,17 +879,17 @@ namespace DraraDor.Models
         }
 
 
-        void AddFrameToHistory(BitmapSource frame, BitmapSource Sourceframe, bool IsFrameNG)
+        void AddFrameToHistory(BitmapSource frame, BitmapSource sourceFrame, bool isFrameNG)
         {
 
             // 使用 Dispatcher 确保线程安全
             var historyItem = new FrameHistoryItem
             {
-                SourceImage = Sourceframe,
+                SourceImage = sourceFrame,
                 FullImage = frame,
                 Timestamp = DateTime.Now,
                 Thumbnail = GenerateThumbnail(frame, 80, 60),
-                IsNG = IsFrameNG
+                IsNG = isFrameNG
             };
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {

@@ -285,43 +285,43 @@ namespace DraraDor.Models
                     switch (data)
                     {
                         case "开启识读所有条码":
-                            var worksheet_one = TreeHelper.FindChild<CheckBox>(mainWindow, "OneDimensionalCodeCheckBox");
+                            var oneDimensionalAllOnCheckBox = TreeHelper.FindChild<CheckBox>(mainWindow, "OneDimensionalCodeCheckBox");
                             // Setting the box to null before the target value makes IsChecked
                             // change even when it already held that value, so bound handlers run
                             // every time.
-                            worksheet_one.IsChecked = null;
-                            worksheet_one.IsChecked = true;
-                            var worksheet_two = TreeHelper.FindChild<CheckBox>(mainWindow, "TwoDimensionalCodeCheckBox");
-                            worksheet_two.IsChecked = null;
-                            worksheet_two.IsChecked = true;
+                            oneDimensionalAllOnCheckBox.IsChecked = null;
+                            oneDimensionalAllOnCheckBox.IsChecked = true;
+                            var twoDimensionalAllOnCheckBox = TreeHelper.FindChild<CheckBox>(mainWindow, "TwoDimensionalCodeCheckBox");
+                            twoDimensionalAllOnCheckBox.IsChecked = null;
+                            twoDimensionalAllOnCheckBox.IsChecked = true;
                             break;
                         case "关闭识读所有条码":
-                            var worksheet_three = TreeHelper.FindChild<CheckBox>(mainWindow, "OneDimensionalCodeCheckBox");
-                            worksheet_three.IsChecked = null;
-                            worksheet_three.IsChecked = false;
-                            var worksheet_four = TreeHelper.FindChild<CheckBox>(mainWindow, "TwoDimensionalCodeCheckBox");
-                            worksheet_four.IsChecked = null;
-                            worksheet_four.IsChecked = false;
+                            var oneDimensionalAllOffCheckBox = TreeHelper.FindChild<CheckBox>(mainWindow, "OneDimensionalCodeCheckBox");
+                            oneDimensionalAllOffCheckBox.IsChecked = null;
+                            oneDimensionalAllOffCheckBox.IsChecked = false;
+                            var twoDimensionalAllOffCheckBox = TreeHelper.FindChild<CheckBox>(mainWindow, "TwoDimensionalCodeCheckBox");
+                            twoDimensionalAllOffCheckBox.IsChecked = null;
+                            twoDimensionalAllOffCheckBox.IsChecked = false;
                             break;
                         case "开启识读所有一维码":
-                            var worksheet_five = TreeHelper.FindChild<CheckBox>(mainWindow, "OneDimensionalCodeCheckBox");
-                            worksheet_five.IsChecked = null;
-                            worksheet_five.IsChecked = true;
+                            var oneDimensionalOnCheckBox = TreeHelper.FindChild<CheckBox>(mainWindow, "OneDimensionalCodeCheckBox");
+                            oneDimensionalOnCheckBox.IsChecked = null;
+                            oneDimensionalOnCheckBox.IsChecked = true;
                             break;
                         case "关闭识读所有一维码":
-                            var worksheet_six = TreeHelper.FindChild<CheckBox>(mainWindow, "OneDimensionalCodeCheckBox");
-                            worksheet_six.IsChecked = null;
-                            worksheet_six.IsChecked = false;
+                            var oneDimensionalOffCheckBox = TreeHelper.FindChild<CheckBox>(mainWindow, "OneDimensionalCodeCheckBox");
+                            oneDimensionalOffCheckBox.IsChecked = null;
+                            oneDimensionalOffCheckBox.IsChecked = false;
                             break;
                         case "开启识读所有二维码":
-                            var worksheet_seven = TreeHelper.FindChild<CheckBox>(mainWindow, "TwoDimensionalCodeCheckBox");
-                            worksheet_seven.IsChecked = null;
-                            worksheet_seven.IsChecked = true;
+                            var twoDimensionalOnCheckBox = TreeHelper.FindChild<CheckBox>(mainWindow, "TwoDimensionalCodeCheckBox");
+                            twoDimensionalOnCheckBox.IsChecked = null;
+                            twoDimensionalOnCheckBox.IsChecked = true;
                             break;
                         case "关闭识读所有二维码":
-                            var worksheet_eight = TreeHelper.FindChild<CheckBox>(mainWindow, "TwoDimensionalCodeCheckBox");
-                            worksheet_eight.IsChecked = null;
-                            worksheet_eight.IsChecked = false;
+                            var twoDimensionalOffCheckBox = TreeHelper.FindChild<CheckBox>(mainWindow, "TwoDimensionalCodeCheckBox");
+                            twoDimensionalOffCheckBox.IsChecked = null;
+                            twoDimensionalOffCheckBox.IsChecked = false;
                             break;
                     }
                     // Runs after the check boxes are updated, so the write sees their new states.

@@ -350,9 +350,9 @@ namespace DraraDor.Models
                             // When the write fails, every number, combo box and text item is
                             // rolled back to OldValue, so the UI shows what the device still
                             // holds.
-                            foreach (var item1 in DeviceSetting.AllSettingItems)
+                            foreach (var item in DeviceSetting.AllSettingItems)
                             {
-                                if (item1 is NumberSettingItem numberSettingItem)
+                                if (item is NumberSettingItem numberSettingItem)
                                 {
                                     if (numberSettingItem.Value != numberSettingItem.OldValue)
                                     {
@@ -360,15 +360,15 @@ namespace DraraDor.Models
                                         numberSettingItem.Value = numberSettingItem.OldValue;
                                     }
                                 }
-                                else if (item1 is ComboBoxSettingItem comdSettingItem)
+                                else if (item is ComboBoxSettingItem comboBoxSettingItem)
                                 {
-                                    if (comdSettingItem.Value != comdSettingItem.OldValue)
+                                    if (comboBoxSettingItem.Value != comboBoxSettingItem.OldValue)
                                     {
                                         // 设置失败恢复旧配置
-                                        comdSettingItem.Value = comdSettingItem.OldValue;
+                                        comboBoxSettingItem.Value = comboBoxSettingItem.OldValue;
                                     }
                                 }
-                                else if (item1 is TextSettingItem textSettingItem && textSettingItem.Value != textSettingItem.OldValue)
+                                else if (item is TextSettingItem textSettingItem && textSettingItem.Value != textSettingItem.OldValue)
                                 {
                                     textSettingItem.Value = textSettingItem.OldValue;
                                 }
@@ -613,14 +613,14 @@ namespace DraraDor.Models
                     //曝光增益亮度读取
                     this.Comm.WriteBytes(ConstInfo.GetSensorSetting, ConstInfo.GetSensorSetting.Length, out errInfo);
                     {
-                        byte[] buffer1 = new byte[17];//读取曝光增益
+                        byte[] sensorReply = new byte[17];//读取曝光增益
                         // The sensor reply is read into 17 bytes. Exposure is a 16-bit value at
                         // offset 9, gain is at offset 11 (or bytes 11 and 12 on the default
                         // branch), and luminance is a 16-bit value at offset 13. BitConverter
                         // reads these in machine byte order, which on x86 is little-endian: bytes
                         // 0x10 0x00 at offset 9 give an exposure of 16.
-                        this.Comm.ReadBytes(ref buffer1, 17, 5000, out errInfo);
-                        if (buffer1[8] == 0 && buffer1.Length > 13)
+                        this.Comm.ReadBytes(ref sensorReply, 17, 5000, out errInfo);
+                        if (sensorReply[8] == 0 && sensorReply.Length > 13)
                         {
 
                             // The setting objects filled in depend on the Version string. Versions
@@ -629,7 +629,7 @@ namespace DraraDor.Models
                             // computed from two raw bytes.
                             if (Version.Contains("SX10"))
                             {
-                                int getExpo = BitConverter.ToInt16(buffer1, 9);
+                                int getExpo = BitConverter.ToInt16(sensorReply, 9);
                                 // Value and OldValue are set together so that the freshly read
                                 // value does not count as a user change when the next write checks
                                 // for differences.
@@ -639,39 +639,39 @@ namespace DraraDor.Models
                                 // items again.
                                 Settings.Add(DeviceSetting.Expo);
 
-                                int getGain = BitConverter.ToInt16(buffer1, 11);
+                                int getGain = BitConverter.ToInt16(sensorReply, 11);
                                 DeviceSetting.Gain.OldValue = DeviceSetting.Gain.Value = getGain;
                                 DeviceSetting.Gain.IsModified = false;
                                 Settings.Add(DeviceSetting.Gain);
                             }
                             else if (Version.Contains("SD13V"))
                             {
-                                int getExpo = BitConverter.ToInt16(buffer1, 9);
+                                int getExpo = BitConverter.ToInt16(sensorReply, 9);
                                 DeviceSetting.Expo2.OldValue = DeviceSetting.Expo2.Value = getExpo;
                                 // This branch clears IsModified on Expo and Gain, not on Expo2 and
                                 // Gain2. WriteSetting tests Expo, Gain and Lum for modification.
                                 DeviceSetting.Expo.IsModified = false;
                                 Settings.Add(DeviceSetting.Expo2);
 
-                                int getGain = BitConverter.ToInt16(buffer1, 11);
+                                int getGain = BitConverter.ToInt16(sensorReply, 11);
                                 DeviceSetting.Gain2.OldValue = DeviceSetting.Gain2.Value = getGain;
                                 DeviceSetting.Gain.IsModified = false;
                                 Settings.Add(DeviceSetting.Gain2);
                             }
                             else
                             {
-                                int getExpo = BitConverter.ToInt16(buffer1, 9);
+                                int getExpo = BitConverter.ToInt16(sensorReply, 9);
                                 DeviceSetting.Expo1.OldValue = DeviceSetting.Expo1.Value = getExpo;
                                 DeviceSetting.Expo.IsModified = false;
                                 Settings.Add(DeviceSetting.Expo1);
 
-                                double getGain = MathHelper.CalculateGainFromData(buffer1[11], buffer1[12]);
+                                double getGain = MathHelper.CalculateGainFromData(sensorReply[11], sensorReply[12]);
                                 DeviceSetting.Gain1.OldValue = DeviceSetting.Gain1.Value = getGain;
                                 DeviceSetting.Gain.IsModified = false;
                                 Settings.Add(DeviceSetting.Gain1);
                             }
 
-                            int getLum = BitConverter.ToInt16(buffer1, 13);
+                            int getLum = BitConverter.ToInt16(sensorReply, 13);
                             DeviceSetting.Lum.OldValue = DeviceSetting.Lum.Value = getLum;
                             DeviceSetting.Lum.IsModified = false;
                             Settings.Add(DeviceSetting.Lum);

@@ -476,10 +476,10 @@ namespace DraraDor.Models
                      if (IsOpened && Comm != null)
                 {
                     IsTestBusy = true;
-                    WaitDialog content = new WaitDialog();
-                    MaterialDesignThemes.Wpf.DialogHostEx.ShowDialog(window.DialogHost, content);
+                    WaitDialog waitDialog = new WaitDialog();
+                    MaterialDesignThemes.Wpf.DialogHostEx.ShowDialog(window.DialogHost, waitDialog);
                     Comm.ReceivedData -= Comm_ReceivedData;
-                    string ouput = null;
+                    string output = null;
 
 
                         string cmd = "";
@@ -495,7 +495,7 @@ namespace DraraDor.Models
 
                         }
                         int timeOut = 2000;
-                        if (await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, cmd, out ouput, timeOut)) == false)
+                        if (await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, cmd, out output, timeOut)) == false)
                         {
                             AddNewMsgLine("切换失败");
                             MessageBox.Show(window, $"超时或失败!!!", ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -504,20 +504,20 @@ namespace DraraDor.Models
 
                         if (obj as string == "Auto")
                         {                            
-                            var list = new List<byte>(new byte[] { 0x02, 0x00, 0x01, 0x05, 0x00, 0x04, 0x28, 0x00, 0x00 });
-                            list.Add(DeviceSetting.AutoBrightPloyCfg.Value);
-                            byte cs = list[1];
-                            for (int i = 2; i < list.ToArray().Length; i++)
+                            var frame = new List<byte>(new byte[] { 0x02, 0x00, 0x01, 0x05, 0x00, 0x04, 0x28, 0x00, 0x00 });
+                            frame.Add(DeviceSetting.AutoBrightPloyCfg.Value);
+                            byte checksum = frame[1];
+                            for (int i = 2; i < frame.ToArray().Length; i++)
                             {
-                                cs ^= list.ToArray()[i];
+                                checksum ^= frame.ToArray()[i];
                             }
-                            list.Add(cs); list.Add(0x03);
-                            await Task.Run(() => DeviceHelper.SetCmd(this, list.ToArray(), 200));
+                            frame.Add(checksum); frame.Add(0x03);
+                            await Task.Run(() => DeviceHelper.SetCmd(this, frame.ToArray(), 200));
                         }
                         Comm.ReceivedData += Comm_ReceivedData;
-                    if (ouput != null)
+                    if (output != null)
                     {
-                        DecodeInfo.UpdateInfoText(ouput);
+                        DecodeInfo.UpdateInfoText(output);
                     }
                     
                     if (window.DialogHost.IsOpen)
