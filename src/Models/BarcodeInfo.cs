@@ -1,5 +1,3 @@
-using System.Reflection.Emit;
-using System.Security.Policy;
 using System.Windows;
 
 namespace DraraDor.Models

@@ -304,7 +304,7 @@ namespace DraraDor.Models
                         DecodeInfo.Total += 1;
                         // Recomputed after every line as a percentage, e.g. 9 successes in 12
                         // reads gives 75.0.
-                        DecodeInfo.SuccessRate = (float)DecodeInfo.SuccessNum * 100f / DecodeInfo.Total;
+                        DecodeInfo.SuccessRate = DecodeInfo.SuccessNum * 100f / DecodeInfo.Total;
 
                     }
 

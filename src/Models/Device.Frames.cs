@@ -379,13 +379,13 @@ namespace DraraDor.Models
         private BitmapSource CreateAndFreezeBitmap(FrameData frame)
         {
             var bitmap = BitmapSource.Create(
-                (int)frame.Width,
-                (int)frame.Height,
+                frame.Width,
+                frame.Height,
                 96, 96,
                 PixelFormats.Gray8,
                 null,
                 frame.ImageData,
-                (int)frame.Width);
+                frame.Width);
 
             if (bitmap.CanFreeze)
                 bitmap.Freeze();
@@ -454,7 +454,7 @@ namespace DraraDor.Models
                     else
                     {
                         //raw裸数据
-                        bitmap = BitmapSource.Create((int)frame.Width, (int)frame.Height, 96, 96, PixelFormats.Gray8, null, frame.ImageData, (int)frame.Width);
+                        bitmap = BitmapSource.Create(frame.Width, frame.Height, 96, 96, PixelFormats.Gray8, null, frame.ImageData, frame.Width);
                     }
 
 
@@ -491,7 +491,7 @@ namespace DraraDor.Models
                         Update(new BarcodeInfo()
                         {
                             IsSuccess = !frame.IsFrameNG,
-                            DecodeTime = (int)frame.DecodeTimeMs
+                            DecodeTime = frame.DecodeTimeMs
                         });
                     }
                     Console.WriteLine($"frame.ISFrameNG:{frame.IsFrameNG}");
@@ -576,7 +576,7 @@ namespace DraraDor.Models
 
 
                     // 生成图像
-                    var bitmap = BitmapSource.Create((int)frame.Width, (int)frame.Height, 96, 96, PixelFormats.Gray8, null, frame.ImageData, (int)frame.Width);
+                    var bitmap = BitmapSource.Create(frame.Width, frame.Height, 96, 96, PixelFormats.Gray8, null, frame.ImageData, frame.Width);
                     if (bitmap.CanFreeze) bitmap.Freeze();
 
                     // 解码处理
@@ -597,7 +597,7 @@ namespace DraraDor.Models
                         Update(new BarcodeInfo()
                         {
                             IsSuccess = !frame.IsFrameNG,
-                            DecodeTime = (int)frame.DecodeTimeMs
+                            DecodeTime = frame.DecodeTimeMs
                         });
                     }
                     Console.WriteLine($"frame.ISFrameNG:{frame.IsFrameNG}");
@@ -719,7 +719,7 @@ namespace DraraDor.Models
         /// </summary>
         string ParseAdditionalData(Span<byte> dataSpan, List<Point> points, short decodeTimeMs)
         {
-            String decodeResult = "";
+            string decodeResult = "";
             while (!dataSpan.IsEmpty)
             {
 
@@ -899,8 +899,6 @@ namespace DraraDor.Models
                 // Newest items go in at index 0, and only the 20 newest are kept.
                 if (ImageHistory.Count > 20)
                 {
-                    var oldItem = ImageHistory.Last();
-
                     ImageHistory.RemoveAt(ImageHistory.Count - 1);
                 }
             }));

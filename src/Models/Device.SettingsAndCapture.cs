@@ -35,8 +35,7 @@ namespace DraraDor.Models
 
         private async void ReadFactoryDefaultSetting(object obj)
         {
-            Window win = Application.Current.MainWindow;
-            if (win is MainWindow window)
+            if (Application.Current.MainWindow is MainWindow window)
             {
                 // Reading over unsaved edits replaces them, so the user must confirm first.
                 if (DeviceHelper.IsDeviceSettingChanged(this.DeviceSetting) || DataMaskingChanged)
@@ -83,8 +82,7 @@ namespace DraraDor.Models
 
         private async void ReadUserDefaultSetting(object obj)
         {
-            Window win = Application.Current.MainWindow;
-            if (win is MainWindow window)
+            if (Application.Current.MainWindow is MainWindow window)
             {
                 if (DeviceHelper.IsDeviceSettingChanged(this.DeviceSetting) || DataMaskingChanged)
                 {
@@ -212,8 +210,7 @@ namespace DraraDor.Models
         }
         private async void WriteSettingFile(object obj)
         {
-            Window win = Application.Current.MainWindow;
-            if (win is MainWindow window)
+            if (Application.Current.MainWindow is MainWindow window)
             {
                 // The file is read again from SettingFilePath at write time, so edits made in the
                 // UI since loading are overwritten by the file contents before validation.
@@ -286,12 +283,11 @@ namespace DraraDor.Models
         {
             if (obj is bool isTemp)
             {
-                Window win = Application.Current.MainWindow;
-                if (win is MainWindow window)
+                if (Application.Current.MainWindow is MainWindow window)
                 {
                     // The connection state is detected from the display text of CommName, in
                     // either language.
-                    if (CommName.Contains("关闭") || CommName.Contains("Closed") || CommName.Contains("Closed"))
+                    if (CommName.Contains("关闭") || CommName.Contains("Closed"))
                     {
                         MessageBox.Show(window, ResourceHelper.DeviceNotConnected, ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);
                         return;
@@ -436,8 +432,7 @@ namespace DraraDor.Models
         }
         private async void RefreshSetting(object obj)
         {
-            Window win = Application.Current.MainWindow;
-            if (win is MainWindow window)
+            if (Application.Current.MainWindow is MainWindow window)
             {
                 IsTestBusy = true;
 

@@ -507,9 +507,9 @@ namespace DraraDor.Models
                             var frame = new List<byte>(new byte[] { 0x02, 0x00, 0x01, 0x05, 0x00, 0x04, 0x28, 0x00, 0x00 });
                             frame.Add(DeviceSetting.AutoBrightPloyCfg.Value);
                             byte checksum = frame[1];
-                            for (int i = 2; i < frame.ToArray().Length; i++)
+                            for (int i = 2; i < frame.Count; i++)
                             {
-                                checksum ^= frame.ToArray()[i];
+                                checksum ^= frame[i];
                             }
                             frame.Add(checksum); frame.Add(0x03);
                             await Task.Run(() => DeviceHelper.SetCmd(this, frame.ToArray(), 200));
