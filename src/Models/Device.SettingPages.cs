@@ -1332,7 +1332,7 @@ namespace DraraDor.Models
                 }
             }
 
-            //Nicro QR Code View
+            //Micro QR Code View
 
             else if (obj is MicroQRCodeSettingView MicroQView)
             {
@@ -1411,7 +1411,7 @@ namespace DraraDor.Models
                 }
             }
 
-            //GridMatri View
+            //Grid Matrix View
             else if (obj is GMSettingView GridMatrixView)
             {
                 if (GridMatrixView.DataContext is Device dev)
