@@ -74,7 +74,7 @@ namespace DraraDor.Tests
                 else if (item is ButtonSettingItem button)
                 {
                     // Buttons are sent as they are: a dash-separated frame from STX to ETX
-                    // (Device.5.cs splits it on '-').
+                    // (Device.Frames.cs splits it on '-').
                     var bytes = button.Command.Split('-').Select(b => Convert.ToByte(b, 16)).ToArray();
                     Assert.Equal(0x02, bytes.First());
                     Assert.Equal(0x03, bytes.Last());

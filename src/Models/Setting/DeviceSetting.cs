@@ -28,7 +28,7 @@ namespace DraraDor.Models.Setting
         /// six-letter ASCII name for the items read by name (DeviceHelper.3.cs), and a dash-separated
         /// hex frame for the buttons that are sent as they are. Texts the code compares with (触发,
         /// 取消, 恢复出厂设置, 设置码开关, 追加前缀 ...) are used exactly: the buttons are dispatched
-        /// by their ChineseText (Device.5.cs). Name starts as the Chinese text; InitSettingItems then
+        /// by their ChineseText (Device.Frames.cs). Name starts as the Chinese text; InitSettingItems then
         /// sets the listed items to the current language.
         /// Buttons that no code sends or reads get no Command.
         /// </summary>
@@ -55,7 +55,7 @@ namespace DraraDor.Models.Setting
             ALL2DC1 = Button(AsciiFrame("ALL2DC1;"), "所有二维码开启", "Enable All 2D Barcodes");
             ALLENA0 = Button(AsciiFrame("ALLENA0;"), "所有条码关闭", "Disable All Barcodes");
             ALLENA1 = Button(AsciiFrame("ALLENA1;"), "所有条码开启", "Enable All Barcodes");
-            // 触发/取消、手动模式进出：按中文文本 ChineseText 分派（Device.5.cs）
+            // 触发/取消、手动模式进出：按中文文本 ChineseText 分派（Device.Frames.cs）
             OtherTriggerSetting = Button(Hex(ConstInfo.trigger), "触发", "Trigger");
             OtherCancelSetting = Button(Frame(0x01, 0x04, 0x11, 0x00, 0x00), "取消", "Cancel");
             InSensorSetting = Button(Hex(ConstInfo.InSensorSetting), "进入手动模式", "Enter Manual Mode");
@@ -688,7 +688,7 @@ namespace DraraDor.Models.Setting
             ("触发模式6", "Trigger Mode 6", 6), ("感应模式", "Sensing", 8)
         };
 
-        // 波特率：0xB8 帧的波特率编号（ConstInfo 的 Baud115200 与 AddBo* 帧）；键以数字开头，Device.4.cs 按空格前的数字设串口
+        // 波特率：0xB8 帧的波特率编号（ConstInfo 的 Baud115200 与 AddBo* 帧）；键以数字开头，Device.SettingsAndCapture.cs 按空格前的数字设串口
         private static readonly (string Zh, string En, byte Value)[] BaudRates =
         {
             ("9600 bps", "9600 bps", 2), ("19200 bps", "19200 bps", 3), ("38400 bps", "38400 bps", 4), ("57600 bps", "57600 bps", 5),
@@ -701,7 +701,7 @@ namespace DraraDor.Models.Setting
         private static readonly (string Zh, string En, byte Value)[] Parities =
             { ("奇校验", "(Odd)", 0), ("空格校验", "(Space)", 1), ("偶校验", "(Even)", 2), ("标记校验", "(Mark)", 3), ("无校验", "(None)", 4) };
 
-        // 功耗模式：Device.5.cs 把 1 当作低功耗
+        // 功耗模式：Device.Frames.cs 把 1 当作低功耗
         private static readonly (string Zh, string En, byte Value)[] PowModes = { ("正常模式", "Normal", 0), ("低功耗模式", "Low Power", 1) };
 
         // 键盘布局：取值为 DeviceHelper.3.cs 读标签 0x31 前 4 字节得到的编号（0 为 09-08，即英国）
