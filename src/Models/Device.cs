@@ -32,7 +32,7 @@ namespace DraraDor.Models
 
             OpenDeviceCmd = new RelayCommand(OpenDevice, CanOpenDevice);
             CloseDeviceCmd = new RelayCommand(CloseDevice, CanCloseDevice);
-            SettingItemBtnExcuteCmd = new RelayCommand(SettingItemBtnExcute, CanSettingItemBtnExcute);
+            SettingItemBtnExecuteCmd = new RelayCommand(SettingItemBtnExecute, CanSettingItemBtnExecute);
             SaveSensorFlash = new RelayCommand(async obj => await SaveSensorFlashCmdAsync(obj), CanSendStrategy);
             SaveSensor = new RelayCommand(SaveSensorCmd, CanSendStrategy);
             ReadFactoryDefaultSettingCmd = new RelayCommand(ReadFactoryDefaultSetting, CanReadFactoryDefaultSetting);
@@ -41,7 +41,7 @@ namespace DraraDor.Models
             LoadSettingFileCmd = new RelayCommand(LoadSettingFile, CanLoadSettingFile);
             WriteSettingFileCmd = new RelayCommand(WriteSettingFile, CanWriteSettingFile);
             WriteSettingCmd = new RelayCommand(obj => WriteSetting(false), CanWriteSetting);
-            WriteSettingCmdSout = new RelayCommand(obj => WriteSetting(true), CanWriteSetting);
+            WriteTempSettingCmd = new RelayCommand(obj => WriteSetting(true), CanWriteSetting);
             RefreshSettingCmd = new RelayCommand(RefreshSetting, CanRefreshSetting);
             PlayImageCmd = new RelayCommand(PlayImage, CanPlayImage);
             GenerateQRCodeCmd = new RelayCommand(GenerateQRCode);
@@ -61,7 +61,7 @@ namespace DraraDor.Models
             ClearDecodeInfoCmd = new RelayCommand(ClearDecodeInfo, CanClearDecodeInfo);
             WriteBarCodeSettingCmd = new RelayCommand(WriteBarCodeSetting, CanWriteBarCodeSetting);
             PageDialogCmd = new RelayCommand(PageDialog);
-            OpenCounDialogCmd = new RelayCommand(OpenCounDialog);
+            OpenCountDialogCmd = new RelayCommand(OpenCountDialog);
             SendStrategyCmd = new RelayCommand(SendStrategy, CanSendStrategy);
 
             // 抓图时改动的曝光、增益和亮度由 GetDebugImage 在两帧之间发送
@@ -178,7 +178,7 @@ namespace DraraDor.Models
         public string EncodeSetting { get; set; }
         public string SettingFilePath { get; set; }
 
-        private CancellationTokenSource _testCancleTokenSource;
+        private CancellationTokenSource _testCancelTokenSource;
         private CancellationTokenSource _decodeCts;
         private readonly object serialPortLock = new object();
         private bool? _isLoading;
@@ -248,12 +248,12 @@ namespace DraraDor.Models
 
         private double _rotationAngle;
         private int _frameCount = 1;
-        private int _frameInvt = 1;
+        private int _frameInterval = 1;
         private bool _enableRealTimeSave;
         private string _saveDirectory;
         private string _saveDirectorySuccess;
         private string _saveDirectoryNG;
-        private int _isMun;
+        private int _pendingLightingMode;
         private SaveImageType _selectedSaveType;
         private bool _isAutoLighting;
         private bool _isManualMode;
@@ -274,7 +274,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 执行按钮项: the decode item sends a file by XMODEM, every other one is sent as it is.
         /// </summary>
-        private async void SettingItemBtnExcute(object obj)
+        private async void SettingItemBtnExecute(object obj)
         {
             if (obj == DeviceSetting.Decode)
             {
@@ -313,7 +313,7 @@ namespace DraraDor.Models
             window.ShowDialog();
         }
 
-        private async void OpenCounDialog(object obj)
+        private async void OpenCountDialog(object obj)
         {
             await MaterialDesignThemes.Wpf.DialogHost.Show(new CountDialog { DataContext = CountModel }, "MainDialogHost");
         }
@@ -359,17 +359,17 @@ namespace DraraDor.Models
                 return;
             }
 
-            // During a test, no command is sent; only IsMun is set to 1 for Manual or 2 for Auto,
+            // During a test, no command is sent; only PendingLightingMode is set to 1 for Manual or 2 for Auto,
             // and any other argument does nothing.
             if (IsTestBusy)
             {
                 if (btnItem == "Manual")
                 {
-                    IsMun = 1;
+                    PendingLightingMode = 1;
                 }
                 else if (btnItem == "Auto")
                 {
-                    IsMun = 2;
+                    PendingLightingMode = 2;
                 }
                 return;
             }
@@ -463,11 +463,11 @@ namespace DraraDor.Models
                 {
                     if (obj as string == "Manual")
                     {
-                        IsMun= 1;
+                        PendingLightingMode= 1;
                     }
                     else if (obj as string == "Auto")
                     {
-                        IsMun=2;
+                        PendingLightingMode=2;
                     }
                 }
                 else
@@ -476,10 +476,10 @@ namespace DraraDor.Models
                      if (IsOpened && Comm != null)
                 {
                     IsTestBusy = true;
-                    WaitDialog content = new WaitDialog();
-                    MaterialDesignThemes.Wpf.DialogHostEx.ShowDialog(window.DialogHost, content);
+                    WaitDialog waitDialog = new WaitDialog();
+                    MaterialDesignThemes.Wpf.DialogHostEx.ShowDialog(window.DialogHost, waitDialog);
                     Comm.ReceivedData -= Comm_ReceivedData;
-                    string ouput = null;
+                    string output = null;
 
 
                         string cmd = "";
@@ -495,7 +495,7 @@ namespace DraraDor.Models
 
                         }
                         int timeOut = 2000;
-                        if (await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, cmd, out ouput, timeOut)) == false)
+                        if (await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, cmd, out output, timeOut)) == false)
                         {
                             AddNewMsgLine("切换失败");
                             MessageBox.Show(window, $"超时或失败!!!", ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -504,20 +504,20 @@ namespace DraraDor.Models
 
                         if (obj as string == "Auto")
                         {                            
-                            var list = new List<byte>(new byte[] { 0x02, 0x00, 0x01, 0x05, 0x00, 0x04, 0x28, 0x00, 0x00 });
-                            list.Add(DeviceSetting.AutoBrightPloyCfg.Value);
-                            byte cs = list[1];
-                            for (int i = 2; i < list.ToArray().Length; i++)
+                            var frame = new List<byte>(new byte[] { 0x02, 0x00, 0x01, 0x05, 0x00, 0x04, 0x28, 0x00, 0x00 });
+                            frame.Add(DeviceSetting.AutoBrightPloyCfg.Value);
+                            byte checksum = frame[1];
+                            for (int i = 2; i < frame.Count; i++)
                             {
-                                cs ^= list.ToArray()[i];
+                                checksum ^= frame[i];
                             }
-                            list.Add(cs); list.Add(0x03);
-                            await Task.Run(() => DeviceHelper.SetCmd(this, list.ToArray(), 200));
+                            frame.Add(checksum); frame.Add(0x03);
+                            await Task.Run(() => DeviceHelper.SetCmd(this, frame.ToArray(), 200));
                         }
                         Comm.ReceivedData += Comm_ReceivedData;
-                    if (ouput != null)
+                    if (output != null)
                     {
-                        DecodeInfo.UpdateInfoText(ouput);
+                        DecodeInfo.UpdateInfoText(output);
                     }
                     
                     if (window.DialogHost.IsOpen)

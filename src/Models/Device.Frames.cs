@@ -88,14 +88,14 @@ namespace DraraDor.Models
                 }
             }
         }
-        public int FrameInvt
+        public int FrameInterval
         {
-            get => _frameInvt;
+            get => _frameInterval;
             set
             {
                 // The interval is kept within 1 to 500.
                 int clampedValue = MathHelper.Clamp(value, 1, 500);
-                if (SetProperty(ref _frameInvt, clampedValue))
+                if (SetProperty(ref _frameInterval, clampedValue))
                 {
                     OnPropertyChanged(nameof(Error));
                 }
@@ -173,10 +173,13 @@ namespace DraraDor.Models
         #region APP进入disNG模式
 
 
-        public int IsMun
+        /// <summary>
+        /// 0 none; 1 manual lighting (enter manual mode) or 2 automatic (exit), sent by the image grab
+        /// </summary>
+        public int PendingLightingMode
         {
-            get => _isMun;
-            set => SetProperty(ref _isMun, value);
+            get => _pendingLightingMode;
+            set => SetProperty(ref _pendingLightingMode, value);
         }
 
 
@@ -188,16 +191,16 @@ namespace DraraDor.Models
                 if (window is not null)
                 {
                     // While a test is running, no bytes are sent; the request is only recorded in
-                    // IsMun (1 enter, 2 exit), which NeedParameterUpdate then reports as pending.
+                    // PendingLightingMode (1 enter, 2 exit), which NeedParameterUpdate then reports as pending.
                     if (IsTestBusy)
                     {
                         if (btnItem.ChineseText == "进入手动模式")
                         {
-                            IsMun = 1;
+                            PendingLightingMode = 1;
                         }
                         else if (btnItem.ChineseText == "退出手动模式")
                         {
-                            IsMun = 2;
+                            PendingLightingMode = 2;
                         }
                     }
                     else
@@ -210,7 +213,7 @@ namespace DraraDor.Models
                         // Unhooks Comm_ReceivedData so the handler does not take the replies read
                         // directly here. It is hooked back up after the command finishes.
                         Comm.ReceivedData -= Comm_ReceivedData;
-                        string ouput = null;
+                        string output = null;
                         try
                         {
                             if (btnItem.ChineseText == "触发" || btnItem.ChineseText == "取消")
@@ -259,7 +262,7 @@ namespace DraraDor.Models
 
                                 // Runs on a pool thread so the wait dialog stays responsive during the
                                 // blocking exchange of up to 2000 ms.
-                                bool isOK = await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, btnItem.Command, out ouput, timeOut));
+                                bool isOK = await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, btnItem.Command, out output, timeOut));
                                 if (!isOK)
                                 {
                                     if (ResourceHelper.CurrentLanguage == AppLanguage.Chinese)
@@ -328,8 +331,8 @@ namespace DraraDor.Models
                         }
                         Comm.ReceivedData += Comm_ReceivedData;
 
-                        if (ouput != null)
-                            DecodeInfo.UpdateInfoText(ouput);
+                        if (output != null)
+                            DecodeInfo.UpdateInfoText(output);
                         if (window.DialogHost.IsOpen) { window.DialogHost.CurrentSession?.Close(false); }
 
                         IsTestBusy = false;
@@ -376,13 +379,13 @@ namespace DraraDor.Models
         private BitmapSource CreateAndFreezeBitmap(FrameData frame)
         {
             var bitmap = BitmapSource.Create(
-                (int)frame.Width,
-                (int)frame.Height,
+                frame.Width,
+                frame.Height,
                 96, 96,
                 PixelFormats.Gray8,
                 null,
                 frame.ImageData,
-                (int)frame.Width);
+                frame.Width);
 
             if (bitmap.CanFreeze)
                 bitmap.Freeze();
@@ -393,9 +396,9 @@ namespace DraraDor.Models
 
         public bool NeedParameterUpdate()
         {
-            // Any nonzero IsMun counts as a pending update, alongside gain, exposure and luminance
+            // Any nonzero PendingLightingMode counts as a pending update, alongside gain, exposure and luminance
             // changes.
-            return IsGainChanged || IsExpoChanged || IsLumChanged || IsMun != 0;
+            return IsGainChanged || IsExpoChanged || IsLumChanged || PendingLightingMode != 0;
         }
 
 
@@ -451,7 +454,7 @@ namespace DraraDor.Models
                     else
                     {
                         //raw裸数据
-                        bitmap = BitmapSource.Create((int)frame.Width, (int)frame.Height, 96, 96, PixelFormats.Gray8, null, frame.ImageData, (int)frame.Width);
+                        bitmap = BitmapSource.Create(frame.Width, frame.Height, 96, 96, PixelFormats.Gray8, null, frame.ImageData, frame.Width);
                     }
 
 
@@ -488,7 +491,7 @@ namespace DraraDor.Models
                         Update(new BarcodeInfo()
                         {
                             IsSuccess = !frame.IsFrameNG,
-                            DecodeTime = (int)frame.DecodeTimeMs
+                            DecodeTime = frame.DecodeTimeMs
                         });
                     }
                     Console.WriteLine($"frame.ISFrameNG:{frame.IsFrameNG}");
@@ -573,7 +576,7 @@ namespace DraraDor.Models
 
 
                     // 生成图像
-                    var bitmap = BitmapSource.Create((int)frame.Width, (int)frame.Height, 96, 96, PixelFormats.Gray8, null, frame.ImageData, (int)frame.Width);
+                    var bitmap = BitmapSource.Create(frame.Width, frame.Height, 96, 96, PixelFormats.Gray8, null, frame.ImageData, frame.Width);
                     if (bitmap.CanFreeze) bitmap.Freeze();
 
                     // 解码处理
@@ -594,7 +597,7 @@ namespace DraraDor.Models
                         Update(new BarcodeInfo()
                         {
                             IsSuccess = !frame.IsFrameNG,
-                            DecodeTime = (int)frame.DecodeTimeMs
+                            DecodeTime = frame.DecodeTimeMs
                         });
                     }
                     Console.WriteLine($"frame.ISFrameNG:{frame.IsFrameNG}");
@@ -657,7 +660,7 @@ namespace DraraDor.Models
             ImageHelper.SaveBitmapSourceToFile(bitmap, filePath, ImageFormat);
         }
 
-        private void UpdateMainImage(BitmapSource bitmap, List<Point> points, string data, bool IsFrameNG)
+        private void UpdateMainImage(BitmapSource bitmap, List<Point> points, string data, bool isFrameNG)
         {
             // 确保所有操作都在UI线程执行
             if (!Application.Current.Dispatcher.CheckAccess())
@@ -665,7 +668,7 @@ namespace DraraDor.Models
             {
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    UpdateMainImage(bitmap, points, data, IsFrameNG);
+                    UpdateMainImage(bitmap, points, data, isFrameNG);
                 }), DispatcherPriority.Render);
                 return;
             }
@@ -674,7 +677,7 @@ namespace DraraDor.Models
 
 
             BitmapSource = bitmap; // 直接显示
-            AddFrameToHistory(bitmap, SaveBitmapSource, IsFrameNG);
+            AddFrameToHistory(bitmap, SaveBitmapSource, isFrameNG);
 
 
         }
@@ -686,7 +689,7 @@ namespace DraraDor.Models
         /// <summary>
         /// Hands each result to the statistics, which count it while they are started.
         /// </summary>
-        private void Update(BarcodeInfo bitmap)
+        private void Update(BarcodeInfo barcodeInfo)
         {
             // 确保所有操作都在UI线程执行
             if (!Application.Current.Dispatcher.CheckAccess())
@@ -694,14 +697,14 @@ namespace DraraDor.Models
             {
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    Update(bitmap);
+                    Update(barcodeInfo);
                 }), DispatcherPriority.Render);
                 return;
             }
 
 
-            // 6. 状态更新
-            CountModel.AddDecodeData(bitmap);
+            // 状态更新
+            CountModel.AddDecodeData(barcodeInfo);
 
 
         }
@@ -716,7 +719,7 @@ namespace DraraDor.Models
         /// </summary>
         string ParseAdditionalData(Span<byte> dataSpan, List<Point> points, short decodeTimeMs)
         {
-            String decodeResult = "";
+            string decodeResult = "";
             while (!dataSpan.IsEmpty)
             {
 
@@ -876,17 +879,17 @@ namespace DraraDor.Models
         }
 
 
-        void AddFrameToHistory(BitmapSource frame, BitmapSource Sourceframe, bool IsFrameNG)
+        void AddFrameToHistory(BitmapSource frame, BitmapSource sourceFrame, bool isFrameNG)
         {
 
             // 使用 Dispatcher 确保线程安全
             var historyItem = new FrameHistoryItem
             {
-                SourceImage = Sourceframe,
+                SourceImage = sourceFrame,
                 FullImage = frame,
                 Timestamp = DateTime.Now,
                 Thumbnail = GenerateThumbnail(frame, 80, 60),
-                IsNG = IsFrameNG
+                IsNG = isFrameNG
             };
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -896,8 +899,6 @@ namespace DraraDor.Models
                 // Newest items go in at index 0, and only the 20 newest are kept.
                 if (ImageHistory.Count > 20)
                 {
-                    var oldItem = ImageHistory.Last();
-
                     ImageHistory.RemoveAt(ImageHistory.Count - 1);
                 }
             }));
