@@ -74,7 +74,7 @@ namespace ScannerStandIn
         public const byte StatusBadChecksum = 0x01;
         /// <summary>Guess: status for a frame whose data does not fit the command.</summary>
         public const byte StatusBadParameter = 0x02;
-        /// <summary>"Not supported": DeviceHelper.3.cs:1386 looks for 84-20-00-40.</summary>
+        /// <summary>"Not supported": DeviceHelper.ReadSettings.cs looks for 84-20-00-40.</summary>
         public const byte StatusUnsupported = 0x40;
 
         private readonly ScannerState _s;
@@ -148,7 +148,7 @@ namespace ScannerStandIn
             }
         }
 
-        /// <summary>TLV read by DeviceHelper.2.cs ParseTlvData: 00 mode, 21 a.b.c, 22 model, 23 Arg, 20 u16 BE.</summary>
+        /// <summary>TLV read by DeviceHelper.SettingChanges.cs ParseTlvData: 00 mode, 21 a.b.c, 22 model, 23 Arg, 20 u16 BE.</summary>
         private byte[] IdentityTlv()
         {
             var t = new List<byte> { 0x00, 0x01, _s.Mode, 0x21, 0x03 };
@@ -323,7 +323,7 @@ namespace ScannerStandIn
         }
 
         /// <summary>
-        /// Parses prefix/suffix blocks as DeviceHelper.5 SetDeviceAllSettingValue1 (and
+        /// Parses prefix/suffix blocks as DeviceHelper.WriteSettings.cs SetDeviceAllSettingValue1 (and
         /// SettingDialogViewModel.4 GenerateBarcodePrefixSuffixBlock) build them:
         /// [type][flag][lenP P][lenS S].
         /// </summary>
@@ -443,7 +443,7 @@ namespace ScannerStandIn
             return d.Length / size;
         }
 
-        /// <summary>[count] then [len][ASCII] per mask, as DeviceHelper.3.cs:1795 reads it.</summary>
+        /// <summary>[count] then [len][ASCII] per mask, as DeviceHelper.ReadSettings.cs reads it.</summary>
         private byte[] MaskBytes()
         {
             var b = new List<byte> { (byte)_s.Masks.Count };

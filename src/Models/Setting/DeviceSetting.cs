@@ -25,7 +25,7 @@ namespace DraraDor.Models.Setting
         /// symbology id in Specialdata (0-20, 0xFF for the general items; see
         /// DeviceHelper.GetPreAfter). Command forms: "0xNN" for a config tag item, "GGII" for the
         /// barcode items (written as 04 20 00 04 "GG II 01 value", DeviceHelper.GetSettingFrame), a
-        /// six-letter ASCII name for the items read by name (DeviceHelper.3.cs), and a dash-separated
+        /// six-letter ASCII name for the items read by name (DeviceHelper.ReadSettings.cs), and a dash-separated
         /// hex frame for the buttons that are sent as they are. Texts the code compares with (触发,
         /// 取消, 恢复出厂设置, 设置码开关, 追加前缀 ...) are used exactly: the buttons are dispatched
         /// by their ChineseText (Device.5.cs). Name starts as the Chinese text; InitSettingItems then
@@ -579,7 +579,7 @@ namespace DraraDor.Models.Setting
             GS1Output = Combo("1102", "GS1输出格式", "GS1 Output Format", 0, OnOff);
             CodeID = Combo("1104", "条码ID", "Code ID", 0, OnOff);
 
-            // 按 ASCII 名读写的项（六个字符的命令，见 ConstInfo.GetCodeSetting28 与 DeviceHelper.3.cs）
+            // 按 ASCII 名读写的项（六个字符的命令，见 ConstInfo.GetCodeSetting28 与 DeviceHelper.ReadSettings.cs）
             CODE39MinLenSetting = Number("C39MIN", "CODE39最小长度", "Code 39 Min Length", 1, byte.MaxValue, 1);
             CODE39MaxLenSetting = Number("C39MAX", "CODE39最大长度", "Code 39 Max Length", 1, byte.MaxValue, byte.MaxValue);
             CODABARMinLenSetting = Number("CBRMIN", "CODABAR最小长度", "Codabar Min Length", 1, byte.MaxValue, 1);
@@ -623,7 +623,7 @@ namespace DraraDor.Models.Setting
             UPCA5bits = Combo("UPAAD5", "UPC-A五位附加码", "UPC-A 5-Digit Add-on", 0, OnOff);
             UPCE2bits = Combo("UPEAD2", "UPC-E两位附加码", "UPC-E 2-Digit Add-on", 0, OnOff);
             UPCE5bits = Combo("UPEAD5", "UPC-E五位附加码", "UPC-E 5-Digit Add-on", 0, OnOff);
-            // 这个中文名被 DeviceHelper.3.cs 比较，用来同步 UPCEANJANsup
+            // 这个中文名被 DeviceHelper.ReadSettings.cs 比较，用来同步 UPCEANJANsup
             UPCEANJANsup1 = Combo("UPCSUP", "UPC/EAN/JAN补充条码", "UPC/EAN/JAN Supplemental Code", 0, OnOff);
             QYDecode = Combo("AEADEC", "启用译驱", "Enable Area Decode", 0, OnOff);
             MidTop = Number("AEATOP", "译码小图上裁剪系数", "Decode Crop Top", 0, byte.MaxValue, 0);
@@ -670,7 +670,7 @@ namespace DraraDor.Models.Setting
         private static readonly (string Zh, string En, byte Value)[] Levels =
             { ("等级0", "Level 0", 0), ("等级1", "Level 1", 1), ("等级2", "Level 2", 2), ("等级3", "Level 3", 3) };
 
-        // 前后缀模式：1 仅前缀、2 仅后缀、3 前后缀、0x83 无（DeviceHelper.3.cs 标签 0x0B，BarcodeSettingsParser，SettingDialogViewModel.4.cs）
+        // 前后缀模式：1 仅前缀、2 仅后缀、3 前后缀、0x83 无（DeviceHelper.ReadSettings.cs 标签 0x0B，BarcodeSettingsParser，SettingDialogViewModel.4.cs）
         private static readonly (string Zh, string En, byte Value)[] PrefixSuffixModes =
             { ("仅前缀", "Prefix Only", 0x01), ("仅后缀", "Suffix Only", 0x02), ("前缀和后缀", "Prefix and Suffix", 0x03), ("无", "None", 0x83) };
 
@@ -704,7 +704,7 @@ namespace DraraDor.Models.Setting
         // 功耗模式：Device.5.cs 把 1 当作低功耗
         private static readonly (string Zh, string En, byte Value)[] PowModes = { ("正常模式", "Normal", 0), ("低功耗模式", "Low Power", 1) };
 
-        // 键盘布局：取值为 DeviceHelper.3.cs 读标签 0x31 前 4 字节得到的编号（0 为 09-08，即英国）
+        // 键盘布局：取值为 DeviceHelper.ReadSettings.cs 读标签 0x31 前 4 字节得到的编号（0 为 09-08，即英国）
         private static readonly (string Zh, string En, byte Value)[] KeyboardLayouts =
         {
             ("英国英语", "English (UK)", 0), ("美国英语", "English (US)", 1), ("比利时法语", "French (Belgium)", 2),
