@@ -190,7 +190,7 @@ namespace DraraDor.Models
                 // closes it again.
                 if (Comm.IsWorking == false || await Task.Run(() =>
                 {
-                    return DeviceHelper.GetDeviceAllSettingValue1(this, ConstInfo.ReadCurrent, TestCmdTimeOut) == false;
+                    return DeviceHelper.GetDeviceAllSettingValue(this, ConstInfo.ReadCurrent, TestCmdTimeOut) == false;
                 }))
                 {
                     Comm.Stop();

@@ -52,10 +52,10 @@ namespace DraraDor.Models
                 DialogHostEx.ShowDialog(window.DialogHost, dlg);
 
                 // The normal receive handler is detached while the read runs, so that replies
-                // reach GetDeviceAllSettingValue1 instead of Comm_ReceivedData. It is reattached
+                // reach GetDeviceAllSettingValue instead of Comm_ReceivedData. It is reattached
                 // whether or not the read succeeds.
                 this.Comm.ReceivedData -= Comm_ReceivedData;
-                if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.GetDeviceAllSettingValue1(this, ConstInfo.ReadFactoryDefault, this.TestCmdTimeOut)))
+                if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.GetDeviceAllSettingValue(this, ConstInfo.ReadFactoryDefault, this.TestCmdTimeOut)))
                 {
                     AddNewMsgLine(ResourceHelper.GetMessage("ReadFactoryDefaultFailed"));
                     MessageBox.Show(window, ResourceHelper.GetMessage("ReadFactoryDefaultTimeoutOrFailed"), ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -101,7 +101,7 @@ namespace DraraDor.Models
                 // The handler is detached for the same reason as in ReadFactoryDefaultSetting.
                 // This read passes ReadUserDefault instead of ReadCurrent.
                 this.Comm.ReceivedData -= Comm_ReceivedData;
-                if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.GetDeviceAllSettingValue1(this, ConstInfo.ReadUserDefault, this.TestCmdTimeOut)))
+                if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.GetDeviceAllSettingValue(this, ConstInfo.ReadUserDefault, this.TestCmdTimeOut)))
                 {
                     AddNewMsgLine(ResourceHelper.GetMessage("ReadUserDefaultFailed"));
                     MessageBox.Show(window, ResourceHelper.GetMessage("ReadUserDefaultTimeoutOrFailed"), ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -238,10 +238,10 @@ namespace DraraDor.Models
                         UnsubscribeFromPortChanged(sp);
                         sp.StopMonitoringSerialPorts();
                     }
-                    // This is captured before SetDeviceAllSettingValue1, which is called with
+                    // This is captured before SetDeviceAllSettingValue, which is called with
                     // false here, just as in WriteSetting.
                     bool commInterfaceTypeChanged = this.DeviceSetting.OutputChannel.Value != this.DeviceSetting.OutputChannel.OldValue;
-                    if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.SetDeviceAllSettingValue1(this, false)))
+                    if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.SetDeviceAllSettingValue(this, false)))
                     {
                         AddNewMsgLine(ResourceHelper.GetMessage("FailedToWrite"));
                         MessageBox.Show(window, ResourceHelper.GetMessage("FailedToWrite") + "!!!", ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -343,7 +343,7 @@ namespace DraraDor.Models
                         bool commInterfaceTypeChanged = this.DeviceSetting.OutputChannel.Value != this.DeviceSetting.OutputChannel.OldValue;
                         bool serialPortChanged = this.DeviceSetting.SerialPortBaudRateSetting.Value != this.DeviceSetting.SerialPortBaudRateSetting.OldValue || this.DeviceSetting.SerialPortParitySetting.Value != this.DeviceSetting.SerialPortParitySetting.OldValue || this.DeviceSetting.SerialPortStopBitsSetting.Value != this.DeviceSetting.SerialPortStopBitsSetting.OldValue;
 
-                        if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.SetDeviceAllSettingValue1(this, isTemp)))
+                        if (!await System.Threading.Tasks.Task.Run(() => DeviceHelper.SetDeviceAllSettingValue(this, isTemp)))
                         {
                             AddNewMsgLine(ResourceHelper.WriteConfigTimeout);
                             MessageBox.Show(window, ResourceHelper.WriteConfigTimeout, ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);

@@ -259,7 +259,7 @@ namespace DraraDor.Models
 
                                 // Runs on a pool thread so the wait dialog stays responsive during the
                                 // blocking exchange of up to 2000 ms.
-                                bool isOK = await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, btnItem.Command, out ouput, timeOut));
+                                bool isOK = await Task.Run(() => DeviceHelper.WriteSingleSettingValue(this, btnItem.Command, out ouput, timeOut));
                                 if (!isOK)
                                 {
                                     if (ResourceHelper.CurrentLanguage == AppLanguage.Chinese)
@@ -285,7 +285,7 @@ namespace DraraDor.Models
                                         isOK = await Task.Run(() =>
                                         {
                                             Task.Delay(1500).Wait();
-                                            return DeviceHelper.GetDeviceAllSettingValue1(this, ConstInfo.ReadCurrent, timeOut);
+                                            return DeviceHelper.GetDeviceAllSettingValue(this, ConstInfo.ReadCurrent, timeOut);
                                         });
                                         // If the settings cannot be read back, the device is taken to
                                         // have switched mode: it is closed and CommTypeChanged is

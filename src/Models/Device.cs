@@ -405,7 +405,7 @@ namespace DraraDor.Models
             }
 
             int waitTime = 2000;
-            bool written = await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, command, out result, waitTime));
+            bool written = await Task.Run(() => DeviceHelper.WriteSingleSettingValue(this, command, out result, waitTime));
             // A failed write is reported but does not stop execution, so automatic mode still
             // sends the brightness frame and the dialog is still closed.
             if (!written)
@@ -495,7 +495,7 @@ namespace DraraDor.Models
 
                         }
                         int timeOut = 2000;
-                        if (await Task.Run(() => DeviceHelper.WriteSingleSettingValue1(this, cmd, out ouput, timeOut)) == false)
+                        if (await Task.Run(() => DeviceHelper.WriteSingleSettingValue(this, cmd, out ouput, timeOut)) == false)
                         {
                             AddNewMsgLine("切换失败");
                             MessageBox.Show(window, $"超时或失败!!!", ResourceHelper.PromptInfo, MessageBoxButton.OK, MessageBoxImage.Hand);

@@ -27,7 +27,7 @@ namespace DraraDor.Models
         /// and returns true at the end of a full read. Any exception that escapes the inner
         /// handlers makes it return false.
         /// </summary>
-        public static bool GetDeviceAllSettingValue1(this Device device, String operation, int cmdTimeOut = 200)
+        public static bool GetDeviceAllSettingValue(this Device device, String operation, int cmdTimeOut = 200)
         {
             bool result = false;
             List<byte> recBuff = new List<byte>();

@@ -66,10 +66,10 @@ namespace DraraDor.Models
             }
         }
         /// <summary>
-        /// Despite the name, this writes DefaultValue into Value and leaves OldValue unchanged. As
-        /// a result, IsDeviceSettingChanged then reports the reset as a change.
+        /// Writes DefaultValue into Value and leaves OldValue unchanged. As a result,
+        /// IsDeviceSettingChanged then reports the reset as a change.
         /// </summary>
-        public static void ResetDevicesettingOldNew(this DeviceSetting deviceSetting)
+        public static void ResetToDefaultValues(this DeviceSetting deviceSetting)
         {
             foreach (var item in deviceSetting.AllSettingItems)
             {
@@ -137,7 +137,7 @@ namespace DraraDor.Models
         /// Lists every changed item, one per line. Each line is terminated by "\r" alone, not
         /// "\r\n".
         /// </summary>
-        public static string IsDeviceSettingChangedName(this DeviceSetting deviceSetting)
+        public static string GetChangedSettingsText(this DeviceSetting deviceSetting)
         {
             StringBuilder Name = new StringBuilder();
             foreach (var item in deviceSetting.AllSettingItems)
@@ -232,7 +232,7 @@ namespace DraraDor.Models
         /// items that do not match the name, so they need AllSettingItems to be non-empty. A
         /// matching item that is neither a number nor a combo falls through to the next item.
         /// </summary>
-        public static string getMes(this DeviceSetting device, string name)
+        public static string GetSettingSummary(this DeviceSetting device, string name)
         {
             foreach (var item in device.AllSettingItems)
             {

@@ -177,7 +177,7 @@ namespace DraraDor.Models
         {
             // Codes 0 to 20 select one symbology each, and 255 selects the global prefix and
             // suffix. Adding a symbology means adding the same code to both this switch and the
-            // one in GetDataformatParis.
+            // one in GetDataFormatSettings.
             switch (type)
             {
                 case 0:
@@ -240,7 +240,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 码制的输出格式、切除左侧码字数、切除右侧码字数 (type 同 GetPreAfter)
         /// </summary>
-        public static (ComboBoxSettingItem, NumberSettingItem, NumberSettingItem) GetDataformatParis(this DeviceSetting device, byte type)
+        public static (ComboBoxSettingItem, NumberSettingItem, NumberSettingItem) GetDataFormatSettings(this DeviceSetting device, byte type)
         {
             // The codes here must match the codes in GetPreAfter. For example, 18 selects QR in
             // both, so a prefix and a data format for the same item refer to one symbology.
@@ -376,7 +376,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 生成二维码
         /// </summary>
-        public static Bitmap generateQR(this DeviceSetting device, string name)
+        public static Bitmap GenerateQR(this DeviceSetting device, string name)
         {
             var code = GetSettingCode(device, name);
             return code == null ? null : GetQrCode(code);
@@ -1216,7 +1216,7 @@ cmdGroup.Add(0x00);
 
 
         /// <summary>
-        /// 一项设置写入设备的帧, 设置码 (GetSettingCode) 与写入 (SetDeviceAllSettingValue1) 共用; 值不单独写入的项返回 null.
+        /// 一项设置写入设备的帧, 设置码 (GetSettingCode) 与写入 (SetDeviceAllSettingValue) 共用; 值不单独写入的项返回 null.
         /// 成组写入的项出整组的帧 (GetSettingCode 的中文组名); 配置标签 04 TAG 00 00 值; 0x0C、0x3C、0xF0 与 0x0F 的数据同读取的应答;
         /// 按码制的前后缀 04 0E 00 00 该码制的块 [码制][标识][前缀长度 前缀][后缀长度 后缀]; 报文识别模版 04 43 00 00 ['0'..'3'] 文本;
         /// 条码参数 04 20 00 04 "GG II 01 值"; ASCII 项 04 20 00 06 "命令值;"
@@ -1290,7 +1290,7 @@ cmdGroup.Add(0x00);
                 bool withId = device.Device != null && FirmwareVersionChecker.IsFirmwareNewer(device.Device.Version, "2.19");
                 for (byte id = 0; id <= 20; id++)
                 {
-                    var (dataFormat, head, tail) = device.GetDataformatParis(id);
+                    var (dataFormat, head, tail) = device.GetDataFormatSettings(id);
                     if (withId)
                         data.Add(id);
                     data.Add(dataFormat.Value);

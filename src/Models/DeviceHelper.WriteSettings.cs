@@ -311,7 +311,7 @@ namespace DraraDor.Models
         /// 发送一条以 "-" 分隔的十六进制帧 (如 "02-01-01-04-00-00-94-00-01-91-03", 按钮项的 Command), output 为应答文本.
         /// 收到应答且状态字节为 0 时返回 true
         /// </summary>
-        public static bool WriteSingleSettingValue1(this Device device, string command, out string output, int timeOut = 200)
+        public static bool WriteSingleSettingValue(this Device device, string command, out string output, int timeOut = 200)
         {
             output = null;
             try
@@ -350,7 +350,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 进入 (enter) 或退出 BOOT 模式的帧: DeviceSetting.ToBoot 的命令, 或 ConstInfo.BootToApp
         /// </summary>
-        public static byte[] enter_exit_sleepcmdpack(this Device device, bool enter)
+        public static byte[] GetBootModeFrame(this Device device, bool enter)
         {
             return enter ? HexStringToByteArray(device.DeviceSetting.ToBoot.Command.Replace("-", " ")) : ConstInfo.BootToApp;
         }
@@ -360,7 +360,7 @@ namespace DraraDor.Models
         /// 每项的帧与设置码相同 (GetSettingFrame); 条码参数、ASCII 项与前后缀块的记录各合为一帧; 传感器参数由 SetSensor 写入.
         /// isTemp: 之后发送旧协议的临时保存指令 ConstInfo.TempSaveSettingCmd. 应答超时 device.TestCmdTimeOut
         /// </summary>
-        public static bool SetDeviceAllSettingValue1(this Device device, bool isTemp)
+        public static bool SetDeviceAllSettingValue(this Device device, bool isTemp)
         {
             var ds = device.DeviceSetting;
             try
@@ -467,7 +467,7 @@ namespace DraraDor.Models
             }
             catch (Exception ex)
             {
-                Console.WriteLine("SetDeviceAllSettingValue1:" + ex.Message);
+                Console.WriteLine("SetDeviceAllSettingValue:" + ex.Message);
                 return false;
             }
         }

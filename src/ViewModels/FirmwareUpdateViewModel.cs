@@ -211,7 +211,7 @@ namespace DraraDor.ViewModels
                 {
                     if (!comm.IsWorking)
                         comm.Start(out var err1);
-                    var Bootcmd = DeviceHelper.enter_exit_sleepcmdpack(device, true);
+                    var Bootcmd = DeviceHelper.GetBootModeFrame(device, true);
                     // tryCount-- > 0 runs the body for tryCount 5,4,3,2,1, which is five tries; a
                     // failure of all five is not checked and the update still proceeds.
                     while (tryCount-- > 0)

@@ -44,7 +44,7 @@ namespace DraraDor.ViewModels
             {
                 type = comboBoxSettingItem.Specialdata;
             }
-            return device.GetDataformatParis(type);
+            return device.GetDataFormatSettings(type);
         }
     }
 }

@@ -804,7 +804,7 @@ namespace DraraDor.ViewModels
             // DeviceHelper.
             if (name == "增量配置" || name == "Incremental configuration")
             {
-                return DeviceHelper.IsDeviceSettingChangedName(device);
+                return DeviceHelper.GetChangedSettingsText(device);
             }
             return name;
 

@@ -323,7 +323,7 @@ namespace ScannerStandIn
         }
 
         /// <summary>
-        /// Parses prefix/suffix blocks as DeviceHelper.WriteSettings.cs SetDeviceAllSettingValue1 (and
+        /// Parses prefix/suffix blocks as DeviceHelper.WriteSettings.cs SetDeviceAllSettingValue (and
         /// SettingDialogViewModel.4 GenerateBarcodePrefixSuffixBlock) build them:
         /// [type][flag][lenP P][lenS S].
         /// </summary>

@@ -33,7 +33,7 @@ namespace DraraDor.Tests
         }
 
         [Fact]
-        public void SetDeviceAllSettingValue1_WritesTheChangedSettingsWithTheirFrames()
+        public void SetDeviceAllSettingValue_WritesTheChangedSettingsWithTheirFrames()
         {
             var ds = _device.DeviceSetting;
             ds.BeepVolume.Value = 7;                // config tag 04
@@ -45,7 +45,7 @@ namespace DraraDor.Tests
             ds.DataFormat.Value = 1;                // tag 0C: flag, head and tail
             ds.DataFormatHeadRemoveCharsSetting.Value = 2;
 
-            Assert.True(DeviceHelper.SetDeviceAllSettingValue1(_device, false));
+            Assert.True(DeviceHelper.SetDeviceAllSettingValue(_device, false));
 
             var state = _scanner.State;
             Assert.Equal(new byte[] { 7 }, state.ConfigTags[0x04]);
@@ -59,7 +59,7 @@ namespace DraraDor.Tests
         }
 
         [Fact]
-        public void SetDeviceAllSettingValue1_SendsPrefixesAsTheirBytesAndMarksOnlyWhatItSent()
+        public void SetDeviceAllSettingValue_SendsPrefixesAsTheirBytesAndMarksOnlyWhatItSent()
         {
             var ds = _device.DeviceSetting;
             ds.Code128Prefix.Value = "#";
@@ -71,7 +71,7 @@ namespace DraraDor.Tests
             ds.Prefix.Value = "4142";
             ds.Code93AddPrefix.Value = "X";         // its value is never sent
 
-            Assert.True(DeviceHelper.SetDeviceAllSettingValue1(_device, false));
+            Assert.True(DeviceHelper.SetDeviceAllSettingValue(_device, false));
 
             var state = _scanner.State;
             Assert.Equal(new byte[] { 0x0D, 0x0A }, state.Affixes[0].Prefix);
@@ -107,35 +107,35 @@ namespace DraraDor.Tests
         }
 
         [Fact]
-        public void SetDeviceAllSettingValue1_WritesEnglishUkAsTheReadGivesIt()
+        public void SetDeviceAllSettingValue_WritesEnglishUkAsTheReadGivesIt()
         {
             var ds = _device.DeviceSetting;
             ds.HidKeyBoard.OldValue = 1;            // read from the scanner: English (US)
             ds.HidKeyBoard.Value = 0;               // 英国英语
 
-            Assert.True(DeviceHelper.SetDeviceAllSettingValue1(_device, false));
-            // GetDeviceAllSettingValue1 (WPF) reads 09-08-00-00 as 0
+            Assert.True(DeviceHelper.SetDeviceAllSettingValue(_device, false));
+            // GetDeviceAllSettingValue (WPF) reads 09-08-00-00 as 0
             Assert.Equal(new byte[] { 0x09, 0x08, 0x00, 0x00 }, _scanner.State.ConfigTags[0x31].Take(4));
         }
 
         [Fact]
-        public void SetDeviceAllSettingValue1_FailsWithoutAReplyAndKeepsTheChanges()
+        public void SetDeviceAllSettingValue_FailsWithoutAReplyAndKeepsTheChanges()
         {
             _scanner.Stop();
             _device.DeviceSetting.BeepVolume.Value = 9;
 
-            Assert.False(DeviceHelper.SetDeviceAllSettingValue1(_device, false));
+            Assert.False(DeviceHelper.SetDeviceAllSettingValue(_device, false));
             Assert.True(_device.DeviceSetting.IsDeviceSettingChanged());
         }
 
         [Fact]
-        public void SetDeviceAllSettingValue1_TemporarySaveSendsTheLegacyCommandInConfigMode()
+        public void SetDeviceAllSettingValue_TemporarySaveSendsTheLegacyCommandInConfigMode()
         {
             string log = "";
             _scanner.Log += line => log += line + "\n";
             _device.DeviceSetting.BeepVolume.Value = 5;
 
-            Assert.True(DeviceHelper.SetDeviceAllSettingValue1(_device, true));
+            Assert.True(DeviceHelper.SetDeviceAllSettingValue(_device, true));
             Assert.Contains("temporary save", log);
         }
 
@@ -164,20 +164,20 @@ namespace DraraDor.Tests
         }
 
         [Fact]
-        public void WriteSingleSettingValue1_ReturnsTheReplyAndFailsOnABadStatus()
+        public void WriteSingleSettingValue_ReturnsTheReplyAndFailsOnABadStatus()
         {
-            Assert.True(DeviceHelper.WriteSingleSettingValue1(_device, "02-01-01-04-00-00-94-00-00-90-03", out string reply, 2000));
+            Assert.True(DeviceHelper.WriteSingleSettingValue(_device, "02-01-01-04-00-00-94-00-00-90-03", out string reply, 2000));
             Assert.StartsWith("02-01-01-04-00-80-94-00-00", reply);
             Assert.Equal(1, _scanner.State.LightMode);
 
             // CLA 0x00 INS 0x99 is not a command: the scanner answers status 0x40
-            Assert.False(DeviceHelper.WriteSingleSettingValue1(_device, "02-01-01-04-00-00-99-00-00-9D-03", out reply, 2000));
+            Assert.False(DeviceHelper.WriteSingleSettingValue(_device, "02-01-01-04-00-00-99-00-00-9D-03", out reply, 2000));
         }
 
         [Fact]
         public void BootCommand_PutsTheScannerIntoBootMode()
         {
-            var command = DeviceHelper.enter_exit_sleepcmdpack(_device, true);
+            var command = DeviceHelper.GetBootModeFrame(_device, true);
 
             Assert.True(DeviceHelper.WriteSingleByteCommandNoStartByte(_device, command, out _, 2000));
             Assert.Equal(1, _scanner.State.Mode);

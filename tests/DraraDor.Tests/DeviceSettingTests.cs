@@ -129,7 +129,7 @@ namespace DraraDor.Tests
             Assert.True(setting.IsDeviceSettingChanged());
             // The change list names the option by its display text.
             var baudText = setting.SerialPortBaudRateSetting.DisplayKeyValuePairs.Single(p => p.Value == 6).Key;
-            Assert.Contains(baudText, setting.IsDeviceSettingChangedName());
+            Assert.Contains(baudText, setting.GetChangedSettingsText());
             setting.RefreshSettingValue();
             Assert.False(setting.IsDeviceSettingChanged());
 

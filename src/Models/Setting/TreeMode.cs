@@ -53,7 +53,7 @@ namespace DraraDor.Models.Setting
 
         /// <summary>
         /// 设置码树（GenerateQRCodeDialog）：能生成设置码的设置项（数值项、下拉项，同名只列一次；成组写入的项出整组的帧，
-        /// 同 DeviceHelper.GetSettingFrame），以及 generateQR / getMes 按固定名称识别的组合设置和设备操作
+        /// 同 DeviceHelper.GetSettingFrame），以及 GenerateQR / GetSettingSummary 按固定名称识别的组合设置和设备操作
         /// </summary>
         public static List<TreeMode> FromSettingItems(IEnumerable<SettingItemBase> settingItems)
         {

@@ -125,8 +125,8 @@ namespace DraraDor.Views.Dialogs
                     String settingTagName = selectedItem.Name;
 
                     System.Console.WriteLine("====================="+ settingTagName);
-                    this.imageBit = ds.generateQR(settingTagName);
-                    string selectName = ds.getMes(settingTagName);
+                    this.imageBit = ds.GenerateQR(settingTagName);
+                    string selectName = ds.GetSettingSummary(settingTagName);
                     
                     UpdateImageControl(this.imageBit, selectName);
                     if(this.imageBit != null)
