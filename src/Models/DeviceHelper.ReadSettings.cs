@@ -166,13 +166,13 @@ namespace DraraDor.Models
                 device.Version = versionString;
                 //读取设备配置
                 ProcessMessage(ConstInfo.GetAllSetting, out _);
-                var rebetCount = 5;
+                var retryCount = 5;
                 do
                 {
                     ProcessMessage(ConstInfo.GetAllSetting, out _);
-                    rebetCount--;
+                    retryCount--;
                 }
-                while (rebetCount > 0 && recBuff.Count == 0);
+                while (retryCount > 0 && recBuff.Count == 0);
 
                 TlvDebugHelper.AnalyzeResponseData(recBuff.ToArray());
                 // A configuration block that fails to load ends the method with false before any
@@ -288,7 +288,7 @@ namespace DraraDor.Models
                             var settingListInfo = ParseTlvDatas(tlvData);
                             foreach (var item in settingListInfo)
                             {
-                                Console.WriteLine(string.Format("settingName:{0},settingLen:{1},settingValue:{2}", item.settingName, item.setingLengh, BitConverter.ToString(item.settingValue)));
+                                Console.WriteLine(string.Format("settingName:{0},settingLen:{1},settingValue:{2}", item.settingName, item.settingLength, BitConverter.ToString(item.settingValue)));
                                 var settingName = item.settingName;
                                 #region switch
                                 // Tags are compared as two-character uppercase hex strings
@@ -358,13 +358,13 @@ namespace DraraDor.Models
                                         break;
                                     case "22":
                                         // Single-byte value stored as int.
-                                        device.DeviceSetting.ContinuousInterval.Value = device.DeviceSetting.ContinuousInterval.OldValue = (int)item.settingValue[0];
+                                        device.DeviceSetting.ContinuousInterval.Value = device.DeviceSetting.ContinuousInterval.OldValue = item.settingValue[0];
                                         break;
                                     case "25":
-                                        device.DeviceSetting.Sensitive.Value = device.DeviceSetting.Sensitive.OldValue = (int)item.settingValue[0];
+                                        device.DeviceSetting.Sensitive.Value = device.DeviceSetting.Sensitive.OldValue = item.settingValue[0];
                                         break;
                                     case "27":
-                                        device.DeviceSetting.FocLight.Value = device.DeviceSetting.FocLight.OldValue = (int)item.settingValue[0];
+                                        device.DeviceSetting.FocLight.Value = device.DeviceSetting.FocLight.OldValue = item.settingValue[0];
                                         break;
                                     case "28":
                                         // Single-byte value stored as is.
@@ -382,13 +382,13 @@ namespace DraraDor.Models
                                             else if (item.settingValue.Length == 2)
                                             {
                                                 device.DeviceSetting.PowMode.Value = device.DeviceSetting.PowMode.OldValue = item.settingValue[0];
-                                                device.DeviceSetting.SleepTime.Value = device.DeviceSetting.SleepTime.OldValue = (int)item.settingValue[1];
+                                                device.DeviceSetting.SleepTime.Value = device.DeviceSetting.SleepTime.OldValue = item.settingValue[1];
                                             }
                                             else
                                             {
                                                 device.DeviceSetting.PowMode.Value = device.DeviceSetting.PowMode.OldValue = item.settingValue[0];
-                                                device.DeviceSetting.SleepTime.Value = device.DeviceSetting.SleepTime.OldValue = (int)item.settingValue[1];
-                                                device.DeviceSetting.DecodeMode.Value = device.DeviceSetting.DecodeMode.OldValue = (int)item.settingValue[2];
+                                                device.DeviceSetting.SleepTime.Value = device.DeviceSetting.SleepTime.OldValue = item.settingValue[1];
+                                                device.DeviceSetting.DecodeMode.Value = device.DeviceSetting.DecodeMode.OldValue = item.settingValue[2];
                                             }
                                         }
                                         break;
@@ -400,13 +400,13 @@ namespace DraraDor.Models
                                         device.DeviceSetting.OutputChannel.Value = device.DeviceSetting.OutputChannel.OldValue = item.settingValue[0];
                                         break;
                                     case "03":
-                                        device.DeviceSetting.BackLight.Value = device.DeviceSetting.BackLight.OldValue = (int)item.settingValue[0];
+                                        device.DeviceSetting.BackLight.Value = device.DeviceSetting.BackLight.OldValue = item.settingValue[0];
                                         break;
                                     case "06":
                                         device.DeviceSetting.ModeSet.Value = device.DeviceSetting.ModeSet.OldValue = item.settingValue[0];
                                         break;
                                     case "04":
-                                        device.DeviceSetting.BeepVolume.Value = device.DeviceSetting.BeepVolume.OldValue = (int)item.settingValue[0];
+                                        device.DeviceSetting.BeepVolume.Value = device.DeviceSetting.BeepVolume.OldValue = item.settingValue[0];
                                         break;
                                     case "05":
                                         {
@@ -468,16 +468,16 @@ namespace DraraDor.Models
                                         device.DeviceSetting.InverseColorRecognition.Value = device.DeviceSetting.InverseColorRecognition.OldValue = item.settingValue[0];
                                         break;
                                     case "08":
-                                        device.DeviceSetting.TimeOutSet.Value = device.DeviceSetting.TimeOutSet.OldValue = (int)item.settingValue[0];
+                                        device.DeviceSetting.TimeOutSet.Value = device.DeviceSetting.TimeOutSet.OldValue = item.settingValue[0];
                                         // The second byte is read only when the tag length is
                                         // exactly 2.
-                                        if (item.setingLengh == 2)
+                                        if (item.settingLength == 2)
                                         {
-                                            device.DeviceSetting.TimeOutSetData1.Value = device.DeviceSetting.TimeOutSetData1.OldValue = (int)item.settingValue[1];
+                                            device.DeviceSetting.TimeOutSetData1.Value = device.DeviceSetting.TimeOutSetData1.OldValue = item.settingValue[1];
                                         }
                                         break;
                                     case "09":
-                                        device.DeviceSetting.LEDBlinkTimer.Value = device.DeviceSetting.LEDBlinkTimer.OldValue = (int)item.settingValue[0];
+                                        device.DeviceSetting.LEDBlinkTimer.Value = device.DeviceSetting.LEDBlinkTimer.OldValue = item.settingValue[0];
                                         break;
                                     case "3A":
                                         // GS output for this channel, single byte.
@@ -989,10 +989,10 @@ namespace DraraDor.Models
                                     case "32":
                                         Console.WriteLine(string.Format("setting.value[0]:{0}", item.settingValue[0]));
                                         // Single byte stored as int.
-                                        device.DeviceSetting.HidPolling.Value = device.DeviceSetting.HidPolling.OldValue = (int)item.settingValue[0];
+                                        device.DeviceSetting.HidPolling.Value = device.DeviceSetting.HidPolling.OldValue = item.settingValue[0];
                                         break;
                                     case "33":
-                                        device.DeviceSetting.Motor.Value = device.DeviceSetting.Motor.OldValue = (int)item.settingValue[0];
+                                        device.DeviceSetting.Motor.Value = device.DeviceSetting.Motor.OldValue = item.settingValue[0];
                                         break;
                                     case "35":
                                         device.DeviceSetting.LumColor.Value = device.DeviceSetting.LumColor.OldValue = item.settingValue[0];
@@ -1362,8 +1362,8 @@ namespace DraraDor.Models
                         foreach (var item in settingItemBases)
                         {
                             // Logs each queued item's Name before its command is appended.
-                            Console.WriteLine("item:" + (item as SettingItemBase).Name);
-                            var tlvStringCommands = Encoding.ASCII.GetBytes((item as SettingItemBase).Command + ";");
+                            Console.WriteLine("item:" + item.Name);
+                            var tlvStringCommands = Encoding.ASCII.GetBytes(item.Command + ";");
                             itemDatas.AddRange(tlvStringCommands);
                         }
                         // BitConverter writes the ushort in machine byte order, which is
@@ -1371,21 +1371,21 @@ namespace DraraDor.Models
                         singleCodeSettingArray.AddRange(BitConverter.GetBytes((ushort)itemDatas.ToArray().Length));
                         singleCodeSettingArray.AddRange(itemDatas.ToArray());
                         //处理一次性异或校验
-                        byte checkResult2 = singleCodeSettingArray[1];
+                        byte checkResult = singleCodeSettingArray[1];
                         for (int i = 2; i < singleCodeSettingArray.ToArray().Length; i++)
                         {
-                            checkResult2 ^= singleCodeSettingArray.ToArray()[i];
+                            checkResult ^= singleCodeSettingArray.ToArray()[i];
                         }
-                        singleCodeSettingArray.Add(checkResult2);
+                        singleCodeSettingArray.Add(checkResult);
                         singleCodeSettingArray.Add(0x03);
                         Console.WriteLine("output：" + BitConverter.ToString(singleCodeSettingArray.ToArray()));
-                        ProcessMessage(singleCodeSettingArray.ToArray(), out byte[] singleCodeData1);
+                        ProcessMessage(singleCodeSettingArray.ToArray(), out byte[] singleCodeReply);
                         // Without a reply no entry matches below, so the queued items keep their values.
-                        singleCodeData1 ??= new byte[0];
+                        singleCodeReply ??= new byte[0];
 
                         // When the reply contains this byte sequence, the values are not parsed.
                         // Every queued number and combo item is set to 0 instead.
-                        if (BitConverter.ToString(singleCodeData1).Contains("84-20-00-40"))
+                        if (BitConverter.ToString(singleCodeReply).Contains("84-20-00-40"))
                         {
                             foreach (var item in settingItemBases)
                             {
@@ -1397,9 +1397,9 @@ namespace DraraDor.Models
                                 }
                                 else if (item is ComboBoxSettingItem)
                                 {
-                                    var num = (ComboBoxSettingItem)item;
+                                    var combo = (ComboBoxSettingItem)item;
                                     // Combo items are reset to 0 and treated as loaded.
-                                    num.Value = num.OldValue = 0;
+                                    combo.Value = combo.OldValue = 0;
                                 }
                             }
                         }
@@ -1409,7 +1409,7 @@ namespace DraraDor.Models
                             // read as ASCII and split on ';'. Each entry is a 6-character command
                             // followed by its decimal value. For example, an entry of a
                             // 6-character command plus "12" sets that item to 12.
-                            var receivedSettingData = singleCodeData1.Skip(9).ToArray();
+                            var receivedSettingData = singleCodeReply.Skip(9).ToArray();
                             var receivedSetting = receivedSettingData.Take(receivedSettingData.Length - 2).ToArray();
                             var receivedStr = Encoding.ASCII.GetString(receivedSetting);
                             receivedStr = receivedStr.Trim();
@@ -1438,23 +1438,23 @@ namespace DraraDor.Models
                                 }
                                 else if (item is ComboBoxSettingItem)
                                 {
-                                    var num = (ComboBoxSettingItem)item;
+                                    var combo = (ComboBoxSettingItem)item;
                                     for (int i = 0; i < arrayData.Length; i++)
                                     {
-                                        if (arrayData[i].Length > 6 && arrayData[i].Substring(0, 6) == num.Command)
+                                        if (arrayData[i].Length > 6 && arrayData[i].Substring(0, 6) == combo.Command)
                                         {
                                             // Combo values go through TryParse, so a value that is
                                             // not a byte loads as 0 instead of throwing.
                                             byte.TryParse(arrayData[i].Substring(6, arrayData[i].Length - 6), out byte value);
-                                            num.OldValue = num.Value = value;
+                                            combo.OldValue = combo.Value = value;
                                             // This one combo item also drives the UPCEANJANsup
                                             // setting. That keeps the two in step with what the
                                             // byte table loaded earlier.
-                                            if (num.Name == "UPC/EAN/JAN补充条码")
+                                            if (combo.Name == "UPC/EAN/JAN补充条码")
                                             {
                                                 device.DeviceSetting.UPCEANJANsup.OldValue = device.DeviceSetting.UPCEANJANsup.Value = value;
                                             }
-                                            Console.WriteLine(string.Format("num:{0},num.Value:{1},num.oldValue:{2}", num.Name, num.Value, num.OldValue));
+                                            Console.WriteLine(string.Format("num:{0},num.Value:{1},num.oldValue:{2}", combo.Name, combo.Value, combo.OldValue));
                                         }
 
                                     }
@@ -1640,7 +1640,7 @@ namespace DraraDor.Models
                     if (getDataFormatData[8] == 0 && getDataFormatData.Length > 13)
                     {
                         Console.WriteLine(BitConverter.ToString(getDataFormatData));
-                        var dataFromatIsOpen = getDataFormatData[9];
+                        var dataFormatIsOpen = getDataFormatData[9];
                         // Byte 9 is the on/off flag, and bytes 10-11 and 12-13 are the head and
                         // tail counts as little-endian Int16 values. When the flag is 0, both
                         // counts load as 0 whatever the device sent.
@@ -1648,7 +1648,7 @@ namespace DraraDor.Models
                         var dataFormatEndCut = BitConverter.ToInt16(getDataFormatData, 12);
                         // The flag is stored even when it is 0.
                         device.DeviceSetting.DataFormat.OldValue = device.DeviceSetting.DataFormat.Value = getDataFormatData[9];
-                        if (dataFromatIsOpen == 0)
+                        if (dataFormatIsOpen == 0)
                         {
                             device.DeviceSetting.DataFormatHeadRemoveCharsSetting.OldValue = device.DeviceSetting.DataFormatHeadRemoveCharsSetting.Value = 0;
                             device.DeviceSetting.DataFormatTailRemoveCharsSetting.OldValue = device.DeviceSetting.DataFormatTailRemoveCharsSetting.Value = 0;
@@ -1658,7 +1658,7 @@ namespace DraraDor.Models
                             device.DeviceSetting.DataFormatHeadRemoveCharsSetting.OldValue = device.DeviceSetting.DataFormatHeadRemoveCharsSetting.Value = dataFormatStart;
                             device.DeviceSetting.DataFormatTailRemoveCharsSetting.OldValue = device.DeviceSetting.DataFormatTailRemoveCharsSetting.Value = dataFormatEndCut;
                         }
-                        Console.WriteLine(string.Format("IsOpen:{0},StartData:{1},EndData:{2}", dataFromatIsOpen, dataFormatStart, dataFormatEndCut));
+                        Console.WriteLine(string.Format("IsOpen:{0},StartData:{1},EndData:{2}", dataFormatIsOpen, dataFormatStart, dataFormatEndCut));
                     }
                 }
 

@@ -511,9 +511,9 @@ namespace DraraDor.Models
         /// 配置块的 TLV 记录: 标签 1 字节, 长度 1 字节 (标签 0x0E 的值为 903 或 924 字节, 长度 2 字节, 低位在前), 值.
         /// settingName 为两位大写十六进制的标签, 如 "0B"; 记录不完整时就此结束
         /// </summary>
-        private static List<(string settingName, int setingLengh, byte[] settingValue)> ParseTlvDatas(byte[] tlvData)
+        private static List<(string settingName, int settingLength, byte[] settingValue)> ParseTlvDatas(byte[] tlvData)
         {
-            var records = new List<(string settingName, int setingLengh, byte[] settingValue)>();
+            var records = new List<(string settingName, int settingLength, byte[] settingValue)>();
             int i = 0;
             while (i + 2 <= tlvData.Length)
             {

@@ -87,7 +87,7 @@ namespace DraraDor.Models
                 byte command = CommandHandle(comboBox.Command);
                 cmdGroup.Add(0x02);
                 cmdGroup.Add(0x00);
-                cmdGroup.Add((byte)1);
+                cmdGroup.Add(1);
                 cmdGroup.Add(5);
                 cmdGroup.Add(0);
                 cmdGroup.Add(0x04);
@@ -110,11 +110,11 @@ namespace DraraDor.Models
 
                 // BitConverter gives "02-00-…". The dashes become spaces so the string can go
                 // through GetQrCode, which turns it back into raw bytes.
-                string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                 cmdGroup.Clear();
 
-                return GetQrCode(bezeichner);
+                return GetQrCode(hexText);
 
 
 
@@ -125,7 +125,7 @@ namespace DraraDor.Models
                 byte command = CommandHandle(numberSetting.Command);
                 cmdGroup.Add(0x02);
                 cmdGroup.Add(0x00);
-                cmdGroup.Add((byte)1);
+                cmdGroup.Add(1);
                 cmdGroup.Add(5);
                 cmdGroup.Add(0);
                 cmdGroup.Add(0x04);
@@ -143,13 +143,13 @@ namespace DraraDor.Models
                 cmdGroup.Add(bcc1);
                 cmdGroup.Add(ConstInfo.ETX);
 
-                string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
-                Console.WriteLine(bezeichner);
+                Console.WriteLine(hexText);
 
                 cmdGroup.Clear();
 
-                return GetQrCode(bezeichner);
+                return GetQrCode(hexText);
 
 
 
@@ -416,7 +416,7 @@ cmdGroup.Add(0x01);
                 cmdGroup.Add(07);
 cmdGroup.Add(0x00);
                 cmdGroup.Add(0x00);
-cmdGroup.Add((byte)0xB8);
+cmdGroup.Add(0xB8);
                 cmdGroup.Add(0x00);
 cmdGroup.Add(0x00);
                     cmdGroup.Add(device.SerialPortBaudRateSetting.Value);
@@ -431,11 +431,11 @@ cmdGroup.Add(0x00);
                         cmdGroup.Add(bcc2);
 cmdGroup.Add(ConstInfo.ETX);
 
-                        string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                        string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                         cmdGroup.Clear();
 
-                        return bezeichner;
+                        return hexText;
 
                     }
                 else
@@ -491,11 +491,11 @@ cmdGroup.Add(0x00);
                     cmdGroup.Add(bcc2);
 cmdGroup.Add(ConstInfo.ETX);
 
-                    string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                     cmdGroup.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
                 }
                 else
@@ -556,12 +556,12 @@ cmdGroup.Add(0x00);
                     cmdGroup.Add(bcc2);
 cmdGroup.Add(ConstInfo.ETX);
 
-                    string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
-                    Console.WriteLine(bezeichner);
+                    string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                    Console.WriteLine(hexText);
 
                     cmdGroup.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
                 }
                 else
@@ -592,11 +592,11 @@ cmdGroup.Add(0x00);
                     cmdGroup.Add(bcc2);
 cmdGroup.Add(ConstInfo.ETX);
 
-                    string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                     cmdGroup.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
                 }
                 else
@@ -660,8 +660,6 @@ cmdGroup.Add(0x00);
                     // by its own length byte.
                     if (prefix.Count > 0 && suffix.Count > 0)
                     {
-                        var pre = prefix.Count;
-                        var su = suffix.Count;
                         cmdGroup.Add(0x03);
                         // The length byte is a plain cast, so only the low 8 bits of the string
                         // length are sent.
@@ -679,8 +677,6 @@ cmdGroup.Add(0x00);
                     else
                   if (prefix.Count == 0 && suffix.Count > 0)
                     {
-                        var pre = prefix.Count;
-                        var su = suffix.Count;
                         cmdGroup.Add(0x02);
                         cmdGroup.Add((byte)suffix.Count);
                         cmdGroup.AddRange(suffix.ToArray());
@@ -689,8 +685,6 @@ cmdGroup.Add(0x00);
                     else
                    if (prefix.Count > 0 && suffix.Count == 0)
                     {
-                        var pre = prefix.Count;
-                        var su = suffix.Count;
                         cmdGroup.Add(0x01);
                         cmdGroup.Add((byte)prefix.Count);
                         cmdGroup.AddRange(prefix.ToArray());
@@ -718,11 +712,11 @@ cmdGroup.Add(0x00);
                     cmdGroup.Add(bcc2);
                     cmdGroup.Add(ConstInfo.ETX);
 
-                    string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                     cmdGroup.Clear();
 
-                    return bezeichner;
+                    return hexText;
                 }
                 else
                    if (name == "降功耗模式")
@@ -753,11 +747,11 @@ cmdGroup.Add(0x00);
                     tempCmd.Add(bcc2);
                     tempCmd.Add(0x03);
 
-                    string bezeichner = System.BitConverter.ToString(tempCmd.ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(tempCmd.ToArray()).Replace("-", " ");
 
                     tempCmd.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
 
                 }
@@ -1154,13 +1148,13 @@ cmdGroup.Add(0x00);
                     tempCommand.Add(bcc2);
                     tempCommand.Add(0x03);
 
-                    string bezeichner = System.BitConverter.ToString(tempCommand.ToArray().ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(tempCommand.ToArray()).Replace("-", " ");
 
 
 
                     tempCommand.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
                 }
 
@@ -1434,7 +1428,6 @@ cmdGroup.Add(0x00);
 
         public static bool GetGrabImage(this Device device, int cmdTimeOut = 200)
         {
-            List<byte> recBuff = new List<byte>();
             device.Comm.ReceivedData += (sender, e) =>
             {
 

@@ -24,7 +24,6 @@ namespace DraraDor.Models
             bool result = false;
             try
             {
-                List<byte> recBuff = new List<byte>();
                 device.Comm.ReceivedData += CommBase_ReceivedData;
                 if (device.Version.Contains("SX10"))
                 {
@@ -46,12 +45,12 @@ namespace DraraDor.Models
                     // The checksum is the XOR of every byte from index 1 through the last value
                     // byte, leaving out the 0x02 start byte. For example, bytes 00 01 06 00 00 94
                     // 00 04 followed by the value 10 00 give 0x87.
-                    byte temp1 = sendList[1];
+                    byte gainBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp1 ^= sendList.ToArray()[i];
+                        gainBcc ^= sendList.ToArray()[i];
                     // The checksum has to be added before the 0x03 end byte, because the end byte
                     // is not part of it.
-                    sendList.Add(temp1);
+                    sendList.Add(gainBcc);
                     sendList.Add(0x03);
                     Console.WriteLine(BitConverter.ToString(sendList.ToArray()));
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
@@ -64,10 +63,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_gain2);
                     sendList.AddRange(sendDatas_gain2);
-                    byte temp1 = sendList[1];
+                    byte gainBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp1 ^= sendList.ToArray()[i];
-                    sendList.Add(temp1);
+                        gainBcc ^= sendList.ToArray()[i];
+                    sendList.Add(gainBcc);
                     sendList.Add(0x03);
                     Console.WriteLine(BitConverter.ToString(sendList.ToArray()));
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
@@ -85,10 +84,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_gain1);
                     sendList.AddRange(sendDatas_gain1);
-                    byte temp1 = sendList[1];
+                    byte gainBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp1 ^= sendList.ToArray()[i];
-                    sendList.Add(temp1);
+                        gainBcc ^= sendList.ToArray()[i];
+                    sendList.Add(gainBcc);
                     sendList.Add(0x03);
                     Console.WriteLine(BitConverter.ToString(sendList.ToArray()));
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
@@ -103,10 +102,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_expo);
                     sendList.AddRange(sendDatas_expo);
-                    byte temp2 = sendList[1];
+                    byte expoBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp2 ^= sendList.ToArray()[i];
-                    sendList.Add(temp2);
+                        expoBcc ^= sendList.ToArray()[i];
+                    sendList.Add(expoBcc);
                     sendList.Add(0x03);
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
                 }
@@ -119,10 +118,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_expo2);
                     sendList.AddRange(sendDatas_expo2);
-                    byte temp2 = sendList[1];
+                    byte expoBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp2 ^= sendList.ToArray()[i];
-                    sendList.Add(temp2);
+                        expoBcc ^= sendList.ToArray()[i];
+                    sendList.Add(expoBcc);
                     sendList.Add(0x03);
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
                 }
@@ -135,10 +134,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_expo1);
                     sendList.AddRange(sendDatas_expo1);
-                    byte temp2 = sendList[1];
+                    byte expoBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp2 ^= sendList.ToArray()[i];
-                    sendList.Add(temp2);
+                        expoBcc ^= sendList.ToArray()[i];
+                    sendList.Add(expoBcc);
                     sendList.Add(0x03);
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
                 }
@@ -151,10 +150,10 @@ namespace DraraDor.Models
                 if (!BitConverter.IsLittleEndian)
                     Array.Reverse(sendDatas_lum);
                 sendList1.AddRange(sendDatas_lum);
-                byte temp4 = sendList1[1];
+                byte lumBcc = sendList1[1];
                 for (int i = 2; i < sendList1.ToArray().Length; i++)
-                    temp4 ^= sendList1.ToArray()[i];
-                sendList1.Add(temp4);
+                    lumBcc ^= sendList1.ToArray()[i];
+                sendList1.Add(lumBcc);
                 sendList1.Add(0x03);
                 CommRecvData(sendList1.ToArray(), out string strData1, ref device);
 
@@ -178,7 +177,6 @@ namespace DraraDor.Models
             bool result = false;
             try
             {
-                List<byte> recBuff = new List<byte>();
                 device.Comm.ReceivedData += CommBase_ReceivedData;
                 var data = CommRecvData(ConstInfo.GetSensorSetting, out byte[] datas, ref device);
                 Console.WriteLine(BitConverter.ToString(datas)+ "==========================================");
@@ -221,7 +219,6 @@ namespace DraraDor.Models
             bool result = false;
             try
             {
-                List<byte> recBuff = new List<byte>();
                 device.Comm.ReceivedData += CommBase_ReceivedData;
 
                 if (!CommRecvData(bytes, out string strData, ref device))
