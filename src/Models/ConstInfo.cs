@@ -227,35 +227,35 @@ namespace DraraDor.Models
         /// <summary>
         /// 设置波特率2m
         /// </summary>
-        public static byte[] AddBo2M = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 0x0a, 0, 0, 180, 3 };
+        public static byte[] Baud2M = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 0x0a, 0, 0, 180, 3 };
 
         /// <summary>
         /// 设置波特率921600
         /// </summary>
-        public static byte[] AddBo921600 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 0x09, 0, 0, 183, 3 };
+        public static byte[] Baud921600 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 0x09, 0, 0, 183, 3 };
 
         /// <summary>
         /// 设置波特率
         /// </summary>
-        public static byte[] AddBo57600 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 5, 0, 0, 187, 3 };
+        public static byte[] Baud57600 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 5, 0, 0, 187, 3 };
 
         /// <summary>
         /// 设置波特率
         /// </summary>
-        public static byte[] AddBo38400 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 4, 0, 0, 186, 3 };
+        public static byte[] Baud38400 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 4, 0, 0, 186, 3 };
 
         /// <summary>
-        /// Same length and layout as the other AddBo frames; only the setting bytes and the
+        /// Same length and layout as the other Baud frames; only the setting bytes and the
         /// trailing value before ETX differ.
         /// </summary>
-        public static byte[] AddBo19200 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 3, 0, 0, 189, 3 };
+        public static byte[] Baud19200 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 3, 0, 0, 189, 3 };
 
-        public static byte[] AddBo9600 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 2, 0, 0, 188, 3 };
+        public static byte[] Baud9600 = { 2, 0, 1, 7, 0, 0, 184, 0, 0, 2, 0, 0, 188, 3 };
 
         /// <summary>
         ///  设置波特率
         /// </summary>
-        public static byte[] AddBo512000 = { 2, 0, 1, 7, 0, 0, 184, 0, 0x03, 0x08, 0, 0, 181, 3 };
+        public static byte[] Baud512000 = { 2, 0, 1, 7, 0, 0, 184, 0, 0x03, 0x08, 0, 0, 181, 3 };
 
         /// <summary>
         /// 蜂鸣器设置 - 点亮1个绿灯

@@ -148,14 +148,14 @@ namespace DraraDor.Models.Comm
         /// </summary>
         private static readonly Dictionary<int, byte[]> BaudFrames = new Dictionary<int, byte[]>
         {
-            [9600] = ConstInfo.AddBo9600,
-            [19200] = ConstInfo.AddBo19200,
-            [38400] = ConstInfo.AddBo38400,
-            [57600] = ConstInfo.AddBo57600,
+            [9600] = ConstInfo.Baud9600,
+            [19200] = ConstInfo.Baud19200,
+            [38400] = ConstInfo.Baud38400,
+            [57600] = ConstInfo.Baud57600,
             [115200] = ConstInfo.Baud115200,
-            [512000] = ConstInfo.AddBo512000,
-            [921600] = ConstInfo.AddBo921600,
-            [2000000] = ConstInfo.AddBo2M,
+            [512000] = ConstInfo.Baud512000,
+            [921600] = ConstInfo.Baud921600,
+            [2000000] = ConstInfo.Baud2M,
         };
 
         /// <summary>

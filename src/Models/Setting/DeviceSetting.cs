@@ -688,7 +688,7 @@ namespace DraraDor.Models.Setting
             ("触发模式6", "Trigger Mode 6", 6), ("感应模式", "Sensing", 8)
         };
 
-        // 波特率：0xB8 帧的波特率编号（ConstInfo 的 Baud115200 与 AddBo* 帧）；键以数字开头，Device.4.cs 按空格前的数字设串口
+        // 波特率：0xB8 帧的波特率编号（ConstInfo 的 Baud115200 与其余 Baud* 帧）；键以数字开头，Device.4.cs 按空格前的数字设串口
         private static readonly (string Zh, string En, byte Value)[] BaudRates =
         {
             ("9600 bps", "9600 bps", 2), ("19200 bps", "19200 bps", 3), ("38400 bps", "38400 bps", 4), ("57600 bps", "57600 bps", 5),
