@@ -1700,69 +1700,69 @@ namespace DraraDor.Models
                 var getHidOverrideMes = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0x2E, 0x00, 0x01);
 
                 // HidOverride is read from byte 9 only when the request succeeds and byte 8 is 0.
-                if (ProcessMessage(getHidOverrideMes, out var getHidOverrideMesNullArray) && getHidOverrideMesNullArray[8] == 0)
+                if (ProcessMessage(getHidOverrideMes, out var hidOverrideReply) && hidOverrideReply[8] == 0)
                 {
-                    device.DeviceSetting.HidOverride.OldValue = device.DeviceSetting.HidOverride.Value = getHidOverrideMesNullArray[9];
+                    device.DeviceSetting.HidOverride.OldValue = device.DeviceSetting.HidOverride.Value = hidOverrideReply[9];
                 }
 
-                if (ProcessMessage(getDFM_ENMes, out var getDFM_ENMesNullArray))
+                if (ProcessMessage(getDFM_ENMes, out var dfmEnReply))
                 {
-                    Console.WriteLine(BitConverter.ToString(getDFM_ENMesNullArray));
+                    Console.WriteLine(BitConverter.ToString(dfmEnReply));
                     // DFM_EN comes from byte 9.
-                    if (getDFM_ENMesNullArray[8] == 0)
+                    if (dfmEnReply[8] == 0)
                     {
-                        device.DeviceSetting.DFM_EN.OldValue = device.DeviceSetting.DFM_EN.Value = getDFM_ENMesNullArray[9];
+                        device.DeviceSetting.DFM_EN.OldValue = device.DeviceSetting.DFM_EN.Value = dfmEnReply[9];
                     }
                 }
 
-                if (ProcessMessage(getDFM_SwitchMes, out var getDFM_SwitchMesNullArray))
+                if (ProcessMessage(getDFM_SwitchMes, out var dfmSwitchReply))
                 {
-                    Console.WriteLine(BitConverter.ToString(getDFM_SwitchMesNullArray));
+                    Console.WriteLine(BitConverter.ToString(dfmSwitchReply));
                     // DFM_Switch comes from byte 9.
-                    if (getDFM_SwitchMesNullArray[8] == 0)
+                    if (dfmSwitchReply[8] == 0)
                     {
-                        device.DeviceSetting.DFM_Switch.OldValue = device.DeviceSetting.DFM_Switch.Value = getDFM_SwitchMesNullArray[9];
+                        device.DeviceSetting.DFM_Switch.OldValue = device.DeviceSetting.DFM_Switch.Value = dfmSwitchReply[9];
                     }
                 }
 
-                if (ProcessMessage(getDFM_IndexMes0, out var getDFM_IndexMesNullArray0))
+                if (ProcessMessage(getDFM_IndexMes0, out var dfmIndexReply0))
                 {
-                    Console.WriteLine(BitConverter.ToString(getDFM_IndexMesNullArray0));
-                    if (getDFM_IndexMesNullArray0[8] == 0)
+                    Console.WriteLine(BitConverter.ToString(dfmIndexReply0));
+                    if (dfmIndexReply0[8] == 0)
                     {
                         // The text runs from byte 10 and drops the last 2 bytes. For example, a
                         // 20-byte reply yields 8 ASCII characters.
-                        var finalDataArray = getDFM_IndexMesNullArray0.Skip(10).Take(getDFM_IndexMesNullArray0.Length - 12).ToArray();
+                        var finalDataArray = dfmIndexReply0.Skip(10).Take(dfmIndexReply0.Length - 12).ToArray();
                         device.DeviceSetting.DFM0.OldValue = device.DeviceSetting.DFM0.Value = Encoding.ASCII.GetString(finalDataArray);
                     }
                 }
 
-                if (ProcessMessage(getDFM_IndexMes1, out var getDFM_IndexMesNullArray1))
+                if (ProcessMessage(getDFM_IndexMes1, out var dfmIndexReply1))
                 {
-                    Console.WriteLine(BitConverter.ToString(getDFM_IndexMesNullArray1));
-                    if (getDFM_IndexMesNullArray1[8] == 0)
+                    Console.WriteLine(BitConverter.ToString(dfmIndexReply1));
+                    if (dfmIndexReply1[8] == 0)
                     {
-                        var finalDataArray = getDFM_IndexMesNullArray1.Skip(10).Take(getDFM_IndexMesNullArray1.Length - 12).ToArray();
+                        var finalDataArray = dfmIndexReply1.Skip(10).Take(dfmIndexReply1.Length - 12).ToArray();
                         device.DeviceSetting.DFM1.OldValue = device.DeviceSetting.DFM1.Value = Encoding.ASCII.GetString(finalDataArray);
                     }
                 }
 
-                if (ProcessMessage(getDFM_IndexMes2, out var getDFM_IndexMesNullArray2))
+                if (ProcessMessage(getDFM_IndexMes2, out var dfmIndexReply2))
                 {
-                    Console.WriteLine(BitConverter.ToString(getDFM_IndexMesNullArray2));
-                    if (getDFM_IndexMesNullArray2[8] == 0)
+                    Console.WriteLine(BitConverter.ToString(dfmIndexReply2));
+                    if (dfmIndexReply2[8] == 0)
                     {
-                        var finalDataArray = getDFM_IndexMesNullArray2.Skip(10).Take(getDFM_IndexMesNullArray2.Length - 12).ToArray();
+                        var finalDataArray = dfmIndexReply2.Skip(10).Take(dfmIndexReply2.Length - 12).ToArray();
                         device.DeviceSetting.DFM2.OldValue = device.DeviceSetting.DFM2.Value = Encoding.ASCII.GetString(finalDataArray);
                     }
                 }
 
-                if (ProcessMessage(getDFM_IndexMes3, out var getDFM_IndexMesNullArray3))
+                if (ProcessMessage(getDFM_IndexMes3, out var dfmIndexReply3))
                 {
-                    Console.WriteLine(BitConverter.ToString(getDFM_IndexMesNullArray3));
-                    if (getDFM_IndexMesNullArray3[8] == 0)
+                    Console.WriteLine(BitConverter.ToString(dfmIndexReply3));
+                    if (dfmIndexReply3[8] == 0)
                     {
-                        var finalDataArray = getDFM_IndexMesNullArray3.Skip(10).Take(getDFM_IndexMesNullArray3.Length - 12).ToArray();
+                        var finalDataArray = dfmIndexReply3.Skip(10).Take(dfmIndexReply3.Length - 12).ToArray();
                         device.DeviceSetting.DFM3.OldValue = device.DeviceSetting.DFM3.Value = Encoding.ASCII.GetString(finalDataArray);
                     }
                 }
@@ -1771,14 +1771,14 @@ namespace DraraDor.Models
                 //识读后端算法相关配置
                 var getOcrMesOCR = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0xF1, 0x00, 0x01);
                 var getOcrMes = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0xF0, 0x00, 0x01);
-                if (ProcessMessage(getOcrMesOCR, out var getOcrMesNullArray))
+                if (ProcessMessage(getOcrMesOCR, out var ocrSwitchReply))
                 {
-                    Console.WriteLine("------------------GetOcr_REQ:" + BitConverter.ToString(getOcrMesNullArray));
+                    Console.WriteLine("------------------GetOcr_REQ:" + BitConverter.ToString(ocrSwitchReply));
                     // Status byte 8 must be 0.
-                    if (getOcrMesNullArray[8] == 0)
+                    if (ocrSwitchReply[8] == 0)
                     {
                         // The OCR switch is the single byte at index 9.
-                        var finalDataArray = getOcrMesNullArray.Skip(9).Take(1).ToArray();
+                        var finalDataArray = ocrSwitchReply.Skip(9).Take(1).ToArray();
                         device.DeviceSetting.OCR.OldValue = device.DeviceSetting.OCR.Value = finalDataArray[0];
                     }
                 }

@@ -139,7 +139,7 @@ namespace DraraDor.Models
         /// </summary>
         public static string GetChangedSettingsText(this DeviceSetting deviceSetting)
         {
-            StringBuilder Name = new StringBuilder();
+            StringBuilder changes = new StringBuilder();
             foreach (var item in deviceSetting.AllSettingItems)
             {
                 if (item is NumberSettingItem)
@@ -147,7 +147,7 @@ namespace DraraDor.Models
                     NumberSettingItem numberItem = item as NumberSettingItem;
                     if (numberItem.Value != numberItem.OldValue)
                     {
-                        Name.Append(string.Format("name:{0},Value:{1},OldValue:{2}\r", numberItem.Name, numberItem.Value, numberItem.OldValue));
+                        changes.Append(string.Format("name:{0},Value:{1},OldValue:{2}\r", numberItem.Name, numberItem.Value, numberItem.OldValue));
                     }
                 }
                 else if (item is ComboBoxSettingItem)
@@ -175,7 +175,7 @@ namespace DraraDor.Models
                                 break;
                             }
                         }
-                        Name.Append("name:" + comboItem.Name + ",Value:" + comboItem_Value + ",OldValue:" + comboItem_OldValue + "\r");
+                        changes.Append("name:" + comboItem.Name + ",Value:" + comboItem_Value + ",OldValue:" + comboItem_OldValue + "\r");
                     }
                 }
                 else if (item is TextSettingItem)
@@ -183,11 +183,11 @@ namespace DraraDor.Models
                     TextSettingItem text = item as TextSettingItem;
                     if (text.Value != text.OldValue)
                     {
-                        Name.Append("name:" + text.Name + ",Value:" + text.Value + ",OldValue:" + text.OldValue + "\r");
+                        changes.Append("name:" + text.Name + ",Value:" + text.Value + ",OldValue:" + text.OldValue + "\r");
                     }
                 }
             }
-            return Name.ToString();
+            return changes.ToString();
         }
         /// <summary>
         /// Rolls the values back to the snapshot taken by OpenDeviceCopyOldNew. Text items are not
