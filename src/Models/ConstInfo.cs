@@ -178,7 +178,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 重启并强制恢复默认设置
         /// </summary>
-        public static byte[] resetNoFactory = { 2, 0, 1, 4, 0, 0, 12, 0, 0, 9, 3 };
+        public static byte[] RestoreFactory = { 2, 0, 1, 4, 0, 0, 12, 0, 0, 9, 3 };
 
         /// <summary>
         /// 切换到USB通讯

@@ -35,8 +35,8 @@ namespace DraraDor.Models.Setting
         public DeviceSetting()
         {
             // 动作按钮：命令为原样发送的整帧
-            RestoreFactoryDefault = Button(Hex(ConstInfo.resetNoFactory), "恢复出厂设置", "Restore Factory Default");
-            ReSetAndReFactory = Button(Hex(ConstInfo.resetNoFactory), "复位并恢复出厂设置", "Reset And Restore Factory Default");
+            RestoreFactoryDefault = Button(Hex(ConstInfo.RestoreFactory), "恢复出厂设置", "Restore Factory Default");
+            ReSetAndReFactory = Button(Hex(ConstInfo.RestoreFactory), "复位并恢复出厂设置", "Reset And Restore Factory Default");
             ReSet = Button(Hex(ConstInfo.reset), "复位", "Reset");
             // 猜测：代码中没有保存/恢复用户配置的帧，这里沿用 0x0C（重启类）命令的 P0 编号
             RestoreUserSetting = Button(Frame(0x00, 0x00, 0x0C, 0x02), "恢复为用户默认配置", "Restore User Default");
