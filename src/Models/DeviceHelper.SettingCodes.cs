@@ -87,7 +87,7 @@ namespace DraraDor.Models
                 byte command = CommandHandle(comboBox.Command);
                 cmdGroup.Add(0x02);
                 cmdGroup.Add(0x00);
-                cmdGroup.Add((byte)1);
+                cmdGroup.Add(1);
                 cmdGroup.Add(5);
                 cmdGroup.Add(0);
                 cmdGroup.Add(0x04);
@@ -110,11 +110,11 @@ namespace DraraDor.Models
 
                 // BitConverter gives "02-00-…". The dashes become spaces so the string can go
                 // through GetQrCode, which turns it back into raw bytes.
-                string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                 cmdGroup.Clear();
 
-                return GetQrCode(bezeichner);
+                return GetQrCode(hexText);
 
 
 
@@ -125,7 +125,7 @@ namespace DraraDor.Models
                 byte command = CommandHandle(numberSetting.Command);
                 cmdGroup.Add(0x02);
                 cmdGroup.Add(0x00);
-                cmdGroup.Add((byte)1);
+                cmdGroup.Add(1);
                 cmdGroup.Add(5);
                 cmdGroup.Add(0);
                 cmdGroup.Add(0x04);
@@ -143,13 +143,13 @@ namespace DraraDor.Models
                 cmdGroup.Add(bcc1);
                 cmdGroup.Add(ConstInfo.ETX);
 
-                string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
-                Console.WriteLine(bezeichner);
+                Console.WriteLine(hexText);
 
                 cmdGroup.Clear();
 
-                return GetQrCode(bezeichner);
+                return GetQrCode(hexText);
 
 
 
@@ -177,7 +177,7 @@ namespace DraraDor.Models
         {
             // Codes 0 to 20 select one symbology each, and 255 selects the global prefix and
             // suffix. Adding a symbology means adding the same code to both this switch and the
-            // one in GetDataformatParis.
+            // one in GetDataFormatSettings.
             switch (type)
             {
                 case 0:
@@ -240,7 +240,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 码制的输出格式、切除左侧码字数、切除右侧码字数 (type 同 GetPreAfter)
         /// </summary>
-        public static (ComboBoxSettingItem, NumberSettingItem, NumberSettingItem) GetDataformatParis(this DeviceSetting device, byte type)
+        public static (ComboBoxSettingItem, NumberSettingItem, NumberSettingItem) GetDataFormatSettings(this DeviceSetting device, byte type)
         {
             // The codes here must match the codes in GetPreAfter. For example, 18 selects QR in
             // both, so a prefix and a data format for the same item refer to one symbology.
@@ -376,7 +376,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 生成二维码
         /// </summary>
-        public static Bitmap generateQR(this DeviceSetting device, string name)
+        public static Bitmap GenerateQR(this DeviceSetting device, string name)
         {
             var code = GetSettingCode(device, name);
             return code == null ? null : GetQrCode(code);
@@ -416,7 +416,7 @@ cmdGroup.Add(0x01);
                 cmdGroup.Add(07);
 cmdGroup.Add(0x00);
                 cmdGroup.Add(0x00);
-cmdGroup.Add((byte)0xB8);
+cmdGroup.Add(0xB8);
                 cmdGroup.Add(0x00);
 cmdGroup.Add(0x00);
                     cmdGroup.Add(device.SerialPortBaudRateSetting.Value);
@@ -431,11 +431,11 @@ cmdGroup.Add(0x00);
                         cmdGroup.Add(bcc2);
 cmdGroup.Add(ConstInfo.ETX);
 
-                        string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                        string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                         cmdGroup.Clear();
 
-                        return bezeichner;
+                        return hexText;
 
                     }
                 else
@@ -491,11 +491,11 @@ cmdGroup.Add(0x00);
                     cmdGroup.Add(bcc2);
 cmdGroup.Add(ConstInfo.ETX);
 
-                    string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                     cmdGroup.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
                 }
                 else
@@ -556,12 +556,12 @@ cmdGroup.Add(0x00);
                     cmdGroup.Add(bcc2);
 cmdGroup.Add(ConstInfo.ETX);
 
-                    string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
-                    Console.WriteLine(bezeichner);
+                    string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                    Console.WriteLine(hexText);
 
                     cmdGroup.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
                 }
                 else
@@ -592,11 +592,11 @@ cmdGroup.Add(0x00);
                     cmdGroup.Add(bcc2);
 cmdGroup.Add(ConstInfo.ETX);
 
-                    string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                     cmdGroup.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
                 }
                 else
@@ -660,8 +660,6 @@ cmdGroup.Add(0x00);
                     // by its own length byte.
                     if (prefix.Count > 0 && suffix.Count > 0)
                     {
-                        var pre = prefix.Count;
-                        var su = suffix.Count;
                         cmdGroup.Add(0x03);
                         // The length byte is a plain cast, so only the low 8 bits of the string
                         // length are sent.
@@ -679,8 +677,6 @@ cmdGroup.Add(0x00);
                     else
                   if (prefix.Count == 0 && suffix.Count > 0)
                     {
-                        var pre = prefix.Count;
-                        var su = suffix.Count;
                         cmdGroup.Add(0x02);
                         cmdGroup.Add((byte)suffix.Count);
                         cmdGroup.AddRange(suffix.ToArray());
@@ -689,8 +685,6 @@ cmdGroup.Add(0x00);
                     else
                    if (prefix.Count > 0 && suffix.Count == 0)
                     {
-                        var pre = prefix.Count;
-                        var su = suffix.Count;
                         cmdGroup.Add(0x01);
                         cmdGroup.Add((byte)prefix.Count);
                         cmdGroup.AddRange(prefix.ToArray());
@@ -718,11 +712,11 @@ cmdGroup.Add(0x00);
                     cmdGroup.Add(bcc2);
                     cmdGroup.Add(ConstInfo.ETX);
 
-                    string bezeichner = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(cmdGroup.ToArray()).Replace("-", " ");
 
                     cmdGroup.Clear();
 
-                    return bezeichner;
+                    return hexText;
                 }
                 else
                    if (name == "降功耗模式")
@@ -753,11 +747,11 @@ cmdGroup.Add(0x00);
                     tempCmd.Add(bcc2);
                     tempCmd.Add(0x03);
 
-                    string bezeichner = System.BitConverter.ToString(tempCmd.ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(tempCmd.ToArray()).Replace("-", " ");
 
                     tempCmd.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
 
                 }
@@ -1154,13 +1148,13 @@ cmdGroup.Add(0x00);
                     tempCommand.Add(bcc2);
                     tempCommand.Add(0x03);
 
-                    string bezeichner = System.BitConverter.ToString(tempCommand.ToArray().ToArray()).Replace("-", " ");
+                    string hexText = System.BitConverter.ToString(tempCommand.ToArray()).Replace("-", " ");
 
 
 
                     tempCommand.Clear();
 
-                    return bezeichner;
+                    return hexText;
 
                 }
 
@@ -1216,7 +1210,7 @@ cmdGroup.Add(0x00);
 
 
         /// <summary>
-        /// 一项设置写入设备的帧, 设置码 (GetSettingCode) 与写入 (SetDeviceAllSettingValue1) 共用; 值不单独写入的项返回 null.
+        /// 一项设置写入设备的帧, 设置码 (GetSettingCode) 与写入 (SetDeviceAllSettingValue) 共用; 值不单独写入的项返回 null.
         /// 成组写入的项出整组的帧 (GetSettingCode 的中文组名); 配置标签 04 TAG 00 00 值; 0x0C、0x3C、0xF0 与 0x0F 的数据同读取的应答;
         /// 按码制的前后缀 04 0E 00 00 该码制的块 [码制][标识][前缀长度 前缀][后缀长度 后缀]; 报文识别模版 04 43 00 00 ['0'..'3'] 文本;
         /// 条码参数 04 20 00 04 "GG II 01 值"; ASCII 项 04 20 00 06 "命令值;"
@@ -1290,7 +1284,7 @@ cmdGroup.Add(0x00);
                 bool withId = device.Device != null && FirmwareVersionChecker.IsFirmwareNewer(device.Device.Version, "2.19");
                 for (byte id = 0; id <= 20; id++)
                 {
-                    var (dataFormat, head, tail) = device.GetDataformatParis(id);
+                    var (dataFormat, head, tail) = device.GetDataFormatSettings(id);
                     if (withId)
                         data.Add(id);
                     data.Add(dataFormat.Value);
@@ -1434,7 +1428,6 @@ cmdGroup.Add(0x00);
 
         public static bool GetGrabImage(this Device device, int cmdTimeOut = 200)
         {
-            List<byte> recBuff = new List<byte>();
             device.Comm.ReceivedData += (sender, e) =>
             {
 

@@ -24,7 +24,6 @@ namespace DraraDor.Models
             bool result = false;
             try
             {
-                List<byte> recBuff = new List<byte>();
                 device.Comm.ReceivedData += CommBase_ReceivedData;
                 if (device.Version.Contains("SX10"))
                 {
@@ -46,12 +45,12 @@ namespace DraraDor.Models
                     // The checksum is the XOR of every byte from index 1 through the last value
                     // byte, leaving out the 0x02 start byte. For example, bytes 00 01 06 00 00 94
                     // 00 04 followed by the value 10 00 give 0x87.
-                    byte temp1 = sendList[1];
+                    byte gainBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp1 ^= sendList.ToArray()[i];
+                        gainBcc ^= sendList.ToArray()[i];
                     // The checksum has to be added before the 0x03 end byte, because the end byte
                     // is not part of it.
-                    sendList.Add(temp1);
+                    sendList.Add(gainBcc);
                     sendList.Add(0x03);
                     Console.WriteLine(BitConverter.ToString(sendList.ToArray()));
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
@@ -64,10 +63,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_gain2);
                     sendList.AddRange(sendDatas_gain2);
-                    byte temp1 = sendList[1];
+                    byte gainBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp1 ^= sendList.ToArray()[i];
-                    sendList.Add(temp1);
+                        gainBcc ^= sendList.ToArray()[i];
+                    sendList.Add(gainBcc);
                     sendList.Add(0x03);
                     Console.WriteLine(BitConverter.ToString(sendList.ToArray()));
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
@@ -85,10 +84,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_gain1);
                     sendList.AddRange(sendDatas_gain1);
-                    byte temp1 = sendList[1];
+                    byte gainBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp1 ^= sendList.ToArray()[i];
-                    sendList.Add(temp1);
+                        gainBcc ^= sendList.ToArray()[i];
+                    sendList.Add(gainBcc);
                     sendList.Add(0x03);
                     Console.WriteLine(BitConverter.ToString(sendList.ToArray()));
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
@@ -103,10 +102,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_expo);
                     sendList.AddRange(sendDatas_expo);
-                    byte temp2 = sendList[1];
+                    byte expoBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp2 ^= sendList.ToArray()[i];
-                    sendList.Add(temp2);
+                        expoBcc ^= sendList.ToArray()[i];
+                    sendList.Add(expoBcc);
                     sendList.Add(0x03);
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
                 }
@@ -119,10 +118,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_expo2);
                     sendList.AddRange(sendDatas_expo2);
-                    byte temp2 = sendList[1];
+                    byte expoBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp2 ^= sendList.ToArray()[i];
-                    sendList.Add(temp2);
+                        expoBcc ^= sendList.ToArray()[i];
+                    sendList.Add(expoBcc);
                     sendList.Add(0x03);
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
                 }
@@ -135,10 +134,10 @@ namespace DraraDor.Models
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(sendDatas_expo1);
                     sendList.AddRange(sendDatas_expo1);
-                    byte temp2 = sendList[1];
+                    byte expoBcc = sendList[1];
                     for (int i = 2; i < sendList.ToArray().Length; i++)
-                        temp2 ^= sendList.ToArray()[i];
-                    sendList.Add(temp2);
+                        expoBcc ^= sendList.ToArray()[i];
+                    sendList.Add(expoBcc);
                     sendList.Add(0x03);
                     CommRecvData(sendList.ToArray(), out string strData, ref device);
                 }
@@ -151,10 +150,10 @@ namespace DraraDor.Models
                 if (!BitConverter.IsLittleEndian)
                     Array.Reverse(sendDatas_lum);
                 sendList1.AddRange(sendDatas_lum);
-                byte temp4 = sendList1[1];
+                byte lumBcc = sendList1[1];
                 for (int i = 2; i < sendList1.ToArray().Length; i++)
-                    temp4 ^= sendList1.ToArray()[i];
-                sendList1.Add(temp4);
+                    lumBcc ^= sendList1.ToArray()[i];
+                sendList1.Add(lumBcc);
                 sendList1.Add(0x03);
                 CommRecvData(sendList1.ToArray(), out string strData1, ref device);
 
@@ -178,7 +177,6 @@ namespace DraraDor.Models
             bool result = false;
             try
             {
-                List<byte> recBuff = new List<byte>();
                 device.Comm.ReceivedData += CommBase_ReceivedData;
                 var data = CommRecvData(ConstInfo.GetSensorSetting, out byte[] datas, ref device);
                 Console.WriteLine(BitConverter.ToString(datas)+ "==========================================");
@@ -221,7 +219,6 @@ namespace DraraDor.Models
             bool result = false;
             try
             {
-                List<byte> recBuff = new List<byte>();
                 device.Comm.ReceivedData += CommBase_ReceivedData;
 
                 if (!CommRecvData(bytes, out string strData, ref device))
@@ -311,7 +308,7 @@ namespace DraraDor.Models
         /// 发送一条以 "-" 分隔的十六进制帧 (如 "02-01-01-04-00-00-94-00-01-91-03", 按钮项的 Command), output 为应答文本.
         /// 收到应答且状态字节为 0 时返回 true
         /// </summary>
-        public static bool WriteSingleSettingValue1(this Device device, string command, out string output, int timeOut = 200)
+        public static bool WriteSingleSettingValue(this Device device, string command, out string output, int timeOut = 200)
         {
             output = null;
             try
@@ -350,7 +347,7 @@ namespace DraraDor.Models
         /// <summary>
         /// 进入 (enter) 或退出 BOOT 模式的帧: DeviceSetting.ToBoot 的命令, 或 ConstInfo.BootToApp
         /// </summary>
-        public static byte[] enter_exit_sleepcmdpack(this Device device, bool enter)
+        public static byte[] GetBootModeFrame(this Device device, bool enter)
         {
             return enter ? HexStringToByteArray(device.DeviceSetting.ToBoot.Command.Replace("-", " ")) : ConstInfo.BootToApp;
         }
@@ -360,7 +357,7 @@ namespace DraraDor.Models
         /// 每项的帧与设置码相同 (GetSettingFrame); 条码参数、ASCII 项与前后缀块的记录各合为一帧; 传感器参数由 SetSensor 写入.
         /// isTemp: 之后发送旧协议的临时保存指令 ConstInfo.TempSaveSettingCmd. 应答超时 device.TestCmdTimeOut
         /// </summary>
-        public static bool SetDeviceAllSettingValue1(this Device device, bool isTemp)
+        public static bool SetDeviceAllSettingValue(this Device device, bool isTemp)
         {
             var ds = device.DeviceSetting;
             try
@@ -467,7 +464,7 @@ namespace DraraDor.Models
             }
             catch (Exception ex)
             {
-                Console.WriteLine("SetDeviceAllSettingValue1:" + ex.Message);
+                Console.WriteLine("SetDeviceAllSettingValue:" + ex.Message);
                 return false;
             }
         }

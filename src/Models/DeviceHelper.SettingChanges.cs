@@ -66,10 +66,10 @@ namespace DraraDor.Models
             }
         }
         /// <summary>
-        /// Despite the name, this writes DefaultValue into Value and leaves OldValue unchanged. As
-        /// a result, IsDeviceSettingChanged then reports the reset as a change.
+        /// Writes DefaultValue into Value and leaves OldValue unchanged. As a result,
+        /// IsDeviceSettingChanged then reports the reset as a change.
         /// </summary>
-        public static void ResetDevicesettingOldNew(this DeviceSetting deviceSetting)
+        public static void ResetToDefaultValues(this DeviceSetting deviceSetting)
         {
             foreach (var item in deviceSetting.AllSettingItems)
             {
@@ -137,9 +137,9 @@ namespace DraraDor.Models
         /// Lists every changed item, one per line. Each line is terminated by "\r" alone, not
         /// "\r\n".
         /// </summary>
-        public static string IsDeviceSettingChangedName(this DeviceSetting deviceSetting)
+        public static string GetChangedSettingsText(this DeviceSetting deviceSetting)
         {
-            StringBuilder Name = new StringBuilder();
+            StringBuilder changes = new StringBuilder();
             foreach (var item in deviceSetting.AllSettingItems)
             {
                 if (item is NumberSettingItem)
@@ -147,7 +147,7 @@ namespace DraraDor.Models
                     NumberSettingItem numberItem = item as NumberSettingItem;
                     if (numberItem.Value != numberItem.OldValue)
                     {
-                        Name.Append(string.Format("name:{0},Value:{1},OldValue:{2}\r", numberItem.Name, numberItem.Value, numberItem.OldValue));
+                        changes.Append(string.Format("name:{0},Value:{1},OldValue:{2}\r", numberItem.Name, numberItem.Value, numberItem.OldValue));
                     }
                 }
                 else if (item is ComboBoxSettingItem)
@@ -175,7 +175,7 @@ namespace DraraDor.Models
                                 break;
                             }
                         }
-                        Name.Append("name:" + comboItem.Name + ",Value:" + comboItem_Value + ",OldValue:" + comboItem_OldValue + "\r");
+                        changes.Append("name:" + comboItem.Name + ",Value:" + comboItem_Value + ",OldValue:" + comboItem_OldValue + "\r");
                     }
                 }
                 else if (item is TextSettingItem)
@@ -183,11 +183,11 @@ namespace DraraDor.Models
                     TextSettingItem text = item as TextSettingItem;
                     if (text.Value != text.OldValue)
                     {
-                        Name.Append("name:" + text.Name + ",Value:" + text.Value + ",OldValue:" + text.OldValue + "\r");
+                        changes.Append("name:" + text.Name + ",Value:" + text.Value + ",OldValue:" + text.OldValue + "\r");
                     }
                 }
             }
-            return Name.ToString();
+            return changes.ToString();
         }
         /// <summary>
         /// Rolls the values back to the snapshot taken by OpenDeviceCopyOldNew. Text items are not
@@ -232,7 +232,7 @@ namespace DraraDor.Models
         /// items that do not match the name, so they need AllSettingItems to be non-empty. A
         /// matching item that is neither a number nor a combo falls through to the next item.
         /// </summary>
-        public static string getMes(this DeviceSetting device, string name)
+        public static string GetSettingSummary(this DeviceSetting device, string name)
         {
             foreach (var item in device.AllSettingItems)
             {
@@ -511,9 +511,9 @@ namespace DraraDor.Models
         /// 配置块的 TLV 记录: 标签 1 字节, 长度 1 字节 (标签 0x0E 的值为 903 或 924 字节, 长度 2 字节, 低位在前), 值.
         /// settingName 为两位大写十六进制的标签, 如 "0B"; 记录不完整时就此结束
         /// </summary>
-        private static List<(string settingName, int setingLengh, byte[] settingValue)> ParseTlvDatas(byte[] tlvData)
+        private static List<(string settingName, int settingLength, byte[] settingValue)> ParseTlvDatas(byte[] tlvData)
         {
-            var records = new List<(string settingName, int setingLengh, byte[] settingValue)>();
+            var records = new List<(string settingName, int settingLength, byte[] settingValue)>();
             int i = 0;
             while (i + 2 <= tlvData.Length)
             {
