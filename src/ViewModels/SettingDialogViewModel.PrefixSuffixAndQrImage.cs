@@ -25,12 +25,12 @@ namespace DraraDor.ViewModels
             // baseline.
             DeviceAllSettingItems.Code39Suffix.OldValue = DeviceAllSettingItems.Code39Suffix.Value;
             // Null and empty both count as "no prefix"; a string of spaces counts as present.
-            bool is_prefix_code39 = string.IsNullOrEmpty(DeviceAllSettingItems.Code39Prefix.Value);
-            bool is_suffix_code39 = string.IsNullOrEmpty(DeviceAllSettingItems.Code39Suffix.Value);
+            bool no_prefix_code39 = string.IsNullOrEmpty(DeviceAllSettingItems.Code39Prefix.Value);
+            bool no_suffix_code39 = string.IsNullOrEmpty(DeviceAllSettingItems.Code39Suffix.Value);
             // Both OldValue and Value get the same mode byte: 131 when neither prefix nor suffix
             // is set, 2 when only the suffix is set, 1 when only the prefix is set, and 3 when
             // both are set. For example, prefix "AB" with an empty suffix gives 1.
-            DeviceAllSettingItems.Code39PrefixSuffix.OldValue = DeviceAllSettingItems.Code39PrefixSuffix.Value = is_prefix_code39 ? (is_suffix_code39 ? (byte)131 : (byte)2) : (is_suffix_code39 ? (byte)1 : (byte)3);
+            DeviceAllSettingItems.Code39PrefixSuffix.OldValue = DeviceAllSettingItems.Code39PrefixSuffix.Value = no_prefix_code39 ? (no_suffix_code39 ? (byte)131 : (byte)2) : (no_suffix_code39 ? (byte)1 : (byte)3);
             // The first argument is the symbology index; it must stay unique and in step with this
             // order, because the blocks are appended one after another.
             var settingCode39 = GenerateBarcodePrefixSuffixBlock(0,
@@ -47,11 +47,11 @@ namespace DraraDor.ViewModels
             //Code 32
             DeviceAllSettingItems.Code32Prefix.OldValue = DeviceAllSettingItems.Code32Prefix.Value;
             DeviceAllSettingItems.Code32Suffix.OldValue = DeviceAllSettingItems.Code32Suffix.Value;
-            bool is_prefix_code32 = string.IsNullOrEmpty(DeviceAllSettingItems.Code32Prefix.Value);
-            bool is_suffix_code32 = string.IsNullOrEmpty(DeviceAllSettingItems.Code32Suffix.Value);
+            bool no_prefix_code32 = string.IsNullOrEmpty(DeviceAllSettingItems.Code32Prefix.Value);
+            bool no_suffix_code32 = string.IsNullOrEmpty(DeviceAllSettingItems.Code32Suffix.Value);
             // Same mapping as Code39: 131 for none, 2 for suffix only, 1 for prefix only, 3 for
             // both.
-            DeviceAllSettingItems.Code32PrefixSuffix.OldValue = DeviceAllSettingItems.Code32PrefixSuffix.Value = is_prefix_code32 ? (is_suffix_code32 ? (byte)131 : (byte)2) : (is_suffix_code32 ? (byte)1 : (byte)3);
+            DeviceAllSettingItems.Code32PrefixSuffix.OldValue = DeviceAllSettingItems.Code32PrefixSuffix.Value = no_prefix_code32 ? (no_suffix_code32 ? (byte)131 : (byte)2) : (no_suffix_code32 ? (byte)1 : (byte)3);
             var settingCode32 = GenerateBarcodePrefixSuffixBlock(1,
                  DeviceAllSettingItems.Code32PrefixSuffix.Value,
                  DeviceAllSettingItems.Code32Prefix.Value,
@@ -63,10 +63,10 @@ namespace DraraDor.ViewModels
             //Code128
             DeviceAllSettingItems.Code128Prefix.OldValue = DeviceAllSettingItems.Code128Prefix.Value;
             DeviceAllSettingItems.Code128Suffix.OldValue = DeviceAllSettingItems.Code128Suffix.Value;
-            bool is_prefix_code128 = string.IsNullOrEmpty(DeviceAllSettingItems.Code128Prefix.Value);
-            bool is_suffix_code128 = string.IsNullOrEmpty(DeviceAllSettingItems.Code128Suffix.Value);
+            bool no_prefix_code128 = string.IsNullOrEmpty(DeviceAllSettingItems.Code128Prefix.Value);
+            bool no_suffix_code128 = string.IsNullOrEmpty(DeviceAllSettingItems.Code128Suffix.Value);
             // Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-            DeviceAllSettingItems.Code128PrefixSuffix.OldValue = DeviceAllSettingItems.Code128PrefixSuffix.Value = is_prefix_code128 ? (is_suffix_code128 ? (byte)131 : (byte)2) : (is_suffix_code128 ? (byte)1 : (byte)3);
+            DeviceAllSettingItems.Code128PrefixSuffix.OldValue = DeviceAllSettingItems.Code128PrefixSuffix.Value = no_prefix_code128 ? (no_suffix_code128 ? (byte)131 : (byte)2) : (no_suffix_code128 ? (byte)1 : (byte)3);
             var settingCode128 = GenerateBarcodePrefixSuffixBlock(2,
                 DeviceAllSettingItems.Code128PrefixSuffix.Value,
                 DeviceAllSettingItems.Code128Prefix.Value,
@@ -78,10 +78,10 @@ namespace DraraDor.ViewModels
             //GS1128
             DeviceAllSettingItems.GS1128Prefix.OldValue = DeviceAllSettingItems.GS1128Prefix.Value;
             DeviceAllSettingItems.GS1128Suffix.OldValue = DeviceAllSettingItems.GS1128Suffix.Value;
-            bool is_prefix_GS1128 = string.IsNullOrEmpty(DeviceAllSettingItems.GS1128Prefix.Value);
-            bool is_suffix_GS1128 = string.IsNullOrEmpty(DeviceAllSettingItems.GS1128Suffix.Value);
+            bool no_prefix_GS1128 = string.IsNullOrEmpty(DeviceAllSettingItems.GS1128Prefix.Value);
+            bool no_suffix_GS1128 = string.IsNullOrEmpty(DeviceAllSettingItems.GS1128Suffix.Value);
             // Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-            DeviceAllSettingItems.GS1128PrefixSuffix.OldValue = DeviceAllSettingItems.GS1128PrefixSuffix.Value = is_prefix_GS1128 ? (is_suffix_GS1128 ? (byte)131 : (byte)2) : (is_suffix_GS1128 ? (byte)1 : (byte)3);
+            DeviceAllSettingItems.GS1128PrefixSuffix.OldValue = DeviceAllSettingItems.GS1128PrefixSuffix.Value = no_prefix_GS1128 ? (no_suffix_GS1128 ? (byte)131 : (byte)2) : (no_suffix_GS1128 ? (byte)1 : (byte)3);
             var settingGS1128 = GenerateBarcodePrefixSuffixBlock(3,
                 DeviceAllSettingItems.GS1128PrefixSuffix.Value,
                 DeviceAllSettingItems.GS1128Prefix.Value,
@@ -93,10 +93,10 @@ namespace DraraDor.ViewModels
             //upca
             DeviceAllSettingItems.UpcaPrefix.OldValue = DeviceAllSettingItems.UpcaPrefix.Value;
             DeviceAllSettingItems.UpcaSuffix.OldValue = DeviceAllSettingItems.UpcaSuffix.Value;
-			bool is_prefix_Upca = string.IsNullOrEmpty(DeviceAllSettingItems.UpcaPrefix.Value);
-			bool is_suffix_Upca = string.IsNullOrEmpty(DeviceAllSettingItems.UpcaSuffix.Value);
+			bool no_prefix_Upca = string.IsNullOrEmpty(DeviceAllSettingItems.UpcaPrefix.Value);
+			bool no_suffix_Upca = string.IsNullOrEmpty(DeviceAllSettingItems.UpcaSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.UpcaPrefixSuffix.OldValue = DeviceAllSettingItems.UpcaPrefixSuffix.Value = is_prefix_Upca ? (is_suffix_Upca ? (byte)131 : (byte)2) : (is_suffix_Upca ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.UpcaPrefixSuffix.OldValue = DeviceAllSettingItems.UpcaPrefixSuffix.Value = no_prefix_Upca ? (no_suffix_Upca ? (byte)131 : (byte)2) : (no_suffix_Upca ? (byte)1 : (byte)3);
 			var settingUpca = GenerateBarcodePrefixSuffixBlock(4,
                 DeviceAllSettingItems.UpcaPrefixSuffix.Value,
                 DeviceAllSettingItems.UpcaPrefix.Value,
@@ -110,10 +110,10 @@ namespace DraraDor.ViewModels
             //upce
             DeviceAllSettingItems.UpcePrefix.OldValue = DeviceAllSettingItems.UpcePrefix.Value;
             DeviceAllSettingItems.UpceSuffix.OldValue = DeviceAllSettingItems.UpceSuffix.Value;
-			bool is_prefix_Upce = string.IsNullOrEmpty(DeviceAllSettingItems.UpcePrefix.Value);
-			bool is_suffix_Upce = string.IsNullOrEmpty(DeviceAllSettingItems.UpceSuffix.Value);
+			bool no_prefix_Upce = string.IsNullOrEmpty(DeviceAllSettingItems.UpcePrefix.Value);
+			bool no_suffix_Upce = string.IsNullOrEmpty(DeviceAllSettingItems.UpceSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.UpcePrefixSuffix.OldValue = DeviceAllSettingItems.UpcePrefixSuffix.Value = is_prefix_Upce ? (is_suffix_Upce ? (byte)131 : (byte)2) : (is_suffix_Upce ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.UpcePrefixSuffix.OldValue = DeviceAllSettingItems.UpcePrefixSuffix.Value = no_prefix_Upce ? (no_suffix_Upce ? (byte)131 : (byte)2) : (no_suffix_Upce ? (byte)1 : (byte)3);
 			var settingUpce = GenerateBarcodePrefixSuffixBlock(5,
                 DeviceAllSettingItems.UpcePrefixSuffix.Value,
                 DeviceAllSettingItems.UpcePrefix.Value,
@@ -127,10 +127,10 @@ namespace DraraDor.ViewModels
             //EAN-13
             DeviceAllSettingItems.EAN13Prefix.OldValue = DeviceAllSettingItems.EAN13Prefix.Value;
             DeviceAllSettingItems.EAN13Suffix.OldValue = DeviceAllSettingItems.EAN13Suffix.Value;
-			bool is_prefix_EAN13 = string.IsNullOrEmpty(DeviceAllSettingItems.EAN13Prefix.Value);
-			bool is_suffix_EAN13 = string.IsNullOrEmpty(DeviceAllSettingItems.EAN13Suffix.Value);
+			bool no_prefix_EAN13 = string.IsNullOrEmpty(DeviceAllSettingItems.EAN13Prefix.Value);
+			bool no_suffix_EAN13 = string.IsNullOrEmpty(DeviceAllSettingItems.EAN13Suffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.EAN13PrefixSuffix.OldValue = DeviceAllSettingItems.EAN13PrefixSuffix.Value = is_prefix_EAN13 ? (is_suffix_EAN13 ? (byte)131 : (byte)2) : (is_suffix_EAN13 ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.EAN13PrefixSuffix.OldValue = DeviceAllSettingItems.EAN13PrefixSuffix.Value = no_prefix_EAN13 ? (no_suffix_EAN13 ? (byte)131 : (byte)2) : (no_suffix_EAN13 ? (byte)1 : (byte)3);
 			var settingEAN13 = GenerateBarcodePrefixSuffixBlock(6,
                 DeviceAllSettingItems.EAN13PrefixSuffix.Value,
                 DeviceAllSettingItems.EAN13Prefix.Value,
@@ -142,10 +142,10 @@ namespace DraraDor.ViewModels
             //EAN-8
             DeviceAllSettingItems.EAN8Prefix.OldValue = DeviceAllSettingItems.EAN8Prefix.Value;
             DeviceAllSettingItems.EAN8Suffix.OldValue = DeviceAllSettingItems.EAN8Suffix.Value;
-			bool is_prefix_EAN8 = string.IsNullOrEmpty(DeviceAllSettingItems.EAN8Prefix.Value);
-			bool is_suffix_EAN8 = string.IsNullOrEmpty(DeviceAllSettingItems.EAN8Suffix.Value);
+			bool no_prefix_EAN8 = string.IsNullOrEmpty(DeviceAllSettingItems.EAN8Prefix.Value);
+			bool no_suffix_EAN8 = string.IsNullOrEmpty(DeviceAllSettingItems.EAN8Suffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.EAN8PrefixSuffix.OldValue = DeviceAllSettingItems.EAN8PrefixSuffix.Value = is_prefix_EAN8 ? (is_suffix_EAN8 ? (byte)131 : (byte)2) : (is_suffix_EAN8 ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.EAN8PrefixSuffix.OldValue = DeviceAllSettingItems.EAN8PrefixSuffix.Value = no_prefix_EAN8 ? (no_suffix_EAN8 ? (byte)131 : (byte)2) : (no_suffix_EAN8 ? (byte)1 : (byte)3);
 			var settingEAN8 = GenerateBarcodePrefixSuffixBlock(7,
                 DeviceAllSettingItems.EAN8PrefixSuffix.Value,
                 DeviceAllSettingItems.EAN8Prefix.Value,
@@ -157,10 +157,10 @@ namespace DraraDor.ViewModels
             //EAN-13-2digits
             DeviceAllSettingItems.EAN132DigitsPrefix.OldValue = DeviceAllSettingItems.EAN132DigitsPrefix.Value;
             DeviceAllSettingItems.EAN132DigitsSuffix.OldValue = DeviceAllSettingItems.EAN132DigitsSuffix.Value;
-			bool is_prefix_EAN132Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN132DigitsPrefix.Value);
-			bool is_suffix_EAN132Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN132DigitsSuffix.Value);
+			bool no_prefix_EAN132Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN132DigitsPrefix.Value);
+			bool no_suffix_EAN132Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN132DigitsSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.EAN132DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN132DigitsPrefixSuffix.Value = is_prefix_EAN132Digits ? (is_suffix_EAN132Digits ? (byte)131 : (byte)2) : (is_suffix_EAN132Digits ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.EAN132DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN132DigitsPrefixSuffix.Value = no_prefix_EAN132Digits ? (no_suffix_EAN132Digits ? (byte)131 : (byte)2) : (no_suffix_EAN132Digits ? (byte)1 : (byte)3);
 			var setting132Digits = GenerateBarcodePrefixSuffixBlock(8,
                 DeviceAllSettingItems.EAN132DigitsPrefixSuffix.Value,
                 DeviceAllSettingItems.EAN132DigitsPrefix.Value,
@@ -172,10 +172,10 @@ namespace DraraDor.ViewModels
 			//EAN-13 5digits
 			DeviceAllSettingItems.EAN135DigitsPrefix.OldValue = DeviceAllSettingItems.EAN135DigitsPrefix.Value;
 			DeviceAllSettingItems.EAN135DigitsSuffix.OldValue = DeviceAllSettingItems.EAN135DigitsSuffix.Value;
-			bool is_prefix_EAN135Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN135DigitsPrefix.Value);
-			bool is_suffix_EAN135Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN135DigitsSuffix.Value);
+			bool no_prefix_EAN135Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN135DigitsPrefix.Value);
+			bool no_suffix_EAN135Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN135DigitsSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.EAN135DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN135DigitsPrefixSuffix.Value = is_prefix_EAN135Digits ? (is_suffix_EAN135Digits ? (byte)131 : (byte)2) : (is_suffix_EAN135Digits ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.EAN135DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN135DigitsPrefixSuffix.Value = no_prefix_EAN135Digits ? (no_suffix_EAN135Digits ? (byte)131 : (byte)2) : (no_suffix_EAN135Digits ? (byte)1 : (byte)3);
 			var setting135Digits = GenerateBarcodePrefixSuffixBlock(9,
 				DeviceAllSettingItems.EAN135DigitsPrefixSuffix.Value,
 				DeviceAllSettingItems.EAN135DigitsPrefix.Value,
@@ -187,10 +187,10 @@ namespace DraraDor.ViewModels
 			//EAN-8 2digits
 			DeviceAllSettingItems.EAN82DigitsPrefix.OldValue = DeviceAllSettingItems.EAN82DigitsPrefix.Value;
 			DeviceAllSettingItems.EAN82DigitsSuffix.OldValue = DeviceAllSettingItems.EAN82DigitsSuffix.Value;
-			bool is_prefix_EAN82Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN82DigitsPrefix.Value);
-			bool is_suffix_EAN82Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN82DigitsSuffix.Value);
+			bool no_prefix_EAN82Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN82DigitsPrefix.Value);
+			bool no_suffix_EAN82Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN82DigitsSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.EAN82DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN82DigitsPrefixSuffix.Value = is_prefix_EAN82Digits ? (is_suffix_EAN82Digits ? (byte)131 : (byte)2) : (is_suffix_EAN82Digits ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.EAN82DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN82DigitsPrefixSuffix.Value = no_prefix_EAN82Digits ? (no_suffix_EAN82Digits ? (byte)131 : (byte)2) : (no_suffix_EAN82Digits ? (byte)1 : (byte)3);
 			var setting82Digits = GenerateBarcodePrefixSuffixBlock(10,
 				DeviceAllSettingItems.EAN82DigitsPrefixSuffix.Value,
 				DeviceAllSettingItems.EAN82DigitsPrefix.Value,
@@ -202,10 +202,10 @@ namespace DraraDor.ViewModels
 			//EAN-8 5digits
 			DeviceAllSettingItems.EAN85DigitsPrefix.OldValue = DeviceAllSettingItems.EAN85DigitsPrefix.Value;
 			DeviceAllSettingItems.EAN85DigitsSuffix.OldValue = DeviceAllSettingItems.EAN85DigitsSuffix.Value;
-			bool is_prefix_EAN85Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN85DigitsPrefix.Value);
-			bool is_suffix_EAN85Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN85DigitsSuffix.Value);
+			bool no_prefix_EAN85Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN85DigitsPrefix.Value);
+			bool no_suffix_EAN85Digits = string.IsNullOrEmpty(DeviceAllSettingItems.EAN85DigitsSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.EAN85DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN85DigitsPrefixSuffix.Value = is_prefix_EAN85Digits ? (is_suffix_EAN85Digits ? (byte)131 : (byte)2) : (is_suffix_EAN85Digits ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.EAN85DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.EAN85DigitsPrefixSuffix.Value = no_prefix_EAN85Digits ? (no_suffix_EAN85Digits ? (byte)131 : (byte)2) : (no_suffix_EAN85Digits ? (byte)1 : (byte)3);
 			var setting85Digits = GenerateBarcodePrefixSuffixBlock(11,
 				DeviceAllSettingItems.EAN85DigitsPrefixSuffix.Value,
 				DeviceAllSettingItems.EAN85DigitsPrefix.Value,
@@ -217,10 +217,10 @@ namespace DraraDor.ViewModels
 			//UPC-A 2digits
 			DeviceAllSettingItems.Upca2DigitsPrefix.OldValue = DeviceAllSettingItems.Upca2DigitsPrefix.Value;
 			DeviceAllSettingItems.Upca2DigitsSuffix.OldValue = DeviceAllSettingItems.Upca2DigitsSuffix.Value;
-			bool is_prefix_Upca2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca2DigitsPrefix.Value);
-			bool is_suffix_Upca2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca2DigitsSuffix.Value);
+			bool no_prefix_Upca2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca2DigitsPrefix.Value);
+			bool no_suffix_Upca2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca2DigitsSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.Upca2DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upca2DigitsPrefixSuffix.Value = is_prefix_Upca2Digits ? (is_suffix_Upca2Digits ? (byte)131 : (byte)2) : (is_suffix_Upca2Digits ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.Upca2DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upca2DigitsPrefixSuffix.Value = no_prefix_Upca2Digits ? (no_suffix_Upca2Digits ? (byte)131 : (byte)2) : (no_suffix_Upca2Digits ? (byte)1 : (byte)3);
 			var settingUpca2Digits = GenerateBarcodePrefixSuffixBlock(12,
 				DeviceAllSettingItems.Upca2DigitsPrefixSuffix.Value,
 				DeviceAllSettingItems.Upca2DigitsPrefix.Value,
@@ -232,10 +232,10 @@ namespace DraraDor.ViewModels
 			//UPC-A 5digits
 			DeviceAllSettingItems.Upca5DigitsPrefix.OldValue = DeviceAllSettingItems.Upca5DigitsPrefix.Value;
 			DeviceAllSettingItems.Upca5DigitsSuffix.OldValue = DeviceAllSettingItems.Upca5DigitsSuffix.Value;
-			bool is_prefix_Upca5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca5DigitsPrefix.Value);
-			bool is_suffix_Upca5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca5DigitsSuffix.Value);
+			bool no_prefix_Upca5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca5DigitsPrefix.Value);
+			bool no_suffix_Upca5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upca5DigitsSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.Upca5DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upca5DigitsPrefixSuffix.Value = is_prefix_Upca5Digits ? (is_suffix_Upca5Digits ? (byte)131 : (byte)2) : (is_suffix_Upca5Digits ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.Upca5DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upca5DigitsPrefixSuffix.Value = no_prefix_Upca5Digits ? (no_suffix_Upca5Digits ? (byte)131 : (byte)2) : (no_suffix_Upca5Digits ? (byte)1 : (byte)3);
 			var settingUpca5Digits = GenerateBarcodePrefixSuffixBlock(13,
 				DeviceAllSettingItems.Upca5DigitsPrefixSuffix.Value,
 				DeviceAllSettingItems.Upca5DigitsPrefix.Value,
@@ -247,10 +247,10 @@ namespace DraraDor.ViewModels
 			//UPC-E 2digits
 			DeviceAllSettingItems.Upce2DigitsPrefix.OldValue = DeviceAllSettingItems.Upce2DigitsPrefix.Value;
 			DeviceAllSettingItems.Upce2DigitsSuffix.OldValue = DeviceAllSettingItems.Upce2DigitsSuffix.Value;
-			bool is_prefix_Upce2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce2DigitsPrefix.Value);
-			bool is_suffix_Upce2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce2DigitsSuffix.Value);
+			bool no_prefix_Upce2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce2DigitsPrefix.Value);
+			bool no_suffix_Upce2Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce2DigitsSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.Upce2DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upce2DigitsPrefixSuffix.Value = is_prefix_Upce2Digits ? (is_suffix_Upce2Digits ? (byte)131 : (byte)2) : (is_suffix_Upce2Digits ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.Upce2DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upce2DigitsPrefixSuffix.Value = no_prefix_Upce2Digits ? (no_suffix_Upce2Digits ? (byte)131 : (byte)2) : (no_suffix_Upce2Digits ? (byte)1 : (byte)3);
 			var settingUpce2Digits = GenerateBarcodePrefixSuffixBlock(14,
 				DeviceAllSettingItems.Upce2DigitsPrefixSuffix.Value,
 				DeviceAllSettingItems.Upce2DigitsPrefix.Value,
@@ -262,10 +262,10 @@ namespace DraraDor.ViewModels
 			//UPC-E 5digits
 			DeviceAllSettingItems.Upce5DigitsPrefix.OldValue = DeviceAllSettingItems.Upce5DigitsPrefix.Value;
 			DeviceAllSettingItems.Upce5DigitsSuffix.OldValue = DeviceAllSettingItems.Upce5DigitsSuffix.Value;
-			bool is_prefix_Upce5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce5DigitsPrefix.Value);
-			bool is_suffix_Upce5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce5DigitsSuffix.Value);
+			bool no_prefix_Upce5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce5DigitsPrefix.Value);
+			bool no_suffix_Upce5Digits = string.IsNullOrEmpty(DeviceAllSettingItems.Upce5DigitsSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.Upce5DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upce5DigitsPrefixSuffix.Value = is_prefix_Upce5Digits ? (is_suffix_Upce5Digits ? (byte)131 : (byte)2) : (is_suffix_Upce5Digits ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.Upce5DigitsPrefixSuffix.OldValue = DeviceAllSettingItems.Upce5DigitsPrefixSuffix.Value = no_prefix_Upce5Digits ? (no_suffix_Upce5Digits ? (byte)131 : (byte)2) : (no_suffix_Upce5Digits ? (byte)1 : (byte)3);
 			var settingUpce5Digits = GenerateBarcodePrefixSuffixBlock(15,
 				DeviceAllSettingItems.Upce5DigitsPrefixSuffix.Value,
 				DeviceAllSettingItems.Upce5DigitsPrefix.Value,
@@ -277,10 +277,10 @@ namespace DraraDor.ViewModels
 			//Code93
 			DeviceAllSettingItems.Code93Prefix.OldValue = DeviceAllSettingItems.Code93Prefix.Value;
 			DeviceAllSettingItems.Code93Suffix.OldValue = DeviceAllSettingItems.Code93Suffix.Value;
-			bool is_prefix_Code93 = string.IsNullOrEmpty(DeviceAllSettingItems.Code93Prefix.Value);
-			bool is_suffix_Code93 = string.IsNullOrEmpty(DeviceAllSettingItems.Code93Suffix.Value);
+			bool no_prefix_Code93 = string.IsNullOrEmpty(DeviceAllSettingItems.Code93Prefix.Value);
+			bool no_suffix_Code93 = string.IsNullOrEmpty(DeviceAllSettingItems.Code93Suffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.Code93PrefixSuffix.OldValue = DeviceAllSettingItems.Code93PrefixSuffix.Value = is_prefix_Code93 ? (is_suffix_Code93 ? (byte)131 : (byte)2) : (is_suffix_Code93 ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.Code93PrefixSuffix.OldValue = DeviceAllSettingItems.Code93PrefixSuffix.Value = no_prefix_Code93 ? (no_suffix_Code93 ? (byte)131 : (byte)2) : (no_suffix_Code93 ? (byte)1 : (byte)3);
 			var settingCode93 = GenerateBarcodePrefixSuffixBlock(16,
 				DeviceAllSettingItems.Code93PrefixSuffix.Value,
 				DeviceAllSettingItems.Code93Prefix.Value,
@@ -292,10 +292,10 @@ namespace DraraDor.ViewModels
 			//I2 of 5
 			DeviceAllSettingItems.I25Prefix.OldValue = DeviceAllSettingItems.I25Prefix.Value;
 			DeviceAllSettingItems.I25Suffix.OldValue = DeviceAllSettingItems.I25Suffix.Value;
-			bool is_prefix_I25 = string.IsNullOrEmpty(DeviceAllSettingItems.I25Prefix.Value);
-			bool is_suffix_I25 = string.IsNullOrEmpty(DeviceAllSettingItems.I25Suffix.Value);
+			bool no_prefix_I25 = string.IsNullOrEmpty(DeviceAllSettingItems.I25Prefix.Value);
+			bool no_suffix_I25 = string.IsNullOrEmpty(DeviceAllSettingItems.I25Suffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.I25PrefixSuffix.OldValue = DeviceAllSettingItems.I25PrefixSuffix.Value = is_prefix_I25 ? (is_suffix_I25 ? (byte)131 : (byte)2) : (is_suffix_I25 ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.I25PrefixSuffix.OldValue = DeviceAllSettingItems.I25PrefixSuffix.Value = no_prefix_I25 ? (no_suffix_I25 ? (byte)131 : (byte)2) : (no_suffix_I25 ? (byte)1 : (byte)3);
 			// The I2 of 5 block is passed as index 17, between Code93 at 16 and QR at 18.
 			var settingI25 = GenerateBarcodePrefixSuffixBlock(17,
 				DeviceAllSettingItems.I25PrefixSuffix.Value,
@@ -308,10 +308,10 @@ namespace DraraDor.ViewModels
 			//QR
 			DeviceAllSettingItems.QRPrefix.OldValue = DeviceAllSettingItems.QRPrefix.Value;
 			DeviceAllSettingItems.QRSuffix.OldValue = DeviceAllSettingItems.QRSuffix.Value;
-			bool is_prefix_Qr = string.IsNullOrEmpty(DeviceAllSettingItems.QRPrefix.Value);
-			bool is_suffix_Qr = string.IsNullOrEmpty(DeviceAllSettingItems.QRSuffix.Value);
+			bool no_prefix_Qr = string.IsNullOrEmpty(DeviceAllSettingItems.QRPrefix.Value);
+			bool no_suffix_Qr = string.IsNullOrEmpty(DeviceAllSettingItems.QRSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.QRPrefixSuffix.OldValue = DeviceAllSettingItems.QRPrefixSuffix.Value = is_prefix_Qr ? (is_suffix_Qr ? (byte)131 : (byte)2) : (is_suffix_Qr ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.QRPrefixSuffix.OldValue = DeviceAllSettingItems.QRPrefixSuffix.Value = no_prefix_Qr ? (no_suffix_Qr ? (byte)131 : (byte)2) : (no_suffix_Qr ? (byte)1 : (byte)3);
 			var settingQR = GenerateBarcodePrefixSuffixBlock(18,
 				DeviceAllSettingItems.QRPrefixSuffix.Value,
 				DeviceAllSettingItems.QRPrefix.Value,
@@ -323,10 +323,10 @@ namespace DraraDor.ViewModels
 			//DM
 			DeviceAllSettingItems.DMPrefix.OldValue = DeviceAllSettingItems.DMPrefix.Value;
 			DeviceAllSettingItems.DMSuffix.OldValue = DeviceAllSettingItems.DMSuffix.Value;
-			bool is_prefix_Dm = string.IsNullOrEmpty(DeviceAllSettingItems.DMPrefix.Value);
-			bool is_suffix_Dm = string.IsNullOrEmpty(DeviceAllSettingItems.DMSuffix.Value);
+			bool no_prefix_Dm = string.IsNullOrEmpty(DeviceAllSettingItems.DMPrefix.Value);
+			bool no_suffix_Dm = string.IsNullOrEmpty(DeviceAllSettingItems.DMSuffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.DMPrefixSuffix.OldValue = DeviceAllSettingItems.DMPrefixSuffix.Value = is_prefix_Dm ? (is_suffix_Dm ? (byte)131 : (byte)2) : (is_suffix_Dm ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.DMPrefixSuffix.OldValue = DeviceAllSettingItems.DMPrefixSuffix.Value = no_prefix_Dm ? (no_suffix_Dm ? (byte)131 : (byte)2) : (no_suffix_Dm ? (byte)1 : (byte)3);
 			var settingDM = GenerateBarcodePrefixSuffixBlock(19,
 				DeviceAllSettingItems.DMPrefixSuffix.Value,
 				DeviceAllSettingItems.DMPrefix.Value,
@@ -338,10 +338,10 @@ namespace DraraDor.ViewModels
 			//PDF417
 			DeviceAllSettingItems.PDF417Prefix.OldValue = DeviceAllSettingItems.PDF417Prefix.Value;
 			DeviceAllSettingItems.PDF417Suffix.OldValue = DeviceAllSettingItems.PDF417Suffix.Value;
-			bool is_prefix_Pdf417 = string.IsNullOrEmpty(DeviceAllSettingItems.PDF417Prefix.Value);
-			bool is_suffix_Pdf417 = string.IsNullOrEmpty(DeviceAllSettingItems.PDF417Suffix.Value);
+			bool no_prefix_Pdf417 = string.IsNullOrEmpty(DeviceAllSettingItems.PDF417Prefix.Value);
+			bool no_suffix_Pdf417 = string.IsNullOrEmpty(DeviceAllSettingItems.PDF417Suffix.Value);
 			// Same mapping: 131 for none, 2 for suffix only, 1 for prefix only, 3 for both.
-			DeviceAllSettingItems.PDF417PrefixSuffix.OldValue = DeviceAllSettingItems.PDF417PrefixSuffix.Value = is_prefix_Pdf417 ? (is_suffix_Pdf417 ? (byte)131 : (byte)2) : (is_suffix_Pdf417 ? (byte)1 : (byte)3);
+			DeviceAllSettingItems.PDF417PrefixSuffix.OldValue = DeviceAllSettingItems.PDF417PrefixSuffix.Value = no_prefix_Pdf417 ? (no_suffix_Pdf417 ? (byte)131 : (byte)2) : (no_suffix_Pdf417 ? (byte)1 : (byte)3);
 			var settingPDF417 = GenerateBarcodePrefixSuffixBlock(20,
 				DeviceAllSettingItems.PDF417PrefixSuffix.Value,
 				DeviceAllSettingItems.PDF417Prefix.Value,
