@@ -19,7 +19,7 @@ namespace DraraDor.ViewModels
         /// <param name="item">带条码类型标识的设置项</param>
         /// <param name="device">设备设置</param>
         /// <returns>数据格式元组：参数1为数据格式，参数2为头部移除字符数，参数3为尾部移除字符数</returns>
-        private (ComboBoxSettingItem, NumberSettingItem, NumberSettingItem) GetDataformatParis(SettingItemBase item, DeviceSetting device)
+        private (ComboBoxSettingItem, NumberSettingItem, NumberSettingItem) GetDataFormatSettings(SettingItemBase item, DeviceSetting device)
         {
             TextSettingItem textSettingItem = null;
             NumberSettingItem numberSettingItem = null;

@@ -697,7 +697,7 @@ namespace DraraDor.ViewModels
                 // removal counts are shown as raw values.
                 if (selectitem.ChineseText.Contains("数据格式化"))
                 {
-                    var (DataFormatSetting, DataFormatHeadCharsSetting, DataFormatTailCharsSetting) = GetDataformatParis(selectitem, device);
+                    var (DataFormatSetting, DataFormatHeadCharsSetting, DataFormatTailCharsSetting) = GetDataFormatSettings(selectitem, device);
                     var dataFormatValueText = string.Empty;
 
                     foreach (var key in DataFormatSetting.DisplayKeyValuePairs.Keys)
