@@ -1689,15 +1689,15 @@ namespace DraraDor.Models
                 }
 
                 #region hid报文识别相关
-                var getDFM_ENMes = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0x40, 0x00, 0x01);
-                var getDFM_SwitchMes = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0x41, 0x00, 0x01);
+                var getDFM_ENMes = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x40, 0x00, 0x01);
+                var getDFM_SwitchMes = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x41, 0x00, 0x01);
                 // The four index requests differ only in their one-byte payload, the ASCII
                 // characters '0' to '3'.
-                var getDFM_IndexMes0 = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0x43, 0x00, 0x01, new byte[] { 0x30 });
-                var getDFM_IndexMes1 = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0x43, 0x00, 0x01, new byte[] { 0x31 });
-                var getDFM_IndexMes2 = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0x43, 0x00, 0x01, new byte[] { 0x32 });
-                var getDFM_IndexMes3 = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0x43, 0x00, 0x01, new byte[] { 0x33 });
-                var getHidOverrideMes = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0x2E, 0x00, 0x01);
+                var getDFM_IndexMes0 = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x43, 0x00, 0x01, new byte[] { 0x30 });
+                var getDFM_IndexMes1 = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x43, 0x00, 0x01, new byte[] { 0x31 });
+                var getDFM_IndexMes2 = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x43, 0x00, 0x01, new byte[] { 0x32 });
+                var getDFM_IndexMes3 = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x43, 0x00, 0x01, new byte[] { 0x33 });
+                var getHidOverrideMes = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x2E, 0x00, 0x01);
 
                 // HidOverride is read from byte 9 only when the request succeeds and byte 8 is 0.
                 if (ProcessMessage(getHidOverrideMes, out var hidOverrideReply) && hidOverrideReply[8] == 0)
@@ -1769,8 +1769,8 @@ namespace DraraDor.Models
                 #endregion
 
                 //识读后端算法相关配置
-                var getOcrMesOCR = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0xF1, 0x00, 0x01);
-                var getOcrMes = MessageBuilder.BuildMessage(DeviceCommandType.Get, 0xF0, 0x00, 0x01);
+                var getOcrMesOCR = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0xF1, 0x00, 0x01);
+                var getOcrMes = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0xF0, 0x00, 0x01);
                 if (ProcessMessage(getOcrMesOCR, out var ocrSwitchReply))
                 {
                     Console.WriteLine("------------------GetOcr_REQ:" + BitConverter.ToString(ocrSwitchReply));

@@ -1346,14 +1346,14 @@ cmdGroup.Add(0x00);
             }
             else if (command.Length == 6)
             {
-                return MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x06, Encoding.ASCII.GetBytes(command + value + ";"));
+                return MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x20, 0x00, 0x06, Encoding.ASCII.GetBytes(command + value + ";"));
             }
             else
             {
-                return MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x04, new byte[]
+                return MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x20, 0x00, 0x04, new byte[]
                     { Convert.ToByte(command.Substring(0, 2), 16), Convert.ToByte(command.Substring(2, 2), 16), 0x01, Convert.ToByte(value) });
             }
-            return MessageBuilder.BuildMessage(0x04, Convert.ToByte(command, 16), 0x00, 0x00, data.ToArray());
+            return MessageBuilder.BuildMessage(DeviceCommandType.Setting, Convert.ToByte(command, 16), 0x00, 0x00, data.ToArray());
         }
 
         /// <summary>

@@ -417,7 +417,7 @@ namespace DraraDor.Models
                     if (same < 0)
                         sendFrames.Add(frame);
                     else
-                        sendFrames[same] = MessageBuilder.BuildMessage(0x04, frame[6], 0x00, frame[8],
+                        sendFrames[same] = MessageBuilder.BuildMessage(DeviceCommandType.Setting, frame[6], 0x00, frame[8],
                             sendFrames[same].Skip(9).Take(sendFrames[same].Length - 11).Concat(frame.Skip(9).Take(frame.Length - 11)).ToArray());
                 }
 

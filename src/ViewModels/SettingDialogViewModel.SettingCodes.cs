@@ -394,8 +394,8 @@ namespace DraraDor.ViewModels
                 // The binary records and the text records go into two separate messages. The two
                 // calls differ only in the last header argument (0x04 versus 0x06). If a list is
                 // empty, its message is still built around an empty payload.
-                byte[] newBytes = MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x04, bytes.ToArray());
-                byte[] code28NewByte = MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x06, code28Bytes.ToArray());
+                byte[] newBytes = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x20, 0x00, 0x04, bytes.ToArray());
+                byte[] code28NewByte = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x20, 0x00, 0x06, code28Bytes.ToArray());
                 // BitConverter writes "1A-2B". Swapping the dashes for spaces gives the
                 // space-separated hex ("1A 2B") put into the QR text.
                 string binaryHex = BitConverter.ToString(newBytes).Replace("-", " ");
@@ -551,8 +551,8 @@ Convert.ToByte(cs.Value)
                 }
                 // The last header argument tells the two messages apart: 0x04 for the binary
                 // records and 0x06 for the text records.
-                byte[] newBytes = MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x04, bytes.ToArray());//引用构造方法
-                byte[] code28NewByte = MessageBuilder.BuildMessage(0x04, 0x20, 0x00, 0x06, code28Bytes.ToArray());
+                byte[] newBytes = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x20, 0x00, 0x04, bytes.ToArray());//引用构造方法
+                byte[] code28NewByte = MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x20, 0x00, 0x06, code28Bytes.ToArray());
                 string binaryHex = BitConverter.ToString(newBytes).Replace("-", " ");
                 string textHex = BitConverter.ToString(code28NewByte).Replace("-", " ");
                 Console.WriteLine("allcode:" + binaryHex);
@@ -700,13 +700,13 @@ Convert.ToByte(cs.Value)
             // 页面上的修改: 配置标签项的当前值先放入设备配置
             device.SetSettingValues(DeviceAllSettingItems);
             byte[] all = device.BuildDataForWriteCommand();
-            List<byte> bytes = new List<byte>(MessageBuilder.BuildMessage(0x04, 0x12, 0x00, 0x00, all));
+            List<byte> bytes = new List<byte>(MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x12, 0x00, 0x00, all));
             // This runs before the count check, so whatever it puts in CodePsSetting is included
             // in the check and in the message.
             GetCodeSettings();
             if (CodePsSetting.Count > 0)
             {
-                bytes.AddRange(MessageBuilder.BuildMessage(0x04, 0x0E, 0x00, 0x00, CodePsSetting.ToArray()));
+                bytes.AddRange(MessageBuilder.BuildMessage(DeviceCommandType.Setting, 0x0E, 0x00, 0x00, CodePsSetting.ToArray()));
             }
 
 

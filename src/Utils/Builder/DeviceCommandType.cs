@@ -8,6 +8,6 @@ namespace DraraDor.Utils.Builder
         /// <summary>
         /// 配置项的读写 (CLA 0x04, 同 ConstInfo 的 GetQrMasked、GetDataFormat 等读取帧)
         /// </summary>
-        public const byte Get = 0x04;
+        public const byte Setting = 0x04;
     }
 }
